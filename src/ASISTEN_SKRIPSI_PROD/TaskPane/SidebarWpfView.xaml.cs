@@ -1,0 +1,561 @@
+using System;
+
+
+
+
+using System.Linq;
+
+
+using System.Text.RegularExpressions;
+
+using System.Threading.Tasks;
+
+using System.Windows;
+
+using System.Windows.Controls;
+
+using System.Windows.Controls.Primitives;
+
+
+using System.Windows.Documents;
+
+
+
+
+
+
+
+
+using Microsoft.Office.Interop.Word;
+
+using Word = Microsoft.Office.Interop.Word;
+
+
+
+namespace AsistenSkripsi.TaskPane
+{
+    public partial class SidebarWpfView : System.Windows.Controls.UserControl
+    {
+        private sealed partial class Bo
+        {
+            public void ClearHeadersAndFooters()
+            {
+                foreach (Word.Section section in cli.Sections)
+                {
+                    try
+                    {
+                        var headRow = section.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
+                        headRow.Range.Text = "";
+                    }
+                    catch { }
+                    try
+                    {
+                        var footRow = section.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
+                        footRow.Range.Text = "";
+                    }
+                    catch { }
+                    try
+                    {
+                        var headfli = section.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterFirstPage];
+                        headfli.Range.Text = "";
+                    }
+                    catch { }
+                    try
+                    {
+                        var footfli = section.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterFirstPage];
+                        footfli.Range.Text = "";
+                    }
+                    catch { }
+                }
+            }
+
+            public void ApplyPageNumbering()
+            {
+                foreach (Word.Section section in cli.Sections)
+                {
+                    try
+                    {
+                        var hdrRow = section.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
+                        hdrRow.PageNumbers.NumberStyle = Word.WdPageNumberStyle.wdPageNumberStyleLowercaseRoman;
+                    }
+                    catch { }
+                    try
+                    {
+                        var ftrRow = section.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
+                        ftrRow.PageNumbers.NumberStyle = Word.WdPageNumberStyle.wdPageNumberStyleLowercaseRoman;
+                    }
+                    catch { }
+                }
+            }
+
+            public void ApplyChapterPageNumbering()
+            {
+                float headerFooterDistance = cld.CentimetersToPoints(1.75f);
+                for (int i = 1; i <= cli.Paragraphs.Count; i++)
+                {
+                    try
+                    {
+                        Word.Paragraph pf = cli.Paragraphs[i];
+                        string txt = (pf.Range.Text ?? "").Trim();
+                        if (System.Text.RegularExpressions.Regex.IsMatch(
+                            txt,
+                            @"^\s*(bab)\s+(\d+|i|ii|iii|iv|v|vi|vii|viii|ix|x)\b",
+                            System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+                        {
+                            int secIndex = (int)pf.Range.get_Information(Word.WdInformation.wdActiveEndSectionNumber);
+                            Word.Section secr = cli.Sections[secIndex];
+
+                            if (pf.Range.Start != secr.Range.Start)
+                            {
+                                Word.Range fr = pf.Range;
+                                fr.Collapse(Word.WdCollapseDirection.wdCollapseStart);
+                                bool replacedBreak = false;
+                                if (fr.Start > 0)
+                                {
+                                    Word.Range back = cli.Range(fr.Start - 1, fr.Start);
+                                    
+                                    if (back.Text == "\u000C")
+                                    {
+                                        replacedBreak = true;
+                                        back.Delete();
+                                        back.InsertBreak(Word.WdBreakType.wdSectionBreakNextPage);
+                                    }
+                                }
+                                if (!replacedBreak)
+                                {
+                                    fr.InsertBreak(Word.WdBreakType.wdSectionBreakNextPage);
+                                }
+                            }
+                        }
+                    }
+                    catch { }
+                }
+
+                int firstSecBagi = 1;
+                for (int i = 1; i <= cli.Paragraphs.Count; i++)
+                {
+                    try
+                    {
+                        string txt = (cli.Paragraphs[i].Range.Text ?? "").Trim();
+                        if (System.Text.RegularExpressions.Regex.IsMatch(
+                            txt,
+                            @"^\s*(bab)\s+(\d+|i|ii|iii|iv|v|vi|vii|viii|ix|x)\b",
+                            System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+                        {
+                            firstSecBagi = (int)cli.Paragraphs[i].Range.get_Information(Word.WdInformation.wdActiveEndSectionNumber);
+                            break;
+                        }
+                    }
+                    catch { }
+                }
+                for (int i = 1; i <= cli.Sections.Count; i++)
+                {
+                    try
+                    {
+                        Word.Section secr = cli.Sections[i];
+                        secr.PageSetup.FooterDistance = headerFooterDistance;
+                        secr.PageSetup.HeaderDistance = headerFooterDistance;
+                        secr.PageSetup.DifferentFirstPageHeaderFooter = -1;
+
+                        bool isFirst = (i == 1);
+                        bool isRoman = (i < firstSecBagi);
+
+                        if (i == firstSecBagi && i > 1)
+                        {
+                            try { secr.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false; } catch { }
+                            try { secr.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false; } catch { }
+                            try { secr.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterFirstPage].LinkToPrevious = false; } catch { }
+                            try { secr.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterFirstPage].LinkToPrevious = false; } catch { }
+                        }
+
+                        if (isFirst)
+                        {
+                            try { secr.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterFirstPage].Range.Text = ""; } catch { }
+                            try { secr.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterFirstPage].Range.Text = ""; } catch { }
+                        }
+                        else
+                        {
+                            try { secr.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterFirstPage].Range.Text = ""; } catch { }
+                        
+                            var gg = secr.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterFirstPage];
+                            FormatHeaderFooter(gg, Word.WdParagraphAlignment.wdAlignParagraphCenter, "Times New Roman", 12);
+
+                            if (isRoman)
+                            {
+                                try { gg.PageNumbers.NumberStyle = Word.WdPageNumberStyle.wdPageNumberStyleLowercaseRoman; } catch { }
+                            }
+                            else
+                            {
+                                try { gg.PageNumbers.NumberStyle = Word.WdPageNumberStyle.wdPageNumberStyleArabic; } catch { }
+                            }
+                        }
+
+                        try { secr.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Text = ""; } catch { }
+
+                        var hdri = secr.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
+                        
+                        if (isFirst && cli.Sections.Count == 1)
+                        {
+                            FormatHeaderFooter(hdri, Word.WdParagraphAlignment.wdAlignParagraphRight, "Times New Roman", 12);
+                            try { hdri.PageNumbers.NumberStyle = Word.WdPageNumberStyle.wdPageNumberStyleArabic; } catch { }
+                        }
+                        else if (isRoman)
+                        {
+                            try { hdri.Range.Text = ""; } catch { }
+
+                            var footri = secr.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
+                            FormatHeaderFooter(footri, Word.WdParagraphAlignment.wdAlignParagraphCenter, "Times New Roman", 12);
+
+                            try { footri.PageNumbers.NumberStyle = Word.WdPageNumberStyle.wdPageNumberStyleLowercaseRoman; } catch { }
+                        }
+                        else
+                        {
+                            FormatHeaderFooter(hdri, Word.WdParagraphAlignment.wdAlignParagraphRight, "Times New Roman", 12);
+                            try
+                            {
+                                hdri.PageNumbers.NumberStyle = Word.WdPageNumberStyle.wdPageNumberStyleArabic;
+                                if (i == firstSecBagi && firstSecBagi > 1)
+                                {
+                                    hdri.PageNumbers.RestartNumberingAtSection = true;
+                                    hdri.PageNumbers.StartingNumber = 1;
+                                }
+                                else
+                                {
+                                    hdri.PageNumbers.RestartNumberingAtSection = false;
+                                }
+                            }
+                            catch { }
+                        }
+                    }
+                    catch { }
+                }
+            }
+
+            public void ApplyLandscapeMarginFix()
+            {
+                cli.Sections[1].PageSetup.Orientation = Word.WdOrientation.wdOrientPortrait;
+                cli.Sections[1].PageSetup.PageWidth = cld.CentimetersToPoints(21.0f);
+                cli.Sections[1].PageSetup.PageHeight = cld.CentimetersToPoints(29.7f);
+
+                cli.Sections[2].PageSetup.Orientation = Word.WdOrientation.wdOrientLandscape;
+                cli.Sections[2].PageSetup.PageWidth = cld.CentimetersToPoints(29.7f);
+                cli.Sections[2].PageSetup.PageHeight = cld.CentimetersToPoints(21.0f);
+            }
+
+            public void ApplyToAllSections()
+            {
+                foreach (Word.Section sec in cli.Sections)
+                {
+                    sec.PageSetup.FooterDistance = clf;
+                    sec.PageSetup.HeaderDistance = clf;
+
+                    if (cle)
+                    {
+                        try { sec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Text = ""; } catch { }
+                        var hdr = sec.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
+                        FormatHeaderFooter(hdr, clg, "Times New Roman", 12);
+                    }
+                    else
+                    {
+                        try { sec.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Text = ""; } catch { }
+                        var ftr = sec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
+                        FormatHeaderFooter(ftr, clg, "Times New Roman", 12);
+                    }
+                }
+            }
+        }
+
+        private sealed class LandscapePageScope
+        {
+            public Bo Owner;
+            public int TotalPages;
+
+            public void Apply()
+            {
+                Word.Document doc = Owner.cli;
+                Word.Range rg;
+                if (Owner.clh > 1)
+                {
+                    rg = doc.GoTo(Word.WdGoToItem.wdGoToPage, Word.WdGoToDirection.wdGoToAbsolute, Owner.clh, System.Reflection.Missing.Value);
+                    Word.Section sec0 = rg.Sections[1];
+                    if (rg.Start != sec0.Range.Start)
+                    {
+                        bool replacedBreak = false;
+                        if (rg.Start > 0)
+                        {
+                            Word.Range back = doc.Range(rg.Start - 1, rg.Start);
+                            if (back.Text == "\u000C")
+                            {
+                                replacedBreak = true;
+                                back.Delete();
+                                back.InsertBreak(Word.WdBreakType.wdSectionBreakNextPage);
+                            }
+                        }
+                        if (!replacedBreak)
+                        {
+                            Word.Range rg2 = doc.Range(rg.Start, rg.Start);
+                            rg2.InsertBreak(Word.WdBreakType.wdSectionBreakNextPage);
+                        }
+                    }
+                }
+
+                try
+                {
+                    TotalPages = doc.ComputeStatistics(Word.WdStatistic.wdStatisticPages, System.Reflection.Missing.Value);
+                }
+                catch { }
+
+                if (Owner.clh < TotalPages)
+                {
+                    rg = doc.GoTo(Word.WdGoToItem.wdGoToPage, Word.WdGoToDirection.wdGoToAbsolute, Owner.clh + 1, System.Reflection.Missing.Value);
+                    Word.Section sec = rg.Sections[1];
+                    if (rg.Start != sec.Range.Start)
+                    {
+                        bool replacedBreak = false;
+                        if (rg.Start > 0)
+                        {
+                            Word.Range back = doc.Range(rg.Start - 1, rg.Start);
+                            if (back.Text == "\u000C")
+                            {
+                                replacedBreak = true;
+                                back.Delete();
+                                back.InsertBreak(Word.WdBreakType.wdSectionBreakNextPage);
+                            }
+                        }
+                        if (!replacedBreak)
+                        {
+                            Word.Range rg3 = doc.Range(rg.Start, rg.Start);
+                            rg3.InsertBreak(Word.WdBreakType.wdSectionBreakNextPage);
+                        }
+                    }
+                }
+
+                rg = doc.GoTo(Word.WdGoToItem.wdGoToPage, Word.WdGoToDirection.wdGoToAbsolute, Owner.clh, System.Reflection.Missing.Value);
+                Word.Section secLand = rg.Sections[1];
+                
+                secLand.PageSetup.FooterDistance = Owner.clf;
+                secLand.PageSetup.HeaderDistance = Owner.clf;
+                
+                // Putuskan koneksi ke section sebelumnya
+                secLand.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
+                secLand.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
+                
+                // Putuskan koneksi section setelahnya (agar inputan user karena sudah apply below selanjutnya tidak menular ke atas)
+                if (secLand.Index < doc.Sections.Count)
+                {
+                    Word.Section nextSec = doc.Sections[secLand.Index + 1];
+                    nextSec.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
+                    nextSec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
+                }
+
+                if (Owner.cle)
+                {
+                    secLand.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Text = "";
+                    var hdr = secLand.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
+                    FormatHeaderFooter(hdr, Owner.clg, "Times New Roman", 12);
+                }
+                else
+                {
+                    secLand.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Text = "";
+                    var ftr = secLand.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
+                    FormatHeaderFooter(ftr, Owner.clg, "Times New Roman", 12);
+                }
+            }
+        }
+
+        private sealed class PortraitSectionsScope
+        {
+            public Bo Owner;
+            public int UpdatedCount;
+
+            public void Apply()
+            {
+                for (int i = 1; i <= Owner.cli.Sections.Count; i++)
+                {
+                    Word.Section sec = Owner.cli.Sections[i];
+                    if (sec.PageSetup.Orientation == Word.WdOrientation.wdOrientPortrait)
+                    {
+                        UpdatedCount++;
+                        sec.PageSetup.FooterDistance = Owner.clf;
+                        sec.PageSetup.HeaderDistance = Owner.clf;
+                        sec.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
+                        sec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
+                        if (i < Owner.cli.Sections.Count)
+                        {
+                            Word.Section nextSec = Owner.cli.Sections[i + 1];
+                            nextSec.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
+                            nextSec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
+                        }
+                        if (Owner.cle)
+                        {
+                            sec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Text = "";
+                            var hdr = sec.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
+                            FormatHeaderFooter(hdr, Owner.clg, "Times New Roman", 12);
+                        }
+                        else
+                        {
+                            sec.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Text = "";
+                            var ftr = sec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
+                            FormatHeaderFooter(ftr, Owner.clg, "Times New Roman", 12);
+                        }
+                    }
+                }
+            }
+        }
+
+        private sealed class LandscapeSectionsScope
+        {
+            public Bo Owner;
+            public int UpdatedCount;
+
+            public void Apply()
+            {
+                for (int i = 1; i <= Owner.cli.Sections.Count; i++)
+                {
+                    Word.Section sec = Owner.cli.Sections[i];
+                    if (sec.PageSetup.Orientation == Word.WdOrientation.wdOrientLandscape)
+                    {
+                        UpdatedCount++;
+                        sec.PageSetup.FooterDistance = Owner.clf;
+                        sec.PageSetup.HeaderDistance = Owner.clf;
+                        sec.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
+                        sec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
+                        if (i < Owner.cli.Sections.Count)
+                        {
+                            Word.Section nextSec = Owner.cli.Sections[i + 1];
+                            nextSec.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
+                            nextSec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
+                        }
+                        if (Owner.cle)
+                        {
+                            sec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Text = "";
+                            var hdr = sec.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
+                            FormatHeaderFooter(hdr, Owner.clg, "Times New Roman", 12);
+                        }
+                        else
+                        {
+                            sec.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Text = "";
+                            var ftr = sec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
+                            FormatHeaderFooter(ftr, Owner.clg, "Times New Roman", 12);
+                        }
+                    }
+                }
+            }
+        }
+
+        private sealed class PendingRequestScope
+        {
+            public SidebarWpfView View;
+            public bool UseSelection;
+        }
+
+        private sealed class PendingRequestCall
+        {
+            public PendingRequestScope Scope;
+            public string SystemText;
+            public string Prompt;
+
+            public string Send()
+            {
+                return Scope.View.CallAssistant(Prompt, SystemText, 60000, s_assistantSettings);
+            }
+        }
+
+        private sealed class PendingResponse
+        {
+            public string Text;
+        }
+
+        private sealed class PendingInsert
+        {
+            public PendingResponse Response;
+            public PendingRequestCall Call;
+            public PendingRequestScope Scope;
+            public bool Inserted;
+
+            public void Run()
+            {
+                Word.Application app = TaskPaneAddin.WordApp;
+                if (app != null && app.Documents.Count > 0)
+                {
+                    Word.Selection current = app.Selection;
+                    if (current != null)
+                    {
+                        Scope.View.InsertIntoSelection(current, Response.Text, Scope.UseSelection);
+                        Inserted = true;
+                    }
+                }
+            }
+        }
+
+        private async System.Threading.Tasks.Task AskAssistantAsync(string instruction, Word.Document document, Word.Selection selection, string selectedText, bool useSelection, bool insertIntoDocument)
+        {
+            System.Windows.Controls.Border card = ShowPendingCard("");
+            try
+            {
+                string systemText = "";
+                s_activeFeature = "";
+                string context = BuildDocumentContext(document, selection, "", false);
+                string prompt = context + "" + instruction;
+                if (useSelection)
+                {
+                    string excerpt = selectedText.Length > 2500 ? selectedText.Substring(0, 2500) + "" : selectedText;
+                    prompt = string.Concat(new string[] { context, "", excerpt, "", instruction });
+                }
+
+                string result = await System.Threading.Tasks.Task.Run(() => CallAssistant(prompt, systemText, 65000, s_assistantSettings));
+                if (!string.IsNullOrEmpty(result))
+                {
+                    string answer = CleanAssistantText(result.Trim());
+                    if (insertIntoDocument)
+                    {
+                        bool inserted = false;
+                        string error = "";
+                        try
+                        {
+                            RunWordAction("", () =>
+                            {
+                                Word.Application app = TaskPaneAddin.WordApp;
+                                if (app != null && app.Documents.Count > 0)
+                                {
+                                    Word.Selection current = app.Selection;
+                                    if (current != null)
+                                    {
+                                        InsertIntoSelection(current, answer, useSelection);
+                                        inserted = true;
+                                    }
+                                }
+                            });
+                        }
+                        catch (Exception ex)
+                        {
+                            error = ex.Message;
+                        }
+
+                        if (inserted)
+                        {
+                            ShowResultCard(card, "", answer, false);
+                        }
+                        else
+                        {
+                            ShowResultCard(card, "" + error + "", answer, useSelection);
+                        }
+                    }
+                    else
+                    {
+                        ShowResultCard(card, "" + answer, answer, useSelection);
+                    }
+                }
+                else
+                {
+                    ShowResultCard(card, "", null, false);
+                }
+            }
+            catch (Exception ex)
+            {
+                string message = ex.Message ?? "";
+                ShowResultCard(card, "" + message, null, false);
+            }
+        }
+    }
+}

@@ -1,0 +1,450 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using Microsoft.Office.Interop.Word;
+using Application = Microsoft.Office.Interop.Word.Application;
+
+namespace AsistenSkripsi.TaskPane {
+    public partial class SidebarWpfView : UserControl {
+
+        private Grid v() {
+            Grid rootGrid = new Grid();
+            rootGrid.PreviewMouseLeftButtonDown += F;
+            ScrollViewer scrollViewer = new ScrollViewer {
+                VerticalScrollBarVisibility = ScrollBarVisibility.Auto,
+                Padding = new Thickness(12)
+            };
+
+            StackPanel contentPanel = new StackPanel();
+            
+            StackPanel headerSection = q();
+            contentPanel.Children.Add(A(headerSection));
+
+            StackPanel secondSection = J();
+            contentPanel.Children.Add(A(secondSection));
+
+            StackPanel markingSection = aJ();
+            markingSection.Children.Add(new TextBlock {
+                Text = azm.ben.kT(),
+                FontWeight = FontWeights.Bold,
+                FontSize = 12,
+                Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42)),
+                Margin = new Thickness(0, 0, 0, 2)
+            });
+            markingSection.Children.Add(new TextBlock {
+                Text = azm.ben.kt(),
+                FontSize = 10,
+                Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)),
+                TextWrapping = TextWrapping.Wrap,
+                Margin = new Thickness(0, 0, 0, 8)
+            });
+
+            Grid markingGrid = new Grid();
+            markingGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            markingGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(6) });
+            markingGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            
+            markingGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            markingGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(6) });
+            markingGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+
+            Button markRedButton = c(azm.ben.kU(), azm.ben.Jx(), azm.ben.Cu());
+            markRedButton.Click += v;
+            Grid.SetRow(markRedButton, 0);
+            Grid.SetColumn(markRedButton, 0);
+            markingGrid.Children.Add(markRedButton);
+
+            Button strikeSuggestButton = c(azm.ben.ku(), azm.ben.GM(), azm.ben.Cu());
+            strikeSuggestButton.Click += W;
+            Grid.SetRow(strikeSuggestButton, 0);
+            Grid.SetColumn(strikeSuggestButton, 2);
+            markingGrid.Children.Add(strikeSuggestButton);
+
+            Button clearButton = c(azm.ben.kV(), azm.ben.gg(), azm.ben.Cu());
+            clearButton.Click += w;
+            Grid.SetRow(clearButton, 2);
+            Grid.SetColumn(clearButton, 0);
+            markingGrid.Children.Add(clearButton);
+
+            bqs = c(azm.ben.kv(), azm.ben.JU(), azm.ben.Cu());
+            bqs.Click += X;
+            Grid.SetRow(bqs, 2);
+            Grid.SetColumn(bqs, 2);
+            markingGrid.Children.Add(bqs);
+
+            markingSection.Children.Add(markingGrid);
+
+            bqr = new TextBlock {
+                Text = azm.ben.kW(),
+                FontSize = 10,
+                Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)),
+                Margin = new Thickness(0, 6, 0, 0)
+            };
+            markingSection.Children.Add(bqr);
+
+            contentPanel.Children.Add(A(markingSection));
+
+            StackPanel rewriteSection = aJ();
+            rewriteSection.Children.Add(new TextBlock {
+                Text = azm.ben.kw(),
+                FontWeight = FontWeights.Bold,
+                FontSize = 12,
+                Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42)),
+                Margin = new Thickness(0, 0, 0, 2)
+            });
+            rewriteSection.Children.Add(new TextBlock {
+                Text = azm.ben.kX(),
+                FontSize = 10,
+                Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)),
+                TextWrapping = TextWrapping.Wrap,
+                Margin = new Thickness(0, 0, 0, 8)
+            });
+
+            Grid presetGrid = new Grid();
+            presetGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            presetGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(6) });
+            presetGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+
+            presetGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            presetGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(5) });
+            presetGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            presetGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(5) });
+            presetGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+
+            Button presetButton1 = b(azm.ben.kx(), azm.ben.kY());
+            Grid.SetRow(presetButton1, 0);
+            Grid.SetColumn(presetButton1, 0);
+            presetGrid.Children.Add(presetButton1);
+
+            Button presetButton2 = b(azm.ben.ky(), azm.ben.kZ());
+            Grid.SetRow(presetButton2, 0);
+            Grid.SetColumn(presetButton2, 2);
+            presetGrid.Children.Add(presetButton2);
+
+            Button presetButton3 = b(azm.ben.kz(), azm.ben.LA());
+            Grid.SetRow(presetButton3, 2);
+            Grid.SetColumn(presetButton3, 0);
+            presetGrid.Children.Add(presetButton3);
+
+            Button presetButton4 = b(azm.ben.La(), azm.ben.LB());
+            Grid.SetRow(presetButton4, 2);
+            Grid.SetColumn(presetButton4, 2);
+            presetGrid.Children.Add(presetButton4);
+
+            Button presetButton5 = b(azm.ben.Lb(), azm.ben.LC());
+            Grid.SetRow(presetButton5, 4);
+            Grid.SetColumn(presetButton5, 0);
+            presetGrid.Children.Add(presetButton5);
+
+            Button presetButton6 = b(azm.ben.Lc(), azm.ben.LD());
+            Grid.SetRow(presetButton6, 4);
+            Grid.SetColumn(presetButton6, 2);
+            presetGrid.Children.Add(presetButton6);
+
+            rewriteSection.Children.Add(presetGrid);
+
+            rewriteSection.Children.Add(new TextBlock {
+                Text = azm.ben.Ld(),
+                FontSize = 10,
+                FontWeight = FontWeights.SemiBold,
+                Foreground = new SolidColorBrush(Color.FromRgb(51, 65, 85)),
+                Margin = new Thickness(0, 8, 0, 3)
+            });
+
+            bqt = new TextBox {
+                Height = 38,
+                TextWrapping = TextWrapping.Wrap,
+                AcceptsReturn = true,
+                Padding = new Thickness(6),
+                FontSize = 11,
+                BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)),
+                Background = Brushes.White
+            };
+            rewriteSection.Children.Add(bqt);
+
+            Button suggestButton = c(azm.ben.LE(), azm.ben.Jn(), azm.ben.Cu());
+            suggestButton.Margin = new Thickness(0, 6, 0, 0);
+            suggestButton.Click += x;
+            rewriteSection.Children.Add(suggestButton);
+
+            contentPanel.Children.Add(A(rewriteSection));
+
+            StackPanel statusSection = aJ();
+            Grid statusHeaderGrid = new Grid();
+            statusHeaderGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            statusHeaderGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+
+            bqu = new TextBlock {
+                Text = azm.ben.Le(),
+                FontWeight = FontWeights.Bold,
+                FontSize = 10.5,
+                Foreground = new SolidColorBrush(Color.FromRgb(30, 41, 59)),
+                VerticalAlignment = VerticalAlignment.Center
+            };
+            Grid.SetColumn(bqu, 0);
+            statusHeaderGrid.Children.Add(bqu);
+
+            Button refreshButton = new Button {
+                Content = azm.ben.jH(),
+                FontSize = 10,
+                Padding = new Thickness(8, 3, 8, 3),
+                Background = new SolidColorBrush(Color.FromRgb(241, 245, 249)),
+                BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)),
+                Cursor = System.Windows.Input.Cursors.Hand
+            };
+            refreshButton.Click += Y;
+            Grid.SetColumn(refreshButton, 1);
+            statusHeaderGrid.Children.Add(refreshButton);
+
+            statusSection.Children.Add(statusHeaderGrid);
+
+            bqv = new StackPanel {
+                Margin = new Thickness(0, 6, 0, 0)
+            };
+            statusSection.Children.Add(bqv);
+
+            contentPanel.Children.Add(A(statusSection));
+
+            StackPanel saveVersionSection = aJ();
+            saveVersionSection.Children.Add(new TextBlock {
+                Text = azm.ben.LF(),
+                FontWeight = FontWeights.Bold,
+                FontSize = 12,
+                Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42)),
+                Margin = new Thickness(0, 0, 0, 2)
+            });
+            saveVersionSection.Children.Add(new TextBlock {
+                Text = azm.ben.Lf(),
+                FontSize = 10,
+                Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)),
+                TextWrapping = TextWrapping.Wrap,
+                Margin = new Thickness(0, 0, 0, 8)
+            });
+            Button saveVersionButton = c(azm.ben.LG(), azm.ben.Jr(), azm.ben.Cu());
+            saveVersionButton.FontWeight = FontWeights.Bold;
+            saveVersionButton.Click += y;
+            saveVersionSection.Children.Add(saveVersionButton);
+            contentPanel.Children.Add(A(saveVersionSection));
+
+            StackPanel loadFilesSection = aJ();
+            loadFilesSection.Children.Add(new TextBlock {
+                Text = azm.ben.Lg(),
+                FontWeight = FontWeights.Bold,
+                FontSize = 12,
+                Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42)),
+                Margin = new Thickness(0, 0, 0, 2)
+            });
+            loadFilesSection.Children.Add(new TextBlock {
+                Text = azm.ben.LH(),
+                FontSize = 10,
+                Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)),
+                TextWrapping = TextWrapping.Wrap,
+                Margin = new Thickness(0, 0, 0, 8)
+            });
+            Button loadFilesButton = c(azm.ben.Lh(), azm.ben.LI(), azm.ben.Cu());
+            loadFilesButton.FontWeight = FontWeights.Bold;
+            loadFilesButton.Click += Z;
+            loadFilesSection.Children.Add(loadFilesButton);
+            contentPanel.Children.Add(A(loadFilesSection));
+
+            StackPanel advicesSection = aJ();
+            advicesSection.Children.Add(new TextBlock {
+                Text = azm.ben.Li(),
+                FontWeight = FontWeights.Bold,
+                FontSize = 12,
+                Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42)),
+                Margin = new Thickness(0, 0, 0, 2)
+            });
+            advicesSection.Children.Add(new TextBlock {
+                Text = azm.ben.LJ(),
+                FontSize = 10,
+                Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)),
+                TextWrapping = TextWrapping.Wrap,
+                Margin = new Thickness(0, 0, 0, 8)
+            });
+            Button advicesButton = c(azm.ben.Lj(), azm.ben.FH(), azm.ben.Cu());
+            advicesButton.FontWeight = FontWeights.Bold;
+            advicesButton.Click += z;
+            advicesSection.Children.Add(advicesButton);
+            contentPanel.Children.Add(A(advicesSection));
+
+            scrollViewer.Content = contentPanel;
+            rootGrid.Children.Add(scrollViewer);
+            return rootGrid;
+        }
+
+        private Button b(string label, string intent) {
+            Button button = new Button {
+                Content = label,
+                FontSize = 10,
+                FontWeight = FontWeights.Medium,
+                Padding = new Thickness(4, 5, 4, 5),
+                Background = new SolidColorBrush(Color.FromRgb(248, 250, 252)),
+                BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)),
+                BorderThickness = new Thickness(1),
+                Cursor = System.Windows.Input.Cursors.Hand,
+                ToolTip = intent
+            };
+            button.Click += delegate(object obj, RoutedEventArgs eventArgs) {
+                bqt.Text = intent;
+            };
+            return button;
+        }
+
+        public void MarkSelectedTextRedStrikethrough() {
+            Application wordApp = TaskPaneAddin.WordApp;
+            if (wordApp == null || wordApp.Documents.Count == 0) {
+                return;
+            }
+            try {
+                Selection selection = wordApp.Selection;
+                if (selection == null || string.IsNullOrEmpty(selection.Text) || selection.Text.Trim().Length == 0) {
+                    System.Windows.Forms.MessageBox.Show(azm.ben.LK(), azm.ben.Lk(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
+                    return;
+                }
+                UndoRecord undoRecord = null;
+                try {
+                    undoRecord = wordApp.UndoRecord;
+                    if (undoRecord != null) {
+                        undoRecord.StartCustomRecord(azm.ben.LL());
+                    }
+                }
+                catch {
+                }
+                try {
+                    selection.Font.ColorIndex = WdColorIndex.wdRed;
+                    selection.Font.StrikeThrough = 1;
+                    E(azm.ben.Ll());
+                }
+                finally {
+                    try {
+                        if (undoRecord != null) {
+                            undoRecord.EndCustomRecord();
+                        }
+                    }
+                    catch {
+                    }
+                }
+            }
+            catch (Exception error) {
+                System.Windows.Forms.MessageBox.Show(azm.ben.LM() + error.Message, azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+            }
+        }
+
+        public void StrikeAndSuggestImprovement() {
+            Application wordApp = TaskPaneAddin.WordApp;
+            if (wordApp == null || wordApp.Documents.Count == 0) {
+                return;
+            }
+            try {
+                Selection selection = wordApp.Selection;
+                if (selection == null || string.IsNullOrEmpty(selection.Text) || selection.Text.Trim().Length == 0) {
+                    System.Windows.Forms.MessageBox.Show(azm.ben.Lm(), azm.ben.Lk(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
+                    return;
+                }
+                string suggestion = azm.ben.aK();
+                if (bqt != null && !string.IsNullOrEmpty(bqt.Text.Trim())) {
+                    suggestion = bqt.Text.Trim();
+                    bqt.Text = azm.ben.aK();
+                }
+                else {
+                    suggestion = TaskPaneAddin.Instance.ShowInputTeksDialog(azm.ben.LN(), azm.ben.Ln(), azm.ben.LO(), azm.ben.Lo(), azm.ben.aK());
+                }
+
+                if (string.IsNullOrEmpty(suggestion) || suggestion == azm.ben.V()) {
+                    return;
+                }
+                UndoRecord undoRecord = null;
+                try {
+                    undoRecord = wordApp.UndoRecord;
+                    if (undoRecord != null) {
+                        undoRecord.StartCustomRecord(azm.ben.LP());
+                    }
+                }
+                catch {
+                }
+                try {
+                    selection.Font.ColorIndex = WdColorIndex.wdRed;
+                    selection.Font.StrikeThrough = 1;
+                    Range insertRange = selection.Range;
+                    Range collapseRange = insertRange;
+                    collapseRange.Collapse(WdCollapseDirection.wdCollapseEnd);
+                    insertRange.Text = azm.ben.Lp() + suggestion + azm.ben.LQ();
+                    insertRange.Font.ColorIndex = WdColorIndex.wdGreen;
+                    insertRange.Font.Bold = 1;
+                    insertRange.Font.StrikeThrough = 0;
+                    E(azm.ben.Lq());
+                }
+                finally {
+                    try {
+                        if (undoRecord != null) {
+                            undoRecord.EndCustomRecord();
+                        }
+                    }
+                    catch {
+                    }
+                }
+            }
+            catch (Exception error) {
+                System.Windows.Forms.MessageBox.Show(azm.ben.LR() + error.Message, azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+            }
+        }
+
+        public void ClearStrikethroughAndRestore() {
+            Application wordApp = TaskPaneAddin.WordApp;
+            if (wordApp == null || wordApp.Documents.Count == 0) {
+                return;
+            }
+            try {
+                Selection selection = wordApp.Selection;
+                if (selection == null || string.IsNullOrEmpty(selection.Text) || selection.Text.Trim().Length == 0) {
+                    System.Windows.Forms.MessageBox.Show(azm.ben.Lr(), azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
+                    return;
+                }
+                UndoRecord undoRecord = null;
+                try {
+                    undoRecord = wordApp.UndoRecord;
+                    if (undoRecord != null) {
+                        undoRecord.StartCustomRecord(azm.ben.LS());
+                    }
+                }
+                catch {
+                }
+                try {
+                    selection.Font.ColorIndex = WdColorIndex.wdBlack;
+                    selection.Font.StrikeThrough = 0;
+                    selection.Font.Bold = 0;
+                    E(azm.ben.Ls());
+                }
+                finally {
+                    try {
+                        if (undoRecord != null) {
+                            undoRecord.EndCustomRecord();
+                        }
+                    }
+                    catch {
+                    }
+                }
+            }
+            catch (Exception error) {
+                System.Windows.Forms.MessageBox.Show(azm.ben.LT() + error.Message, azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+            }
+        }
+
+        public void ToggleTrackChanges() {
+            Application wordApp = TaskPaneAddin.WordApp;
+            if (wordApp == null || wordApp.Documents.Count == 0) {
+                return;
+            }
+            try {
+                Document document = wordApp.ActiveDocument;
+                document.TrackRevisions = !document.TrackRevisions;
+                W();
+            }
+            catch (Exception error) {
+                System.Windows.Forms.MessageBox.Show(azm.ben.Lt() + error.Message, azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+            }
+        }
+    }
+}

@@ -1,0 +1,490 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Text;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Threading;
+using Microsoft.Office.Interop.Word;
+
+namespace AsistenSkripsi.TaskPane
+{
+    public partial class SidebarWpfView : UserControl
+    {
+        private Microsoft.Office.Interop.Word.Range P2LObtainCurrentBabRange(out string babTitle, out Microsoft.Office.Interop.Word.Paragraph babHeadingPara)
+        {
+            babTitle = azm.ben.aK();
+            babHeadingPara = null;
+
+            var app = TaskPaneAddin.WordApp;
+            if (app == null || app.Documents.Count == 0) return null;
+            var doc = app.ActiveDocument;
+            if (doc == null) return null;
+
+            Paragraph anchorPara = null;
+            var sel = app.Selection;
+
+            if (bpz == null && sel != null && sel.Type != Microsoft.Office.Interop.Word.WdSelectionType.wdSelectionIP && sel.Range != null)
+            {
+                string selText = (sel.Text ?? azm.ben.aK()).Trim();
+                if (selText.Length >= 25) // Selection is substantial (long text)
+                {
+                    var firstPara = sel.Paragraphs != null && sel.Paragraphs.Count > 0 ? sel.Paragraphs[1] : null;
+                    babHeadingPara = firstPara ?? (doc.Paragraphs.Count > 0 ? doc.Paragraphs[1] : null);
+
+                    string[] lines = selText.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                    string firstLine = lines.Length > 0 ? lines[0].Trim() : azm.ben.aK();
+                    if (firstLine.Length <= 65 && !firstLine.EndsWith(azm.ben.dX()) && !firstLine.Contains(azm.ben.Ks()) && !firstLine.Contains(azm.ben.KT()))
+                    {
+                        babTitle = azm.ben.kd() + P2LCleanBabDisplayName(firstLine);
+                    }
+                    else
+                    {
+                        babTitle = azm.ben.kE(); // fallback label
+                    }
+                    return sel.Range;
+                }
+            }
+
+            if (bpz != null && bpz.GetStart() >= 0)
+            {
+                var head = bpz;
+                try
+                {
+                    var r = doc.Range(head.GetStart(), head.GetStart());
+                    if (r.Paragraphs != null && r.Paragraphs.Count > 0)
+                    {
+                        anchorPara = r.Paragraphs[1];
+                        babTitle = head.GetTitle();
+                    }
+                }
+                catch { }
+
+                // Jika masih gagal, cari berdasarkan judul Bab yang tersimpan
+                if (anchorPara == null && head != null && !string.IsNullOrEmpty(head.GetTitle()))
+                {
+                    string targetTitle = head.GetTitle().Trim();
+                    foreach (Paragraph p in doc.Paragraphs)
+                    {
+                        string t = (p.Range.Text ?? azm.ben.aK()).Trim();
+                        if (string.IsNullOrEmpty(t) || t.Length < 3) continue;
+                        if (P2LIsHeadingText(p, t) || P2LIsMajorHeading(p, t))
+                        {
+                            if (string.Equals(t, targetTitle, StringComparison.OrdinalIgnoreCase) || 
+                                t.IndexOf(targetTitle, StringComparison.OrdinalIgnoreCase) >= 0 ||
+                                targetTitle.IndexOf(t, StringComparison.OrdinalIgnoreCase) >= 0)
+                            {
+                                anchorPara = p;
+                                babTitle = P2LCleanBabDisplayName(t);
+                                break;
+                            }
+                        }
+                    }
+                }
+            }
+
+            // Fallback: Jika masih gagal, naik dari paragraf aktif
+            if (anchorPara == null && sel != null && sel.Paragraphs != null && sel.Paragraphs.Count > 0)
+            {
+                var curr = sel.Paragraphs[1];
+                int safety = 150;
+                while (curr != null && safety-- > 0)
+                {
+                    string t = (curr.Range.Text ?? azm.ben.aK()).Trim();
+                    if (!string.IsNullOrEmpty(t))
+                    {
+                        if (P2LIsHeadingText(curr, t) || P2LIsMajorHeading(curr, t))
+                        {
+                            anchorPara = curr;
+                            babTitle = P2LCleanBabDisplayName(t);
+                            break;
+                        }
+                    }
+                    try { curr = curr.Previous(); } catch { break; }
+                }
+            }
+
+            // Final fallback: Gunakan awal paragraf aktif dan sertakan beberapa paragraf berikutnya
+            if (anchorPara == null && sel != null && sel.Paragraphs != null && sel.Paragraphs.Count > 0)
+            {
+                anchorPara = sel.Paragraphs[1];
+                babHeadingPara = anchorPara;
+                string targetTitle = (anchorPara.Range.Text ?? azm.ben.aK()).Trim();
+                babTitle = !string.IsNullOrEmpty(targetTitle) ? azm.ben.kF() + (targetTitle.Length > 28 ? targetTitle.Substring(0, 25) + azm.ben.Ca() : targetTitle) + azm.ben.kf() : azm.ben.ke();
+
+                int startPos = anchorPara.Range.Start;
+                int endPos = doc.Content.End;
+                try
+                {
+                    var curr = anchorPara;
+                    int safety = 10; // safety limit
+                    while (curr != null && safety-- > 0)
+                    {
+                        endPos = curr.Range.End;
+                        try { curr = curr.Next(); }
+                        catch { break; }
+                    }
+                }
+                catch { }
+                return doc.Range(startPos, endPos);
+            }
+
+            if (anchorPara == null)
+            {
+                return null;
+            }
+
+            babHeadingPara = anchorPara;
+
+            // Cari batas akhir bab
+            int bStart = anchorPara.Range.Start;
+            int bEnd = doc.Content.End;
+            try
+            {
+                var curr = anchorPara;
+                var nextNode = curr.Next(); // skip current one
+                curr = nextNode;
+                int safety = 500;
+                while (curr != null && safety-- > 0)
+                {
+                    string t = (curr.Range.Text ?? azm.ben.aK()).Trim();
+                    if (!string.IsNullOrEmpty(t))
+                    {
+                        if (P2LIsHeadingText(curr, t) || P2LIsMajorHeading(curr, t))
+                        {
+                            bEnd = curr.Range.Start;
+                            break;
+                        }
+                    }
+                    try { curr = curr.Next(); }
+                    catch { break; }
+                }
+            }
+            catch { }
+
+            if (bEnd <= bStart)
+            {
+                bEnd = anchorPara.Range.End;
+            }
+
+            return doc.Range(bStart, bEnd);
+        }
+
+        private void P2LCheckAllChecklist()
+        {
+            System.Collections.Generic.List<string> ckList = new System.Collections.Generic.List<string>();
+            
+            if (bqb != null && bqb.IsChecked == true) ckList.Add(P2LTag(bqb));
+            if (bqc != null && bqc.IsChecked == true) ckList.Add(P2LTag(bqc));
+            if (bqd != null && bqd.IsChecked == true) ckList.Add(P2LTag(bqd));
+
+            if (ckList.Count == 0)
+            {
+                System.Windows.Forms.MessageBox.Show(azm.ben.kG(), azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
+                return;
+            }
+
+            var app = TaskPaneAddin.WordApp;
+            if (app == null || app.Documents.Count == 0) return;
+            var doc = app.ActiveDocument;
+            if (doc == null) return;
+
+            string babTitle;
+            Paragraph babHeadingPara;
+            P2LObtainCurrentBabRange(out babTitle, out babHeadingPara);
+            if (babHeadingPara == null)
+            {
+                System.Windows.Forms.MessageBox.Show(azm.ben.kg(), azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+                return;
+            }
+
+            Microsoft.Office.Interop.Word.UndoRecord undo = null;
+            try
+            {
+                undo = app.UndoRecord;
+                if (undo != null) undo.StartCustomRecord(azm.ben.kH());
+            }
+            catch { }
+
+            try
+            {
+                System.Text.StringBuilder sb = new System.Text.StringBuilder();
+                string customUserText = bqq != null ? bqq.Text.Trim() : azm.ben.aK();
+                if (!string.IsNullOrEmpty(customUserText))
+                {
+                    if (bqm == azm.ben.jN())
+                    {
+                        sb.AppendLine(azm.ben.kh() + customUserText + azm.ben.kI());
+                    }
+                    else if (bqm == azm.ben.jp())
+                    {
+                        sb.AppendLine(azm.ben.ki() + customUserText + azm.ben.ES());
+                    }
+                    else
+                    {
+                        sb.AppendLine(azm.ben.ki() + customUserText + azm.ben.ES());
+                    }
+                }
+                else
+                {
+                    sb.AppendLine(azm.ben.kJ());
+                }
+                foreach (var tag in ckList)
+                {
+                    sb.AppendLine(azm.ben.ix() + tag);
+                }
+
+                Microsoft.Office.Interop.Word.Comments comments = doc.Comments;
+                Microsoft.Office.Interop.Word.Range rangeClaim = babHeadingPara.Range;
+                object textClaim = sb.ToString().Trim();
+                comments.Add(rangeClaim, ref textClaim);
+
+                if (bqj != null)
+                {
+                    bqj.Text = string.Format(azm.ben.kj(), ckList.Count, babTitle);
+                }
+
+                P2LShowResultTab();
+            }
+            catch (System.Exception ex)
+            {
+                if (bqj != null)
+                {
+                    bqj.Text = azm.ben.kK() + ex.Message;
+                }
+            }
+            finally
+            {
+                try { if (undo != null) undo.EndCustomRecord(); } catch { }
+            }
+        }
+
+        private int P2LAddCommentsFromLlmIssues(
+            Microsoft.Office.Interop.Word.Document doc,
+            Microsoft.Office.Interop.Word.Range bab,
+            Microsoft.Office.Interop.Word.Paragraph fallbackPara,
+            string fallbackComment)
+        {
+            if (string.IsNullOrEmpty(fallbackComment)) return 0;
+            var app = TaskPaneAddin.WordApp;
+            Microsoft.Office.Interop.Word.UndoRecord undo = null;
+            try
+            {
+                if (app != null)
+                {
+                    undo = app.UndoRecord;
+                    if (undo != null) undo.StartCustomRecord(azm.ben.kk());
+                }
+            }
+            catch { }
+
+            int cnt = 0;
+            try
+            {
+                string[] arr = fallbackComment.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                string q = azm.ben.aK(), cmt = azm.ben.aK(), c = azm.ben.aK();
+                bool inIssue = false;
+                foreach (var raw in arr)
+                {
+                    string ln = raw.Trim();
+                    string tr = ln.Replace(azm.ben.DS(), azm.ben.aK()).Trim();
+                    if (tr.StartsWith(azm.ben.kL(), StringComparison.OrdinalIgnoreCase))
+                    {
+                        inIssue = false;
+                        if (!string.IsNullOrEmpty(q) && !string.IsNullOrEmpty(cmt))
+                        {
+                            if (P2LAddOneComment(doc, bab, fallbackPara, q, cmt)) cnt++;
+                            q = azm.ben.aK(); cmt = azm.ben.aK();
+                        }
+                        continue;
+                    }
+                    if (tr.StartsWith(azm.ben.kl(), StringComparison.OrdinalIgnoreCase))
+                    {
+                        string v = tr.Substring(8).Trim();
+                        q = v.Trim(new[] { '"', '\'', '[', ']' });
+                        continue;
+                    }
+                    if (tr.StartsWith(azm.ben.Dw(), StringComparison.OrdinalIgnoreCase))
+                    {
+                        string v = tr.Substring(8).Trim();
+                        cmt = v.Trim(new[] { '"', '\'', '[', ']' });
+                        continue;
+                    }
+                    if (tr.StartsWith(azm.ben.kM(), StringComparison.OrdinalIgnoreCase))
+                    {
+                        inIssue = true;
+                        if (!string.IsNullOrEmpty(q) && !string.IsNullOrEmpty(cmt))
+                        {
+                            if (P2LAddOneComment(doc, bab, fallbackPara, q, cmt)) cnt++;
+                            q = azm.ben.aK(); cmt = azm.ben.aK();
+                        }
+                        string note = tr.Substring(17).Trim();
+                        note = note.Trim(new[] { '"', '\'', '[', ']' });
+                        if (!string.IsNullOrEmpty(note)) c = note;
+                        continue;
+                    }
+                    if (inIssue)
+                    {
+                        c = c + (string.IsNullOrEmpty(c) ? azm.ben.aK() : azm.ben.Bl()) + ln;
+                    }
+                    else
+                    {
+                        if (!string.IsNullOrEmpty(cmt)) cmt = cmt + azm.ben.Bk() + tr;
+                    }
+                }
+                if (!string.IsNullOrEmpty(q) && !string.IsNullOrEmpty(cmt) && P2LAddOneComment(doc, bab, fallbackPara, q, cmt)) cnt++;
+                if (!string.IsNullOrEmpty(c))
+                {
+                    try { var cs = doc.Comments; var cr = fallbackPara.Range; object tx = azm.ben.km() + c.Trim(); cs.Add(cr, ref tx); cnt++; }
+                    catch { }
+                }
+                if (cnt == 0 && !string.IsNullOrEmpty(fallbackComment))
+                {
+                    string msg = SimplifyLlmForHuman(fallbackComment);
+                    if (msg.Length > 400) msg = msg.Substring(0, 397) + azm.ben.Ca();
+                    try { var cs = doc.Comments; var cr = fallbackPara.Range; object tx = azm.ben.kN() + msg; cs.Add(cr, ref tx); cnt = 1; } catch { }
+                }
+            }
+            catch { }
+            finally
+            {
+                try { if (undo != null) undo.EndCustomRecord(); } catch { }
+            }
+            return cnt;
+        }
+
+        private bool P2LAddOneComment(Microsoft.Office.Interop.Word.Document doc, Microsoft.Office.Interop.Word.Range bab, Microsoft.Office.Interop.Word.Paragraph para, string q, string comment)
+        {
+            try
+            {
+                if (string.IsNullOrEmpty(q)) return false;
+                string f = q.Trim();
+                if (f.Length > 45) f = f.Substring(0, 42);
+                object missing = System.Reflection.Missing.Value;
+                Range t = bab.Duplicate;
+                t.Find.ClearFormatting();
+                t.Find.Text = f;
+                t.Find.Forward = true;
+                t.Find.Wrap = WdFindWrap.wdFindStop;
+                if (t.Find.Execute(missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing) && t.Start >= bab.Start && t.End <= bab.End)
+                {
+                    var cmRange = t.Sentences.Count > 0 ? t.Sentences[1] : t;
+                    var com = doc.Comments;
+                    object tx = azm.ben.kn() + comment.Trim();
+                    com.Add(cmRange, ref tx);
+                    return true;
+                }
+                var c2 = doc.Comments;
+                object tx2 = azm.ben.kO() + f + azm.ben.ko() + comment.Trim();
+                c2.Add(para.Range, ref tx2);
+                return true;
+            }
+            catch { return false; }
+        }
+
+        // ===========================================================================
+        //  P2L REDAKSI - Revisi langsung naskah (coret + sorot warna)
+        // ===========================================================================
+        private void P2LApplyRedaksi()
+        {
+            var app = TaskPaneAddin.WordApp;
+            if (app == null || app.Documents.Count == 0)
+            {
+                System.Windows.Forms.MessageBox.Show(azm.ben.kP(), azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
+                return;
+            }
+            var doc = app.ActiveDocument;
+            if (doc == null) return;
+
+            string babTitle;
+            Paragraph babHeadingPara;
+            var babRange = P2LObtainCurrentBabRange(out babTitle, out babHeadingPara);
+            if (babRange == null)
+            {
+                System.Windows.Forms.MessageBox.Show(azm.ben.kp(), azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+                return;
+            }
+
+            Microsoft.Office.Interop.Word.UndoRecord undo = null;
+            try
+            {
+                undo = app.UndoRecord;
+                if (undo != null) undo.StartCustomRecord(azm.ben.kQ());
+            }
+            catch { }
+
+            int aplikasi = 0;
+            try
+            {
+                app.ScreenUpdating = false;
+                object missing = System.Reflection.Missing.Value;
+
+                foreach (var kv in bqy)
+                {
+                    string cari = kv.Key;
+                    string pengganti = kv.Value;
+                    if (string.Equals(cari, pengganti, StringComparison.OrdinalIgnoreCase)) continue; // revisi identik
+
+                    Range r = babRange.Duplicate;
+                    r.Find.ClearFormatting();
+                    r.Find.Text = cari;
+                    r.Find.MatchWholeWord = true;
+                    r.Find.MatchCase = false; // Case insensitive search
+                    r.Find.Forward = true;
+                    r.Find.Wrap = WdFindWrap.wdFindStop;
+
+                    while (r.Find.Execute(missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing))
+                    {
+                        if (r.End > babRange.End) break;
+
+                        // Tandai teks lama (coret merah), sisipkan teks baru (hijau tebal)
+                        r.Font.StrikeThrough = 1;
+                        r.Font.Color = WdColor.wdColorRed;
+
+                        Range insertRange = r.Duplicate;
+                        insertRange.Collapse(WdCollapseDirection.wdCollapseEnd);
+                        insertRange.Text = azm.ben.kq() + pengganti + azm.ben.kR();
+                        insertRange.Font.StrikeThrough = 0;
+                        insertRange.Font.Color = WdColor.wdColorSeaGreen;
+                        insertRange.Font.Bold = 1;
+
+                        aplikasi++;
+
+                        r.Start = insertRange.End;
+                        r.End = babRange.End;
+                        if (r.Start >= r.End) break;
+                    }
+                }
+
+                app.ScreenUpdating = true;
+
+                if (bqj != null)
+                {
+                    if (aplikasi > 0)
+                    {
+                        bqj.Text = string.Format(azm.ben.kr(), aplikasi, babTitle);
+                    }
+                    else
+                    {
+                        bqj.Text = string.Format(azm.ben.kS(), babTitle);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                try { app.ScreenUpdating = true; } catch { }
+                if (bqj != null)
+                {
+                    bqj.Text = azm.ben.ks() + ex.Message;
+                }
+            }
+            finally
+            {
+                try { if (undo != null) undo.EndCustomRecord(); } catch { }
+            }
+        }
+    }
+}

@@ -1,0 +1,143 @@
+using System;
+using System.Linq;
+using System.Text;
+using System.Windows;
+using Microsoft.Win32;
+using System.Windows.Forms;
+using System.Windows.Controls;
+using System.Threading.Tasks;
+using System.Collections.Generic;
+using System.IO.Compression;
+using Microsoft.Office.Interop.Word;
+using Task = System.Threading.Tasks.Task;
+
+namespace AsistenSkripsi.TaskPane
+{
+    public partial class SidebarWpfView : System.Windows.Controls.UserControl
+    {
+        private async void RewriteBtn_Click(object sender, RoutedEventArgs args)
+        {
+            var wordApp = TaskPaneAddin.WordApp;
+            if (wordApp == null || wordApp.Documents.Count == 0) { System.Windows.Forms.MessageBox.Show(azm.ben.kP(), azm.ben.ab(), MessageBoxButtons.OK, MessageBoxIcon.Information); return; }
+            var document = wordApp.ActiveDocument; if (document == null) return;
+            string tabName; Paragraph paragraph; Range range = A(out tabName, out paragraph);
+            if (range == null || paragraph == null) { System.Windows.Forms.MessageBox.Show(azm.ben.aoh(), azm.ben.ab(), MessageBoxButtons.OK, MessageBoxIcon.Warning); return; }
+            // Scroll Word window mengarah ke paragraf yang sedang diproses
+            // supaya user bisa lihat progress visual di dokumen sambil menunggu.
+            try { paragraph.Range.Select(); } catch { }
+            string rawText = range.Text ?? azm.ben.aK(); string text = rawText.Trim(); if (text.Length < 35) { System.Windows.Forms.MessageBox.Show(azm.ben.aoI() + tabName + azm.ben.aoi(), azm.ben.ab(), MessageBoxButtons.OK, MessageBoxIcon.Information); return; }
+            string inputText = text.Length > 5000 ? text.Substring(0, 5000) + azm.ben.aoJ() : text;
+            // Tampilkan progress bar pada tampilan tengah (bqi).
+            if (bqi != null) { bqi.Visibility = System.Windows.Visibility.Visible; bqi.IsIndeterminate = true; }
+            if (bqf != null) bqf.IsEnabled = false;
+            if (bqj != null) bqj.Text = azm.ben.aoj() + tabName + azm.ben.aoK();
+            var stopwatch = System.Diagnostics.Stopwatch.StartNew();
+            try
+            {
+                string instruction = bqq != null ? bqq.Text.Trim() : azm.ben.aK();
+                string systemBase = azm.ben.aK(); string styleRules = azm.ben.aK(); string target = azm.ben.aK();
+                if (bqm == azm.ben.jN()) { string targetLabel = !string.IsNullOrEmpty(instruction) ? azm.ben.aoL() + instruction : azm.ben.aok(); target = targetLabel; systemBase = azm.ben.aol(); string rulesHead = azm.ben.aoM(); string rulesBody = string.IsNullOrEmpty(instruction) ? azm.ben.aom() : azm.ben.aoN() + target + azm.ben.aon() + instruction + azm.ben.aoO(); styleRules = rulesHead + rulesBody + azm.ben.aoo(); }
+                else if (bqm == azm.ben.jp()) { string targetLabel = !string.IsNullOrEmpty(instruction) ? instruction : azm.ben.aoP(); target = targetLabel; systemBase = azm.ben.aop(); string rulesHead = azm.ben.aoQ(); string rulesBody = string.IsNullOrEmpty(instruction) ? azm.ben.aoq() : azm.ben.aoR() + instruction + azm.ben.aor() + instruction + azm.ben.aoS() + instruction + azm.ben.aos() + instruction + azm.ben.aoT(); styleRules = rulesHead + rulesBody + azm.ben.aot(); }
+                else { string targetLabel = !string.IsNullOrEmpty(instruction) ? instruction : azm.ben.aoU(); target = targetLabel; systemBase = azm.ben.aou(); string rulesHead = azm.ben.aoV(); string rulesBody = string.IsNullOrEmpty(instruction) ? azm.ben.aov() : azm.ben.aoW() + instruction + azm.ben.aow() + instruction + azm.ben.aoX() + instruction + azm.ben.aox(); styleRules = rulesHead + rulesBody + azm.ben.aoY(); }
+                string systemPrompt = systemBase + azm.ben.aoy(); string userPrompt = azm.ben.aoZ() + tabName + azm.ben.gN() + styleRules + azm.ben.aoz() + target + azm.ben.aPA() + (!string.IsNullOrEmpty(instruction) ? azm.ben.aPa() + instruction : azm.ben.aK()) + azm.ben.aPB() + target + azm.ben.aPb() + target + azm.ben.aPC() + target + azm.ben.aPc() + target + azm.ben.aPD() + inputText;
+                string result = await Task.Run(() => BackendClient.GenerateStyledText(userPrompt, systemPrompt));
+                stopwatch.Stop(); int changeCount = A(document, range, paragraph, result);
+                if (bqj != null) bqj.Text = string.Format(azm.ben.aPd(), stopwatch.Elapsed.TotalSeconds, changeCount, tabName);
+                w();
+            }
+            catch (Exception ex) { stopwatch.Stop(); if (bqj != null) bqj.Text = azm.ben.aPE() + ex.Message; }
+            finally { if (bqi != null) { bqi.Visibility = System.Windows.Visibility.Collapsed; bqi.IsIndeterminate = false; } if (bqf != null) bqf.IsEnabled = true; }
+        }
+        private async void BulkRewriteBtn_Click(object sender, RoutedEventArgs args)
+        {
+            var wordApp = TaskPaneAddin.WordApp;
+            if (wordApp == null || wordApp.Documents.Count == 0) { System.Windows.Forms.MessageBox.Show(azm.ben.kP(), azm.ben.ab(), MessageBoxButtons.OK, MessageBoxIcon.Information); return; }
+            var document = wordApp.ActiveDocument; if (document == null) return;
+            Paragraph heading = null; var selection = wordApp.Selection;
+            if (bpz != null && bpz.B() >= 0) { try { var anchorRange = document.Range(bpz.B(), bpz.B()); if (anchorRange.Paragraphs != null && anchorRange.Paragraphs.Count > 0) { var candidate = anchorRange.Paragraphs[1]; for (int limit = 200; candidate != null && limit-- > 0; ) { string candidateText = (candidate.Range.Text ?? azm.ben.aK()).Trim(); if (a(candidate, candidateText)) { heading = candidate; break; } try { candidate = candidate.Previous(); } catch { break; } } } } catch { } }
+            if (heading == null && selection != null && selection.Paragraphs != null && selection.Paragraphs.Count > 0)
+            {
+                var candidate = selection.Paragraphs[1]; for (int limit = 300; candidate != null && limit-- > 0; )
+                {
+                    string candidateText = (candidate.Range.Text ?? azm.ben.aK()).Trim(); if (!string.IsNullOrEmpty(candidateText) && a(candidate, candidateText)) { heading = candidate; break; }
+                    try { candidate = candidate.Previous(); } catch { break; }
+                }
+            }
+            if (heading == null) { foreach (Paragraph para in document.Paragraphs) { string paraText = (para.Range.Text ?? azm.ben.aK()).Trim(); if (a(para, paraText)) { heading = para; break; } } }
+            if (heading == null) { System.Windows.Forms.MessageBox.Show(azm.ben.aPe(), azm.ben.ab(), MessageBoxButtons.OK, MessageBoxIcon.Warning); return; }
+            string headingTitle = d((heading.Range.Text ?? azm.ben.aK()).Trim()); int headingStart = heading.Range.Start; int sectionEnd = document.Content.End;
+            try
+            {
+                var next = heading.Next(); for (int limit = 1500; next != null && limit-- > 0; ) { string nextText = (next.Range.Text ?? azm.ben.aK()).Trim(); if (a(next, nextText)) { sectionEnd = next.Range.Start; break; } try { next = next.Next(); } catch { break; } }
+            }
+            catch { }
+            var subHeadings = new List<azv>(); try { var next = heading.Next(); for (int limit = 1500; next != null && next.Range.Start < sectionEnd && limit-- > 0; ) { string nextText = (next.Range.Text ?? azm.ben.aK()).Trim(); if (A(next, nextText)) subHeadings.Add(new azv { A = next, brw = d(nextText), brx = next.Range.Start, a = sectionEnd }); try { next = next.Next(); } catch { break; } } }
+            catch { }
+            for (int i = 0; i < subHeadings.Count; i++) { if (i < subHeadings.Count - 1) subHeadings[i].a = subHeadings[i + 1].brx; else subHeadings[i].a = sectionEnd; }
+            if (subHeadings.Count == 0) { System.Windows.Forms.MessageBox.Show(string.Format(azm.ben.aPF(), headingTitle), azm.ben.ab(), MessageBoxButtons.OK, MessageBoxIcon.Information); return; }
+            var overview = new System.Text.StringBuilder(); int shown = Math.Min(subHeadings.Count, 6); for (int i = 0; i < shown; i++) overview.AppendLine(string.Format(azm.ben.aPf(), i + 1, subHeadings[i].brw));
+            if (subHeadings.Count > shown) overview.AppendLine(string.Format(azm.ben.aPG(), subHeadings.Count - shown));
+            string confirmText = string.Format(azm.ben.aPg(), headingTitle, subHeadings.Count, overview.ToString());
+            if (System.Windows.Forms.MessageBox.Show(confirmText, azm.ben.aPH(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes) return;
+            string instruction = bqq != null ? bqq.Text.Trim() : azm.ben.aK(); string systemBase = azm.ben.aK(); string styleRules = azm.ben.aK(); string target = azm.ben.aK();
+            if (bqm == azm.ben.jN()) { string targetLabel = !string.IsNullOrEmpty(instruction) ? azm.ben.aoL() + instruction : azm.ben.aok(); target = targetLabel; systemBase = azm.ben.aol(); string rulesHead = azm.ben.aoM(); string rulesBody = string.IsNullOrEmpty(instruction) ? azm.ben.aom() : azm.ben.aoN() + target + azm.ben.aon() + instruction + azm.ben.aoO(); styleRules = rulesHead + rulesBody + azm.ben.aoo(); }
+            else if (bqm == azm.ben.jp()) { string targetLabel = !string.IsNullOrEmpty(instruction) ? instruction : azm.ben.aoP(); target = targetLabel; systemBase = azm.ben.aop(); string rulesHead = azm.ben.aPh(); string rulesBody = !string.IsNullOrEmpty(instruction) ? azm.ben.aoR() + instruction + azm.ben.aPI() : azm.ben.aoq(); styleRules = rulesHead + rulesBody + azm.ben.aot(); }
+            else { string targetLabel = !string.IsNullOrEmpty(instruction) ? instruction : azm.ben.aoU(); target = targetLabel; systemBase = azm.ben.aou(); string rulesHead = azm.ben.aoV(); string rulesBody = !string.IsNullOrEmpty(instruction) ? azm.ben.aoW() + instruction + azm.ben.aPi() : azm.ben.aov(); styleRules = rulesHead + rulesBody + azm.ben.aoY(); }
+            string systemPrompt = systemBase + azm.ben.aPJ(); var stopwatch = System.Diagnostics.Stopwatch.StartNew(); int changeCount = 0; int doneCount = 0;
+            // Tampilkan progress bar di area prompt (atas chat).
+            // Pada Bulk Rewrite, progress di-tune bertahap per paragraf
+            // (Minimum=0, Maximum=TotalParagraf, Value=jumlah yang sudah diproses)
+            // sehingga user bisa melihat dengan jelas persentase paragraf yang
+            // sudah diproses.
+            if (bqi != null)
+            {
+                bqi.Visibility = System.Windows.Visibility.Visible;
+                bqi.IsIndeterminate = false;
+                bqi.Minimum = 0;
+                bqi.Maximum = subHeadings.Count;
+                bqi.Value = 0;
+            }
+            // Disable kedua tombol utama (Submit Reviewer / Submit Rewrite)
+            // pada tab aktif, agar user tidak bisa menekan tombol apa pun
+            // ketika proses Bulk Rewrite berjalan.
+            if (bqg != null) bqg.IsEnabled = false;
+            if (bqf != null) bqf.IsEnabled = false;
+            try
+            {
+                for (int i = 0; i < subHeadings.Count; i++)
+                {
+                    var sub = subHeadings[i];
+                    if (bqi != null) bqi.Value = i;
+                    if (bqj != null) bqj.Text = string.Format(azm.ben.aPj(), i + 1, subHeadings.Count, sub.brw);
+                    await Task.Delay(25);
+                    try { sub.A.Range.Select(); } catch { }
+                    var subRange = document.Range(sub.brx, sub.a);
+                    string rawText = subRange.Text ?? azm.ben.aK(); string text = rawText.Trim();
+                    if (text.Length < 30) continue;
+                    string inputText = text.Length > 4800 ? text.Substring(0, 4800) + azm.ben.aoJ() : text;
+                    string userPrompt = azm.ben.aPK() + headingTitle + azm.ben.aPk() + sub.brw + azm.ben.gN() + styleRules + azm.ben.aoz() + target + azm.ben.aPA() + (!string.IsNullOrEmpty(instruction) ? azm.ben.aPa() + instruction : azm.ben.aK()) + azm.ben.aPB() + target + azm.ben.aPb() + target + azm.ben.aPC() + target + azm.ben.aPc() + target + azm.ben.aPD() + inputText;
+                    string result = null; Exception error = null;
+                    try { result = await Task.Run(() => BackendClient.GenerateStyledText(userPrompt, systemPrompt)); }
+                    catch (Exception callEx) { error = callEx; }
+                    if (string.IsNullOrEmpty(result) && error != null)
+                    {
+                        await Task.Delay(1500);
+                        try { result = await Task.Run(() => BackendClient.GenerateStyledText(userPrompt, systemPrompt)); }
+                        catch (Exception retryEx) { if (bqj != null) bqj.Text = string.Format(azm.ben.aPL(), sub.brw, retryEx.Message); }
+                    }
+                    if (!string.IsNullOrEmpty(result)) { int changes = A(document, subRange, sub.A, result); changeCount += changes; doneCount++; }
+                }
+                try { object commentText = string.Format(azm.ben.aPl(), headingTitle, doneCount); document.Comments.Add(heading.Range, ref commentText); changeCount++; } catch { }
+                stopwatch.Stop(); if (bqi != null) bqi.Value = subHeadings.Count; if (bqj != null) bqj.Text = string.Format(azm.ben.aPM(), stopwatch.Elapsed.TotalSeconds, doneCount, headingTitle, changeCount);
+                w(); System.Windows.Forms.MessageBox.Show(string.Format(azm.ben.aPm(), headingTitle, doneCount, changeCount), azm.ben.aPN(), MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+            catch (Exception ex) { stopwatch.Stop(); if (bqj != null) bqj.Text = azm.ben.aPn() + ex.Message; System.Windows.Forms.MessageBox.Show(azm.ben.aPn() + ex.Message, azm.ben.ab(), MessageBoxButtons.OK, MessageBoxIcon.Error); }
+            finally
+            {
+                if (bqi != null) { bqi.Visibility = System.Windows.Visibility.Collapsed; bqi.IsIndeterminate = false; }
+                if (bqg != null) bqg.IsEnabled = true;
+                if (bqf != null) bqf.IsEnabled = true;
+            }
+        }
+    }
+}

@@ -1,0 +1,428 @@
+using System;
+using System.Text.RegularExpressions;
+using System.Windows.Controls;
+using System.Windows.Media;
+using Microsoft.Office.Interop.Word;
+using WdExtObj = Microsoft.Office.Interop.Word;
+
+namespace AsistenSkripsi.TaskPane
+{
+    public partial class SidebarWpfView : UserControl
+    {
+        private System.Windows.Controls.CheckBox CreateChk(string text)
+        {
+            var chk = new System.Windows.Controls.CheckBox
+            {
+                Margin = new System.Windows.Thickness(0, 2, 0, 4),
+                VerticalContentAlignment = System.Windows.VerticalAlignment.Top,
+                Cursor = System.Windows.Input.Cursors.Hand
+            };
+            var txt = new System.Windows.Controls.TextBlock
+            {
+                Text = text,
+                FontSize = 10.5,
+                TextWrapping = System.Windows.TextWrapping.Wrap,
+                Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(30, 41, 59)),
+                Margin = new System.Windows.Thickness(4, -1, 0, 0)
+            };
+            chk.Content = txt;
+            return chk;
+        }
+
+        private string GetChkText(System.Windows.Controls.CheckBox chk)
+        {
+            if (chk == null) return BahasaManager.S.Agen_StrEmpty;
+            if (chk.Content is System.Windows.Controls.TextBlock tb) return tb.Text;
+            if (chk.Content is string str) return str;
+            return BahasaManager.S.Agen_StrEmpty;
+        }
+
+        private void SetChkText(System.Windows.Controls.CheckBox chk, string text)
+        {
+            if (chk == null) return;
+            if (chk.Content is System.Windows.Controls.TextBlock tb) tb.Text = text;
+            else chk.Content = text;
+            chk.IsChecked = false;
+        }
+
+        private void UpdateCheckboxesForSelection(string text)
+        {
+            if (string.IsNullOrEmpty(text)) return;
+            string lower = text.ToLowerInvariant();
+            
+            if (lower.Contains(BahasaManager.S.Agen_Hit_Pendahuluan) || lower.Contains(BahasaManager.S.Agen_Hit_Intro))
+            {
+                SetChkText(bqb, BahasaManager.S.Agen_Aksi1_Pendahuluan);
+                SetChkText(bqc, BahasaManager.S.Agen_Aksi2_Pendahuluan);
+                SetChkText(bqd, BahasaManager.S.Agen_Aksi3_Pendahuluan);
+            }
+            else if (lower.Contains(BahasaManager.S.Agen_Hit_Tinjauan) || lower.Contains(BahasaManager.S.Agen_Hit_Tinjauan2) || lower.Contains(BahasaManager.S.Agen_Hit_Kajian) || lower.Contains(BahasaManager.S.Agen_Hit_Kajian2))
+            {
+                SetChkText(bqb, BahasaManager.S.Agen_Aksi1_Tinjauan);
+                SetChkText(bqc, BahasaManager.S.Agen_Aksi2_Tinjauan);
+                SetChkText(bqd, BahasaManager.S.Agen_Aksi3_Tinjauan);
+            }
+            else if (lower.Contains(BahasaManager.S.Agen_Hit_Metodologi) || lower.Contains(BahasaManager.S.Agen_Hit_Metode))
+            {
+                SetChkText(bqb, BahasaManager.S.Agen_Aksi1_Metodologi);
+                SetChkText(bqc, BahasaManager.S.Agen_Aksi2_Metodologi);
+                SetChkText(bqd, BahasaManager.S.Agen_Aksi3_Metodologi);
+            }
+            else if (lower.Contains(BahasaManager.S.Agen_Hit_HasilPembahasan) || lower.Contains(BahasaManager.S.Agen_Hit_Hasil) || lower.Contains(BahasaManager.S.Agen_Hit_Pembahasan) || lower.Contains(BahasaManager.S.Agen_Hit_Data) || lower.Contains(BahasaManager.S.Agen_Hit_Analisis) || lower.Contains(BahasaManager.S.Agen_Hit_Hasil2))
+            {
+                SetChkText(bqb, BahasaManager.S.Agen_Aksi1_Hasil);
+                SetChkText(bqc, BahasaManager.S.Agen_Aksi2_Hasil);
+                SetChkText(bqd, BahasaManager.S.Agen_Aksi3_Hasil);
+            }
+            else if (lower.Contains(BahasaManager.S.Agen_Hit_Kesimpulan) || lower.Contains(BahasaManager.S.Agen_Hit_Saran) || lower.Contains(BahasaManager.S.Agen_Hit_Kesimpulan2) || lower.Contains(BahasaManager.S.Agen_Hit_Kesimpulan3) || lower.Contains(BahasaManager.S.Agen_Hit_Kesimpulan4) || lower.Contains(BahasaManager.S.Agen_Hit_Kesimpulan5))
+            {
+                SetChkText(bqb, BahasaManager.S.Agen_Aksi1_Kesimpulan);
+                SetChkText(bqc, BahasaManager.S.Agen_Aksi2_Kesimpulan);
+                SetChkText(bqd, BahasaManager.S.Agen_Aksi3_Kesimpulan);
+            }
+            else if (lower.Contains(BahasaManager.S.Agen_Hit_Daftar) || lower.Contains(BahasaManager.S.Agen_Hit_Pustaka) || lower.Contains(BahasaManager.S.Agen_Hit_Referensi))
+            {
+                SetChkText(bqb, BahasaManager.S.Agen_Aksi1_Pustaka);
+                SetChkText(bqc, BahasaManager.S.Agen_Aksi2_Pustaka);
+                SetChkText(bqd, BahasaManager.S.Agen_Aksi3_Pustaka);
+            }
+            else if (lower.Contains(BahasaManager.S.Agen_Hit_Lainnya1) || lower.Contains(BahasaManager.S.Agen_Hit_Lainnya2) || lower.Contains(BahasaManager.S.Agen_Hit_Lainnya3))
+            {
+                SetChkText(bqb, BahasaManager.S.Agen_Aksi1_Lainnya);
+                SetChkText(bqc, BahasaManager.S.Agen_Aksi2_Lainnya);
+                SetChkText(bqd, BahasaManager.S.Agen_Aksi3_Lainnya);
+            }
+            else
+            {
+                SetChkText(bqb, BahasaManager.S.Agen_Aksi1_Default);
+                SetChkText(bqc, BahasaManager.S.Agen_Aksi2_Default);
+                SetChkText(bqd, BahasaManager.S.Agen_Aksi3_Default);
+            }
+        }
+
+        private void ToggleOutline()
+        {
+            if (bpx == null) return;
+
+            if (bpx.Visibility == System.Windows.Visibility.Visible)
+            {
+                CollapseOutline();
+            }
+            else
+            {
+                if (bqa.Count <= 1)
+                {
+                    AnalyzeDocumentStructure(false);
+                }
+
+                bpx.Visibility = System.Windows.Visibility.Visible;
+                if (bpw != null) bpw.Text = BahasaManager.S.Agen_OutlineVisible;
+                if (bpu != null) bpu.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(2, 132, 199));
+            }
+        }
+
+        private void CollapseOutline()
+        {
+            if (bpx != null)
+            {
+                bpx.Visibility = System.Windows.Visibility.Collapsed;
+            }
+
+            if (bpw != null) bpw.Text = BahasaManager.S.Agen_OutlineHidden;
+            if (bpu != null)
+            {
+                bpu.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(203, 213, 225));
+                bpu.Background = System.Windows.Media.Brushes.White;
+            }
+        }
+
+        private void AnalyzeDocumentStructure(bool autoOpenOutline = false)
+        {
+            var wordApp = TaskPaneAddin.WordApp;
+            if (wordApp == null || wordApp.Documents.Count == 0) return;
+
+            var activeDoc = wordApp.ActiveDocument;
+            if (activeDoc == null) return;
+
+            bql = true;
+            try
+            {
+                bqa.Clear();
+                if (bpy != null) bpy.Children.Clear();
+
+                // Root node
+                var rootSection = new SectionItem { Title = BahasaManager.S.Agen_RootTitle, ParentTitle = BahasaManager.S.Agen_StrEmpty, Level = -1 };
+                bqa.Add(rootSection);
+                RenderSection(rootSection, true, false);
+
+                foreach (Paragraph para in activeDoc.Paragraphs)
+                {
+                    string text = (para.Range.Text ?? BahasaManager.S.Agen_StrEmpty).Trim();
+                    if (string.IsNullOrEmpty(text)) continue;
+                    if (text.Length > 85) continue;
+                    if (text.EndsWith(BahasaManager.S.Agen_PunctPeriod) || text.Contains(BahasaManager.S.Agen_PunctComma) || text.Contains(BahasaManager.S.Agen_PunctSemicolon))
+                    {
+                        if (!text.StartsWith(BahasaManager.S.Agen_ContextBab, StringComparison.OrdinalIgnoreCase)) continue;
+                    }
+
+                    if (IsMajorHeading(para, text))
+                    {
+                        string title = CleanTitle(text);
+                        var section = new SectionItem { Title = BahasaManager.S.Agen_MajorPrefix + title, ParentTitle = title, Level = (int)para.Range.Start };
+                        bqa.Add(section);
+                        RenderSection(section, false, true);
+                    }
+                    else if (IsMinorHeading(para, text))
+                    {
+                        string title = CleanTitle(text);
+                        var section = new SectionItem { Title = BahasaManager.S.Agen_MinorPrefix + title, ParentTitle = title, Level = (int)para.Range.Start };
+                        bqa.Add(section);
+                        RenderSection(section, false, false);
+                    }
+                }
+
+                if (bpz == null)
+                {
+                    bpz = rootSection;
+                    if (bpv != null) bpv.Text = rootSection.Title;
+                }
+
+                if (bqj != null)
+                {
+                    bqj.Text = string.Format(BahasaManager.S.Agen_SectionCount, (bqa.Count - 1));
+                }
+
+                if (autoOpenOutline)
+                {
+                    if (bpx != null) bpx.Visibility = System.Windows.Visibility.Visible;
+                    if (bpw != null) bpw.Text = BahasaManager.S.Agen_OutlineVisible;
+                    if (bpu != null) bpu.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(2, 132, 199));
+                }
+            }
+            catch (Exception ex)
+            {
+                if (bqj != null) bqj.Text = BahasaManager.S.Agen_StatusErrScan + ex.Message;
+            }
+            finally
+            {
+                bql = false;
+            }
+        }
+
+        private void RenderSection(SectionItem sec, bool isRoot, bool isMajor)
+        {
+            if (bpy == null) return;
+
+            var border = new System.Windows.Controls.Border
+            {
+                Padding = new System.Windows.Thickness(isRoot ? 10 : (isMajor ? 8 : 18), 7, 8, 7),
+                Background = isRoot ? new SolidColorBrush(System.Windows.Media.Color.FromRgb(240, 249, 255)) : System.Windows.Media.Brushes.Transparent,
+                BorderThickness = new System.Windows.Thickness(0, 0, 0, 1),
+                BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(241, 245, 249)),
+                Cursor = System.Windows.Input.Cursors.Hand
+            };
+
+            var txt = new System.Windows.Controls.TextBlock
+            {
+                Text = sec.Title,
+                FontSize = isRoot ? 11 : (isMajor ? 10.5 : 10.5),
+                FontWeight = isRoot || isMajor ? System.Windows.FontWeights.Bold : System.Windows.FontWeights.Normal,
+                Foreground = isRoot ? new SolidColorBrush(System.Windows.Media.Color.FromRgb(2, 132, 199)) : (isMajor ? new SolidColorBrush(System.Windows.Media.Color.FromRgb(15, 23, 42)) : new SolidColorBrush(System.Windows.Media.Color.FromRgb(51, 65, 85))),
+                TextTrimming = System.Windows.TextTrimming.CharacterEllipsis
+            };
+            border.Child = txt;
+
+            border.MouseEnter += (s, e) => { if (!isRoot && bpz != sec) border.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(248, 250, 252)); };
+            border.MouseLeave += (s, e) => { if (!isRoot && bpz != sec) border.Background = System.Windows.Media.Brushes.Transparent; };
+            border.PreviewMouseLeftButtonDown += (s, e) => { SelectSection(sec); };
+
+            bpy.Children.Add(border);
+        }
+
+        private void SelectSection(SectionItem sec)
+        {
+            bpz = sec;
+            if (bpv != null) bpv.Text = sec.Title;
+            CollapseOutline();
+
+            SyncWordSelectionToSection();
+        }
+
+        private void SyncWordSelectionToSection()
+        {
+            if (bql) return;
+            if (bpz == null || bpz.Level < 0)
+            {
+                try
+                {
+                    var wordApp = TaskPaneAddin.WordApp;
+                    if (wordApp != null)
+                    {
+                        SyncWordSelection(wordApp.Selection);
+                    }
+                }
+                catch { }
+                return;
+            }
+
+            var sec = bpz;
+            if (sec == null || string.IsNullOrEmpty(sec.ParentTitle)) return;
+
+            string titleText = sec.ParentTitle;
+            bqk = titleText;
+            if (bpt != null) bpt.Text = BahasaManager.S.Agen_LabelSelectHeading + titleText;
+            UpdateCheckboxesForSelection(titleText);
+
+            // Select it in Word
+            try
+            {
+                string match;
+                Paragraph matchPara;
+                FindHeadingRange(out match, out matchPara);
+                if (matchPara != null)
+                {
+                    matchPara.Range.Select();
+                }
+            }
+            catch { }
+        }
+
+        private void SyncWordSelection(WdExtObj.Selection selection)
+        {
+            if (bpt == null || selection == null) return;
+            if (bpz != null && bpz.Level >= 0) return;
+
+            try
+            {
+                if (selection.Type != WdExtObj.WdSelectionType.wdSelectionIP
+                    && !string.IsNullOrEmpty(selection.Text)
+                    && selection.Text.Trim().Length >= 25)
+                {
+                    string textVal = selection.Text.Trim();
+                    int wordCount = textVal.Split(new[] { ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Length;
+                    var newSelectionText = string.Format(BahasaManager.S.Agen_LabelSelDetected, wordCount);
+                    if (newSelectionText != bqk)
+                    {
+                        bqk = newSelectionText;
+                        bpt.Text = BahasaManager.S.Agen_LabelSelHeading + newSelectionText;
+                        UpdateCheckboxesForSelection(BahasaManager.S.Agen_LabelSelSnippet);
+                    }
+                    return;
+                }
+
+                string currentHeading = FindCurrentHeading(selection);
+                if (string.IsNullOrEmpty(currentHeading)) currentHeading = BahasaManager.S.Agen_LabelSelFullDoc;
+
+                if (currentHeading != bqk)
+                {
+                    bqk = currentHeading;
+                    bpt.Text = BahasaManager.S.Agen_LabelSelSection + currentHeading;
+                    UpdateCheckboxesForSelection(currentHeading);
+                }
+            }
+            catch { }
+        }
+
+        private string FindCurrentHeading(WdExtObj.Selection selection)
+        {
+            if (selection == null || selection.Paragraphs == null || selection.Paragraphs.Count == 0) return BahasaManager.S.Agen_StrEmpty;
+
+            try
+            {
+                var curr = selection.Paragraphs[1];
+                int safety = 10;
+
+                while (curr != null && safety-- > 0)
+                {
+                    string text = (curr.Range.Text ?? BahasaManager.S.Agen_StrEmpty).Trim();
+                    
+                    if (string.IsNullOrEmpty(text) || text.Length > 85 || ((text.EndsWith(BahasaManager.S.Agen_PunctPeriod) || text.Contains(BahasaManager.S.Agen_PunctComma)) && !text.StartsWith(BahasaManager.S.Agen_ContextBab, StringComparison.OrdinalIgnoreCase)))
+                    {
+                        try { var prev = curr; curr = prev.Previous(); } catch { break; }
+                        continue;
+                    }
+
+                    if (IsMinorHeading(curr, text) || IsMajorHeading(curr, text))
+                    {
+                        return CleanTitle(text);
+                    }
+
+                    try { var prev = curr; curr = prev.Previous(); } catch { break; }
+                }
+            }
+            catch { }
+            return BahasaManager.S.Agen_StrEmpty;
+        }
+
+        private bool IsMinorHeading(Paragraph para, string text)
+        {
+            if (string.IsNullOrEmpty(text) || text.Length > 85) return false;
+            if (text.EndsWith(BahasaManager.S.Agen_PunctPeriod) || text.Contains(BahasaManager.S.Agen_PunctComma) || text.Contains(BahasaManager.S.Agen_PunctSemicolon)) return false;
+
+            if (Regex.IsMatch(text, BahasaManager.S.Agen_RegexBabMajor) || Regex.IsMatch(text, BahasaManager.S.Agen_RegexBabNum))
+                return true;
+
+            try
+            {
+                // Word Outline Level
+                if (para.OutlineLevel == WdExtObj.WdOutlineLevel.wdOutlineLevel2) return true;
+
+                // Style name
+                string styleName = BahasaManager.S.Agen_StrEmpty;
+                try 
+                { 
+                    var style = para.Range.Style; 
+                    if (style != null) styleName = (string)style.GetType().InvokeMember(BahasaManager.S.Agen_StyleNameMember, System.Reflection.BindingFlags.GetProperty, null, style, null); 
+                } 
+                catch { }
+
+                if (styleName.IndexOf(BahasaManager.S.Agen_StyleHeading1Eng, StringComparison.OrdinalIgnoreCase) >= 0
+                    || styleName.IndexOf(BahasaManager.S.Agen_StyleHeading1Ind, StringComparison.OrdinalIgnoreCase) >= 0) return true;
+            }
+            catch { }
+
+            return false;
+        }
+
+        private bool IsMajorHeading(Paragraph para, string text)
+        {
+            if (string.IsNullOrEmpty(text) || text.Length > 85) return false;
+            if (text.EndsWith(BahasaManager.S.Agen_PunctPeriod) || text.Contains(BahasaManager.S.Agen_PunctSemicolon)) return false;
+
+            if (Regex.IsMatch(text, BahasaManager.S.Agen_RegexHeading2Num, RegexOptions.IgnoreCase))
+                return true;
+            if (text.IndexOf(BahasaManager.S.Agen_PatSubBab, StringComparison.OrdinalIgnoreCase) >= 0
+                || text.IndexOf(BahasaManager.S.Agen_PatSubsubBab, StringComparison.OrdinalIgnoreCase) >= 0)
+                return true;
+
+            try
+            {
+                if (para.OutlineLevel == WdExtObj.WdOutlineLevel.wdOutlineLevel1) return true;
+
+                string styleName = BahasaManager.S.Agen_StrEmpty;
+                try 
+                { 
+                    var style = para.Range.Style; 
+                    if (style != null) styleName = (string)style.GetType().InvokeMember(BahasaManager.S.Agen_StyleNameMember, System.Reflection.BindingFlags.GetProperty, null, style, null); 
+                } 
+                catch { }
+                if (styleName.IndexOf(BahasaManager.S.Agen_StyleHeading2Eng, StringComparison.OrdinalIgnoreCase) >= 0
+                    || styleName.IndexOf(BahasaManager.S.Agen_StyleHeading2Ind, StringComparison.OrdinalIgnoreCase) >= 0) return true;
+            }
+            catch { }
+
+            return false;
+        }
+
+        private string CleanTitle(string text)
+        {
+            if (string.IsNullOrEmpty(text)) return BahasaManager.S.Agen_StrEmpty;
+            text = text.Replace(BahasaManager.S.Agen_ClenBA, BahasaManager.S.Agen_StrEmpty)
+                       .Replace(BahasaManager.S.Agen_ClenBar, BahasaManager.S.Agen_StrEmpty)
+                       .Replace(BahasaManager.S.Agen_ClenColon, BahasaManager.S.Agen_StrColon)
+                       .Trim();
+            if (text.Length > 75) text = text.Substring(0, 72) + BahasaManager.S.Agen_StrEllipsis;
+            return text;
+        }
+    }
+}

@@ -1,0 +1,414 @@
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Threading;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace AsistenSkripsi.TaskPane
+{
+    public partial class SidebarWpfView : UserControl
+    {
+        private Grid firstTabPanel;
+        private Grid secondTabPanel;
+        private Grid thirdTabPanel;
+        private Grid fourthTabPanel;
+        private Border loginOverlay;
+        private TextBox textBox1;
+        private Border border1;
+        private TextBlock textBlock1;
+        private Border secondTabButton;
+        private Border firstTabButton;
+        private Border thirdTabButton;
+        private Border fourthTabButton;
+        private StackPanel stackPanel1;
+        private ScrollViewer scrollViewer1;
+        private TextBox textBox2;
+        private TextBlock textBlock2;
+        private TextBlock textBlock3;
+        private Border border2;
+        private int intValue1;
+        private Border border3;
+        private Border border4;
+        private Border border5;
+        private StackPanel stackPanel2;
+        private Border menuButton;
+        private Border accountMenu;
+        private Border noticeBanner;
+        private TextBlock textBlock4;
+        private Border border6;
+        private ModernDropdown dropdown1;
+        private ModernDropdown dropdown2;
+        private ModernDropdown dropdown3;
+        private TextBox textBox3;
+        private TextBox textBox4;
+        private ProgressBar progressBar1;
+        private TextBlock textBlock5;
+        private TextBox textBox5;
+        private Border border7;
+        private Border border8;
+        private StackPanel stackPanel3;
+        private StackPanel stackPanel4;
+        private int intValue2;
+        private Border border9;
+        private ModernDropdown dropdown4;
+        private ModernDropdown dropdown5;
+        private TextBox textBox6;
+        private TextBox textBox7;
+        private TextBox textBox8;
+        private TextBox textBox9;
+        private TextBox textBox10;
+        private TextBox textBox11;
+        private ModernDropdown dropdown6;
+        private ModernDropdown dropdown7;
+        private ModernDropdown dropdown8;
+        private ModernDropdown dropdown9;
+        private ProgressBar progressBar2;
+        private TextBlock textBlock6;
+        private StackPanel stackPanel5;
+        private TextBlock textBlock7;
+        private ModernDropdown dropdown10;
+        private Border border10;
+        private Border border11;
+        private Border border12;
+        private ModernDropdown dropdown11;
+        private ModernDropdown dropdown12;
+        private ModernDropdown dropdown13;
+        private CheckBox checkBox1;
+        private CheckBox checkBox2;
+        private Button button1;
+        private Button button2;
+        private TextBlock textBlock8;
+        private TextBlock textBlock9;
+        private TextBlock textBlock10;
+        private Button button3;
+        private ModernDropdown dropdown14;
+        private Border border13;
+        private Border border14;
+        private StackPanel stackPanel6;
+        private TextBlock textBlock11;
+        private TextBox textBox12;
+        private ModernDropdown dropdown15;
+        private ModernDropdown dropdown16;
+        private ProgressBar progressBar3;
+        private TextBlock textBlock12;
+        private TextBox textBox13;
+        private TextBlock textBlock13;
+        private ProgressBar progressBar4;
+        private TextBlock textBlock14;
+        private TextBox textBox14;
+        private TextBlock textBlock15;
+        private ModernDropdown dropdown17;
+        private TextBox textBox15;
+        private TextBox textBox16;
+        private RichTextBox richTextBox1;
+        private Button button4;
+        private TextBlock textBlock16;
+        private Border border15;
+        private StackPanel stackPanel7;
+        private TextBlock textBlock17;
+        private bool flag1;
+        private int intValue3;
+        private string text1;
+        private Dictionary<string, string> map1;
+        private TextBlock textBlock18;
+        private ProgressBar progressBar5;
+        private string text2;
+        private bool flag2;
+        private ModernDropdown dropdown18;
+        private ModernDropdown dropdown19;
+        private Button button5;
+        private ProgressBar progressBar6;
+        private TextBlock textBlock19;
+        private Border border16;
+        private TextBlock textBlock20;
+        private TextBlock textBlock21;
+        private TextBlock textBlock22;
+        private ProgressBar progressBar7;
+        private TextBlock textBlock23;
+        private ProgressBar progressBar8;
+        private TextBlock textBlock24;
+        private ProgressBar progressBar9;
+        private TextBlock textBlock25;
+        private ProgressBar progressBar10;
+        private TextBlock textBlock26;
+        private ProgressBar progressBar11;
+        private TextBlock textBlock27;
+        private TextBlock textBlock28;
+        private Button button6;
+        private int intValue4;
+        private int intValue5;
+        private int intValue6;
+        private int intValue7;
+        private int intValue8;
+        private int intValue9;
+        private string text3;
+        private string text4;
+        private string text5;
+        private string text6;
+        private string text7;
+        private string text8;
+        private Button button7;
+        private ProgressBar progressBar12;
+        private TextBlock textBlock29;
+        private Border border17;
+        private TextBlock textBlock30;
+        private TextBlock textBlock31;
+        private StackPanel stackPanel8;
+        private TextBlock textBlock32;
+        private Button button8;
+        private List<SidebarWpfView.ItemInfo> itemInfos;
+        private string text9;
+        private string text10;
+        private string text11;
+        private TextBlock textBlock33;
+        private Border border18;
+        private TextBlock textBlock34;
+        private TextBlock textBlock35;
+        private Border border19;
+        private StackPanel stackPanel9;
+        private SidebarWpfView.EntryInfo currentEntry;
+        private List<SidebarWpfView.EntryInfo> entries;
+        private CheckBox checkBox3;
+        private CheckBox checkBox4;
+        private CheckBox checkBox5;
+        private Button button9;
+        private Button button10;
+        private Button button11;
+        private Button button12;
+        private ProgressBar progressBar13;
+        private TextBlock textBlock36;
+        private string text12;
+        private bool flag3;
+        private string text13;
+        private Button button13;
+        private Button button14;
+        private Button button15;
+        private TextBox textBox17;
+        private TextBlock textBlock37;
+        private Button button16;
+        private TextBox textBox18;
+        private TextBlock textBlock38;
+        private StackPanel stackPanel10;
+        private DispatcherTimer timer1;
+        private static Word.ApplicationEvents4_WindowSelectionChangeEventHandler selectionChangeHandler;
+        private static int selectedTabIndex;
+
+        public static SidebarWpfView CurrentView { get; private set; }
+
+        private static string ApiUrl
+        {
+            get { return PintasLicenseManager.ActiveApiUrl; }
+        }
+
+        private static string ApiKey
+        {
+            get { return PintasLicenseManager.ActiveApiKey; }
+        }
+
+        private static string ModelName
+        {
+            get { return PintasLicenseManager.ActiveModelName; }
+        }
+
+        private void BuildLayout()
+        {
+            Background = new SolidColorBrush(Color.FromRgb(248, 250, 252));
+            var root = new Grid();
+            root.PreviewMouseLeftButtonDown += RootGrid_PreviewMouseLeftButtonDown;
+            root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(46) });
+            root.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(44) });
+            root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
+            root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(26) });
+
+            var header = new Border
+            {
+                Background = Brushes.White,
+                BorderBrush = new SolidColorBrush(Color.FromRgb(226, 232, 240)),
+                BorderThickness = new Thickness(0, 0, 0, 1),
+                Padding = new Thickness(14, 0, 14, 0)
+            };
+            var headerGrid = new Grid();
+            headerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            headerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+
+            var titlePanel = new StackPanel { Orientation = Orientation.Horizontal, VerticalAlignment = VerticalAlignment.Center };
+            var logo = CreatePintasPaperLogo(28);
+            logo.Margin = new Thickness(0, 0, 8, 0);
+            logo.Cursor = Cursors.Hand;
+            logo.ToolTip = azm.ben.Bx();
+            logo.PreviewMouseLeftButtonDown += Logo_PreviewMouseLeftButtonDown;
+            titlePanel.Children.Add(logo);
+            var title = new TextBlock { Text = azm.ben.ab(), Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42)), FontWeight = FontWeights.Bold, FontSize = 14, VerticalAlignment = VerticalAlignment.Center };
+            titlePanel.Children.Add(title);
+            var subtitle = new TextBlock { Text = azm.ben.BY(), Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), FontSize = 11, Margin = new Thickness(6, 2, 0, 0), VerticalAlignment = VerticalAlignment.Center };
+            titlePanel.Children.Add(subtitle);
+            Grid.SetColumn(titlePanel, 0);
+            headerGrid.Children.Add(titlePanel);
+
+            menuButton = new Border
+            {
+                Width = 38,
+                Height = 30,
+                CornerRadius = new CornerRadius(15),
+                Background = Brushes.White,
+                BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)),
+                BorderThickness = new Thickness(1),
+                Cursor = Cursors.Hand,
+                ToolTip = azm.ben.By()
+            };
+            var menuButtonContent = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Center, VerticalAlignment = VerticalAlignment.Center };
+            var menuIcon = new TextBlock { Text = azm.ben.BZ(), FontSize = 12, Foreground = new SolidColorBrush(Color.FromRgb(30, 41, 59)), VerticalAlignment = VerticalAlignment.Center };
+            var menuArrow = new TextBlock { Text = azm.ben.Bz(), FontSize = 8, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), Margin = new Thickness(2, 0, 0, 0), VerticalAlignment = VerticalAlignment.Center };
+            menuButtonContent.Children.Add(menuIcon);
+            menuButtonContent.Children.Add(menuArrow);
+            menuButton.Child = menuButtonContent;
+            menuButton.MouseEnter += MenuButton_MouseEnter;
+            menuButton.MouseLeave += MenuButton_MouseLeave;
+            menuButton.PreviewMouseLeftButtonDown += MenuButton_PreviewMouseLeftButtonDown;
+            Grid.SetColumn(menuButton, 1);
+            headerGrid.Children.Add(menuButton);
+            header.Child = headerGrid;
+            Grid.SetRow(header, 0);
+            root.Children.Add(header);
+
+            noticeBanner = CreateNoticeBanner();
+            Grid.SetRow(noticeBanner, 1);
+            root.Children.Add(noticeBanner);
+
+            var tabBar = new StackPanel
+            {
+                Orientation = Orientation.Horizontal,
+                Background = new SolidColorBrush(Color.FromRgb(248, 250, 252)),
+                Margin = new Thickness(12, 7, 12, 7)
+            };
+            firstTabButton = CreateTabButton(azm.ben.bA(), true, OnFirstTabSelected, azm.ben.ba());
+            tabBar.Children.Add(firstTabButton);
+            secondTabButton = CreateTabButton(azm.ben.bB(), false, OnSecondTabSelected, azm.ben.bb());
+            tabBar.Children.Add(secondTabButton);
+            thirdTabButton = CreateTabButton(azm.ben.bC(), false, OnThirdTabSelected, azm.ben.bc());
+            tabBar.Children.Add(thirdTabButton);
+            fourthTabButton = CreateTabButton(azm.ben.bD(), false, OnFourthTabSelected, azm.ben.bd());
+            tabBar.Children.Add(fourthTabButton);
+            Grid.SetRow(tabBar, 2);
+            root.Children.Add(tabBar);
+
+            var tabHost = new Grid();
+            firstTabPanel = CreateFirstTabContent();
+            secondTabPanel = CreateSecondTabContent();
+            thirdTabPanel = CreateThirdTabContent();
+            fourthTabPanel = CreateFourthTabContent();
+            tabHost.Children.Add(firstTabPanel);
+            tabHost.Children.Add(secondTabPanel);
+            tabHost.Children.Add(thirdTabPanel);
+            tabHost.Children.Add(fourthTabPanel);
+            Grid.SetRow(tabHost, 3);
+            root.Children.Add(tabHost);
+            SwitchTab(selectedTabIndex);
+
+            var footer = new Border
+            {
+                Background = new SolidColorBrush(Color.FromRgb(248, 250, 252)),
+                BorderBrush = new SolidColorBrush(Color.FromRgb(226, 232, 240)),
+                BorderThickness = new Thickness(0, 1, 0, 0),
+                Padding = new Thickness(14, 0, 14, 0)
+            };
+            var footerGrid = new Grid();
+            footerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            footerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+            var footerStatus = new TextBlock { Text = azm.ben.bE(), Foreground = new SolidColorBrush(Color.FromRgb(22, 101, 52)), FontSize = 9.5, FontWeight = FontWeights.Medium, VerticalAlignment = VerticalAlignment.Center };
+            Grid.SetColumn(footerStatus, 0);
+            footerGrid.Children.Add(footerStatus);
+            var footerInfo = new TextBlock { Text = azm.ben.be(), Foreground = new SolidColorBrush(Color.FromRgb(148, 163, 184)), FontSize = 9.5, VerticalAlignment = VerticalAlignment.Center };
+            Grid.SetColumn(footerInfo, 1);
+            footerGrid.Children.Add(footerInfo);
+            footer.Child = footerGrid;
+            Grid.SetRow(footer, 4);
+            root.Children.Add(footer);
+
+            accountMenu = BuildAccountMenu();
+            Grid.SetRowSpan(accountMenu, 5);
+            root.Children.Add(accountMenu);
+
+            loginOverlay = CreateLoginOverlay();
+            Grid.SetRow(loginOverlay, 1);
+            Grid.SetRowSpan(loginOverlay, 4);
+            Panel.SetZIndex(loginOverlay, 9998);
+            root.Children.Add(loginOverlay);
+            if (PintasLicenseManager.IsLoggedInAndActive)
+            {
+                loginOverlay.Visibility = Visibility.Collapsed;
+            }
+            else
+            {
+                loginOverlay.Visibility = Visibility.Visible;
+            }
+
+            Content = root;
+        }
+
+        private Border BuildAccountMenu()
+        {
+            Border menu;
+            StackPanel items, header;
+            FrameworkElement logo;
+            StackPanel accountInfo;
+            PintasLicenseInfo license;
+            string displayName, status;
+            Border container = new Border
+            {
+                Width = 230,
+                Background = Brushes.White,
+                BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)),
+                BorderThickness = new Thickness(1),
+                CornerRadius = new CornerRadius(8),
+                Padding = new Thickness(4),
+                VerticalAlignment = VerticalAlignment.Top,
+                HorizontalAlignment = HorizontalAlignment.Right,
+                Margin = new Thickness(0, 44, 12, 0),
+                Visibility = Visibility.Collapsed
+            };
+            menu = container;
+            Panel.SetZIndex(menu, 9999);
+            items = new StackPanel();
+            header = new StackPanel { Orientation = Orientation.Horizontal, Margin = new Thickness(10, 8, 10, 8) };
+            logo = CreatePintasPaperLogo(24);
+            logo.Margin = new Thickness(0, 0, 8, 0);
+            header.Children.Add(logo);
+            accountInfo = new StackPanel { VerticalAlignment = VerticalAlignment.Center };
+            license = PintasLicenseManager.Current;
+            displayName = license != null && license.IsActive && !string.IsNullOrEmpty(license.CustomerName) ? license.CustomerName : azm.ben.bF();
+            status = license != null && license.IsActive ? azm.ben.bG() + (license.Tier ?? azm.ben.bg()) : azm.ben.bf();
+            accountInfo.Children.Add(new TextBlock { Text = displayName, FontWeight = FontWeights.Bold, FontSize = 11, Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42)) });
+            accountInfo.Children.Add(new TextBlock { Text = status, FontSize = 9, Foreground = new SolidColorBrush(license != null && license.IsActive ? Color.FromRgb(22, 101, 52) : Color.FromRgb(220, 38, 38)) });
+            header.Children.Add(accountInfo);
+            items.Children.Add(header);
+            items.Children.Add(CreateMenuSeparator());
+
+            items.Children.Add(CreateMenuItem(azm.ben.bH(), azm.ben.bh(), AccountMenuAction1));
+            items.Children.Add(CreateMenuItem(azm.ben.bI(), azm.ben.bi(), AccountMenuAction2));
+            items.Children.Add(CreateMenuItem(azm.ben.bJ(), azm.ben.bj(), AccountMenuAction3));
+            items.Children.Add(CreateMenuItem(azm.ben.bK(), azm.ben.bk(), AccountMenuAction4));
+            items.Children.Add(CreateMenuItem(azm.ben.bL(), azm.ben.bl(), AccountMenuAction5));
+            items.Children.Add(CreateMenuItem(azm.ben.bM(), azm.ben.bm(), AccountMenuAction6));
+            items.Children.Add(CreateMenuItem(azm.ben.bN(), azm.ben.bn(), AccountMenuAction7));
+            items.Children.Add(CreateMenuItem(azm.ben.bO(), azm.ben.bo(), AccountMenuAction8));
+            items.Children.Add(CreateMenuItem(azm.ben.bP(), azm.ben.bp(), AccountMenuAction9));
+            items.Children.Add(CreateMenuItem(azm.ben.bQ(), azm.ben.bq(), AccountMenuAction10));
+            items.Children.Add(CreateMenuSeparator());
+            items.Children.Add(CreateMenuItem(azm.ben.bR(), azm.ben.br(), AccountMenuAction11));
+            items.Children.Add(CreateMenuItem(azm.ben.bR(), azm.ben.bS(), AccountMenuAction12));
+            items.Children.Add(CreateMenuItem(azm.ben.bs(), azm.ben.bT(), AccountMenuAction13));
+
+            if (PintasLicenseManager.IsLoggedInAndActive)
+            {
+                items.Children.Add(CreateMenuItem(azm.ben.bt(), azm.ben.bU(), AccountMenuAction14));
+            }
+            items.Children.Add(CreateMenuItem(azm.ben.bu(), azm.ben.bV(), AccountMenuAction15));
+            menu.Child = items;
+            return menu;
+        }
+    }
+}

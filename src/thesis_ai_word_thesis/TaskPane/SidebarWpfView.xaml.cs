@@ -1,0 +1,265 @@
+using System;
+using System.Text.RegularExpressions;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Threading;
+
+namespace AsistenSkripsi.TaskPane
+{
+    public partial class SidebarWpfView : UserControl
+    {
+        // ================================================================
+        // TAB CHAT EDU UI: RUANG CERDAS ALUR SKRIPSI
+        // ================================================================
+        private Border CreateChatTabUI()
+        {
+            bky = new Border { Visibility = Visibility.Visible };
+            var panel = new StackPanel();
+            panel.Children.Add(new TextBlock { Text = "✨ Ruang Cerdas Alur Skripsi", FontWeight = FontWeights.Bold, FontSize = 12, Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42)), Margin = new Thickness(0, 0, 0, 2) });
+            panel.Children.Add(new TextBlock { Text = "Gunakan Mode Asisten untuk melakukan tindakan langsung (Outline/Proposal) di dokumen, atau Mode Tanya untuk pertanyaan bebas.", FontSize = 10, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), TextWrapping = TextWrapping.Wrap, Margin = new Thickness(0, 0, 0, 8) });
+
+            // TAB SWITCHER
+            var switcherGrid = new Grid { Margin = new Thickness(0, 0, 0, 8) };
+            switcherGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            switcherGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(6) });
+            switcherGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+
+            blh = new Border { CornerRadius = new CornerRadius(6), Padding = new Thickness(0, 6, 0, 6), Background = new SolidColorBrush(Color.FromRgb(238, 242, 255)), BorderBrush = new SolidColorBrush(Color.FromRgb(99, 102, 241)), BorderThickness = new Thickness(1.5), Cursor = System.Windows.Input.Cursors.Hand };
+            var btnTabAsistenMenuTxt = new TextBlock { Text = "🛠️ Asisten Menu", FontSize = 10.5, FontWeight = FontWeights.SemiBold, Foreground = new SolidColorBrush(Color.FromRgb(67, 56, 202)), HorizontalAlignment = System.Windows.HorizontalAlignment.Center };
+            blh.Child = btnTabAsistenMenuTxt;
+            blh.MouseDown += delegate { SwitchChatTab(false); };
+            Grid.SetColumn(blh, 0);
+            switcherGrid.Children.Add(blh);
+
+            bli = new Border { CornerRadius = new CornerRadius(6), Padding = new Thickness(0, 6, 0, 6), Background = new SolidColorBrush(Color.FromRgb(248, 250, 252)), BorderBrush = new SolidColorBrush(Color.FromRgb(226, 232, 240)), BorderThickness = new Thickness(1), Cursor = System.Windows.Input.Cursors.Hand };
+            var btnTabTanyaAITxt = new TextBlock { Text = "💬 Tanya AI", FontSize = 10.5, FontWeight = FontWeights.Medium, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), HorizontalAlignment = System.Windows.HorizontalAlignment.Center };
+            bli.Child = btnTabTanyaAITxt;
+            bli.MouseDown += delegate { SwitchChatTab(true); };
+            Grid.SetColumn(bli, 2);
+            switcherGrid.Children.Add(bli);
+            panel.Children.Add(switcherGrid);
+
+            // MENU ASISTEN
+            blj = new StackPanel { Visibility = Visibility.Visible };
+            var row1 = new Grid { Margin = new Thickness(0, 0, 0, 6) };
+            row1.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1.1, GridUnitType.Star) });
+            row1.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(6) });
+            row1.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.9, GridUnitType.Star) });
+            var lv = new StackPanel(); lv.Children.Add(new TextBlock { Text = "Kategori Materi Buku:", FontSize = 9.5, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), Margin = new Thickness(0, 0, 0, 2) });
+            bkz = new ModernDropdown(); bkz.Items.Add("📝 Skripsi / Penelitian"); bkz.Items.Add("📘 Metodologi Penelitian"); bkz.Items.Add("📑 Penulisan KTI / Karya Ilmiah"); bkz.Items.Add("⚖️ Hukum & Legal Systems"); bkz.Items.Add("🩺 Kesehatan & Medis"); bkz.Items.Add("📈 Ekonomi & Bisnis"); bkz.Items.Add("🤖 Teknologi & Informatika"); bkz.Items.Add("🧠 Psikologi & SDM"); bkz.Items.Add("🌐 Buku Umum / Umum"); bkz.SelectedIndex = 0;
+            lv.Children.Add(bkz); Grid.SetColumn(lv, 0); row1.Children.Add(lv);
+            var rv = new StackPanel(); rv.Children.Add(new TextBlock { Text = "Gaya Bahasa:", FontSize = 9.5, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), Margin = new Thickness(0, 0, 0, 2) });
+            blb = new ModernDropdown(); blb.Items.Add("🧑 Santai/Bimbingan"); blb.Items.Add("🎓 Formal"); blb.Items.Add("🔬 Teknis/Ilmiah"); blb.Items.Add("🤝 Sopan/Halus"); blb.SelectedIndex = 0;
+            rv.Children.Add(blb); Grid.SetColumn(rv, 2); row1.Children.Add(rv);
+            blj.Children.Add(row1);
+
+            var rowS = new Grid { Margin = new Thickness(0, 0, 0, 6) };
+            rowS.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            var sv = new StackPanel(); sv.Children.Add(new TextBlock { Text = "Panjang Analisa:", FontSize = 9.5, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), Margin = new Thickness(0, 0, 0, 2) });
+            bla = new ModernDropdown(); bla.Items.Add("✍️ Sedang (2-3 Alinea)"); bla.Items.Add("✂️ Ringkas (1 Alinea)"); bla.Items.Add("📚 Panjang (4-5 Alinea)"); bla.Items.Add("📜 Sangat Panjang"); bla.Items.Add("📐 Paragraf"); bla.SelectedIndex = 0;
+            sv.Children.Add(bla); rowS.Children.Add(sv);
+            blj.Children.Add(rowS);
+
+            blj.Children.Add(new TextBlock { Text = "Topik Skripsi / Judul Utama:", FontSize = 9.5, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), Margin = new Thickness(0, 0, 0, 2) });
+            blc = new TextBox { Height = 28, Padding = new Thickness(6, 4, 6, 4), FontSize = 10.5, BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)), Background = Brushes.White, Margin = new Thickness(0, 0, 0, 6) };
+            blj.Children.Add(blc);
+
+            Button btn1 = CreateButtonSmall("🛠️ TULIS OUTLINE", AccentBrush, AccentDarkBrush); btn1.FontWeight = FontWeights.Bold; btn1.Height = 32; btn1.Click += BtnChatWriteOutline_Click; blj.Children.Add(btn1);
+            panel.Children.Add(blj);
+
+            // MENU TANYA AI
+            blk = new StackPanel { Visibility = Visibility.Collapsed };
+            var row2 = new Grid { Margin = new Thickness(0, 0, 0, 2) };
+            row2.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) }); row2.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+            var lblExtractNote = new TextBlock { Text = "Ekstrak Instruksi / Catatan Khusus:", FontSize = 9.5, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)) };
+            Grid.SetColumn(lblExtractNote, 0); row2.Children.Add(lblExtractNote);
+            var lblExtractDoc = new TextBlock { Text = "⚡ Ekstrak Dokumen", FontSize = 9.5, Foreground = new SolidColorBrush(Color.FromRgb(2, 132, 199)), Cursor = System.Windows.Input.Cursors.Hand, FontWeight = FontWeights.SemiBold };
+            lblExtractDoc.MouseDown += LblChatExtractDocument_MouseDown;
+            Grid.SetColumn(lblExtractDoc, 1); row2.Children.Add(lblExtractDoc);
+            blk.Children.Add(row2);
+
+            bld = new TextBox { Height = 44, TextWrapping = TextWrapping.Wrap, AcceptsReturn = true, Padding = new Thickness(6), FontSize = 11, BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)), Background = Brushes.White, Margin = new Thickness(0, 0, 0, 6) };
+            blk.Children.Add(bld);
+            Button btnSend = CreateButtonSmall("KIRIM", SecondaryBrush, BorderBrush); btnSend.FontWeight = FontWeights.Bold; btnSend.Height = 32; btnSend.Click += BtnBkWriteOutline_Click; blk.Children.Add(btnSend);
+            panel.Children.Add(blk);
+
+            ble = new ProgressBar { Height = 3, Margin = new Thickness(0, 6, 0, 2), Visibility = Visibility.Collapsed }; panel.Children.Add(ble);
+            blf = new TextBlock { Text = "Anda bisa menanyakan keraguan atau meminta analisis naturopati/medis/hukum di sini secara bebas.", FontSize = 10, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), Margin = new Thickness(0, 2, 0, 4), TextWrapping = TextWrapping.Wrap }; panel.Children.Add(blf);
+
+            blg = new TextBox { Height = 150, TextWrapping = TextWrapping.Wrap, AcceptsReturn = true, VerticalScrollBarVisibility = ScrollBarVisibility.Auto, Padding = new Thickness(8), FontSize = 11, BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)), Background = Brushes.White, Margin = new Thickness(0, 2, 0, 6) };
+            panel.Children.Add(blg);
+
+            var row3 = new Grid { Margin = new Thickness(0, 0, 0, 4) };
+            row3.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) }); row3.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(6) }); row3.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            Button btn2 = CreateButtonSmall("✍️ EKSTRAK TEKS", SecondaryBrush, BorderBrush); btn2.FontWeight = FontWeights.SemiBold; btn2.Height = 30; btn2.ToolTip = "Hapus bahasa gaul/typo secara lokal tanpa internet."; btn2.Click += BtnBkWriteProposal_Click; Grid.SetColumn(btn2, 0); row3.Children.Add(btn2);
+            Button btn3 = CreateButtonSmall("🌐 TERJEMAH ID", AccentBrush, AccentDarkBrush); btn3.FontWeight = FontWeights.SemiBold; btn3.Height = 30; btn3.ToolTip = "Otomatis menerjemahkan bahasa gaul/inggris ke bahasa formal KBBI Bahasa Indonesia."; btn3.Click += BtnChatInsertToDoc_Click; Grid.SetColumn(btn3, 2); row3.Children.Add(btn3);
+            panel.Children.Add(row3);
+
+            var rowPrompts = new Grid { Margin = new Thickness(0, 0, 0, 2) };
+            rowPrompts.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1.1, GridUnitType.Star) });
+            rowPrompts.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(6) });
+            rowPrompts.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.9, GridUnitType.Star) });
+            Button btn4 = CreateButtonSmall("🔗 5 JUDUL IDE", PrimaryLightBrush, PrimaryDarkBrush); btn4.FontWeight = FontWeights.SemiBold; btn4.Height = 28; btn4.Click += BtnChatExtractAll_Click; Grid.SetColumn(btn4, 0); rowPrompts.Children.Add(btn4);
+            Button btn5 = CreateButtonSmall("🧹 HAPUS KHUSUS AI", DangerBrush, DangerDarkBrush); btn5.Height = 28; btn5.Click += BtnChatClearAllSpecial_Click; Grid.SetColumn(btn5, 2); rowPrompts.Children.Add(btn5);
+            panel.Children.Add(rowPrompts);
+
+            bky.Child = panel; return bky;
+        }
+
+        private void SwitchChatTab(bool isTanyaAI)
+        {
+            _isTanyaAI = isTanyaAI;
+            if (isTanyaAI)
+            {
+                blj.Visibility = Visibility.Collapsed;
+                blk.Visibility = Visibility.Visible;
+                blf.Text = "Anda bisa menanyakan keraguan atau meminta analisis naturopati/medis/hukum di sini secara bebas.";
+                blh.Background = SurfaceBrush; blh.BorderBrush = BorderBrush; blh.BorderThickness = new Thickness(1); ((TextBlock)blh.Child).FontWeight = FontWeights.Medium; ((TextBlock)blh.Child).Foreground = SecondaryBrush;
+                bli.Background = PrimaryBrush; bli.BorderBrush = PrimaryLightBrush; bli.BorderThickness = new Thickness(1.5); ((TextBlock)bli.Child).FontWeight = FontWeights.Bold; ((TextBlock)bli.Child).Foreground = IndigoTextBrush;
+            }
+            else
+            {
+                blj.Visibility = Visibility.Visible;
+                blk.Visibility = Visibility.Collapsed;
+                blf.Text = "Gunakan tombol " + "\u201C" + "Ambil Judul & Topik Aktif dari Dokumen" + "\u201D" + " agar AI otomatis menulis Outline/Proposal untuk seluruh topik skripsi Anda.";
+                blh.Background = PrimaryBrush; blh.BorderBrush = IndigoBorderBrush; blh.BorderThickness = new Thickness(1.5); ((TextBlock)blh.Child).FontWeight = FontWeights.Bold; ((TextBlock)blh.Child).Foreground = PrimaryDarkBrush;
+                bli.Background = SurfaceBrush; bli.BorderBrush = BorderBrush; bli.BorderThickness = new Thickness(1); ((TextBlock)bli.Child).FontWeight = FontWeights.Medium; ((TextBlock)bli.Child).Foreground = SecondaryBrush;
+            }
+        }
+
+        private string GetSelectedChatTextOrWord()
+        {
+            if (blg != null && !string.IsNullOrWhiteSpace(blg.Text))
+            {
+                string prn = blg.SelectedText;
+                if (!string.IsNullOrWhiteSpace(prn) && prn.Trim().Length > 5)
+                {
+                    return prn.Trim().Trim('"', '\u201C', '\u201D', '‘', '’', '\'');
+                }
+                string raw = blg.Text;
+                var m1 = System.Text.RegularExpressions.Regex.Match(raw, @"1\.\s*JUDUL\s*SKRIPSI\s*:\s*(.+)", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                if (m1.Success && !string.IsNullOrWhiteSpace(m1.Groups[1].Value)) return m1.Groups[1].Value.Trim();
+
+                var m2 = System.Text.RegularExpressions.Regex.Match(raw, @"JUDUL\s*SKRIPSI\s*:\s*(.+)", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                if (m2.Success && !string.IsNullOrWhiteSpace(m2.Groups[1].Value)) return m2.Groups[1].Value.Trim().Trim('"', '\u201C', '\u201D');
+
+                var lines = raw.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                foreach (var line in lines)
+                {
+                    string t = line.Trim();
+                    if (t.Length > 15 && !t.StartsWith("PERSONA") && !t.StartsWith("TUGAS:") && !t.StartsWith("SYARAT") && !t.StartsWith("CONTOH"))
+                    {
+                        string k = System.Text.RegularExpressions.Regex.Replace(t, @"^\d+^^[\.\)]\s*", "");
+                        return k.Trim().Trim('"', '\u201C', '\u201D');
+                    }
+                }
+            }
+            return "";
+        }
+
+        private void BtnBkWriteOutline_Click(object sender, RoutedEventArgs e)
+        {
+            string topic = GetSelectedChatTextOrWord();
+            if (string.IsNullOrEmpty(topic)) { System.Windows.Forms.MessageBox.Show("\u26A0\uFE0F Teks topik atau area kerangka topik masih kosong.", "Asisten Chat", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk); return; }
+            if (bmx != null) bmx.Text = topic;
+            SwitchToOutlineGenerator();
+        }
+
+        private void BtnBkWriteProposal_Click(object sender, RoutedEventArgs e)
+        {
+            string topic = GetSelectedChatTextOrWord();
+            if (string.IsNullOrEmpty(topic)) { System.Windows.Forms.MessageBox.Show("\u26A0\uFE0F Teks topik atau area kerangka topik masih kosong.", "Asisten Chat", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk); return; }
+            if (blp != null) blp.Text = topic;
+            SwitchToProposalGenerator();
+        }
+
+        private void BtnChatInsertToDoc_Click(object sender, RoutedEventArgs e)
+        {
+            string topic = GetSelectedChatTextOrWord();
+            if (string.IsNullOrEmpty(topic)) { System.Windows.Forms.MessageBox.Show("\u26A0\uFE0F Teks topik atau area kerangka topik masih kosong.", "Asisten Chat", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk); return; }
+            var app = AsistenSkripsi.TaskPane.TaskPaneAddin.WordApp;
+            if (app == null || app.Documents.Count == 0) { System.Windows.Forms.MessageBox.Show("\u26A0\uFE0F Silakan buka dokumen Word terlebih dahulu.", "Asisten Chat", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation); return; }
+            try { app.Selection.TypeText(topic); blf.Text = "\u2705 Outline BAB I berhasil disisipkan."; }
+            catch (Exception ex) { System.Windows.Forms.MessageBox.Show("Gagal menyisipkan teks: " + ex.Message, "Asisten Chat", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand); }
+        }
+
+        private void BtnChatExtractAll_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Microsoft.Office.Interop.Word.Application app = AsistenSkripsi.TaskPane.TaskPaneAddin.WordApp;
+                if (app == null || app.Documents.Count == 0) return;
+                Microsoft.Office.Interop.Word.Selection sel = app.Selection;
+                if (sel != null && !string.IsNullOrWhiteSpace(sel.Text) && sel.Text.Trim().Length > 3)
+                {
+                    if (bld != null)
+                    {
+                        bld.Text = sel.Text.Trim();
+                        if (blf != null) blf.Text = "\uD83D\uDD0D Topik terdeteksi dari teks yang Anda blok.";
+                    }
+                    return;
+                }
+                Microsoft.Office.Interop.Word.Document doc = app.ActiveDocument;
+                if (doc != null && doc.Paragraphs.Count > 0)
+                {
+                    for (int i = 1; i <= Math.Min(doc.Paragraphs.Count, 15); i++)
+                    {
+                        string paraTxt = doc.Paragraphs[i].Range.Text.Trim();
+                        if (paraTxt.Length > 15 && !paraTxt.StartsWith(AsistenSkripsi.TaskPane.Lokalisasi.chatTanyaSkripsiBab, StringComparison.OrdinalIgnoreCase))
+                        {
+                            if (bld != null)
+                            {
+                                bld.Text = paraTxt;
+                                if (blf != null) blf.Text = "\uD83D\uDD0D Topik dan judul diambil otomatis dari dokumen aktif.";
+                            }
+                            return;
+                        }
+                    }
+                }
+            }
+            catch { }
+        }
+
+        public void SendChatCommandFromOutside(string prompt)
+        {
+            SwitchTab(3); AddChatBubble(prompt); ScrollChatToBottom();
+            this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new Action(async () => { try { await SendInBackground(prompt); } catch { } }));
+        }
+
+        private void BtnSendChat_Click(object sender, RoutedEventArgs e)
+        {
+            if (bkj == null) return;
+            string txt = (bkj.Text ?? "").Trim();
+            if (string.IsNullOrEmpty(txt)) return;
+            bkj.Text = "";
+            AddChatBubble(txt); ScrollChatToBottom();
+            this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new Action(async () =>
+            {
+                try
+                {
+                    ble.Visibility = Visibility.Visible;
+                    string topic = blc != null ? (blc.Text ?? "").Trim() : "";
+                    string isi   = bld != null ? (bld.Text ?? "").Trim() : "";
+                    var pbState = new PromptBuilder.State { Topic = topic, Isi = isi, Scope = "", SpecificScope = "", Metodologi="", StrukturKosakata="", RencanaTabel="" };
+                    string finalPrompt;
+                    if (!_isTanyaAI)
+                    {
+                        if (!string.IsNullOrEmpty(topic))
+                        {
+                            txt += $"\n\n[Topik Skripsi Utama: \"{topic}\"]";
+                        }
+                        finalPrompt = msgBuilder.Chat(pbState, _chatHistory, txt, isChatTanyaAI: false);
+                    }
+                    else
+                    {
+                        finalPrompt = msgBuilder.Chat(pbState, _chatHistory, txt, isChatTanyaAI: true);
+                    }
+                    await SendInBackground(finalPrompt);
+                }
+                finally { if (ble != null) ble.Visibility = Visibility.Collapsed; }
+            }));
+        }
+    }
+}
