@@ -70,14 +70,17 @@ namespace AsistenSkripsi.Tests
                 {
                     Ui.Field<TextBox>(d, "txtPresetNama").Text = name;
                     Ui.Field<ComboBox>(d, "cboFontName").SelectedItem = "Georgia";
+                    Ui.Field<RadioButton>(d, "radSpasi115").Checked = true;
+                    Ui.Field<RadioButton>(d, "radStrukturModern").Checked = true;
                     message = Ui.AnswerMessageBox(() => Ui.Press(d, "Simpan ke Koleksi"));
                 });
 
                 string file = Path.Combine(dir, "FT_UNY_ S1.json");
                 Assert.Equal("Preset Tersimpan: Preset berhasil disimpan di: " + file, message);
                 var saved = CampusPreset.FromJson(File.ReadAllText(file));
-                Assert.Equal((name, "Georgia"), (saved.Name, saved.FontName));
+                Assert.Equal((name, "Georgia", 1.15), (saved.Name, saved.FontName, saved.LineSpacing));
                 Assert.Equal(name, Ui.Field<ComboBox>(d, "cboSavedPresets").SelectedItem);
+                Assert.True(Ui.Field<RadioButton>(d, "radSpasi115").Checked && Ui.Field<RadioButton>(d, "radStrukturModern").Checked);
             }
 
             using (var again = new DialogPresetStudio(""))

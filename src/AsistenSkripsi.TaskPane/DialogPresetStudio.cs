@@ -792,6 +792,18 @@ namespace AsistenSkripsi.TaskPane
                 radStrukturMahasiswaMandiri.Checked = true;
             else if (hNames.Contains(HierarchyKuliah) || hNames.Contains("A4"))
                 radStrukturKuliah.Checked = true;
+            else if (hNames.Contains("PREMIUM"))
+                radStrukturPremium.Checked = true;
+            else if (hNames.Contains("INTERNASIONAL"))
+                radStrukturInternational.Checked = true;
+            else if (hNames.Contains("BERSIH"))
+                radStrukturClean.Checked = true;
+            else if (hNames.Contains("MODERN"))
+                radStrukturModern.Checked = true;
+            else if (hNames.Contains("KLASIK"))
+                radStrukturClassic.Checked = true;
+            else if (hNames.Contains("JURNAL"))
+                radStrukturJurnal.Checked = true;
             else
                 radStrukturFormal.Checked = true;
 

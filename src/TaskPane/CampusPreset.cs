@@ -60,7 +60,7 @@ namespace AsistenSkripsi.TaskPane
             sb.AppendLine(string.Format("  \"fontName\": \"{0}\",", Escape(FontName)));
             sb.AppendLine(string.Format("  \"fontSizeBody\": {0},", FontSizeBody.ToString(CultureInfo.InvariantCulture)));
             sb.AppendLine(string.Format("  \"fontSizeBab\": {0},", FontSizeBab.ToString(CultureInfo.InvariantCulture)));
-            sb.AppendLine(string.Format("  \"lineSpacing\": {0},", LineSpacing.ToString("0.0", CultureInfo.InvariantCulture)));
+            sb.AppendLine(string.Format("  \"lineSpacing\": {0},", LineSpacing.ToString("0.0#", CultureInfo.InvariantCulture)));
             sb.AppendLine(string.Format("  \"firstLineIndentCm\": {0},", FirstLineIndentCm.ToString(CultureInfo.InvariantCulture)));
             sb.AppendLine(string.Format("  \"hierarchy\": \"{0}\",", Escape(Hierarchy)));
             sb.AppendLine(string.Format("  \"coverPlain\": {0},", CoverPlain ? "true" : "false"));
