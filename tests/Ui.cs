@@ -31,6 +31,9 @@ namespace AsistenSkripsi.Tests
             button.PerformClick();
         }
 
+        /// <summary>The texts of every control inside <paramref name="root"/> (labels, buttons, group boxes…).</summary>
+        public static string[] Texts(Control root) => All(root).Select(c => c.Text).ToArray();
+
         static System.Collections.Generic.IEnumerable<Control> All(Control root)
         {
             foreach (Control c in root.Controls)
