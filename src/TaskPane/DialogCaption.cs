@@ -487,10 +487,6 @@ namespace AsistenSkripsi.TaskPane
             else if (cboPemisah.SelectedIndex == 3) pSep = TaskPaneAssistant.BukaSwung();
 
             string pPos = cboPosisi.SelectedIndex == 0 ? TaskPaneAssistant.Atas() : TaskPaneAssistant.Bawanya();
-            if (bentukCaption.Equals(TaskPaneAssistant.PC(), StringComparison.OrdinalIgnoreCase))
-            {
-                pPos = cboPosisi.SelectedIndex == 0 ? TaskPaneAssistant.Bawanya() : TaskPaneAssistant.Atas();
-            }
 
             string pRef = chkReferensi.Checked ? TaskPaneAssistant.DisplayName() : TaskPaneAssistant.Barat();
             string pLbl = chkReferensi.Checked ? txtLabelReferensi.Text.Trim() : TaskPaneAssistant.TeksKosong();

@@ -318,5 +318,82 @@ namespace AsistenSkripsi.TaskPane
         {
             this.Close();
         }
+
+        private void BtnRunComparison_Click(object sender, EventArgs e)
+        {
+            string lamaPath = txtLamaPath.Text.Trim();
+            string baruPath = txtBaruPath.Text.Trim();
+            if (!File.Exists(lamaPath) || !File.Exists(baruPath))
+            {
+                MessageBox.Show("Pilih dokumen lama dan dokumen baru terlebih dahulu.", DocTools.Up, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            if (string.Equals(Path.GetFullPath(lamaPath), Path.GetFullPath(baruPath), StringComparison.OrdinalIgnoreCase))
+            {
+                MessageBox.Show("Dokumen lama dan dokumen baru adalah file yang sama.", DocTools.Up, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+
+            var wordApp = TaskPaneAddin.WordApp;
+            if (wordApp == null)
+            {
+                MessageBox.Show("Word tidak dapat dihubungi.", DocTools.Up, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+
+            Microsoft.Office.Interop.Word.Document docLama = null;
+            Microsoft.Office.Interop.Word.Document docBaru = null;
+            bool closeLama = false;
+            bool closeBaru = false;
+            Cursor = Cursors.WaitCursor;
+            try
+            {
+                docLama = OpenForComparison(wordApp, lamaPath, out closeLama);
+                docBaru = OpenForComparison(wordApp, baruPath, out closeBaru);
+
+                if (!chkIgnoreTracked.Checked && (docLama.Revisions.Count > 0 || docBaru.Revisions.Count > 0))
+                {
+                    MessageBox.Show("Dokumen masih berisi track changes yang belum diterima atau ditolak. Selesaikan dulu, atau centang \"" + chkIgnoreTracked.Text + "\".", DocTools.Up, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+
+                Microsoft.Office.Interop.Word.Document hasil = wordApp.CompareDocuments(docLama, docBaru, Microsoft.Office.Interop.Word.WdCompareDestination.wdCompareDestinationNew, IgnoreAllComparisonWarnings: true);
+
+                for (int i = hasil.Revisions.Count; i >= 1; i--)
+                {
+                    Microsoft.Office.Interop.Word.Revision rev = hasil.Revisions[i];
+                    if ((!chkShowAdded.Checked && rev.Type == Microsoft.Office.Interop.Word.WdRevisionType.wdRevisionInsert)
+                        || (!chkShowDeleted.Checked && rev.Type == Microsoft.Office.Interop.Word.WdRevisionType.wdRevisionDelete))
+                    {
+                        rev.Accept();
+                    }
+                }
+
+                hasil.Activate();
+                Close();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Perbandingan gagal: " + ex.Message, DocTools.Up, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+            finally
+            {
+                try
+                {
+                    if (closeBaru) docBaru.Close(Microsoft.Office.Interop.Word.WdSaveOptions.wdDoNotSaveChanges);
+                    if (closeLama) docLama.Close(Microsoft.Office.Interop.Word.WdSaveOptions.wdDoNotSaveChanges);
+                }
+                catch { }
+                Cursor = Cursors.Default;
+            }
+        }
+
+        private static Microsoft.Office.Interop.Word.Document OpenForComparison(Microsoft.Office.Interop.Word.Application wordApp, string path, out bool opened)
+        {
+            int before = wordApp.Documents.Count;
+            Microsoft.Office.Interop.Word.Document doc = wordApp.Documents.Open(path);
+            opened = wordApp.Documents.Count > before;
+            return doc;
+        }
     }
 }

@@ -457,7 +457,7 @@ namespace AsistenSkripsi.TaskPane
                 return;
             }
 
-            string[] parts = keyStr.Split('+');
+            string[] parts = Array.ConvertAll(keyStr.Split('+'), p => p.Trim());
             string mod = "";
             string key = "";
 
