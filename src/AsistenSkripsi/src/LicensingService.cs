@@ -10,7 +10,7 @@ namespace AsistenSkripsi.TaskPane
         public string Tier         { get; set; }
         public string Status       { get; set; }
         public string ExpiresAt    { get; set; }
-        public int    DaysLeft     { get; set; }
+        public int?   DaysLeft     { get; set; }
         public string SecurityToken{ get; set; }
         public DateTime LastVerified { get; set; }
 
@@ -24,6 +24,9 @@ namespace AsistenSkripsi.TaskPane
         public bool IsSuspended => string.Equals(Status, "suspended", StringComparison.OrdinalIgnoreCase);
         public bool IsExpired   => string.Equals(Status, "expired",   StringComparison.OrdinalIgnoreCase);
         public bool IsUnlicensed=> !IsActive && !IsSuspended && !IsExpired;
+        public bool IsValid     => IsActive;
+        public string PlanName  => Tier ?? "";
+        public string Message   { get; set; }
     }
 
     public class AppUpdateInfo

@@ -1,0 +1,7 @@
+namespace AsistenSkripsi.TaskPane
+{
+    public static class AppUpdateChecker
+    {
+        public static string AppVersion => PintasApp.CurrentVersion;
+    }
+}
