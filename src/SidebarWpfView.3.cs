@@ -490,5 +490,61 @@ namespace AsistenSkripsi.TaskPane
                 bkj.ToolTip = AsistenSkripsi.TaskPane.L10n.T("ai_input_tooltip_chat");
             }
         }
+
+        private void ApplyModeTabStyle(Border tab, bool isActive)
+        {
+            SetButtonActive(tab, isActive);
+        }
+
+        private void BangunDaftarPrompt(Word.Document doc, Word.Selection selection)
+        {
+            BuildQuickActions(doc, selection);
+        }
+
+        private Border CreateGreetingBubble()
+        {
+            return new Border
+            {
+                Background = Brushes.White,
+                BorderBrush = new SolidColorBrush(Color.FromRgb(226, 232, 240)),
+                BorderThickness = new Thickness(1),
+                CornerRadius = new CornerRadius(12, 12, 12, 2),
+                Padding = new Thickness(10, 8, 10, 8),
+                Margin = new Thickness(2, 4, 35, 4),
+                HorizontalAlignment = HorizontalAlignment.Left,
+                Child = new TextBlock
+                {
+                    Text = AsistenSkripsi.TaskPane.L10n.T("ai_greeting"),
+                    FontSize = 11,
+                    Foreground = new SolidColorBrush(Color.FromRgb(30, 41, 59)),
+                    TextWrapping = TextWrapping.Wrap
+                }
+            };
+        }
+
+        private void OnChatInputKeyDown(object sender, KeyEventArgs e)
+        {
+            TxtPrompt_KeyDown(sender, e);
+        }
+
+        private void OnSendButtonClick(object sender, MouseButtonEventArgs e)
+        {
+            BtnSend_MouseDown(sender, e);
+        }
+
+        private void OnSendButtonMouseEnter(object sender, MouseEventArgs e)
+        {
+            BtnSend_MouseEnter(sender, e);
+        }
+
+        private void OnSendButtonMouseLeave(object sender, MouseEventArgs e)
+        {
+            BtnSend_MouseLeave(sender, e);
+        }
+
+        private void OnSettingsButtonClick(object sender, MouseButtonEventArgs e)
+        {
+            MenuButton_PreviewMouseLeftButtonDown(sender, e);
+        }
     }
 }

@@ -1317,5 +1317,274 @@ namespace AsistenSkripsi.TaskPane
                 UpdateAiChatMessage(thinkingMessage, Strings.aVE() + error + Strings.aVe(), null, false);
             }
         }
+
+        private System.Collections.Generic.List<ChatHistoryEntry> chatHistory { get { return bkt; } }
+
+        private System.Collections.Generic.List<ChatHistoryEntry> ChatHistory { get { return bkt; } }
+
+        private System.Windows.Controls.StackPanel chatMessagesPanel { get { return bkh; } }
+
+        private int _assistantMode { get { return bkn; } }
+
+        private static string lastQuizIntentType { get { return lastMultiAction; } set { lastMultiAction = value; } }
+
+        private static string s_activeFeature;
+
+        private string ActiveAiFeature { get { return s_activeFeature; } set { s_activeFeature = value; } }
+
+        private static readonly string[] QuestionOpeners = new string[]
+        {
+            "apa itu", "apakah", "apa ", "bagaimana", "gimana", "mengapa", "kenapa", "kapan", "siapa", "di mana", "dimana",
+            "berapa", "bisakah", "bolehkah", "haruskah", "perlukah", "adakah", "jelaskan", "tolong jelaskan", "cara ",
+            "what", "how", "why", "when", "who", "which", "can you", "is it", "does"
+        };
+
+        private bool IsQuestionLike(string lowerMessage, string originalMessage)
+        {
+            string lower = (lowerMessage ?? string.Empty).Trim();
+            if (lower.Length == 0)
+            {
+                return false;
+            }
+            if ((originalMessage ?? string.Empty).Trim().EndsWith("?"))
+            {
+                return true;
+            }
+            if (Regex.IsMatch(lower, @"^apa\s+(?:style|\d)"))
+            {
+                return false;
+            }
+            foreach (string opener in QuestionOpeners)
+            {
+                if (lower.StartsWith(opener))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private void ExecuteWordAction(string label, Action action)
+        {
+            RunWithUndo(label, action);
+        }
+
+        private void RunWordAction(string label, Action action)
+        {
+            RunWithUndo(label, action);
+        }
+
+        private float ParseFloat(string text, float defaultValue)
+        {
+            return ParseFloatInvariant(text, defaultValue);
+        }
+
+        private System.Threading.Tasks.Task HandleChatOnlyAsync(string message, string lowerMessage, Document doc, Selection sel, string selText, bool hasSelection)
+        {
+            return CallAiQuestion(message, doc, sel, selText, hasSelection);
+        }
+
+        private System.Threading.Tasks.Task HandleAgentRequestAsync(string message, string lowerMessage, Document doc, Selection sel, string selText, bool hasSelection)
+        {
+            return CallAiCommand(message, lowerMessage, doc, sel, selText, hasSelection);
+        }
+
+        private System.Threading.Tasks.Task HandleSelectionEditAsync(string message, string lowerMessage, Document doc, Selection sel, string selText, bool hasSelection)
+        {
+            return CallAiExtractClean(message, doc, sel, selText, hasSelection);
+        }
+
+        private System.Threading.Tasks.Task HandleRewriteRequestAsync(string message, string lowerMessage, Document doc, Selection sel, string selText, bool hasSelection, bool applyToDocument)
+        {
+            return CallAiRewrite(message, doc, sel, selText, hasSelection, applyToDocument);
+        }
+
+        private System.Threading.Tasks.Task HandleReviewRequestAsync(string message, string lowerMessage, Document doc, Selection sel, string selText, bool hasSelection, bool applyToDocument)
+        {
+            return CallAiExtraction(message, doc, sel, selText, hasSelection, applyToDocument);
+        }
+
+        private System.Windows.Controls.Border AddThinkingMessage(string label)
+        {
+            return AddTypingIndicator(label);
+        }
+
+        private System.Windows.Controls.Border ShowStatus(string label)
+        {
+            return AddTypingIndicator(label);
+        }
+
+        private System.Windows.Controls.Border ShowPendingCard(string label)
+        {
+            return AddTypingIndicator(label);
+        }
+
+        // Replaces the "thinking" bubble with the AI's answer; when the answer can replace the
+        // user's selection, the bubble gets a button that writes it into the document.
+        private void UpdateAiChatMessage(System.Windows.Controls.Border thinkingMessage, string message, string applyText, bool canApply)
+        {
+            int position = -1;
+            if (thinkingMessage != null && chatHistoryPanel != null)
+            {
+                position = chatHistoryPanel.Children.IndexOf(thinkingMessage);
+                chatHistoryPanel.Children.Remove(thinkingMessage);
+            }
+            if (canApply && !string.IsNullOrEmpty(applyText))
+            {
+                System.Windows.Controls.Border bubble = null;
+                bool applied = false;
+                string textToApply = applyText;
+                AddAiChatMessage(message, Strings.Tr.ChatApplyActionTitle, () =>
+                {
+                    if (applied)
+                    {
+                        return;
+                    }
+                    try
+                    {
+                        RunWordAction(Strings.Tr.ChatApplyActionTitle, () =>
+                        {
+                            Application wordApp = TaskPaneAddin.WordApp;
+                            if (wordApp != null && wordApp.Documents.Count > 0 && wordApp.Selection != null)
+                            {
+                                ReplaceInWord(wordApp.Selection, textToApply, true);
+                                applied = true;
+                            }
+                        });
+                    }
+                    catch (Exception ex)
+                    {
+                        AddAiChatMessage(Strings.Tr.ChatApplyFailed + ex.Message);
+                        return;
+                    }
+                    if (applied)
+                    {
+                        UpdateBtnVisualState(FindChatApplyButton(bubble), Strings.Tr.ChatApplied);
+                    }
+                });
+                bubble = LastChatBubble();
+            }
+            else
+            {
+                AddAiChatMessage(message);
+            }
+            if (position >= 0 && chatHistoryPanel != null)
+            {
+                System.Windows.Controls.Border answer = LastChatBubble();
+                if (answer != null && position < chatHistoryPanel.Children.Count - 1)
+                {
+                    chatHistoryPanel.Children.Remove(answer);
+                    chatHistoryPanel.Children.Insert(position, answer);
+                }
+            }
+        }
+
+        private void RenderResult(System.Windows.Controls.Border statusBorder, string message, string resultText, bool canApply)
+        {
+            UpdateAiChatMessage(statusBorder, message, resultText, canApply);
+        }
+
+        private void ShowResultCard(System.Windows.Controls.Border card, string message, string resultText, bool canApply)
+        {
+            UpdateAiChatMessage(card, message, resultText, canApply);
+        }
+
+        private void RenderExplainedResult(System.Windows.Controls.Border statusBorder, string explanation, string resultText, bool canApply)
+        {
+            string message = string.IsNullOrEmpty(resultText) ? explanation : explanation + Strings.Tr.ExplainedResultSeparator + resultText;
+            UpdateAiChatMessage(statusBorder, message, resultText, canApply);
+        }
+
+        private System.Windows.Controls.Border LastChatBubble()
+        {
+            if (chatHistoryPanel == null || chatHistoryPanel.Children.Count == 0)
+            {
+                return null;
+            }
+            return chatHistoryPanel.Children[chatHistoryPanel.Children.Count - 1] as System.Windows.Controls.Border;
+        }
+
+        // The apply button sits in the action box that AddAiChatMessage puts under the answer text.
+        private static System.Windows.Controls.Border FindChatApplyButton(System.Windows.Controls.Border bubble)
+        {
+            System.Windows.Controls.StackPanel container = bubble != null ? bubble.Child as System.Windows.Controls.StackPanel : null;
+            if (container == null || container.Children.Count < 2)
+            {
+                return null;
+            }
+            System.Windows.Controls.Border actionBorder = container.Children[container.Children.Count - 1] as System.Windows.Controls.Border;
+            System.Windows.Controls.StackPanel actionPanel = actionBorder != null ? actionBorder.Child as System.Windows.Controls.StackPanel : null;
+            if (actionPanel == null || actionPanel.Children.Count == 0)
+            {
+                return null;
+            }
+            return actionPanel.Children[actionPanel.Children.Count - 1] as System.Windows.Controls.Border;
+        }
+
+        private string QueryAiModel(string systemPrompt, string prompt)
+        {
+            return CallAiApi(prompt, systemPrompt);
+        }
+
+        private string QueryAi(string prompt, string systemPrompt, int timeoutMs, System.Collections.Generic.List<ChatHistoryEntry> history)
+        {
+            return CallAiApi(prompt, systemPrompt, timeoutMs, history);
+        }
+
+        private string CallAssistant(string prompt, string systemPrompt, int timeoutMs, System.Collections.Generic.List<ChatHistoryEntry> history)
+        {
+            return CallAiApi(prompt, systemPrompt, timeoutMs, history);
+        }
+
+        private string CleanAiResponse(string text)
+        {
+            return CleanAiOutput(StripAiThinking(text));
+        }
+
+        // Removes the reasoning block (<think>…</think>) some models put before their answer.
+        private string StripAiThinking(string text)
+        {
+            if (string.IsNullOrEmpty(text))
+            {
+                return string.Empty;
+            }
+            string result = Regex.Replace(text, @"<think(?:ing)?>[\s\S]*?</think(?:ing)?>", string.Empty, RegexOptions.IgnoreCase);
+            Match closing = Regex.Match(result, @"</think(?:ing)?>", RegexOptions.IgnoreCase);
+            if (closing.Success)
+            {
+                result = result.Substring(closing.Index + closing.Length);
+            }
+            Match opening = Regex.Match(result, @"<think(?:ing)?>", RegexOptions.IgnoreCase);
+            if (opening.Success)
+            {
+                result = result.Substring(0, opening.Index);
+            }
+            return result.Trim();
+        }
+
+        private string CleanAssistantText(string text)
+        {
+            return StripAiThinking(text);
+        }
+
+        private string CleanAiOutput(string text)
+        {
+            return RemoveFormattingPlaceholders(RemoveOuterHyphenWrapper(text));
+        }
+
+        private void ReplaceInWord(Selection selection, string text, bool replaceSelection)
+        {
+            FormatAndInsertToBab(selection, text, replaceSelection);
+        }
+
+        private void ReplaceInWordExtract(Selection selection, string text, bool replaceSelection)
+        {
+            InsertSmartFormattedText(selection, text, replaceSelection);
+        }
+
+        private void InsertIntoSelection(Selection selection, string text, bool replaceSelection)
+        {
+            ReplaceInWord(selection, text, replaceSelection);
+        }
     }
 }

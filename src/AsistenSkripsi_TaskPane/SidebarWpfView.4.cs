@@ -577,5 +577,34 @@ namespace AsistenSkripsi.TaskPane
             btn.Cursor = System.Windows.Input.Cursors.Arrow;
             btn.Opacity = 1.0;
         }
+
+        private StackPanel chatHistoryPanel { get { return bkh; } }
+
+        private StackPanel quickActionsPanel { get { return bkr; } }
+
+        private TextBlock docFileNameText { get { return bkk; } }
+
+        private TextBlock docStatsText { get { return bkl; } }
+
+        private string activeMasterMode;
+
+        private void RefreshSelectionContext(bool force)
+        {
+            RefreshDocumentDetails();
+        }
+
+        // A selection that names a chapter ("Bab II", "BAB 3", "Chapter 1") links the text to that chapter.
+        private bool IsBabChapterLink(string text)
+        {
+            if (string.IsNullOrEmpty(text)) return false;
+            return Regex.IsMatch(text, @"\b(?:bab|chapter)\s+(?:[ivxlc]+|\d+)\b", RegexOptions.IgnoreCase);
+        }
+
+        // A selection that cites a table or figure ("Tabel 4.1", "Gambar 2", "Grafik 3.2", "Figure 1").
+        private bool IsTableFigureLink(string text)
+        {
+            if (string.IsNullOrEmpty(text)) return false;
+            return Regex.IsMatch(text, @"\b(?:tabel|table|gambar|figure|grafik|diagram|bagan)\s+\d+(?:\.\d+)*\b", RegexOptions.IgnoreCase);
+        }
     }
 }

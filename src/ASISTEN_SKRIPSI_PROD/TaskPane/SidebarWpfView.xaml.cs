@@ -557,5 +557,68 @@ namespace AsistenSkripsi.TaskPane
                 ShowResultCard(card, "" + message, null, false);
             }
         }
+
+        private static System.Collections.Generic.List<ChatHistoryEntry> s_assistantSettings { get { return bkt; } }
+
+        private sealed partial class Bo
+        {
+            public Word.Application cld;
+            public Word.Document cli;
+            public bool cle;
+            public float clf;
+            public Word.WdParagraphAlignment clg;
+            public int clh;
+        }
+
+        private void RemoveIncorrectHeaders(Word.Document doc)
+        {
+            new Bo { cld = TaskPaneAddin.WordApp, cli = doc }.ClearHeadersAndFooters();
+        }
+
+        private void ApplyStandardThesisHeaderLayout(Word.Document doc)
+        {
+            new Bo { cld = TaskPaneAddin.WordApp, cli = doc }.ApplyChapterPageNumbering();
+        }
+
+        private void NormalizeLandscapeFirstSection(Word.Document doc)
+        {
+            new Bo { cld = TaskPaneAddin.WordApp, cli = doc }.ApplyLandscapeMarginFix();
+        }
+
+        // The header/footer text takes the side the page number is asked for.
+        private int ResolveHeaderFooterIndex(Word.WdPageNumberAlignment alignment)
+        {
+            if (alignment == Word.WdPageNumberAlignment.wdAlignPageNumberLeft) return (int)Word.WdParagraphAlignment.wdAlignParagraphLeft;
+            if (alignment == Word.WdPageNumberAlignment.wdAlignPageNumberCenter) return (int)Word.WdParagraphAlignment.wdAlignParagraphCenter;
+            return (int)Word.WdParagraphAlignment.wdAlignParagraphRight;
+        }
+
+        private void EnforceAcademicHeadersAndPageNumbers(Word.Document doc, float distancePt, int headerFooterIndex, bool isBottom, int startPage)
+        {
+            new Bo
+            {
+                cld = TaskPaneAddin.WordApp,
+                cli = doc,
+                cle = !isBottom,
+                clf = distancePt,
+                clg = (Word.WdParagraphAlignment)headerFooterIndex,
+                clh = startPage
+            }.ApplyToAllSections();
+        }
+
+        // Writes a page-number field into the header or footer, aligned and in the font the thesis layout asks for.
+        private static void FormatHeaderFooter(Word.HeaderFooter headerFooter, Word.WdParagraphAlignment alignment, string fontName, float fontSize)
+        {
+            if (headerFooter == null) return;
+            Word.Range range = headerFooter.Range;
+            range.Text = "";
+            object fieldType = Word.WdFieldType.wdFieldPage;
+            object missing = System.Reflection.Missing.Value;
+            range.Fields.Add(range, ref fieldType, ref missing, ref missing);
+            range = headerFooter.Range;
+            range.Font.Name = fontName;
+            range.Font.Size = fontSize;
+            range.ParagraphFormat.Alignment = alignment;
+        }
     }
 }

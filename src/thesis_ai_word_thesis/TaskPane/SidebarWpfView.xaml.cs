@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
@@ -224,7 +225,7 @@ namespace AsistenSkripsi.TaskPane
 
         public void SendChatCommandFromOutside(string prompt)
         {
-            SwitchTab(3); AddChatBubble(prompt); ScrollChatToBottom();
+            SwitchTab(1); AddChatBubble(prompt); ScrollChatToBottom();
             this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new Action(async () => { try { await SendInBackground(prompt); } catch { } }));
         }
 
@@ -239,7 +240,7 @@ namespace AsistenSkripsi.TaskPane
             {
                 try
                 {
-                    ble.Visibility = Visibility.Visible;
+                    if (ble != null) ble.Visibility = Visibility.Visible;
                     string topic = blc != null ? (blc.Text ?? "").Trim() : "";
                     string isi   = bld != null ? (bld.Text ?? "").Trim() : "";
                     var pbState = new PromptBuilder.State { Topic = topic, Isi = isi, Scope = "", SpecificScope = "", Metodologi="", StrukturKosakata="", RencanaTabel="" };
@@ -260,6 +261,115 @@ namespace AsistenSkripsi.TaskPane
                 }
                 finally { if (ble != null) ble.Visibility = Visibility.Collapsed; }
             }));
+        }
+
+        private static readonly SolidColorBrush AccentBrush = new SolidColorBrush(Color.FromRgb(2, 132, 199));
+        private static readonly SolidColorBrush AccentDarkBrush = new SolidColorBrush(Color.FromRgb(3, 105, 161));
+        private static readonly SolidColorBrush SecondaryBrush = new SolidColorBrush(Color.FromRgb(100, 116, 139));
+        private static new readonly SolidColorBrush BorderBrush = new SolidColorBrush(Color.FromRgb(226, 232, 240));
+        private static readonly SolidColorBrush SurfaceBrush = new SolidColorBrush(Color.FromRgb(248, 250, 252));
+        private static readonly SolidColorBrush PrimaryBrush = new SolidColorBrush(Color.FromRgb(238, 242, 255));
+        private static readonly SolidColorBrush PrimaryLightBrush = new SolidColorBrush(Color.FromRgb(129, 140, 248));
+        private static readonly SolidColorBrush PrimaryDarkBrush = new SolidColorBrush(Color.FromRgb(67, 56, 202));
+        private static readonly SolidColorBrush IndigoBorderBrush = new SolidColorBrush(Color.FromRgb(99, 102, 241));
+        private static readonly SolidColorBrush IndigoTextBrush = new SolidColorBrush(Color.FromRgb(55, 48, 163));
+        private static readonly SolidColorBrush DangerBrush = new SolidColorBrush(Color.FromRgb(220, 38, 38));
+        private static readonly SolidColorBrush DangerDarkBrush = new SolidColorBrush(Color.FromRgb(185, 28, 28));
+
+        private readonly PromptBuilder msgBuilder = new PromptBuilder();
+
+        private List<ChatHistoryEntry> _chatHistory { get { return bkt; } }
+
+        private bool _isTanyaAI { get { return bll == 1; } set { bll = value ? 1 : 0; } }
+
+        private Button CreateButtonSmall(string text, Brush background, Brush border)
+        {
+            return new Button
+            {
+                Content = text,
+                FontSize = 10.5,
+                Foreground = Brushes.White,
+                Background = background,
+                BorderBrush = border,
+                BorderThickness = new Thickness(1),
+                Padding = new Thickness(8, 4, 8, 4),
+                Margin = new Thickness(0, 0, 0, 4),
+                Cursor = System.Windows.Input.Cursors.Hand
+            };
+        }
+
+        private void BtnChatWriteOutline_Click(object sender, RoutedEventArgs e)
+        {
+            GenerateTopicSuggestions();
+        }
+
+        private void LblChatExtractDocument_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            BtnChatExtractAll_Click(sender, e);
+        }
+
+        // "Hapus khusus AI": empties the special instructions and the AI result, then restores the hint of the open tab.
+        private void BtnChatClearAllSpecial_Click(object sender, RoutedEventArgs e)
+        {
+            if (bld != null) bld.Text = "";
+            if (blg != null) blg.Text = "";
+            if (blj != null && blk != null && blf != null) SwitchChatTab(_isTanyaAI);
+        }
+
+        private void AddChatBubble(string text)
+        {
+            AddSystemChatMessage(text);
+        }
+
+        private System.Threading.Tasks.Task SendInBackground(string prompt)
+        {
+            return SendChatMessageAsync(prompt);
+        }
+
+        private void HandleSendPrompt()
+        {
+            BtnSendChat_Click(bkm, null);
+        }
+
+        // Turns the chat input into the message the dispatcher reads: "Tanya AI" goes straight to the AI
+        // ("!tanya"), and the filled-in fields of the chat tab travel along as bracketed notes.
+        private sealed class PromptBuilder
+        {
+            public sealed class State
+            {
+                public string Topic { get; set; }
+                public string Isi { get; set; }
+                public string Scope { get; set; }
+                public string SpecificScope { get; set; }
+                public string Metodologi { get; set; }
+                public string StrukturKosakata { get; set; }
+                public string RencanaTabel { get; set; }
+            }
+
+            public string Chat(State state, List<ChatHistoryEntry> history, string message, bool isChatTanyaAI)
+            {
+                var sb = new System.Text.StringBuilder();
+                string text = (message ?? "").Trim();
+                if (isChatTanyaAI && !text.StartsWith("!")) sb.Append("!tanya ");
+                sb.Append(text);
+                if (state != null)
+                {
+                    if (isChatTanyaAI) AppendNote(sb, "Topik Skripsi Utama", state.Topic);
+                    AppendNote(sb, "Catatan Khusus", state.Isi);
+                    AppendNote(sb, "Ruang Lingkup", state.Scope);
+                    AppendNote(sb, "Lingkup Khusus", state.SpecificScope);
+                    AppendNote(sb, "Metodologi", state.Metodologi);
+                    AppendNote(sb, "Struktur Kosakata", state.StrukturKosakata);
+                    AppendNote(sb, "Rencana Tabel", state.RencanaTabel);
+                }
+                return sb.ToString();
+            }
+
+            private static void AppendNote(System.Text.StringBuilder sb, string label, string value)
+            {
+                if (string.IsNullOrWhiteSpace(value)) return;
+                sb.Append("\n[").Append(label).Append(": \"").Append(value.Trim()).Append("\"]");
+            }
         }
     }
 }
