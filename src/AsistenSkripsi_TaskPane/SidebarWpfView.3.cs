@@ -1,9 +1,11 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Comment = Microsoft.Office.Interop.Word.Comment;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace AsistenSkripsi.TaskPane
 {
@@ -400,6 +402,57 @@ namespace AsistenSkripsi.TaskPane
             btn.BorderThickness = new System.Windows.Thickness(1);
             btn.Cursor = System.Windows.Input.Cursors.Hand;
             return btn;
+        }
+
+        private Button btnToggleTrack { get { return bqs; } }
+        private TextBlock lblTrackStatus { get { return bqr; } }
+        private StackPanel panelListKomentar { get { return bqv; } }
+        private TextBlock lblPendingCount { get { return bqu; } }
+
+        private Border CreateCommentCardBorder(StackPanel card)
+        {
+            return new Border
+            {
+                Background = new SolidColorBrush(Color.FromRgb(248, 250, 252)),
+                BorderBrush = new SolidColorBrush(Color.FromRgb(226, 232, 240)),
+                BorderThickness = new Thickness(1),
+                CornerRadius = new CornerRadius(6),
+                Padding = new Thickness(8, 6, 8, 6),
+                Margin = new Thickness(0, 0, 0, 6),
+                Child = card
+            };
+        }
+
+        // Comments a macro passes (DocCommentItem, or Word comments themselves) are reopened: marked not done.
+        public void RestoreSelectedComments(IEnumerable comments)
+        {
+            foreach (Word.Comment comment in CommentsOf(comments))
+            {
+                try { comment.Done = false; } catch { }
+            }
+            w();
+        }
+
+        public void DeleteSelectedComments(IEnumerable comments)
+        {
+            foreach (Word.Comment comment in CommentsOf(comments))
+            {
+                try { comment.Delete(); } catch { }
+            }
+            w();
+        }
+
+        private static System.Collections.Generic.List<Word.Comment> CommentsOf(IEnumerable items)
+        {
+            var list = new System.Collections.Generic.List<Word.Comment>();
+            if (items == null) return list;
+            foreach (object item in items)
+            {
+                DocCommentItem docItem = item as DocCommentItem;
+                Word.Comment comment = docItem != null ? docItem.RawComment : item as Word.Comment;
+                if (comment != null) list.Add(comment);
+            }
+            return list;
         }
     }
 }

@@ -39,6 +39,7 @@ namespace Microsoft.Office.Interop.Word
         bool Redo([In, Optional] ref object Times);
         void ExportAsFixedFormat(string OutputFileName, WdExportFormat ExportFormat, [In, Optional] bool OpenAfterExport, [In, Optional] WdExportOptimizeFor OptimizeFor, [In, Optional] WdExportRange Range, [In, Optional] int From, [In, Optional] int To, [In, Optional] WdExportItem Item, [In, Optional] bool IncludeDocProps, [In, Optional] bool KeepIRM, [In, Optional] WdExportCreateBookmarks CreateBookmarks, [In, Optional] bool DocStructureTags, [In, Optional] bool BitmapMissingFonts, [In, Optional] bool UseISO19005_1, [In, Optional] ref object FixedFormatExtClassPtr);
         void Close([In, Optional] ref object SaveChanges, [In, Optional] ref object OriginalFormat, [In, Optional] ref object RouteDocument);
+        void Save();
     }
 
     public class DocumentClass : Document
@@ -384,6 +385,9 @@ namespace Microsoft.Office.Interop.Word
         }
 
         void Document.Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument) => Close(SaveChanges, OriginalFormat, RouteDocument);
+
+        // Saved as Documents.Open reads it: the text, one paragraph a line.
+        public void Save() => File.WriteAllText(FullName, Main.T.ToString().Replace("\r", Environment.NewLine));
     }
 
     [ComImport, Guid("0002095A-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsDual)]

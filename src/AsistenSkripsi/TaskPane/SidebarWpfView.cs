@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Media;
 using Microsoft.Office.Interop.Word;
+using Word = Microsoft.Office.Interop.Word;
 using Application = Microsoft.Office.Interop.Word.Application;
 
 namespace AsistenSkripsi.TaskPane {
@@ -445,6 +449,258 @@ namespace AsistenSkripsi.TaskPane {
             catch (Exception error) {
                 System.Windows.Forms.MessageBox.Show(azm.ben.Lt() + error.Message, azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
             }
+        }
+
+        private string A(string prompt, string system, int timeoutMs, List<ChatHistoryEntry> history) => CallAiApi(prompt, system, timeoutMs, history);
+
+        private void A(string label, Action action) => RunWithUndo(label, action);
+
+        private void A(System.Windows.Controls.Border button, string doneText) => UpdateBtnVisualState(button, doneText);
+
+        private void A(Word.Selection selection, string text, bool replaceSelection) => FormatStructuredInsert(selection, text, replaceSelection);
+
+        private void B(Word.Selection selection, string text, bool replaceSelection) => FormatAndInsertToBab(selection, text, replaceSelection);
+
+        private void b(Word.Selection selection, string text, bool replaceSelection) => FormatAcademicInsert(selection, text, replaceSelection);
+
+        private void B(int mode) => SetResponseMode(mode);
+
+        private async void H(string command) => await SendChatMessageAsync(command);
+
+        private void E(string status) => UpdateTrackRevisionsLabel(status);
+
+        private void W() => UpdateTrackRevisionsStatus();
+
+        private void w() => RefreshListKomentar();
+
+        private StackPanel aJ()
+        {
+            return new StackPanel { Orientation = Orientation.Vertical };
+        }
+
+        private System.Windows.Controls.Border A(StackPanel section)
+        {
+            return new System.Windows.Controls.Border
+            {
+                Background = Brushes.White,
+                BorderBrush = new SolidColorBrush(Color.FromRgb(226, 232, 240)),
+                BorderThickness = new Thickness(1),
+                CornerRadius = new CornerRadius(8),
+                Padding = new Thickness(12, 10, 12, 10),
+                Margin = new Thickness(0, 0, 0, 10),
+                Child = section
+            };
+        }
+
+        private Button c(string label, string backgroundHex, string foregroundHex)
+        {
+            Color background = (Color)ColorConverter.ConvertFromString(backgroundHex);
+            return new Button
+            {
+                Content = label,
+                FontSize = 10.5,
+                FontWeight = FontWeights.SemiBold,
+                Padding = new Thickness(6, 6, 6, 6),
+                Background = new SolidColorBrush(background),
+                Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(foregroundHex)),
+                BorderBrush = new SolidColorBrush(background),
+                BorderThickness = new Thickness(1),
+                Cursor = Cursors.Hand
+            };
+        }
+
+        private StackPanel q()
+        {
+            StackPanel header = aJ();
+            header.Children.Add(new TextBlock
+            {
+                Text = azm.ben.bD(),
+                FontWeight = FontWeights.Bold,
+                FontSize = 14,
+                Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42))
+            });
+            header.Children.Add(new TextBlock
+            {
+                Text = azm.ben.bd(),
+                FontSize = 10.5,
+                Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)),
+                TextWrapping = TextWrapping.Wrap,
+                Margin = new Thickness(0, 2, 0, 0)
+            });
+            return header;
+        }
+
+        private StackPanel J()
+        {
+            StackPanel section = aJ();
+            section.Children.Add(new TextBlock
+            {
+                Text = "🤖 Review Bab & Komentar",
+                FontWeight = FontWeights.Bold,
+                FontSize = 12,
+                Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42)),
+                Margin = new Thickness(0, 0, 0, 2)
+            });
+            section.Children.Add(new TextBlock
+            {
+                Text = "Letakkan kursor di dalam bab (atau blok teksnya). AI membaca bab tersebut lalu menuliskan temuannya sebagai komentar Word pada kalimat yang bersangkutan. Komentar Anda sendiri bisa ditambahkan pada teks yang diblok.",
+                FontSize = 10,
+                Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)),
+                TextWrapping = TextWrapping.Wrap,
+                Margin = new Thickness(0, 0, 0, 8)
+            });
+
+            Grid grid = new Grid();
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(6) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(6) });
+            grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+
+            Button reviewButton = c("🤖 Review Bab Ini", "#4F46E5", azm.ben.Cu());
+            reviewButton.Click += delegate { AiAutoReviewBabLengkap(); };
+            Grid.SetRow(reviewButton, 0);
+            Grid.SetColumn(reviewButton, 0);
+            grid.Children.Add(reviewButton);
+
+            Button checklistButton = c("📋 Checklist ke Komentar", "#0F766E", azm.ben.Cu());
+            checklistButton.Click += delegate { P2LCheckAllChecklist(); };
+            Grid.SetRow(checklistButton, 0);
+            Grid.SetColumn(checklistButton, 2);
+            grid.Children.Add(checklistButton);
+
+            Button redaksiButton = c("🖊 Revisi Redaksi Bab", azm.ben.Jx(), azm.ben.Cu());
+            redaksiButton.Click += delegate { P2LApplyRedaksi(); w(); };
+            Grid.SetRow(redaksiButton, 2);
+            Grid.SetColumn(redaksiButton, 0);
+            grid.Children.Add(redaksiButton);
+
+            Button matrixButton = c("📤 Ekspor Matriks Revisi", azm.ben.Jr(), azm.ben.Cu());
+            matrixButton.Click += delegate { ExportRevisionMatrix(); };
+            Grid.SetRow(matrixButton, 2);
+            Grid.SetColumn(matrixButton, 2);
+            grid.Children.Add(matrixButton);
+
+            section.Children.Add(grid);
+
+            section.Children.Add(new TextBlock
+            {
+                Text = "Komentar untuk teks terpilih:",
+                FontSize = 10,
+                FontWeight = FontWeights.SemiBold,
+                Foreground = new SolidColorBrush(Color.FromRgb(51, 65, 85)),
+                Margin = new Thickness(0, 8, 0, 3)
+            });
+            TextBox commentInput = new TextBox
+            {
+                Height = 38,
+                TextWrapping = TextWrapping.Wrap,
+                AcceptsReturn = true,
+                Padding = new Thickness(6),
+                FontSize = 11,
+                BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)),
+                Background = Brushes.White
+            };
+            section.Children.Add(commentInput);
+            Button addCommentButton = c("💬 Tambah Komentar", azm.ben.Jn(), azm.ben.Cu());
+            addCommentButton.Margin = new Thickness(0, 6, 0, 0);
+            addCommentButton.Click += delegate
+            {
+                string commentText = commentInput.Text.Trim();
+                if (commentText.Length == 0)
+                {
+                    System.Windows.Forms.MessageBox.Show("Tulis isi komentar terlebih dahulu.", azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
+                    return;
+                }
+                ListBtnStartKomentar(commentText);
+                commentInput.Text = "";
+            };
+            section.Children.Add(addCommentButton);
+            return section;
+        }
+
+        // A click anywhere in the revision tab brings the track-changes button in line with the document
+        // (Lacak Perubahan may have been switched on Word's own ribbon meanwhile).
+        private void F(object sender, MouseButtonEventArgs e)
+        {
+            W();
+        }
+
+        private void v(object sender, RoutedEventArgs e)
+        {
+            MarkSelectedTextRedStrikethrough();
+        }
+
+        private void W(object sender, RoutedEventArgs e)
+        {
+            StrikeAndSuggestImprovement();
+        }
+
+        private void w(object sender, RoutedEventArgs e)
+        {
+            ClearStrikethroughAndRestore();
+        }
+
+        private void X(object sender, RoutedEventArgs e)
+        {
+            ToggleTrackChanges();
+        }
+
+        private void x(object sender, RoutedEventArgs e)
+        {
+            StrikeAndSuggestImprovement();
+        }
+
+        private void Y(object sender, RoutedEventArgs e)
+        {
+            w();
+            W();
+        }
+
+        // "Simpan Versi Sekarang": saves the document, then keeps a dated copy next to it.
+        private void y(object sender, RoutedEventArgs e)
+        {
+            Word.Application wordApp = TaskPaneAddin.WordApp;
+            if (wordApp == null || wordApp.Documents.Count == 0)
+            {
+                System.Windows.Forms.MessageBox.Show(azm.ben.kP(), azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
+                return;
+            }
+            try
+            {
+                Word.Document document = wordApp.ActiveDocument;
+                if (string.IsNullOrEmpty(document.Path))
+                {
+                    System.Windows.Forms.MessageBox.Show("Simpan dokumen ini terlebih dahulu (Ctrl+S) agar versi draf dapat dibuat di folder yang sama.", azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
+                    return;
+                }
+                document.Save();
+                string extension = Path.GetExtension(document.Name);
+                string versionName = Path.GetFileNameWithoutExtension(document.Name) + "_versi_" + DateTime.Now.ToString("yyyy-MM-dd_HHmm") + (string.IsNullOrEmpty(extension) ? ".docx" : extension);
+                string versionPath = Path.Combine(document.Path, versionName);
+                File.Copy(document.FullName, versionPath, true);
+                E("✓ Versi draf tersimpan: " + versionName);
+                System.Windows.Forms.MessageBox.Show("Versi draf tersimpan sebagai:\n" + versionPath, azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
+            }
+            catch (Exception error)
+            {
+                System.Windows.Forms.MessageBox.Show("Gagal menyimpan versi draf: " + error.Message, azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+            }
+        }
+
+        // "Pilih Berkas Revisi...": the lecturer's file is opened and compared in the document comparison dialog.
+        private void Z(object sender, RoutedEventArgs e)
+        {
+            TaskPaneAddin.Instance.ShowDocumentCompareDialog();
+            w();
+        }
+
+        // "Lihat Saran Revisi": the lecturer's comments become the worklist of the revision fixer.
+        private void z(object sender, RoutedEventArgs e)
+        {
+            TaskPaneAddin.Instance.ShowRevisionFixerDialog();
+            w();
         }
     }
 }
