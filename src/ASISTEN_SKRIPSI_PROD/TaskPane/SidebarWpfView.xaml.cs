@@ -606,6 +606,37 @@ namespace AsistenSkripsi.TaskPane
             }.ApplyToAllSections();
         }
 
+        private void ApplyHeadersFromPage(Word.Document doc, int startPage, int pageCount, float distancePt, int headerFooterIndex, bool isBottom)
+        {
+            var owner = new Bo
+            {
+                cld = TaskPaneAddin.WordApp,
+                cli = doc,
+                cle = !isBottom,
+                clf = distancePt,
+                clg = (Word.WdParagraphAlignment)headerFooterIndex,
+                clh = startPage
+            };
+            new LandscapePageScope { Owner = owner, TotalPages = pageCount }.Apply();
+        }
+
+        private int InsertAcademicHeaders(Word.Document doc, float distancePt, int headerFooterIndex, bool isBottom)
+        {
+            var owner = new Bo
+            {
+                cld = TaskPaneAddin.WordApp,
+                cli = doc,
+                cle = !isBottom,
+                clf = distancePt,
+                clg = (Word.WdParagraphAlignment)headerFooterIndex
+            };
+            var portrait = new PortraitSectionsScope { Owner = owner };
+            portrait.Apply();
+            var landscape = new LandscapeSectionsScope { Owner = owner };
+            landscape.Apply();
+            return portrait.UpdatedCount + landscape.UpdatedCount;
+        }
+
         // Writes a page-number field into the header or footer, aligned and in the font the thesis layout asks for.
         private static void FormatHeaderFooter(Word.HeaderFooter headerFooter, Word.WdParagraphAlignment alignment, string fontName, float fontSize)
         {
