@@ -354,8 +354,11 @@ namespace AsistenSkripsi.TaskPane
                 sb.Append(text);
                 if (state != null)
                 {
-                    if (isChatTanyaAI) AppendNote(sb, "Topik Skripsi Utama", state.Topic);
-                    AppendNote(sb, "Catatan Khusus", state.Isi);
+                    if (isChatTanyaAI)
+                    {
+                        AppendNote(sb, "Topik Skripsi Utama", state.Topic);
+                        AppendNote(sb, "Catatan Khusus", state.Isi);
+                    }
                     AppendNote(sb, "Ruang Lingkup", state.Scope);
                     AppendNote(sb, "Lingkup Khusus", state.SpecificScope);
                     AppendNote(sb, "Metodologi", state.Metodologi);
