@@ -688,5 +688,13 @@ namespace AsistenSkripsi.TaskPane
             {
             }
         }
+
+        private sealed partial class bbp
+        {
+            public bool cbe;
+            public string cbf;
+            public SidebarWpfView cbg;
+            public Word.Comment cbj;
+        }
     }
 }
