@@ -486,5 +486,118 @@ namespace AsistenSkripsi.TaskPane
                 try { if (undo != null) undo.EndCustomRecord(); } catch { }
             }
         }
+
+        private string P2LCleanBabDisplayName(string text) => CleanTitle(text);
+
+        private bool P2LIsHeadingText(Paragraph paragraph, string text) => IsMinorHeading(paragraph, text);
+
+        private bool P2LIsMajorHeading(Paragraph paragraph, string text) => IsMajorHeading(paragraph, text);
+
+        private string P2LTag(System.Windows.Controls.CheckBox checkBox) => GetChkText(checkBox);
+
+        // The review results are Word comments: show them in the comment list of the revision tab.
+        private void P2LShowResultTab()
+        {
+            SwitchTab(3);
+            w();
+        }
+
+        // Plain sentences out of an AI answer: no markdown marks, bullets or line breaks.
+        private static string SimplifyLlmForHuman(string raw)
+        {
+            if (string.IsNullOrEmpty(raw)) return string.Empty;
+            string text = raw.Replace("**", string.Empty).Replace("__", string.Empty).Replace("`", string.Empty);
+            List<string> parts = new List<string>();
+            foreach (string line in text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string part = line.Trim().TrimStart('#', '>', '-', '*', '•').Trim();
+                if (part.Length > 0) parts.Add(part);
+            }
+            return System.Text.RegularExpressions.Regex.Replace(string.Join(" ", parts), @"\s{2,}", " ").Trim();
+        }
+
+        // ===========================================================================
+        //  P2L REVIEW - AI membaca bab aktif lalu menuliskan temuannya sebagai komentar Word
+        // ===========================================================================
+        public async void AiAutoReviewBabLengkap()
+        {
+            var app = TaskPaneAddin.WordApp;
+            if (app == null || app.Documents.Count == 0)
+            {
+                System.Windows.Forms.MessageBox.Show(azm.ben.kP(), azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
+                return;
+            }
+            var doc = app.ActiveDocument;
+            if (doc == null) return;
+
+            string babTitle;
+            Paragraph babHeadingPara;
+            var babRange = P2LObtainCurrentBabRange(out babTitle, out babHeadingPara);
+            if (babRange == null || babHeadingPara == null)
+            {
+                System.Windows.Forms.MessageBox.Show(azm.ben.kg(), azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+                return;
+            }
+
+            string babText = (babRange.Text ?? string.Empty).Trim();
+            if (babText.Length < 80)
+            {
+                System.Windows.Forms.MessageBox.Show(string.Format("Teks {0} terlalu pendek untuk direview AI. Letakkan kursor di dalam bab yang sudah berisi beberapa paragraf.", babTitle), azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
+                return;
+            }
+            if (babText.Length > 12000) babText = babText.Substring(0, 12000);
+
+            string focus = bqq != null ? bqq.Text.Trim() : string.Empty;
+            string systemPrompt = "Anda adalah dosen pembimbing skripsi di perguruan tinggi Indonesia yang memeriksa naskah bab mahasiswa dengan teliti: alur logika, kecukupan argumen dan sitasi, konsistensi istilah, serta ejaan dan tata bahasa sesuai PUEBI dan KBBI. Jawab dalam bahasa Indonesia tanpa format markdown.";
+            StringBuilder prompt = new StringBuilder();
+            prompt.AppendLine("Periksa " + babTitle + " berikut dan tuliskan paling banyak 8 temuan terpenting dengan format persis seperti ini:");
+            prompt.AppendLine("ISU 1");
+            prompt.AppendLine("KUTIPAN: potongan kalimat yang bermasalah, disalin persis dari naskah (paling panjang 40 karakter)");
+            prompt.AppendLine("CATATAN: penjelasan masalahnya dan saran perbaikan yang konkret");
+            prompt.AppendLine("ISU 2");
+            prompt.AppendLine("...");
+            prompt.AppendLine("Akhiri dengan satu baris:");
+            prompt.AppendLine("MASALAH UMUM BAB: catatan umum untuk keseluruhan bab");
+            if (!string.IsNullOrEmpty(focus)) prompt.AppendLine("Fokus pemeriksaan: " + focus);
+            prompt.AppendLine();
+            prompt.AppendLine("Naskah bab:");
+            prompt.Append(babText);
+            string userPrompt = prompt.ToString();
+
+            if (bqi != null) { bqi.Visibility = Visibility.Visible; bqi.IsIndeterminate = true; }
+            if (bqg != null) bqg.IsEnabled = false;
+            if (bqj != null) bqj.Text = "⏳ AI sedang mereview " + babTitle + "...";
+            E("⏳ AI sedang mereview " + babTitle + "...");
+            var stopwatch = System.Diagnostics.Stopwatch.StartNew();
+            try
+            {
+                string result = await System.Threading.Tasks.Task.Run(() => A(userPrompt, systemPrompt, 120000, null));
+                stopwatch.Stop();
+                if (string.IsNullOrWhiteSpace(result))
+                {
+                    string empty = "⚠️ AI tidak mengembalikan hasil review. Coba ulangi beberapa saat lagi.";
+                    if (bqj != null) bqj.Text = empty;
+                    E(empty);
+                    return;
+                }
+
+                int added = P2LAddCommentsFromLlmIssues(doc, babRange, babHeadingPara, result);
+                string done = string.Format("✅ {0} komentar review AI ditambahkan pada {1} ({2:0.0} detik).", added, babTitle, stopwatch.Elapsed.TotalSeconds);
+                if (bqj != null) bqj.Text = done;
+                P2LShowResultTab();
+                E(done);
+            }
+            catch (Exception ex)
+            {
+                stopwatch.Stop();
+                if (bqj != null) bqj.Text = "❌ Gagal mereview bab: " + ex.Message;
+                System.Windows.Forms.MessageBox.Show("Gagal mereview bab: " + ex.Message, azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+            }
+            finally
+            {
+                if (bqi != null) { bqi.Visibility = Visibility.Collapsed; bqi.IsIndeterminate = false; }
+                if (bqg != null) bqg.IsEnabled = true;
+            }
+        }
     }
 }
