@@ -527,21 +527,15 @@ namespace AsistenSkripsi.TaskPane {
                 TextWrapping = TextWrapping.Wrap,
                 Margin = new Thickness(0, 2, 0, 0)
             });
-            return header;
-        }
-
-        private StackPanel J()
-        {
-            StackPanel section = aJ();
-            section.Children.Add(new TextBlock
+            header.Children.Add(new TextBlock
             {
                 Text = "🤖 Review Bab & Komentar",
                 FontWeight = FontWeights.Bold,
                 FontSize = 12,
                 Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42)),
-                Margin = new Thickness(0, 0, 0, 2)
+                Margin = new Thickness(0, 10, 0, 2)
             });
-            section.Children.Add(new TextBlock
+            header.Children.Add(new TextBlock
             {
                 Text = "Letakkan kursor di dalam bab (atau blok teksnya). AI membaca bab tersebut lalu menuliskan temuannya sebagai komentar Word pada kalimat yang bersangkutan. Komentar Anda sendiri bisa ditambahkan pada teks yang diblok.",
                 FontSize = 10,
@@ -582,9 +576,9 @@ namespace AsistenSkripsi.TaskPane {
             Grid.SetColumn(matrixButton, 2);
             grid.Children.Add(matrixButton);
 
-            section.Children.Add(grid);
+            header.Children.Add(grid);
 
-            section.Children.Add(new TextBlock
+            header.Children.Add(new TextBlock
             {
                 Text = "Komentar untuk teks terpilih:",
                 FontSize = 10,
@@ -602,7 +596,7 @@ namespace AsistenSkripsi.TaskPane {
                 BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)),
                 Background = Brushes.White
             };
-            section.Children.Add(commentInput);
+            header.Children.Add(commentInput);
             Button addCommentButton = c("💬 Tambah Komentar", azm.ben.Jn(), azm.ben.Cu());
             addCommentButton.Margin = new Thickness(0, 6, 0, 0);
             addCommentButton.Click += delegate
@@ -616,8 +610,8 @@ namespace AsistenSkripsi.TaskPane {
                 ListBtnStartKomentar(commentText);
                 commentInput.Text = "";
             };
-            section.Children.Add(addCommentButton);
-            return section;
+            header.Children.Add(addCommentButton);
+            return header;
         }
 
         // A click anywhere in the revision tab brings the track-changes button in line with the document

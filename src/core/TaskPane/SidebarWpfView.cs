@@ -573,5 +573,254 @@ namespace AsistenSkripsi.TaskPane
                 statusTextBlock.Text = AppLocalization.T("ℹ Tidak ada riwayat koreksi terakhir yang dapat dibatalkan di Word.", "ℹ There is no recent correction history to undo in Word.");
             }
         }
+
+        // Proofreading section of the revision tab (second card of v()).
+        private TextBlock statusTextBlock;
+        private TextBox aiMessageInput;
+        private Border _feedbackCardBorder;
+        private StackPanel _feedbackListPanel;
+        private TextBlock _feedbackTitleLabel;
+        private bool _lastApplyBoldForParagraph;
+        private int _lastPromptType = 1;
+        private string _lastOriginalAiSelection;
+        private string _lastResultText;
+
+        private List<DiffItem> ComputeInlineWordDiff(string original, string revised) => ComputeWordDiff(original, revised);
+
+        private void ApplyCorrectionToWord(string wrongText, string correctText) => ApplyHighlightToParagraph(wrongText, correctText);
+
+        private string BuildSuggestionText(string deleted, string inserted)
+        {
+            if (string.IsNullOrEmpty(deleted))
+                return string.Format(AppLocalization.T("tambahkan “{0}”", "add “{0}”"), inserted);
+            if (string.IsNullOrEmpty(inserted))
+                return string.Format(AppLocalization.T("hapus “{0}”", "remove “{0}”"), deleted);
+            return string.Format(AppLocalization.T("ganti “{0}” menjadi “{1}”", "replace “{0}” with “{1}”"), deleted, inserted);
+        }
+
+        // Reads the Word selection (or, for a paragraph or an empty selection, its whole paragraph) into the proofreading box.
+        private void ReadSelectionToInputBox(bool wholeParagraph)
+        {
+            Word.Application wordApp = TaskPaneAddin.WordApp;
+            if (wordApp == null || wordApp.Documents.Count == 0) return;
+            try
+            {
+                Word.Selection selection = wordApp.Selection;
+                if (selection == null) return;
+                bool hasSelection = !string.IsNullOrEmpty(selection.Text) && selection.Text.Trim().Length > 1;
+                bool useParagraph = (wholeParagraph || !hasSelection) && selection.Paragraphs != null && selection.Paragraphs.Count > 0;
+                string text = ((useParagraph ? selection.Paragraphs[1].Range.Text : selection.Text) ?? "").Trim();
+                if (text.Length == 0)
+                {
+                    if (statusTextBlock != null)
+                        statusTextBlock.Text = AppLocalization.T("⚠ Blok kalimat atau letakkan kursor di paragraf yang ingin diperiksa.", "⚠ Select a sentence or place the cursor in the paragraph to check.");
+                    return;
+                }
+                _lastApplyBoldForParagraph = useParagraph;
+                _lastOriginalAiSelection = text;
+                _lastResultText = null;
+                if (aiMessageInput != null) aiMessageInput.Text = text;
+                if (_feedbackCardBorder != null) _feedbackCardBorder.Visibility = Visibility.Collapsed;
+                int words = text.Split(new[] { ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Length;
+                if (statusTextBlock != null)
+                    statusTextBlock.Text = string.Format(AppLocalization.T("✓ {0} kata dibaca dari Word. Klik ✨ Proofread.", "✓ {0} words read from Word. Click ✨ Proofread."), words);
+            }
+            catch (Exception ex)
+            {
+                if (statusTextBlock != null)
+                    statusTextBlock.Text = AppLocalization.T("✗ Gagal membaca teks dari Word: ", "✗ Could not read text from Word: ") + ex.Message;
+            }
+        }
+
+        // Asks the AI for three corrected versions of the text in the box and lists the changes of the chosen one.
+        private async void RunProofreadingAsync(int promptType)
+        {
+            string original = aiMessageInput != null ? aiMessageInput.Text.Trim() : "";
+            if (original.Contains(AppLocalization.T("✅ Hasil Proofreading", "✅ Proofreading Results")))
+                original = _lastOriginalAiSelection ?? "";
+            if (original.Length == 0)
+            {
+                ReadSelectionToInputBox(false);
+                original = _lastOriginalAiSelection ?? "";
+            }
+            if (original.Length < 3)
+            {
+                if (statusTextBlock != null)
+                    statusTextBlock.Text = AppLocalization.T("⚠ Blok teks di Word lalu klik 📥 Ambil Teks Terpilih.", "⚠ Select text in Word, then click 📥 Read Selection.");
+                return;
+            }
+            _lastPromptType = promptType;
+            _lastOriginalAiSelection = original;
+
+            string systemPrompt = AppLocalization.T(
+                "Anda adalah penyunting naskah akademik berbahasa Indonesia. Perbaiki ejaan, tanda baca, pilihan kata baku (KBBI), dan tata bahasa sesuai PUEBI tanpa mengubah makna, istilah teknis, angka, maupun sitasi. Jawab tanpa format markdown.",
+                "You are an academic copy editor. Correct spelling, punctuation, word choice and grammar without changing the meaning, technical terms, numbers or citations. Answer without markdown formatting.");
+            string userPrompt = AppLocalization.T(
+                "Koreksi teks berikut dan berikan tiga versi dengan format persis:\n[1] Opsi 1 (Baku): versi formal yang paling baku\n[2] Opsi 2 (Alternatif): versi dengan susunan kalimat yang lebih lancar\n[3] Opsi 3 (Ringan): koreksi seperlunya, sedekat mungkin dengan teks asli\n\nTeks:\n",
+                "Correct the following text and give three versions in exactly this format:\n[1] Option 1 (Formal): the most formal version\n[2] Option 2 (Alternative): a version with smoother sentences\n[3] Option 3 (Light): only the necessary corrections, as close to the original as possible\n\nText:\n") + original;
+
+            if (statusTextBlock != null)
+                statusTextBlock.Text = AppLocalization.T("⏳ AI sedang memeriksa teks...", "⏳ AI is checking the text...");
+            try
+            {
+                string result = await System.Threading.Tasks.Task.Run(() => A(userPrompt, systemPrompt, 90000, null));
+                if (string.IsNullOrWhiteSpace(result))
+                {
+                    if (statusTextBlock != null)
+                        statusTextBlock.Text = AppLocalization.T("⚠ AI tidak mengembalikan hasil. Coba ulangi beberapa saat lagi.", "⚠ The AI returned no result. Please try again shortly.");
+                    return;
+                }
+                _lastResultText = original;
+                if (aiMessageInput != null)
+                    aiMessageInput.Text = AppLocalization.T("🔍 Kalimat atau paragraf asli:", "🔍 Original sentence or paragraph:") + "\n" + original + "\n\n" + AppLocalization.T("✅ Hasil Proofreading", "✅ Proofreading Results") + ":\n" + result.Trim();
+                ShowProofreadingChanges(result);
+                if (statusTextBlock != null)
+                    statusTextBlock.Text = AppLocalization.T("✓ Proofreading selesai. Tinjau rincian revisi, lalu terapkan ke Word.", "✓ Proofreading finished. Review the changes, then apply them to Word.");
+            }
+            catch (Exception ex)
+            {
+                if (statusTextBlock != null)
+                    statusTextBlock.Text = AppLocalization.T("✗ Gagal menghubungi AI: ", "✗ Could not reach the AI: ") + ex.Message;
+            }
+        }
+
+        private void ShowProofreadingChanges(string proofreadingResult)
+        {
+            string finalDraft, altDraft, lightDraft;
+            ExtractThreeOptions(proofreadingResult, out finalDraft, out altDraft, out lightDraft);
+            string chosen = _lastPromptType == 2 ? altDraft : (_lastPromptType == 3 ? lightDraft : finalDraft);
+            PopulateFeedbackListPanel(ComputeInlineWordDiff(_lastResultText ?? _lastOriginalAiSelection ?? "", chosen));
+        }
+
+        private StackPanel J()
+        {
+            StackPanel section = aJ();
+            section.Children.Add(new TextBlock
+            {
+                Text = AppLocalization.T("🔍 Proofreading AI", "🔍 AI Proofreading"),
+                FontWeight = FontWeights.Bold,
+                FontSize = 12,
+                Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42)),
+                Margin = new Thickness(0, 0, 0, 2)
+            });
+            section.Children.Add(new TextBlock
+            {
+                Text = AppLocalization.T("Ambil kalimat atau paragraf dari Word, biarkan AI mengoreksi ejaan dan tata bahasanya, lalu terapkan: teks lama dicoret merah dan perbaikannya biru tebal, dengan atau tanpa komentar Word.",
+                    "Read a sentence or paragraph from Word, let the AI correct its spelling and grammar, then apply it: old text struck through in red and corrections in bold blue, with or without Word comments."),
+                FontSize = 10,
+                Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)),
+                TextWrapping = TextWrapping.Wrap,
+                Margin = new Thickness(0, 0, 0, 8)
+            });
+
+            Grid readGrid = ProofreadingButtonRow(
+                c(AppLocalization.T("📥 Ambil Teks Terpilih", "📥 Read Selection"), "#0284C7", "#FFFFFF"),
+                c(AppLocalization.T("📥 Ambil Paragraf", "📥 Read Paragraph"), "#0369A1", "#FFFFFF"));
+            ((Button)readGrid.Children[0]).Click += delegate { ReadSelectionToInputBox(false); };
+            ((Button)readGrid.Children[1]).Click += delegate { ReadSelectionToInputBox(true); };
+            section.Children.Add(readGrid);
+
+            aiMessageInput = new TextBox
+            {
+                MinHeight = 70,
+                MaxHeight = 180,
+                TextWrapping = TextWrapping.Wrap,
+                AcceptsReturn = true,
+                VerticalScrollBarVisibility = ScrollBarVisibility.Auto,
+                Padding = new Thickness(6),
+                FontSize = 11,
+                BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)),
+                Background = Brushes.White,
+                Margin = new Thickness(0, 6, 0, 6)
+            };
+            section.Children.Add(aiMessageInput);
+
+            ComboBox optionChoice = new ComboBox { FontSize = 10.5, VerticalContentAlignment = VerticalAlignment.Center };
+            optionChoice.Items.Add(AppLocalization.T("Opsi 1 – Baku", "Option 1 – Formal"));
+            optionChoice.Items.Add(AppLocalization.T("Opsi 2 – Alternatif", "Option 2 – Alternative"));
+            optionChoice.Items.Add(AppLocalization.T("Opsi 3 – Ringan", "Option 3 – Light"));
+            optionChoice.SelectedIndex = 0;
+            optionChoice.SelectionChanged += delegate
+            {
+                _lastPromptType = optionChoice.SelectedIndex + 1;
+                string text = aiMessageInput.Text;
+                string header = AppLocalization.T("✅ Hasil Proofreading", "✅ Proofreading Results");
+                int at = text.IndexOf(header, StringComparison.Ordinal);
+                if (at >= 0 && _lastResultText != null) ShowProofreadingChanges(text.Substring(at + header.Length));
+            };
+            Button proofreadButton = c(AppLocalization.T("✨ Proofread", "✨ Proofread"), "#7C3AED", "#FFFFFF");
+            proofreadButton.Click += delegate { RunProofreadingAsync(optionChoice.SelectedIndex + 1); };
+            section.Children.Add(ProofreadingButtonRow(optionChoice, proofreadButton));
+
+            _feedbackTitleLabel = new TextBlock
+            {
+                FontSize = 10.5,
+                FontWeight = FontWeights.SemiBold,
+                Foreground = new SolidColorBrush(Color.FromRgb(30, 41, 59)),
+                Margin = new Thickness(0, 0, 0, 4)
+            };
+            _feedbackListPanel = new StackPanel();
+            StackPanel feedbackStack = new StackPanel();
+            feedbackStack.Children.Add(_feedbackTitleLabel);
+            feedbackStack.Children.Add(_feedbackListPanel);
+            _feedbackCardBorder = new Border
+            {
+                Background = new SolidColorBrush(Color.FromRgb(248, 250, 252)),
+                BorderBrush = new SolidColorBrush(Color.FromRgb(226, 232, 240)),
+                BorderThickness = new Thickness(1),
+                CornerRadius = new CornerRadius(6),
+                Padding = new Thickness(6),
+                Margin = new Thickness(0, 6, 0, 0),
+                Visibility = Visibility.Collapsed,
+                Child = feedbackStack
+            };
+            section.Children.Add(_feedbackCardBorder);
+
+            Grid applyGrid = ProofreadingButtonRow(
+                c(AppLocalization.T("🖍 Terapkan + Komentar", "🖍 Apply + Comment"), "#DC2626", "#FFFFFF"),
+                c(AppLocalization.T("🖍 Terapkan Saja", "🖍 Apply Only"), "#EA580C", "#FFFFFF"));
+            ((Button)applyGrid.Children[0]).Click += delegate { ApplyRedlineProofreadingToWord(true); };
+            ((Button)applyGrid.Children[1]).Click += delegate { ApplyRedlineProofreadingToWord(false); };
+            applyGrid.Margin = new Thickness(0, 6, 0, 0);
+            section.Children.Add(applyGrid);
+
+            Grid insertGrid = ProofreadingButtonRow(
+                c(AppLocalization.T("↪ Ganti Teks Terpilih", "↪ Replace Selection"), "#059669", "#FFFFFF"),
+                c(AppLocalization.T("➕ Sisipkan di Bawahnya", "➕ Insert Below"), "#0F766E", "#FFFFFF"));
+            ((Button)insertGrid.Children[0]).Click += delegate { InsertInputTextToWord(true); };
+            ((Button)insertGrid.Children[1]).Click += delegate { InsertInputTextToWord(false); };
+            insertGrid.Margin = new Thickness(0, 6, 0, 0);
+            section.Children.Add(insertGrid);
+
+            Button undoButton = c(AppLocalization.T("↶ Batalkan Perubahan Terakhir", "↶ Undo Last Change"), "#475569", "#FFFFFF");
+            undoButton.Margin = new Thickness(0, 6, 0, 0);
+            undoButton.Click += delegate { UndoLastWordEdit(); };
+            section.Children.Add(undoButton);
+
+            statusTextBlock = new TextBlock
+            {
+                FontSize = 10,
+                Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)),
+                TextWrapping = TextWrapping.Wrap,
+                Margin = new Thickness(0, 6, 0, 0),
+                Text = AppLocalization.T("Siap. Blok teks di Word untuk mulai proofreading.", "Ready. Select text in Word to start proofreading.")
+            };
+            section.Children.Add(statusTextBlock);
+            return section;
+        }
+
+        private static Grid ProofreadingButtonRow(FrameworkElement left, FrameworkElement right)
+        {
+            Grid grid = new Grid();
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            Grid.SetColumn(left, 0);
+            Grid.SetColumn(right, 1);
+            right.Margin = new Thickness(3, 0, 0, 0);
+            left.Margin = new Thickness(0, 0, 3, 0);
+            grid.Children.Add(left);
+            grid.Children.Add(right);
+            return grid;
+        }
     }
 }
