@@ -125,16 +125,16 @@ namespace AsistenSkripsi.TaskPane
         private TextBlock textBlock20;
         private TextBlock textBlock21;
         private TextBlock textBlock22;
-        private ProgressBar progressBar7;
-        private TextBlock textBlock23;
-        private ProgressBar progressBar8;
-        private TextBlock textBlock24;
-        private ProgressBar progressBar9;
-        private TextBlock textBlock25;
-        private ProgressBar progressBar10;
-        private TextBlock textBlock26;
-        private ProgressBar progressBar11;
-        private TextBlock textBlock27;
+        private ProgressBar boi;
+        private TextBlock boj;
+        private ProgressBar bok;
+        private TextBlock bol;
+        private ProgressBar bom;
+        private TextBlock bon;
+        private ProgressBar boo;
+        private TextBlock bop;
+        private ProgressBar boq;
+        private TextBlock bor;
         private TextBlock textBlock28;
         private Button button6;
         private int intValue4;
@@ -158,7 +158,7 @@ namespace AsistenSkripsi.TaskPane
         private StackPanel stackPanel8;
         private TextBlock textBlock32;
         private Button button8;
-        private List<SidebarWpfView.ItemInfo> itemInfos;
+        private List<azt> itemInfos;
         private string text9;
         private string text10;
         private string text11;
@@ -216,7 +216,7 @@ namespace AsistenSkripsi.TaskPane
         {
             Background = new SolidColorBrush(Color.FromRgb(248, 250, 252));
             var root = new Grid();
-            root.PreviewMouseLeftButtonDown += RootGrid_PreviewMouseLeftButtonDown;
+            root.PreviewMouseLeftButtonDown += btnClearSelection_Click;
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(46) });
             root.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             root.RowDefinitions.Add(new RowDefinition { Height = new GridLength(44) });
@@ -265,8 +265,8 @@ namespace AsistenSkripsi.TaskPane
             menuButtonContent.Children.Add(menuIcon);
             menuButtonContent.Children.Add(menuArrow);
             menuButton.Child = menuButtonContent;
-            menuButton.MouseEnter += MenuButton_MouseEnter;
-            menuButton.MouseLeave += MenuButton_MouseLeave;
+            menuButton.MouseEnter += Logo_MouseEnter;
+            menuButton.MouseLeave += Logo_MouseLeave;
             menuButton.PreviewMouseLeftButtonDown += MenuButton_PreviewMouseLeftButtonDown;
             Grid.SetColumn(menuButton, 1);
             headerGrid.Children.Add(menuButton);
@@ -274,7 +274,7 @@ namespace AsistenSkripsi.TaskPane
             Grid.SetRow(header, 0);
             root.Children.Add(header);
 
-            noticeBanner = CreateNoticeBanner();
+            noticeBanner = CreateActivationStatusBar();
             Grid.SetRow(noticeBanner, 1);
             root.Children.Add(noticeBanner);
 
@@ -284,19 +284,19 @@ namespace AsistenSkripsi.TaskPane
                 Background = new SolidColorBrush(Color.FromRgb(248, 250, 252)),
                 Margin = new Thickness(12, 7, 12, 7)
             };
-            firstTabButton = CreateTabButton(azm.ben.bA(), true, OnFirstTabSelected, azm.ben.ba());
+            firstTabButton = CreateScopeSelector(azm.ben.bA(), true, btnTabMulai_Click, azm.ben.ba());
             tabBar.Children.Add(firstTabButton);
-            secondTabButton = CreateTabButton(azm.ben.bB(), false, OnSecondTabSelected, azm.ben.bb());
+            secondTabButton = CreateScopeSelector(azm.ben.bB(), false, btnTabRenungkan_Click, azm.ben.bb());
             tabBar.Children.Add(secondTabButton);
-            thirdTabButton = CreateTabButton(azm.ben.bC(), false, OnThirdTabSelected, azm.ben.bc());
+            thirdTabButton = CreateScopeSelector(azm.ben.bC(), false, btnTabKilat_Click, azm.ben.bc());
             tabBar.Children.Add(thirdTabButton);
-            fourthTabButton = CreateTabButton(azm.ben.bD(), false, OnFourthTabSelected, azm.ben.bd());
+            fourthTabButton = CreateScopeSelector(azm.ben.bD(), false, btnTabRevisi_Click, azm.ben.bd());
             tabBar.Children.Add(fourthTabButton);
             Grid.SetRow(tabBar, 2);
             root.Children.Add(tabBar);
 
             var tabHost = new Grid();
-            firstTabPanel = CreateFirstTabContent();
+            firstTabPanel = BuildToolsTab();
             secondTabPanel = CreateSecondTabContent();
             thirdTabPanel = CreateThirdTabContent();
             fourthTabPanel = CreateFourthTabContent();
@@ -332,7 +332,7 @@ namespace AsistenSkripsi.TaskPane
             Grid.SetRowSpan(accountMenu, 5);
             root.Children.Add(accountMenu);
 
-            loginOverlay = CreateLoginOverlay();
+            loginOverlay = CreateLoginPanel();
             Grid.SetRow(loginOverlay, 1);
             Grid.SetRowSpan(loginOverlay, 4);
             Panel.SetZIndex(loginOverlay, 9998);
@@ -385,28 +385,28 @@ namespace AsistenSkripsi.TaskPane
             accountInfo.Children.Add(new TextBlock { Text = status, FontSize = 9, Foreground = new SolidColorBrush(license != null && license.IsActive ? Color.FromRgb(22, 101, 52) : Color.FromRgb(220, 38, 38)) });
             header.Children.Add(accountInfo);
             items.Children.Add(header);
-            items.Children.Add(CreateMenuSeparator());
+            items.Children.Add(CreateSeparatorLine());
 
-            items.Children.Add(CreateMenuItem(azm.ben.bH(), azm.ben.bh(), AccountMenuAction1));
-            items.Children.Add(CreateMenuItem(azm.ben.bI(), azm.ben.bi(), AccountMenuAction2));
-            items.Children.Add(CreateMenuItem(azm.ben.bJ(), azm.ben.bj(), AccountMenuAction3));
-            items.Children.Add(CreateMenuItem(azm.ben.bK(), azm.ben.bk(), AccountMenuAction4));
-            items.Children.Add(CreateMenuItem(azm.ben.bL(), azm.ben.bl(), AccountMenuAction5));
-            items.Children.Add(CreateMenuItem(azm.ben.bM(), azm.ben.bm(), AccountMenuAction6));
-            items.Children.Add(CreateMenuItem(azm.ben.bN(), azm.ben.bn(), AccountMenuAction7));
+            items.Children.Add(CreateMenuItem(azm.ben.bH(), azm.ben.bh(), OpenPresetStudio));
+            items.Children.Add(CreateMenuItem(azm.ben.bI(), azm.ben.bi(), OpenProposalBuilder));
+            items.Children.Add(CreateMenuItem(azm.ben.bJ(), azm.ben.bj(), OpenShortcutManager));
+            items.Children.Add(CreateMenuItem(azm.ben.bK(), azm.ben.bk(), OpenLicenseForm));
+            items.Children.Add(CreateMenuItem(azm.ben.bL(), azm.ben.bl(), OpenDocumentComparison));
+            items.Children.Add(CreateMenuItem(azm.ben.bM(), azm.ben.bm(), OpenRevisionFixer));
+            items.Children.Add(CreateMenuItem(azm.ben.bN(), azm.ben.bn(), btnExportMatrix_Click));
             items.Children.Add(CreateMenuItem(azm.ben.bO(), azm.ben.bo(), AccountMenuAction8));
             items.Children.Add(CreateMenuItem(azm.ben.bP(), azm.ben.bp(), AccountMenuAction9));
             items.Children.Add(CreateMenuItem(azm.ben.bQ(), azm.ben.bq(), AccountMenuAction10));
-            items.Children.Add(CreateMenuSeparator());
-            items.Children.Add(CreateMenuItem(azm.ben.bR(), azm.ben.br(), AccountMenuAction11));
+            items.Children.Add(CreateSeparatorLine());
+            items.Children.Add(CreateMenuItem(azm.ben.bR(), azm.ben.br(), OpenUpdateDialog));
             items.Children.Add(CreateMenuItem(azm.ben.bR(), azm.ben.bS(), AccountMenuAction12));
-            items.Children.Add(CreateMenuItem(azm.ben.bs(), azm.ben.bT(), AccountMenuAction13));
+            items.Children.Add(CreateMenuItem(azm.ben.bs(), azm.ben.bT(), btnAbout_Click));
 
             if (PintasLicenseManager.IsLoggedInAndActive)
             {
-                items.Children.Add(CreateMenuItem(azm.ben.bt(), azm.ben.bU(), AccountMenuAction14));
+                items.Children.Add(CreateMenuItem(azm.ben.bt(), azm.ben.bU(), btnLogout_Click));
             }
-            items.Children.Add(CreateMenuItem(azm.ben.bu(), azm.ben.bV(), AccountMenuAction15));
+            items.Children.Add(CreateMenuItem(azm.ben.bu(), azm.ben.bV(), btnCloseSidebar_Click));
             menu.Child = items;
             return menu;
         }

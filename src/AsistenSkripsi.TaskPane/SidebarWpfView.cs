@@ -14,7 +14,7 @@ namespace AsistenSkripsi.TaskPane
 {
     public partial class SidebarWpfView : UserControl
     {
-        private Grid BuildLayout()
+        private Grid BuildAiToolsOverlay()
         {
             Grid root = new Grid();
 
@@ -127,7 +127,7 @@ namespace AsistenSkripsi.TaskPane
             initialCardGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(8) });
             initialCardGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
 
-            WpfButton btnAnalisisCepat = MakeButton(TaskPaneStrings.Provider_Openrouter, CBlue, CBtnText);
+            WpfButton btnAnalisisCepat = MakeButton(TaskPaneStrings.Btn_AnalisisCepat, CBlue, CBtnText);
             btnAnalisisCepat.FontWeight = FontWeights.Bold;
             btnAnalisisCepat.Height = 34;
             btnAnalisisCepat.Click += BtnAnalisisCepat_Click;

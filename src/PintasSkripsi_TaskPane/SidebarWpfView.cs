@@ -188,7 +188,7 @@ namespace AsistenSkripsi.TaskPane
 
             cardContent.Children.Add(new TextBlock
             {
-                Text = "",
+                Text = "Aktivasi Lisensi Pintas",
                 FontWeight = FontWeights.Bold,
                 FontSize = 15,
                 TextAlignment = TextAlignment.Center,
@@ -198,7 +198,7 @@ namespace AsistenSkripsi.TaskPane
 
             cardContent.Children.Add(new TextBlock
             {
-                Text = "",
+                Text = "Masukkan kunci lisensi Anda untuk membuka semua fitur Asisten Skripsi di perangkat ini.",
                 FontSize = 11,
                 TextAlignment = TextAlignment.Center,
                 TextWrapping = TextWrapping.Wrap,
@@ -208,7 +208,7 @@ namespace AsistenSkripsi.TaskPane
 
             cardContent.Children.Add(new TextBlock
             {
-                Text = "",
+                Text = "Kunci Lisensi",
                 FontWeight = FontWeights.SemiBold,
                 FontSize = 10.5,
                 Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(51, 65, 85)),
@@ -228,7 +228,7 @@ namespace AsistenSkripsi.TaskPane
             {
                 bka.Text = PintasLicenseManager.Current.LicenseKey;
             }
-            bka.KeyDown += OnLicenseKeyKeyDown;
+            bka.KeyDown += txtCustomPrompt_KeyDown;
             cardContent.Children.Add(bka);
 
             bkb = new Border
@@ -241,7 +241,7 @@ namespace AsistenSkripsi.TaskPane
             };
             TextBlock lblActivate = new TextBlock
             {
-                Text = "",
+                Text = "Aktifkan Lisensi",
                 FontWeight = FontWeights.Bold,
                 FontSize = 10.5,
                 Foreground = Brushes.White,
@@ -249,9 +249,9 @@ namespace AsistenSkripsi.TaskPane
                 VerticalAlignment = VerticalAlignment.Center
             };
             bkb.Child = lblActivate;
-            bkb.MouseEnter += OnActivateButtonMouseEnter;
-            bkb.MouseLeave += OnActivateButtonMouseLeave;
-            bkb.PreviewMouseLeftButtonDown += OnActivateButtonPreviewMouseLeftButtonDown;
+            bkb.MouseEnter += btnRunAI_MouseEnter;
+            bkb.MouseLeave += btnRunAI_MouseLeave;
+            bkb.PreviewMouseLeftButtonDown += btnRunAI_Click;
             cardContent.Children.Add(bkb);
 
             bkc = new TextBlock
@@ -275,7 +275,7 @@ namespace AsistenSkripsi.TaskPane
 
             TextBlock lblPrimaryLink = new TextBlock
             {
-                Text = "",
+                Text = "Belum punya lisensi? Hubungi kami lewat WhatsApp",
                 FontSize = 10,
                 FontWeight = FontWeights.Medium,
                 Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(2, 132, 199)),
@@ -283,18 +283,18 @@ namespace AsistenSkripsi.TaskPane
                 Margin = new Thickness(0, 0, 0, 6),
                 TextAlignment = TextAlignment.Center
             };
-            lblPrimaryLink.PreviewMouseLeftButtonDown += OnLoginPrimaryLinkClick;
+            lblPrimaryLink.PreviewMouseLeftButtonDown += btnOpenWA_Click;
             linkPanel.Children.Add(lblPrimaryLink);
 
             TextBlock lblSecondaryLink = new TextBlock
             {
-                Text = "",
+                Text = "Butuh bantuan aktivasi? Chat admin Pintas",
                 FontSize = 9.5,
                 Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(100, 116, 139)),
                 Cursor = Cursors.Hand,
                 TextAlignment = TextAlignment.Center
             };
-            lblSecondaryLink.PreviewMouseLeftButtonDown += OnLoginSecondaryLinkClick;
+            lblSecondaryLink.PreviewMouseLeftButtonDown += btnDashboardWA_Click;
             linkPanel.Children.Add(lblSecondaryLink);
 
             cardContent.Children.Add(linkPanel);
@@ -305,7 +305,7 @@ namespace AsistenSkripsi.TaskPane
             StackPanel hardwarePanel = new StackPanel { Margin = new Thickness(0, 12, 0, 0) };
             hardwarePanel.Children.Add(new TextBlock
             {
-                Text = "" + shortHardwareId + "",
+                Text = "ID Perangkat: " + shortHardwareId,
                 FontSize = 9,
                 Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(148, 163, 184)),
                 TextAlignment = TextAlignment.Center
@@ -330,7 +330,7 @@ namespace AsistenSkripsi.TaskPane
             if (string.IsNullOrEmpty(licenseKey))
             {
                 bkc.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(220, 38, 38));
-                bkc.Text = "";
+                bkc.Text = "Masukkan kunci lisensi terlebih dahulu.";
                 return;
             }
 
@@ -338,10 +338,10 @@ namespace AsistenSkripsi.TaskPane
             TextBlock lblActivate = bkb.Child as TextBlock;
             if (lblActivate != null)
             {
-                lblActivate.Text = "";
+                lblActivate.Text = "Memvalidasi...";
             }
             bkc.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(2, 132, 199));
-            bkc.Text = "";
+            bkc.Text = "⏳ Menghubungi server lisensi...";
             Task.Run(() => RunLicenseActivationAsync(licenseKey));
         }
 
@@ -353,7 +353,7 @@ namespace AsistenSkripsi.TaskPane
                 if (bkc != null)
                 {
                     bkc.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(220, 38, 38));
-                    bkc.Text = "" + message;
+                    bkc.Text = "⚠️ " + message;
                 }
             }
         }

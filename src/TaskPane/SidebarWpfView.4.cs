@@ -52,7 +52,7 @@ namespace AsistenSkripsi.TaskPane
                     {
                         string activeUrl = GetActiveApiUrl();
                         if (string.IsNullOrEmpty(activeUrl) || !Uri.IsWellFormedUriString(activeUrl, UriKind.Absolute))
-                            activeUrl = "https://ai-gateway.example/api/chat";
+                            throw new InvalidOperationException("Alamat server AI belum diatur. Isi URL API Pelayanan Hosting pada dialog Aktivasi Lisensi.");
 
                         HttpWebRequest request = (HttpWebRequest)WebRequest.Create(activeUrl);
                         request.Method = "POST";
@@ -492,7 +492,7 @@ namespace AsistenSkripsi.TaskPane
 
         private void txtCustomPrompt_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Return) { RunCombinedAction(); e.Handled = true; }
+            if (e.Key == Key.Return) { ActivateLicense(); e.Handled = true; }
         }
 
         private void btnRunAI_MouseEnter(object sender, MouseEventArgs e)
@@ -505,7 +505,7 @@ namespace AsistenSkripsi.TaskPane
         }
         private void btnRunAI_Click(object sender, MouseButtonEventArgs e)
         {
-            RunCombinedAction(); e.Handled = true;
+            ActivateLicense(); e.Handled = true;
         }
 
         private static void btnOpenWA_Click(object sender, MouseButtonEventArgs e)

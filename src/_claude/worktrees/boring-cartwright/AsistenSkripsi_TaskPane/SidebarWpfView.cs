@@ -9,7 +9,6 @@ using System.Windows.Threading;
 using Microsoft.Win32;
 using WordApp = Microsoft.Office.Interop.Word.Application;
 using AsistenSkripsi.Services;
-using AsistenSkripsi.TaskPane.Services;
 
 namespace AsistenSkripsi.TaskPane
 {
