@@ -41,11 +41,7 @@ namespace AsistenSkripsi.Tests
                     Assert.Equal(service.Backend.BaseUrl, Ui.Field<TextBox>(d, "txtHostedApiUrl").Text);
                     Ui.Field<TextBox>(d, "txtLicenseKey").Text = key;
                     var button = Ui.Field<Button>(d, "btnAktivasi");
-                    box = Ui.AnswerMessageBox(() =>
-                    {
-                        Ui.Press(d, Activate);
-                        PintasService.PumpUntil(() => button.Enabled);
-                    });
+                    box = Ui.AnswerMessageBox(() => PintasService.PressAndWait(d, Activate, () => button.Enabled));
                 });
 
                 string refusal = PintasBackend.ActivationRefusal(key);
@@ -72,8 +68,7 @@ namespace AsistenSkripsi.Tests
                         Assert.False(PintasLicenseManager.IsLoggedInAndActive);
 
                         var refresh = Ui.Field<Button>(d, "btnDalam");
-                        Ui.Press(d, "🔄 Cek Ulang Lisensi Dalam");
-                        PintasService.PumpUntil(() => refresh.Enabled);
+                        PintasService.PressAndWait(d, "🔄 Cek Ulang Lisensi Dalam", () => refresh.Enabled);
                     });
 
                     Assert.Equal("❌ Sync Error: " + PintasBackend.HeartbeatRefusal(key), Ui.Field<Label>(d, "lblStatusMsg").Text);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -71,15 +72,43 @@ namespace AsistenSkripsi.Tests
             return "http://127.0.0.1:" + port;
         }
 
-        /// <summary>Keeps the dialog's messages flowing until <paramref name="done"/> (an async handler has finished).</summary>
-        public static void PumpUntil(Func<bool> done)
+        /// <summary>
+        /// Presses <paramref name="button"/>, whose async handler awaits the service, and keeps the dialog's messages
+        /// flowing until <paramref name="done"/>. On Word's UI thread the handler resumes through that thread's message
+        /// loop; here a context that queues the resumption runs it on this (the dialog's) thread while pumping.
+        /// </summary>
+        public static void PressAndWait(Form dialog, string button, Func<bool> done)
         {
-            var until = DateTime.Now.AddSeconds(15);
-            while (!done())
+            var previous = SynchronizationContext.Current;
+            var context = new DialogThreadContext();
+            SynchronizationContext.SetSynchronizationContext(context);
+            try
             {
-                if (DateTime.Now > until) throw new TimeoutException("the handler did not finish");
-                Application.DoEvents();
-                Thread.Sleep(10);
+                Ui.Press(dialog, button);
+                var until = DateTime.Now.AddSeconds(15);
+                while (!done())
+                {
+                    if (DateTime.Now > until) throw new TimeoutException("the handler did not finish");
+                    context.RunPending();
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+        }
+
+        sealed class DialogThreadContext : SynchronizationContext
+        {
+            readonly ConcurrentQueue<Action> pending = new ConcurrentQueue<Action>();
+
+            public override void Post(SendOrPostCallback d, object state) => pending.Enqueue(() => d(state));
+
+            public void RunPending()
+            {
+                while (pending.TryDequeue(out var work)) work();
             }
         }
 
