@@ -13,15 +13,9 @@ using System.Windows.Threading;
 
 namespace AsistenSkripsi.TaskPane
 {
-    [ComVisible(true)]
-    [ProgId("AsistenSkripsi.TaskPane")]
-    [ClassInterface(ClassInterfaceType.AutoDual)]
-    [Guid("E7D8A291-7643-41BE-B212-A3D4E5F6B7C8")]
     public partial class TaskPaneAddin : IDTExtensibility2, Office.ICustomTaskPaneConsumer, Office.IRibbonExtensibility
     {
-        private Dictionary<int, Office.CustomTaskPane> _taskPanesPerWindow = new Dictionary<int, Office.CustomTaskPane>();
-
-        public static Word.Application WordApp { get; set; }
+        private Dictionary<int, Office.CustomTaskPane> ber = new Dictionary<int, Office.CustomTaskPane>();
 
         public string ShowProposalBuilderDialog()
         {
@@ -134,7 +128,7 @@ namespace AsistenSkripsi.TaskPane
 
         public string GetCustomUI(string RibbonID)
         {
-            return string.Empty;
+            return BuildRibbonXml();
         }
 
         private string BuildRibbonXml()
@@ -155,7 +149,7 @@ namespace AsistenSkripsi.TaskPane
 
             // Grup 2: AI Bab Generator (Ultimate Workflow)
             sb.Append("        <group id=\"cbGroupAi\" label=\"AI Bab Generator Ultimate\">");
-            sb.Append("          <button id=\"cbBtnUpload\" label=\"Upload & Bandingkan Revisi (Step 1)\" screentip=\"Unggah draf bab dari Kabul atau bandingkan perubahan dokumen (Track Changes) secara instan\" onAction=\"OnRibbonAction\" size=\"large\" />");
+            sb.Append("          <button id=\"cbBtnUpload\" label=\"Upload &amp; Bandingkan Revisi (Step 1)\" screentip=\"Unggah draf bab dari Kabul atau bandingkan perubahan dokumen (Track Changes) secara instan\" onAction=\"OnRibbonAction\" size=\"large\" />");
             sb.Append("          <button id=\"cbBtnFix\" label=\"Perbaiki 1 Per 1 (Step 2)\" screentip=\"Standby koreksi satu per satu. Highlight kata salah di Word untuk tampil di panel, setelah cocok baru Word diperbaiki\" onAction=\"OnRibbonAction\" size=\"large\" />");
             sb.Append("          <button id=\"cbBtnAi\" label=\"Cetak Revisi (Step 3)\" screentip=\"Suntikkan SELURUH revisi standby secara otomatis dengan garis coret merah Track Changes\" onAction=\"OnRibbonAction\" size=\"large\" />");
             sb.Append("          <button id=\"cbBtnMatrix\" label=\"Ekspor Matriks Revisi (Step 4)\" screentip=\"Buat file Word terpisah berisi daftar revisi (Sebelum vs Sesudah)\" onAction=\"OnRibbonAction\" size=\"large\" />");

@@ -10,6 +10,8 @@ namespace AsistenSkripsi.TaskPane
 {
     public partial class TaskPaneAddin : Extensibility.IDTExtensibility2, ICustomTaskPaneConsumer, IRibbonExtensibility
     {
+        public TaskPaneHostControl TaskPaneControl => CustomTaskPane?.ContentControl as TaskPaneHostControl;
+
         public void RestoreSelectedCommentsFromOutside(System.Collections.IList comments)
         {
             try

@@ -13,7 +13,7 @@ namespace AsistenSkripsi.TaskPane
     public partial class TaskPaneAddin : Extensibility.IDTExtensibility2, Office.ICustomTaskPaneConsumer, Office.IRibbonExtensibility
     {
         private static Word.Application wordApp;
-        private Office.ICTPFactory taskPaneFactory;
+        private Office.ICTPFactory beq;
 
         private bool isStarted;
 
@@ -162,6 +162,47 @@ namespace AsistenSkripsi.TaskPane
             finally
             {
                 isEnsuringShortcuts = false;
+            }
+        }
+
+        private void A()
+        {
+            if (isStarted || WordApp == null)
+            {
+                return;
+            }
+            isStarted = true;
+            try
+            {
+                WordApp.DocumentOpen += OnDocumentOpen;
+                WordApp.NewDocument += OnNewDocument;
+                documentBeforeCloseHandler = OnDocumentBeforeClose;
+                WordApp.DocumentBeforeClose += documentBeforeCloseHandler;
+            }
+            catch
+            {
+            }
+        }
+
+        private void a()
+        {
+            try
+            {
+                foreach (Word.Template template in WordApp.Templates)
+                {
+                    if (template.Name.IndexOf(azm.ben.b(), StringComparison.OrdinalIgnoreCase) >= 0)
+                    {
+                        return;
+                    }
+                }
+                string path = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(TaskPaneAddin).Assembly.Location), azm.ben.b());
+                if (System.IO.File.Exists(path))
+                {
+                    WordApp.AddIns.Add(path, true);
+                }
+            }
+            catch
+            {
             }
         }
 

@@ -20,6 +20,7 @@ namespace Microsoft.Office.Interop.Word
         string StatusBar { get; set; }
         UndoRecord UndoRecord { get; }
         Templates Templates { get; }
+        AddIns AddIns { get; }
         CaptionLabels CaptionLabels { get; }
         float CentimetersToPoints(float Centimeters);
         float LinesToPoints(float Lines);
@@ -68,6 +69,7 @@ namespace Microsoft.Office.Interop.Word
         public string StatusBar { get; set; } = "";
         public UndoRecord UndoRecord => new UndoRecordClass(this);
         public Templates Templates => new TemplatesClass(TemplateList);
+        public AddIns AddIns => new AddInsClass(TemplateList);
         public CaptionLabels CaptionLabels => new CaptionLabelsClass(Labels);
         public float CentimetersToPoints(float Centimeters) => Centimeters * 72f / 2.54f;
         public float LinesToPoints(float Lines) => Lines * 12f;
@@ -247,6 +249,49 @@ namespace Microsoft.Office.Interop.Word
 
         public string Name { get; }
         public bool Saved { get; set; } = true;
+    }
+
+    [ComImport, Guid("0002097F-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsDual)]
+    public interface AddIns
+    {
+        AddIn Add(string FileName, [In, Optional] ref object Install);
+    }
+
+    // Global templates: Add loads a template file, which then stands among Word's templates.
+    public class AddInsClass : AddIns
+    {
+        readonly List<TemplateClass> list;
+
+        internal AddInsClass(List<TemplateClass> list)
+        {
+            this.list = list;
+        }
+
+        public AddIn Add(string FileName, object Install = null)
+        {
+            if (!File.Exists(FileName)) throw StandIn.Err(5174, "Sorry, we couldn't find your file. (" + FileName + ")");
+            var t = new TemplateClass(Path.GetFileName(FileName));
+            list.Add(t);
+            return new AddInClass(t.Name);
+        }
+
+        AddIn AddIns.Add(string FileName, ref object Install) => Add(FileName, Install);
+    }
+
+    [ComImport, Guid("0002097E-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsDual)]
+    public interface AddIn
+    {
+        string Name { get; }
+    }
+
+    public class AddInClass : AddIn
+    {
+        internal AddInClass(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; }
     }
 
     [ComImport, Guid("00020927-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsDual)]

@@ -712,8 +712,8 @@ namespace AsistenSkripsi.TaskPane
         {
             try
             {
-                string[] options = ConvertToStringArray(optionsObj);
-                string[] subtitles = ConvertToStringArray(subtitlesObj);
+                string[] options = ToStringArray(optionsObj);
+                string[] subtitles = ToStringArray(subtitlesObj);
 
                 using (var dialog = new DialogPilihanOpsi(title, subtitle, groupTitle, options, subtitles, defaultIndex))
                 {
