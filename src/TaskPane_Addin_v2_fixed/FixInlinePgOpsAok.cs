@@ -250,7 +250,7 @@ namespace AsistenSkripsi.TaskPane
 
         System.Windows.Controls.StackPanel BuildPilihanGandaSection()
         {
-            StackPanel page = PanelHalamanBaru();
+            StackPanel page = BuildOuterTabPanel();
 
             TextBlock lblTitle = new TextBlock();
             lblTitle.Text = "Pilihan Ganda";
@@ -338,13 +338,13 @@ namespace AsistenSkripsi.TaskPane
             page.Children.Add(chkAutoIndent);
 
             // Tombol Utama
-            btnFormatPG = CreateButton(OpsiGanda.TxtBtnFormatPG, SidebarHoverBlue, SidebarPrimaryBg);
+            btnFormatPG = BuildSmallButton(OpsiGanda.TxtBtnFormatPG, SidebarHoverBlue, SidebarPrimaryBg);
             btnFormatPG.FontWeight = FontWeights.Bold;
             btnFormatPG.ToolTip = OpsiGanda.TxtTipFormatPG;
             btnFormatPG.Click += btnFormatPG_Click;
             page.Children.Add(btnFormatPG);
 
-            btnFormatPGHTML = CreateButton(OpsiGanda.TxtBtnFormatPGHTML, OpsiGanda.TxtBtnAccentSoal, SidebarPrimaryBg);
+            btnFormatPGHTML = BuildSmallButton(OpsiGanda.TxtBtnFormatPGHTML, OpsiGanda.TxtBtnAccentSoal, SidebarPrimaryBg);
             btnFormatPGHTML.FontWeight = FontWeights.Bold;
             btnFormatPGHTML.Margin = new Thickness(0, 6, 0, 0);
             btnFormatPGHTML.ToolTip = OpsiGanda.TxtTipFormatPGHTML;
@@ -587,5 +587,72 @@ namespace AsistenSkripsi.TaskPane
             }
         }
         #endregion
+
+        // Kontrol panel "Pilihan Ganda", yang dibaca ApplyMultipleChoiceFormat dan ApplyMultipleChoiceFormatWithOptionCount.
+        private ModernDropdown cbRomawiPrelim { get { return bmi; } set { bmi = value; } }
+        private ModernDropdown cbGayaAngka { get { return bmj; } set { bmj = value; } }
+        private CheckBox chkNomorSoal { get { return bmk; } set { bmk = value; } }
+        private CheckBox chkAutoIndent { get { return bml; } set { bml = value; } }
+        private Button btnFormatPG { get { return button1; } set { button1 = value; } }
+        private Button btnFormatPGHTML { get { return button2; } set { button2 = value; } }
+        private TextBlock txtPGStatus { get { return bmo; } set { bmo = value; } }
+        private const string SidebarHoverBlue = "#2563EB";
+        private const string SidebarPrimaryBg = "#FFFFFF";
+
+        // Tabel penyusunan soal: jenis soal (OpsiGanda.ModeAsesmenMandiri, ModeStudiKasus, atau pilihan ganda), soalnya, dan kegiatannya.
+        private string jenisSoalMode;
+        private List<DataSoalAsesmen> daftarSoal = new List<DataSoalAsesmen>();
+        private string namaKegiatan;
+        private string keteranganKegiatan;
+
+        private void btnFormatPG_Click(object sender, RoutedEventArgs e)
+        {
+            ApplyMultipleChoiceFormat();
+        }
+
+        private void BtnFormatPGHTML_Click(object sender, RoutedEventArgs e)
+        {
+            ApplyMultipleChoiceFormatWithOptionCount();
+        }
+
+        // Menanyakan jenis soal dan kegiatan, mengambil nomor soal ("1.", "2." ...) dari teks yang diseleksi, lalu menyisipkan tabel soal.
+        private void AturTabelSoal()
+        {
+            Word.Application app = TaskPaneAddin.WordApp;
+            if (app == null || app.Documents.Count == 0) return;
+
+            string[] jenis = { "Pilihan Ganda", "Asesmen Mandiri", "Studi Kasus" };
+            string[] kodeJenis = { null, OpsiGanda.ModeAsesmenMandiri, OpsiGanda.ModeStudiKasus };
+            string[] kolomJenis = { "Kolom Nomor LO dan Nomor LK", "Kolom Tugas Asesor", "Kolom Prosem Diklat dan Kelas/TP" };
+            int pilihan;
+            using (DialogPilihanOpsi dialog = new DialogPilihanOpsi("Tabel Penyusunan Soal", "Pilih jenis soal yang disusun.", "Jenis Soal", jenis, kolomJenis, Math.Max(0, Array.IndexOf(kodeJenis, jenisSoalMode)) + 1))
+            {
+                if (dialog.ShowDialog() != DialogResult.OK) return;
+                pilihan = Math.Max(1, Math.Min(jenis.Length, dialog.SelectedIndex)) - 1;
+            }
+            using (DialogInputTeks dialog = new DialogInputTeks("Tabel Penyusunan Soal", "Nama kegiatan ditulis sesudah \"PENYUSUNAN\" pada bagian pengesahan.", "Nama kegiatan", "SOAL DIKLAT FUNGSIONAL AUDITOR", namaKegiatan ?? string.Empty))
+            {
+                if (dialog.ShowDialog() != DialogResult.OK) return;
+                namaKegiatan = (dialog.InputValue ?? string.Empty).Trim();
+            }
+            using (DialogInputTeks dialog = new DialogInputTeks("Tabel Penyusunan Soal", "Keterangan kegiatan (boleh dikosongkan).", "Keterangan", "Angkatan, tempat, atau tanggal kegiatan", keteranganKegiatan ?? string.Empty))
+            {
+                if (dialog.ShowDialog() != DialogResult.OK) return;
+                keteranganKegiatan = (dialog.InputValue ?? string.Empty).Trim();
+            }
+
+            jenisSoalMode = kodeJenis[pilihan];
+            daftarSoal = new List<DataSoalAsesmen>();
+            string teks = app.Selection != null ? (app.Selection.Text ?? string.Empty) : string.Empty;
+            foreach (string baris in teks.Split('\r', '\v', '\n'))
+            {
+                Match nomor = Regex.Match(baris, @"^\s*(\d{1,3})\.\s");
+                if (nomor.Success)
+                {
+                    daftarSoal.Add(new DataSoalAsesmen { NomorUrut = int.Parse(nomor.Groups[1].Value), JenisSoal = jenis[pilihan] });
+                }
+            }
+            SisipkanTabelSoal();
+        }
     }
 }
