@@ -615,10 +615,11 @@ namespace AsistenSkripsi.TaskPane {
         }
 
         // A click anywhere in the revision tab brings the track-changes button in line with the document
-        // (Lacak Perubahan may have been switched on Word's own ribbon meanwhile).
+        // (Lacak Perubahan may have been switched on Word's own ribbon meanwhile) and, the first time, loads the comment list.
         private void F(object sender, MouseButtonEventArgs e)
         {
             W();
+            if (bqv != null && bqv.Children.Count == 0) w();
         }
 
         private void v(object sender, RoutedEventArgs e)
