@@ -10,6 +10,9 @@ namespace AsistenSkripsi.TaskPane
     {
         private sealed partial class az
         {
+            public Range cho;
+            public bool chn;
+
             public void FormatAbstract()
             {
                 Paragraph paragraph;
@@ -223,7 +226,7 @@ namespace AsistenSkripsi.TaskPane
                         }
 
                         HeaderFooter footer = section.Footers[WdHeaderFooterIndex.wdHeaderFooterPrimary];
-                        SidebarWpfView.A(footer, WdParagraphAlignment.wdAlignParagraphCenter, azm.ben.di(), 12f);
+                        SidebarWpfView.InsertPageNumberField(footer, WdParagraphAlignment.wdAlignParagraphCenter, azm.ben.di(), 12f);
                         try
                         {
                             footer.PageNumbers.NumberStyle = WdPageNumberStyle.wdPageNumberStyleLowercaseRoman;
@@ -296,7 +299,7 @@ namespace AsistenSkripsi.TaskPane
                             }
 
                             HeaderFooter firstPageFooter = section.Footers[WdHeaderFooterIndex.wdHeaderFooterFirstPage];
-                            SidebarWpfView.A(firstPageFooter, WdParagraphAlignment.wdAlignParagraphCenter, azm.ben.di(), 12f);
+                            SidebarWpfView.InsertPageNumberField(firstPageFooter, WdParagraphAlignment.wdAlignParagraphCenter, azm.ben.di(), 12f);
                             try
                             {
                                 firstPageFooter.PageNumbers.NumberStyle = WdPageNumberStyle.wdPageNumberStyleArabic;
@@ -323,7 +326,7 @@ namespace AsistenSkripsi.TaskPane
                             }
 
                             HeaderFooter primaryHeader = section.Headers[WdHeaderFooterIndex.wdHeaderFooterPrimary];
-                            SidebarWpfView.A(primaryHeader, WdParagraphAlignment.wdAlignParagraphRight, azm.ben.di(), 12f);
+                            SidebarWpfView.InsertPageNumberField(primaryHeader, WdParagraphAlignment.wdAlignParagraphRight, azm.ben.di(), 12f);
                             try
                             {
                                 primaryHeader.PageNumbers.NumberStyle = WdPageNumberStyle.wdPageNumberStyleArabic;
@@ -399,6 +402,14 @@ namespace AsistenSkripsi.TaskPane
             public Selection selection;
             public ParagraphFormattingScope()
             {
+            }
+            public Document Document { get { return document; } set { document = value; } }
+            public Selection Selection { get { return selection; } set { selection = value; } }
+            public Application Application { get { return application; } set { application = value; } }
+            public void Apply()
+            {
+                Range target = selection != null && (selection.Text ?? azm.ben.aK()).Trim().Length > 2 ? selection.Range : document.Content;
+                FormatBodyParagraphs(application, target);
             }
         }
         private sealed class LayoutFormattingScope

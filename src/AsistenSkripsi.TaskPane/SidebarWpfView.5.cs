@@ -11,6 +11,10 @@ namespace AsistenSkripsi.TaskPane
     {
         private sealed partial class Bj
         {
+            public Word.Application ckc;
+            public Word.Document ckd;
+            public Word.Selection cke;
+
             public void InsertScheduleTable()
             {
                 Word.Range range = cke != null ? cke.Range : ckd.Content;

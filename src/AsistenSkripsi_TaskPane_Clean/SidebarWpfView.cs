@@ -340,7 +340,7 @@ namespace AsistenSkripsi.TaskPane
 
         private StackPanel BuildAppUiStackPanel()
         {
-            StackPanel root = CreateAppUiRoot();
+            StackPanel root = BuildOuterTabPanel();
 
             root.Children.Add(new TextBlock
             {
@@ -403,7 +403,7 @@ namespace AsistenSkripsi.TaskPane
 
             root.Children.Add(grid);
 
-            bob = CreateAppActionButton("Terapkan Format Paragraf", azm.ben.ex(), azm.ben.Cu());
+            bob = BuildSmallButton("Terapkan Format Paragraf", azm.ben.ex(), azm.ben.Cu());
             bob.FontWeight = FontWeights.Bold;
             bob.Click += btnApplySmart_Click;
             root.Children.Add(bob);
@@ -484,11 +484,11 @@ namespace AsistenSkripsi.TaskPane
                 Margin = new Thickness(0, 2, 0, 4)
             });
 
-            dp.Children.Add(BuildFactorRow("Keterbatasan Sumber Daya", out boi, out boj));
-            dp.Children.Add(BuildFactorRow("Pemilihan Model", out bok, out bol));
-            dp.Children.Add(BuildFactorRow("Kompleksitas Respons", out bom, out bon));
-            dp.Children.Add(BuildFactorRow("Distribusi Konteks", out boo, out bop));
-            dp.Children.Add(BuildFactorRow("Risiko Akurasi", out boq, out bor));
+            dp.Children.Add(CreateScoreRow("Keterbatasan Sumber Daya", out boi, out boj));
+            dp.Children.Add(CreateScoreRow("Pemilihan Model", out bok, out bol));
+            dp.Children.Add(CreateScoreRow("Kompleksitas Respons", out bom, out bon));
+            dp.Children.Add(CreateScoreRow("Distribusi Konteks", out boo, out bop));
+            dp.Children.Add(CreateScoreRow("Risiko Akurasi", out boq, out bor));
 
             Border rb = new Border
             {
@@ -520,7 +520,7 @@ namespace AsistenSkripsi.TaskPane
             rb.Child = rp;
             dp.Children.Add(rb);
 
-            bot = CreateAppActionButton("Lihat Penjelasan Lengkap", azm.ben.CZ(), azm.ben.Cu());
+            bot = BuildSmallButton("Lihat Penjelasan Lengkap", azm.ben.CZ(), azm.ben.Cu());
             bot.FontWeight = FontWeights.Bold;
             bot.ToolTip = "Lihat analisis rinci otomatis di kanan";
             bot.Click += btnSelengkapnya_Click;
@@ -532,5 +532,130 @@ namespace AsistenSkripsi.TaskPane
             return root;
         }
         #endregion
+
+        // "Terapkan Format Paragraf": menomori paragraf sasaran (bnz: format nomor, boa: cakupan) dengan FormatNumberingParagrafCore,
+        // lalu menampilkan pemeriksaan lokal atas paragraf itu: skor, status, lima faktor, dan alasan risikonya.
+        private void btnApplySmart_Click(object sender, RoutedEventArgs e)
+        {
+            Word.Application app = TaskPaneAddin.WordApp;
+            if (app == null || app.Documents.Count == 0)
+            {
+                bod.Text = "Tidak ada dokumen aktif yang terbuka.";
+                return;
+            }
+            Word.Document doc = app.ActiveDocument;
+            Word.Selection sel = app.Selection;
+            string[] styleKeys = { azm.ben.Ez(), azm.ben.eC(), azm.ben.eA() };
+            int styleIndex = bnz != null && bnz.SelectedIndex > 0 && bnz.SelectedIndex < styleKeys.Length ? bnz.SelectedIndex : 0;
+            int scope = boa != null ? boa.SelectedIndex : 0;
+            Func<string, string> bersih = t => (t ?? string.Empty).Replace("\r", string.Empty).Replace("\n", string.Empty).Replace("\a", string.Empty).Trim();
+
+            Word.Range target;
+            if (scope == 1)
+            {
+                target = sel.Range;
+            }
+            else if (scope == 2)
+            {
+                Word.Paragraph first = sel.Paragraphs[1];
+                Word.Paragraph last = first;
+                for (Word.Paragraph next = first.Next(); next != null && bersih(next.Range.Text).Length > 0; next = next.Next())
+                {
+                    last = next;
+                }
+                target = doc.Range(first.Range.Start, last.Range.End);
+            }
+            else
+            {
+                target = doc.Content;
+            }
+
+            List<string> lines = new List<string>();
+            foreach (Word.Paragraph para in target.Paragraphs)
+            {
+                string t = bersih(para.Range.Text);
+                if (t.Length > 0) lines.Add(t);
+            }
+            int total = Math.Max(1, doc.Paragraphs.Count);
+            Regex existingNumber = new Regex(azm.ben.Ey(), RegexOptions.IgnoreCase);
+            string[] stylePatterns = { @"^\s*\d{1,3}[.)]", @"^\s*\(\d{1,3}\)", @"^\s*[a-z][.)]" };
+            int numbered = 0, sameStyle = 0, longParas = 0, examLines = 0, optionLines = 0;
+            bool afterQuestion = false;
+            foreach (string t in lines)
+            {
+                if (existingNumber.IsMatch(t))
+                {
+                    numbered++;
+                    if (Regex.IsMatch(t, stylePatterns[styleIndex])) sameStyle++;
+                }
+                if (t.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries).Length > 40) longParas++;
+                int letter;
+                string body;
+                if (afterQuestion && TryParseOptionLine(t, out letter, out body) && !Regex.IsMatch(t, @"^\s*\(?\d"))
+                {
+                    optionLines++;
+                }
+                else if (IsQuestionOrDialogueLine(t))
+                {
+                    examLines++;
+                    afterQuestion = true;
+                }
+            }
+
+            if (boc != null) boc.Visibility = Visibility.Visible;
+            bod.Text = "Memproses penomoran...";
+            target.Select();
+            string result = FormatNumberingParagrafCore(app, doc, app.Selection, styleKeys[styleIndex]);
+            if (boc != null) boc.Visibility = Visibility.Collapsed;
+            if (result.StartsWith(azm.ben.v()))
+            {
+                bod.Text = result.Substring(6);
+                boe.Visibility = Visibility.Collapsed;
+                return;
+            }
+            bod.Text = string.Format("{0} paragraf dinomori dengan format {1}.", result.Substring(8), bnz != null ? bnz.SelectedItem : styleKeys[styleIndex]);
+
+            int n = Math.Max(1, lines.Count);
+            int share = Math.Min(100, lines.Count * 100 / total);
+            int match = numbered == 0 ? 100 : sameStyle * 100 / numbered;
+            int complexity = longParas * 100 / n;
+            int context = (examLines + optionLines) * 100 / n;
+            int risk = Math.Min(100, (longParas + optionLines) * 100 / n);
+            boi.Value = share; boj.Text = share + "%";
+            bok.Value = match; bol.Text = match + "%";
+            bom.Value = complexity; bon.Text = complexity + "%";
+            boo.Value = context; bop.Text = context + "%";
+            boq.Value = risk; bor.Text = risk + "%";
+            bof.Text = (100 - risk).ToString();
+            bog.Text = risk < 20 ? "Mode Aman" : risk < 50 ? "Perlu Dicek" : "Berisiko";
+            bog.Foreground = new SolidColorBrush(risk < 20 ? System.Windows.Media.Color.FromRgb(21, 128, 61) : risk < 50 ? System.Windows.Media.Color.FromRgb(180, 83, 9) : System.Windows.Media.Color.FromRgb(185, 28, 28));
+            bof.Foreground = bog.Foreground;
+            boh.Text = (examLines + optionLines > 0
+                ? string.Format("Kata kunci ujian terdeteksi ({0} baris soal, {1} baris opsi). ", examLines, optionLines)
+                : "Tidak ada kata kunci ujian. ")
+                + string.Format("{0} dari {1} paragraf diproses secara lokal.", lines.Count, doc.Paragraphs.Count);
+
+            List<string> reasons = new List<string>();
+            if (optionLines > 0) reasons.Add(string.Format("{0} baris opsi jawaban (A., B., ...) ikut dinomori; rapikan opsi dengan panel Pilihan Ganda.", optionLines));
+            if (longParas > 0) reasons.Add(string.Format("{0} paragraf panjang (lebih dari 40 kata) ikut dinomori; periksa apakah itu paragraf isi.", longParas));
+            if (numbered > sameStyle) reasons.Add(string.Format("{0} nomor lama bergaya lain diganti dengan format yang dipilih.", numbered - sameStyle));
+            bos.Text = reasons.Count > 0 ? string.Join(" ", reasons) : "Semua paragraf sasaran pendek dan bukan opsi jawaban, sehingga penomoran aman.";
+            boe.Visibility = Visibility.Visible;
+        }
+
+        // "Lihat Penjelasan Lengkap": rincian pemeriksaan terakhir yang ditampilkan di kartu hasil.
+        private void btnSelengkapnya_Click(object sender, RoutedEventArgs e)
+        {
+            string detail = string.Format(
+                "Skor: {0} ({1})\n{2}\n\nFaktor Penentu:\n" +
+                "- Keterbatasan Sumber Daya (bagian dokumen yang diproses): {3}\n" +
+                "- Pemilihan Model (nomor lama yang sudah sesuai format): {4}\n" +
+                "- Kompleksitas Respons (paragraf panjang): {5}\n" +
+                "- Distribusi Konteks (baris soal dan opsi): {6}\n" +
+                "- Risiko Akurasi (paragraf yang mungkin tidak seharusnya dinomori): {7}\n\n" +
+                "Alasan Risiko:\n{8}",
+                bof.Text, bog.Text, boh.Text, boj.Text, bol.Text, bon.Text, bop.Text, bor.Text, bos.Text);
+            MessageBox.Show(detail, "Format Otomatis", MessageBoxButton.OK, MessageBoxImage.Information);
+        }
     }
 }

@@ -26,6 +26,7 @@ namespace Microsoft.Office.Interop.Word
         PageSetup PageSetup { get; }
         Tables Tables { get; }
         Comments Comments { get; }
+        Hyperlinks Hyperlinks { get; }
         Footnotes Footnotes { get; }
         TablesOfContents TablesOfContents { get; }
         TablesOfFigures TablesOfFigures { get; }
@@ -50,6 +51,7 @@ namespace Microsoft.Office.Interop.Word
         internal readonly WindowClass Window;
         internal readonly List<TableClass> TableList = new List<TableClass>();
         internal readonly List<CommentClass> CommentList = new List<CommentClass>();
+        internal readonly List<HyperlinkClass> HyperlinkList = new List<HyperlinkClass>();
         internal readonly List<FootnoteClass> FootnoteList = new List<FootnoteClass>();
         internal readonly List<TocClass> TocList = new List<TocClass>(), TofList = new List<TocClass>();
         readonly Dictionary<string, StyleClass> styles = new Dictionary<string, StyleClass>();
@@ -86,6 +88,7 @@ namespace Microsoft.Office.Interop.Word
         public PageSetup PageSetup => new PageSetupClass(() => SectionList().Select(x => x.Data).ToList());
         public Tables Tables => new TablesClass(this, null);
         public Comments Comments => new CommentsClass(this, null, null);
+        public Hyperlinks Hyperlinks => new HyperlinksClass(this);
         public Footnotes Footnotes => new FootnotesClass(this);
         public TablesOfContents TablesOfContents => new TablesOfContentsClass(this);
         public TablesOfFigures TablesOfFigures => new TablesOfFiguresClass(this);
@@ -290,7 +293,7 @@ namespace Microsoft.Office.Interop.Word
 
         Entry State()
         {
-            IList[] lists = { TableList, CommentList, FootnoteList, TocList, TofList, Main.Fields };
+            IList[] lists = { TableList, CommentList, HyperlinkList, FootnoteList, TocList, TofList, Main.Fields };
             return new Entry
             {
                 Lists = lists,

@@ -41,6 +41,7 @@ namespace Microsoft.Office.Interop.Word
     public enum WdCompareDestination { wdCompareDestinationOriginal = 0, wdCompareDestinationRevised = 1, wdCompareDestinationNew = 2 }
     public enum WdGranularity { wdGranularityWordLevel = 1 }
     public enum WdSaveOptions { wdDoNotSaveChanges = 0 }
+    public enum WdBuiltinStyle { wdStyleNormal = -1, wdStyleHeading1 = -2, wdStyleHeading2 = -3, wdStyleHeading3 = -4, wdStyleHeading4 = -5, wdStyleHeading5 = -6 }
 
     public delegate void ApplicationEvents4_DocumentOpenEventHandler(Document Doc);
     public delegate void ApplicationEvents4_NewDocumentEventHandler(Document Doc);

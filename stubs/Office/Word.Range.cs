@@ -37,6 +37,7 @@ namespace Microsoft.Office.Interop.Word
         WdCharacterCase Case { get; set; }
         Document Document { get; }
         Fields Fields { get; }
+        void Sort([In, Optional] ref object ExcludeHeader);
     }
 
     [ComImport, Guid("00020975-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsDual)]
@@ -147,6 +148,28 @@ namespace Microsoft.Office.Interop.Word
         }
 
         void Range.InsertBreak(ref object Type) => InsertBreak(Type);
+
+        // Sorts the paragraphs the range touches by their text (Word's default: ascending, case-insensitive), each keeping its
+        // formatting; with ExcludeHeader the first of them stays where it is.
+        public void Sort(object ExcludeHeader = null)
+        {
+            List<int> marks = st.ParaMarks(s, e).ToList();
+            if (StandIn.Arg(ExcludeHeader, false)) marks.RemoveAt(0);
+            if (marks.Count < 2) return;
+            var paras = marks.Select(m => new { S = st.ParaStart(m), E = m + 1 }).ToList();
+            var changes = new List<(int I, char Ch, Props C, Props P)>();
+            int at = paras[0].S;
+            foreach (var p in paras.OrderBy(p => st.T.ToString(p.S, p.E - p.S), StringComparer.CurrentCultureIgnoreCase))
+            {
+                for (int i = p.S; i < p.E; i++) changes.Add((at++, st.T[i], st.C[i], st.P[i]));
+            }
+            using (st.Doc.Op(st))
+            {
+                st.Put(changes);
+            }
+        }
+
+        void Range.Sort(ref object ExcludeHeader) => Sort(ExcludeHeader);
 
         public int Delete(object Unit = null, object Count = null)
         {
@@ -328,6 +351,8 @@ namespace Microsoft.Office.Interop.Word
         string Name { get; set; }
         WdColorIndex ColorIndex { get; set; }
         WdColor Color { get; set; }
+        int Superscript { get; set; }
+        int Subscript { get; set; }
     }
 
     public class FontClass : Font
@@ -347,6 +372,8 @@ namespace Microsoft.Office.Interop.Word
         public string Name { get => b.Get("Name", "Calibri"); set => b.Set("Name", value); }
         public WdColorIndex ColorIndex { get => b.Get("ColorIndex", WdColorIndex.wdAuto); set => b.Set("ColorIndex", value); }
         public WdColor Color { get => b.Get("Color", WdColor.wdColorAutomatic); set => b.Set("Color", value); }
+        public int Superscript { get => b.Get("Superscript", 0); set => b.Set("Superscript", value); }
+        public int Subscript { get => b.Get("Subscript", 0); set => b.Set("Subscript", value); }
     }
 
     [ComImport, Guid("00020953-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsDual)]

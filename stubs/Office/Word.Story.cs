@@ -134,7 +134,7 @@ namespace Microsoft.Office.Interop.Word
     internal sealed class Story
     {
         internal const char CellEnd = '\a', RowEnd = '\uE007', Break = '\f', NoteMark = '\u0002';
-        internal static readonly string[] FontKeys = { "Name", "Size", "Bold", "Italic", "Underline", "StrikeThrough", "ColorIndex", "Color", "Highlight" };
+        internal static readonly string[] FontKeys = { "Name", "Size", "Bold", "Italic", "Underline", "StrikeThrough", "ColorIndex", "Color", "Highlight", "Superscript", "Subscript" };
         internal readonly DocumentClass Doc;
         internal readonly object Owner;
         internal readonly StringBuilder T = new StringBuilder();

@@ -21,7 +21,7 @@ namespace AsistenSkripsi.TaskPane
                 bool hasChapter1 = upper.Contains("BAB I") || upper.Contains("BAB 1") || upper.Contains("CHAPTER I");
                 bool hasChapter2 = upper.Contains("BAB II") || upper.Contains("BAB 2") || upper.Contains("CHAPTER II");
                 bool hasChapter3 = upper.Contains("BAB III") || upper.Contains("BAB 3") || upper.Contains("CHAPTER III");
-                bool hasChapter4 = upper.Contains("khir/bab4") || upper.Contains("BAB 4");
+                bool hasChapter4 = upper.Contains("BAB IV") || upper.Contains("BAB 4");
                 if (hasChapter4 || (hasChapter3 && !hasChapter1 && !hasChapter2)) chapterKey = "khir/bab4";
                 else if (!upper.Contains("BAB III") && !upper.Contains("BAB 3")
                     && (upper.Contains("BAB V") || upper.Contains("BAB 5") || upper.Contains("KESIMPULAN") || upper.Contains("CHAPTER V")))
@@ -167,19 +167,19 @@ namespace AsistenSkripsi.TaskPane
                 }
                 if (current == null) continue;
                 if (line.StartsWith("Prioritas:", StringComparison.OrdinalIgnoreCase))
-                    current.brs = line.Substring(8).Trim();
+                    current.brs = line.Substring(10).Trim();
                 else if (line.StartsWith("Jurnal:", StringComparison.OrdinalIgnoreCase))
                     current.a = line.Substring(7).Trim();
                 else if (line.StartsWith("Perpusnas:", StringComparison.OrdinalIgnoreCase))
-                    current.B = line.Substring(6).Trim();
+                    current.B = line.Substring(10).Trim();
                 else if (line.StartsWith("Skripsi:", StringComparison.OrdinalIgnoreCase))
-                    current.b = line.Substring(7).Trim();
+                    current.b = line.Substring(8).Trim();
                 else if (line.StartsWith("Perpustakaan Digital:", StringComparison.OrdinalIgnoreCase))
-                    current.C = line.Substring(11).Trim();
+                    current.C = line.Substring(21).Trim();
                 else if (line.StartsWith("Repositori:", StringComparison.OrdinalIgnoreCase))
                     current.c = line.Substring(11).Trim();
                 else if (line.StartsWith("Kesesuaian:", StringComparison.OrdinalIgnoreCase))
-                    current.D = line.Substring(7).Trim();
+                    current.D = line.Substring(11).Trim();
                 else if (line.StartsWith("Catatan:", StringComparison.OrdinalIgnoreCase))
                     current.d = line.Substring(8).Trim();
                 else if (!string.IsNullOrEmpty(current.d))

@@ -148,7 +148,7 @@ namespace AsistenSkripsi.TaskPane
                     tabelRomawiChecker[romawi] = exp;
 
                     if (manualNum != exp) {
-                        warnings.Add(string.Format(res_str_reg_WarnTable(), romawi, manualNum, exp, Truncate(judul, 30)));
+                        warnings.Add(string.Format(res_str_reg_WarnTable(), romawi, manualNum, exp, TruncateForChat(judul, 30)));
                         if (isReplace) {
                             string newText = string.Format(res_str_re_RepTableRomawi(), romawi, exp, judul);
                             p.Range.Text = newText;
@@ -170,7 +170,7 @@ namespace AsistenSkripsi.TaskPane
                         gambarRomawiChecker[romawi] = exp;
 
                         if (manualNum != exp) {
-                            warnings.Add(string.Format(res_str_reg_WarnFigure(), romawi, manualNum, exp, Truncate(judul, 30)));
+                            warnings.Add(string.Format(res_str_reg_WarnFigure(), romawi, manualNum, exp, TruncateForChat(judul, 30)));
                             if (isReplace) {
                                 string newText = string.Format(res_str_re_RepGambarRomawi(), romawi, exp, judul);
                                 p.Range.Text = newText;

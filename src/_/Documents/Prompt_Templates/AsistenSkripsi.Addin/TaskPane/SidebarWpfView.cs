@@ -344,7 +344,7 @@ namespace AsistenSkripsi.TaskPane
                 Range range = Context.cdp != null && !string.IsNullOrEmpty(Context.cdp.Text) && Context.cdp.Text.Trim().Length > 2
                     ? Context.cdp.Range
                     : Context.cdo.Content;
-                Dictionary<string, string> terms = Context.cds.aE();
+                Dictionary<string, string> terms = Context.cds.BuildGlossary();
                 foreach (KeyValuePair<string, string> term in terms)
                 {
                     Find find = range.Find;
@@ -374,7 +374,7 @@ namespace AsistenSkripsi.TaskPane
 
             public string Run()
             {
-                return Context.cds.A(Input, Instruction, 45000, SidebarWpfView.bkt);
+                return Context.cds.CallAiApi(Input, Instruction, 45000, SidebarWpfView.bkt);
             }
         }
     }
