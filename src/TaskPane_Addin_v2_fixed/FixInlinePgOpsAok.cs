@@ -351,6 +351,12 @@ namespace AsistenSkripsi.TaskPane
             btnFormatPGHTML.Click += BtnFormatPGHTML_Click;
             page.Children.Add(btnFormatPGHTML);
 
+            Button btnTabelSoal = BuildSmallButton("📋 Sisipkan Tabel Soal", "#475569", SidebarPrimaryBg);
+            btnTabelSoal.Margin = new Thickness(0, 6, 0, 0);
+            btnTabelSoal.ToolTip = "Tabel penyusunan soal dan bagian pengesahan di akhir dokumen; nomor soal diambil dari soal yang diseleksi.";
+            btnTabelSoal.Click += (s, e) => AturTabelSoal();
+            page.Children.Add(btnTabelSoal);
+
             // Baris Status
             txtPGStatus = new TextBlock();
             txtPGStatus.Text = "Seleksi dokumen lalu klik tombol.";
