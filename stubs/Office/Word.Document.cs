@@ -25,6 +25,7 @@ namespace Microsoft.Office.Interop.Word
         Sections Sections { get; }
         PageSetup PageSetup { get; }
         Tables Tables { get; }
+        InlineShapes InlineShapes { get; }
         Comments Comments { get; }
         Hyperlinks Hyperlinks { get; }
         Footnotes Footnotes { get; }
@@ -87,6 +88,7 @@ namespace Microsoft.Office.Interop.Word
         public Sections Sections => new SectionsClass(this, null);
         public PageSetup PageSetup => new PageSetupClass(() => SectionList().Select(x => x.Data).ToList());
         public Tables Tables => new TablesClass(this, null);
+        public InlineShapes InlineShapes => new InlineShapesClass(new List<InlineShape>());
         public Comments Comments => new CommentsClass(this, null, null);
         public Hyperlinks Hyperlinks => new HyperlinksClass(this);
         public Footnotes Footnotes => new FootnotesClass(this);

@@ -281,5 +281,37 @@ namespace AsistenSkripsi.TaskPane {
                 this.bki.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Loaded, scrollAction);
             }
         }
+
+        private Microsoft.Office.Interop.Word.Document currentDoc
+        {
+            get { return ActiveDocumentOrNull(); }
+        }
+
+        // Gambar yang disorot dibakukan: dua gambar atau lebih memakai ukuran berdampingan, satu gambar memakai ukuran selebar teks;
+        // keterangan dari kartu hasil disisipkan di bawah gambar terakhir.
+        private void ApplyImageLayerTemplate(string referenceFormat, string fallbackFormat, string caption)
+        {
+            var app = TaskPaneAddin.WordApp;
+            Microsoft.Office.Interop.Word.Document doc = currentDoc;
+            if (app == null || doc == null) return;
+            int start = app.Selection.Start, end = app.Selection.End;
+            var pictures = new System.Collections.Generic.List<Microsoft.Office.Interop.Word.InlineShape>();
+            foreach (Microsoft.Office.Interop.Word.InlineShape shape in doc.InlineShapes)
+            {
+                if (start == end || (shape.Range.Start >= start && shape.Range.End <= end)) pictures.Add(shape);
+            }
+            if (pictures.Count == 0) return;
+            double width, height;
+            if (!ConfigStyleHelper.TryParseSize(pictures.Count > 1 ? referenceFormat : fallbackFormat, out width, out height)) return;
+            ConfigStyleHelper.FitPictures(pictures, width, height);
+
+            string text = RemoveFormattingPlaceholders(RemoveOuterHyphenWrapper(caption));
+            if (string.IsNullOrEmpty(text)) return;
+            Microsoft.Office.Interop.Word.Range after = pictures[pictures.Count - 1].Range.Paragraphs[1].Range;
+            after.InsertParagraphAfter();
+            Microsoft.Office.Interop.Word.Range captionRange = doc.Range(after.End, after.End);
+            captionRange.InsertAfter(text);
+            captionRange.ParagraphFormat.Alignment = Microsoft.Office.Interop.Word.WdParagraphAlignment.wdAlignParagraphCenter;
+        }
     }
 }
