@@ -11,7 +11,7 @@ namespace AsistenSkripsi.TaskPane
     /// yang ikut tersalin sebagai teks, judul bab yang terulang di batas halaman, dan baris kosong di batas bab.
     /// Daftar isi, daftar pustaka, dan lampiran tidak disentuh.
     /// </summary>
-    internal static class WordCleaningService
+    public static class WordCleaningService
     {
         static readonly Regex ChapterHeading = new Regex(@"^(BAB|CHAPTER)\s+([IVX]+|\d+)\b", RegexOptions.IgnoreCase);
         static readonly Regex FooterResidue = new Regex(@"^((page|halaman|hal\.?)\s*\d+\s*(of|dari|/)\s*\d+|\d+\s*(/|dari|of)\s*\d+|(generated|powered|created|downloaded)\s+(by|from)\b.*|https?://\S+|www\.\S+)$", RegexOptions.IgnoreCase);
@@ -44,8 +44,10 @@ namespace AsistenSkripsi.TaskPane
             foreach (Paragraph paragraph in paragraphs.Reverse())
             {
                 Range range = paragraph.Range;
-                if (range.End >= range.Document.Content.End) range.Text = string.Empty;
-                else range.Delete();
+                Document doc = range.Document;
+                if (range.End < doc.Content.End) range.Delete();
+                else if (range.Start > 0) doc.Range(range.Start - 1, range.End - 1).Delete();
+                else range.Text = string.Empty;
                 count++;
             }
             return count;

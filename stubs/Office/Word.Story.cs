@@ -284,7 +284,11 @@ namespace Microsoft.Office.Interop.Word
             Doc.Log(this)?.Add(Undo(changes.Select(x => (x.I, T[x.I], C[x.I], P[x.I])).ToList()));
             foreach (var x in changes)
             {
-                if (x.Ch != '\0') T[x.I] = x.Ch;
+                if (x.Ch != '\0' && T[x.I] != x.Ch)
+                {
+                    T[x.I] = x.Ch;
+                    TextVersion++;
+                }
                 C[x.I] = x.C;
                 P[x.I] = x.P;
             }
