@@ -24,7 +24,7 @@ namespace AsistenSkripsi.TaskPane
                 return;
             }
 
-            string title = titleTextBox.Text.Trim();
+            string title = titleField.Text.Trim();
             if (string.IsNullOrEmpty(title))
             {
                 Match titleMatch = Regex.Match(description, azm.ben.aOs(), RegexOptions.IgnoreCase);
@@ -230,6 +230,45 @@ namespace AsistenSkripsi.TaskPane
             {
                 analysisProgressBar.Visibility = System.Windows.Visibility.Collapsed;
                 analysisProgressBar.IsIndeterminate = false;
+            }
+        }
+
+        // The whole-thesis generator works in the section generator's panel (tool 1 of the generator tab).
+        private System.Windows.Controls.TextBox descriptionTextBox { get { return bnc; } set { bnc = value; } }
+        private System.Windows.Controls.TextBox titleField { get { return blp; } set { blp = value; } }
+        private System.Windows.Controls.TextBox institutionTextBox { get { return blt; } set { blt = value; } }
+        private ModernDropdown styleComboBox { get { return blv; } set { blv = value; } }
+        private ModernDropdown languageComboBox { get { return blx; } set { blx = value; } }
+        private System.Windows.Controls.ProgressBar generateProgressBar { get { return blz; } set { blz = value; } }
+        private System.Windows.Controls.TextBlock generateStatusText { get { return bma; } set { bma = value; } }
+
+        private Task<string> GenerateSectionAsync(string section, string title, string author, string institution, string style, string language, string description)
+            => A(section, title, author, institution, style, language, description);
+        private void InsertSection(string text, bool newPage) => A(text, newPage);
+
+        private string documentContext;
+        private System.Windows.Controls.TextBlock analysisStatusText;
+        private System.Windows.Controls.ProgressBar analysisProgressBar;
+        private System.Windows.Controls.TextBox analysisResultText;
+        private const int DocumentContextLimit = 24000;
+
+        // Reads the active document's text for the analyses (the start of a long manuscript, cut at a paragraph).
+        private void RefreshDocumentContext(bool showStatus)
+        {
+            documentContext = null;
+            var wordApp = TaskPaneAddin.WordApp;
+            if (wordApp == null || wordApp.Documents.Count == 0) return;
+            string text = (wordApp.ActiveDocument.Content.Text ?? string.Empty).Replace('\r', '\n').Trim();
+            if (text.Length > DocumentContextLimit)
+            {
+                int cut = text.LastIndexOf('\n', DocumentContextLimit);
+                text = text.Substring(0, cut > DocumentContextLimit / 2 ? cut : DocumentContextLimit) + azm.ben.aoJ();
+            }
+            documentContext = text.Length > 0 ? text : null;
+            if (showStatus && analysisStatusText != null)
+            {
+                int words = text.Split(new[] { ' ', '\n', '\t' }, StringSplitOptions.RemoveEmptyEntries).Length;
+                analysisStatusText.Text = string.Format("Naskah terbaca: {0} kata.", words);
             }
         }
     }

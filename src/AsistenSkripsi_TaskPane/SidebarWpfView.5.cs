@@ -139,5 +139,56 @@ namespace AsistenSkripsi.TaskPane
                 if (bqf != null) bqf.IsEnabled = true;
             }
         }
+
+        private Range A(out string title, out Paragraph heading) => P2LObtainCurrentBabRange(out title, out heading);
+        private bool a(Paragraph paragraph, string text) => IsMinorHeading(paragraph, text);
+        private bool A(Paragraph paragraph, string text) => IsMajorHeading(paragraph, text);
+        private string d(string heading) => CleanTitle(heading);
+
+        // A sub-chapter of the bulk rewrite: its heading, title, and the span of its text.
+        private sealed class azv
+        {
+            public Paragraph A;
+            public string brw;
+            public int brx;
+            public int a;
+        }
+
+        // Writes the AI rewrite over the body paragraphs of range (headings stay), paragraph by paragraph, and returns how many changed.
+        private int A(Document document, Range range, Paragraph anchor, string rewritten)
+        {
+            if (document == null || range == null || string.IsNullOrWhiteSpace(rewritten)) return 0;
+            var bodies = new List<Range>();
+            var headings = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            foreach (Paragraph paragraph in range.Paragraphs)
+            {
+                string text = (paragraph.Range.Text ?? azm.ben.aK()).Trim();
+                if (text.Length == 0) continue;
+                if (a(paragraph, text) || A(paragraph, text)) { headings.Add(text); continue; }
+                bodies.Add(paragraph.Range);
+            }
+            if (bodies.Count == 0 && anchor != null) bodies.Add(anchor.Range);
+            var replacements = rewritten.Replace("\r\n", "\n").Replace('\r', '\n').Split('\n')
+                .Select(t => t.Trim()).Where(t => t.Length > 0 && !headings.Contains(t)).ToList();
+            if (bodies.Count == 0 || replacements.Count == 0) return 0;
+            if (replacements.Count > bodies.Count)
+            {
+                string rest = string.Join("\r", replacements.Skip(bodies.Count - 1));
+                replacements = replacements.Take(bodies.Count - 1).ToList();
+                replacements.Add(rest);
+            }
+            int changes = 0;
+            RunWithUndo(BahasaManager.S.Agen_UndoRewrite, () =>
+            {
+                for (int i = Math.Min(bodies.Count, replacements.Count) - 1; i >= 0; i--)
+                {
+                    var body = document.Range(bodies[i].Start, Math.Max(bodies[i].Start, bodies[i].End - 1));
+                    if (string.Equals((body.Text ?? azm.ben.aK()).Trim(), replacements[i], StringComparison.Ordinal)) continue;
+                    body.Text = replacements[i];
+                    changes++;
+                }
+            });
+            return changes;
+        }
     }
 }

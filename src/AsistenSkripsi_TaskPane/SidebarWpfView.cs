@@ -151,7 +151,7 @@ namespace AsistenSkripsi.TaskPane
                 if (bpy != null) bpy.Children.Clear();
 
                 // Root node
-                var rootSection = new SectionItem { Title = BahasaManager.S.Agen_RootTitle, ParentTitle = BahasaManager.S.Agen_StrEmpty, Level = -1 };
+                var rootSection = new EntryInfo { Title = BahasaManager.S.Agen_RootTitle, ParentTitle = BahasaManager.S.Agen_StrEmpty, Level = -1 };
                 bqa.Add(rootSection);
                 RenderSection(rootSection, true, false);
 
@@ -168,14 +168,14 @@ namespace AsistenSkripsi.TaskPane
                     if (IsMajorHeading(para, text))
                     {
                         string title = CleanTitle(text);
-                        var section = new SectionItem { Title = BahasaManager.S.Agen_MajorPrefix + title, ParentTitle = title, Level = (int)para.Range.Start };
+                        var section = new EntryInfo { Title = BahasaManager.S.Agen_MajorPrefix + title, ParentTitle = title, Level = (int)para.Range.Start };
                         bqa.Add(section);
                         RenderSection(section, false, true);
                     }
                     else if (IsMinorHeading(para, text))
                     {
                         string title = CleanTitle(text);
-                        var section = new SectionItem { Title = BahasaManager.S.Agen_MinorPrefix + title, ParentTitle = title, Level = (int)para.Range.Start };
+                        var section = new EntryInfo { Title = BahasaManager.S.Agen_MinorPrefix + title, ParentTitle = title, Level = (int)para.Range.Start };
                         bqa.Add(section);
                         RenderSection(section, false, false);
                     }
@@ -209,7 +209,7 @@ namespace AsistenSkripsi.TaskPane
             }
         }
 
-        private void RenderSection(SectionItem sec, bool isRoot, bool isMajor)
+        private void RenderSection(EntryInfo sec, bool isRoot, bool isMajor)
         {
             if (bpy == null) return;
 
@@ -239,7 +239,7 @@ namespace AsistenSkripsi.TaskPane
             bpy.Children.Add(border);
         }
 
-        private void SelectSection(SectionItem sec)
+        private void SelectSection(EntryInfo sec)
         {
             bpz = sec;
             if (bpv != null) bpv.Text = sec.Title;
@@ -365,7 +365,7 @@ namespace AsistenSkripsi.TaskPane
             try
             {
                 // Word Outline Level
-                if (para.OutlineLevel == WdExtObj.WdOutlineLevel.wdOutlineLevel2) return true;
+                if (para.OutlineLevel == WdExtObj.WdOutlineLevel.wdOutlineLevel1) return true;
 
                 // Style name
                 string styleName = BahasaManager.S.Agen_StrEmpty;
@@ -397,7 +397,7 @@ namespace AsistenSkripsi.TaskPane
 
             try
             {
-                if (para.OutlineLevel == WdExtObj.WdOutlineLevel.wdOutlineLevel1) return true;
+                if (para.OutlineLevel == WdExtObj.WdOutlineLevel.wdOutlineLevel2) return true;
 
                 string styleName = BahasaManager.S.Agen_StrEmpty;
                 try 
@@ -423,6 +423,54 @@ namespace AsistenSkripsi.TaskPane
                        .Trim();
             if (text.Length > 75) text = text.Substring(0, 72) + BahasaManager.S.Agen_StrEllipsis;
             return text;
+        }
+
+        private sealed class EntryInfo
+        {
+            public string Title;
+            public string ParentTitle;
+            public int Level;
+
+            public int B() { return Level; }
+            public int GetStart() { return Level; }
+            public string GetTitle() { return ParentTitle; }
+        }
+
+        // The heading paragraph of the chosen outline section: the one starting at its position, else the first heading with its title.
+        private void FindHeadingRange(out string match, out Paragraph matchPara)
+        {
+            match = BahasaManager.S.Agen_StrEmpty;
+            matchPara = null;
+            var wordApp = TaskPaneAddin.WordApp;
+            if (wordApp == null || wordApp.Documents.Count == 0 || bpz == null) return;
+            var doc = wordApp.ActiveDocument;
+            string title = bpz.GetTitle() ?? BahasaManager.S.Agen_StrEmpty;
+            if (bpz.Level >= 0 && bpz.Level < doc.Content.End)
+            {
+                var at = doc.Range(bpz.Level, bpz.Level);
+                if (at.Paragraphs != null && at.Paragraphs.Count > 0)
+                {
+                    var para = at.Paragraphs[1];
+                    string text = (para.Range.Text ?? BahasaManager.S.Agen_StrEmpty).Trim();
+                    if (string.Equals(CleanTitle(text), title, StringComparison.OrdinalIgnoreCase))
+                    {
+                        match = text;
+                        matchPara = para;
+                        return;
+                    }
+                }
+            }
+            foreach (Paragraph para in doc.Paragraphs)
+            {
+                string text = (para.Range.Text ?? BahasaManager.S.Agen_StrEmpty).Trim();
+                if (text.Length == 0 || text.Length > 85) continue;
+                if ((IsMajorHeading(para, text) || IsMinorHeading(para, text)) && string.Equals(CleanTitle(text), title, StringComparison.OrdinalIgnoreCase))
+                {
+                    match = text;
+                    matchPara = para;
+                    return;
+                }
+            }
         }
     }
 }

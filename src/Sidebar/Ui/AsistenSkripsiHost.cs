@@ -773,6 +773,7 @@ namespace AsistenSkripsi.TaskPane
             Grid.SetColumn(copyRewriteButton, 2);
             rewriteActionGrid.Children.Add(copyRewriteButton);
             rewriteContent.Children.Add(rewriteActionGrid);
+            rewriteContent.Children.Add(this.BuildParagraphActionControls());
             this.rewritePanel.Child = rewriteContent;
             Border quadraticBorder = new Border
             {

@@ -111,7 +111,7 @@ namespace AsistenSkripsi.TaskPane
                         return CallGeminiAPI(sysPrompt, userPrompt);
                     }
                     return CallOllamaAPI(
-                        "http://localhost:11434/api/chat",
+                        AiServiceSettings.OllamaChatUrl,
                         sysPrompt,
                         userPrompt,
                         180000);

@@ -182,6 +182,52 @@ public partial class SidebarWpfView : UserControl
         catch(Exception ex){try{wordApp.ScreenUpdating=true;}catch{} System.Windows.Forms.MessageBox.Show("Gagal mengekspor laporan:\r\n"+ex.Message,"Asisten Skripsi",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Hand);}
         finally{try{if(undoRecord!=null){undoRecord.EndCustomRecord();}}catch{}}
     }
+
+    private static string di() => azm.ben.di();
+    private static Color Gp() => Colors.White;
+    private void d(object sender, RoutedEventArgs e) => ExportReportToActiveDocument();
+
+    private Button c(string label, Color background, Color foreground)
+    {
+        return new Button
+        {
+            Content = label, FontSize = 10.5, FontWeight = FontWeights.SemiBold, Height = 30,
+            Background = new SolidColorBrush(background), Foreground = new SolidColorBrush(foreground),
+            BorderBrush = new SolidColorBrush(background), Cursor = System.Windows.Input.Cursors.Hand
+        };
+    }
+
+    // Evidence of the check: every non-standard term of the glossary found in the document gets a Word comment with its standard form.
+    private void E(object sender, RoutedEventArgs e)
+    {
+        Microsoft.Office.Interop.Word.Application wordApp = TaskPaneAddin.WordApp;
+        if (wordApp == null || wordApp.Documents.Count == 0) return;
+        Microsoft.Office.Interop.Word.Document document = wordApp.ActiveDocument;
+        string text = document.Content.Text ?? "";
+        var found = new System.Collections.Generic.List<System.Tuple<int, int, string, string>>();
+        foreach (var pair in NiDictionary)
+        {
+            if (string.Equals(pair.Key, pair.Value, StringComparison.OrdinalIgnoreCase)) continue;
+            foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(text, @"\b" + System.Text.RegularExpressions.Regex.Escape(pair.Key) + @"\b", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+                found.Add(System.Tuple.Create(m.Index, m.Length, m.Value, pair.Value));
+        }
+        if (found.Count == 0)
+        {
+            System.Windows.Forms.MessageBox.Show("Tidak ditemukan istilah yang menyimpang dari bentuk baku.", "Asisten Skripsi", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
+            return;
+        }
+        found.Sort((x, y) => y.Item1.CompareTo(x.Item1));
+        RunWithUndo("Bukti Ketidaksesuaian", () =>
+        {
+            foreach (var item in found)
+            {
+                Microsoft.Office.Interop.Word.Range range = document.Range(item.Item1, item.Item1 + item.Item2);
+                object note = "Bukti ketidaksesuaian: \"" + item.Item3 + "\" sebaiknya ditulis \"" + item.Item4 + "\".";
+                document.Comments.Add(range, ref note);
+            }
+        });
+        System.Windows.Forms.MessageBox.Show(found.Count + " bukti ketidaksesuaian ditandai dengan komentar di dokumen.", "Asisten Skripsi", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
+    }
 }
 
 }
