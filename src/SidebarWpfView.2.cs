@@ -33,6 +33,8 @@ namespace AsistenSkripsi.TaskPane
             {
                 bmd.SelectedIndex = 1;
             }
+
+            PrefillDeskripsi();
         }
 
         /// <summary>

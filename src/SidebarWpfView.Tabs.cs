@@ -46,17 +46,18 @@ namespace AsistenSkripsi.TaskPane
             Panel.SetZIndex(chatOverlayGrid, 10);
             tab.Children.Add(chatOverlayGrid);
 
-            Border overlayToggle = CreateScopeSelector(TaskPaneStrings.Btn_AiTools, false, ToggleChatOverlay, TaskPaneStrings.Tip_AiTools);
-            overlayToggle.Height = 24;
+            Button overlayToggle = BuildSmallButton(TaskPaneStrings.Btn_AiTools, "#0284C7", "#FFFFFF");
+            overlayToggle.ToolTip = TaskPaneStrings.Tip_AiTools;
+            overlayToggle.Click += (s, e) => ToggleChatOverlay();
             overlayToggle.HorizontalAlignment = HorizontalAlignment.Right;
             overlayToggle.VerticalAlignment = VerticalAlignment.Bottom;
-            overlayToggle.Margin = new Thickness(0, 0, 14, 50);
+            overlayToggle.Margin = new Thickness(0, 0, 14, 62);
             Panel.SetZIndex(overlayToggle, 11);
             tab.Children.Add(overlayToggle);
             return tab;
         }
 
-        // Tab "Format": standar kampus, penomoran, pilihan ganda, dan ekspor hasil cek.
+        // Tab "Format": standar kampus, penomoran, pilihan ganda, evaluasi naskah, dan ekspor hasil cek.
         private Grid CreateThirdTabContent()
         {
             Grid tab = new Grid();
@@ -64,6 +65,7 @@ namespace AsistenSkripsi.TaskPane
             content.Children.Add(CreateChatTabView());
             content.Children.Add(WrapTabPanel(BuildAppUiStackPanel()));
             content.Children.Add(WrapTabPanel(BuildPilihanGandaSection()));
+            content.Children.Add(WrapTabPanel(BuildPaperEvaluationPanel()));
             content.Children.Add(WrapTabPanel(CreateExportPanel()));
             tab.Children.Add(WrapInScroll(content));
             return tab;

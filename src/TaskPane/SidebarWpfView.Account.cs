@@ -304,7 +304,7 @@ namespace AsistenSkripsi.TaskPane
             try
             {
                 string answer = await Task.Run(() => CallAiApi(question, "Anda adalah dosen pembimbing skripsi. Jawab pertanyaan mahasiswa dengan jelas dalam Bahasa Indonesia yang baku.", 90000, bkt));
-                bng.Text = answer;
+                bng.Text = CleanDung(answer);
                 bnf.Text = string.Empty;
                 bnb.Text = "✅ Jawaban siap.";
             }
