@@ -442,6 +442,12 @@ namespace AsistenSkripsi.TaskPane
                 AddAiChatMessage("✅ Ejaan istilah pada teks terpilih diseragamkan ke bentuk baku KBBI (misalnya analisa → analisis, praktek → praktik, resiko → risiko).", null, null);
                 return;
             }
+            var cleanup = new DocumentTextCleanup { document = doc };
+            RunWithUndo("Rapikan Ejaan dan Tanda Baca", cleanup.Run);
+            int fixes = cleanup.firstPatternCount + cleanup.secondPatternCount + cleanup.literalFixCount + cleanup.replacementCount;
+            AddAiChatMessage(fixes > 0
+                ? "✅ " + fixes + " jenis kesalahan ejaan dan tanda baca dibetulkan (kurung ganda, spasi sebelum tanda baca, enter berlebih, \"di karenakan\", \"merubah\", \"resiko\", titik pada dkk./et al./dll./hlm.)."
+                : "✨ Tidak ada kesalahan ejaan dan tanda baca yang umum di dokumen.", null, null);
             CheckTermConsistency(doc, "baku");
         }
 
@@ -589,7 +595,9 @@ namespace AsistenSkripsi.TaskPane
             RunWithUndo("Sisipkan Persamaan", () =>
             {
                 Range range = sel.Range;
-                range.Text = "\t" + equation + "\t" + label + (HasText(sel, 1) ? string.Empty : "\r");
+                bool midParagraph = !HasText(sel, 1) && range.Start != range.Paragraphs[1].Range.Start;
+                range.Text = (midParagraph ? "\r" : string.Empty) + "\t" + equation + "\t" + label + (HasText(sel, 1) ? string.Empty : "\r");
+                if (midParagraph) range.Start = range.Start + 1;
                 PageSetup setup = doc.PageSetup;
                 float width = setup.PageWidth - setup.LeftMargin - setup.RightMargin;
                 ParagraphFormat format = range.Paragraphs[1].Range.ParagraphFormat;
@@ -769,9 +777,18 @@ namespace AsistenSkripsi.TaskPane
             bool toIndonesian = lower.Contains("indonesia");
             if (!HasText(sel, 3))
             {
-                string[][] pairs = BuildGlossary().Select(g => new[] { g.Key, g.Value }).ToArray();
                 int count = 0;
-                RunWithUndo("Terjemahkan Istilah", () => ImplementBusinessEnglish(doc, pairs, toIndonesian, ref count));
+                if (toIndonesian)
+                {
+                    var terms = new TermReplaceState { Context = new bcj { cdo = doc, cdp = sel, cds = this }, Summary = string.Empty };
+                    RunWithUndo("Terjemahkan Istilah", terms.Run);
+                    count = terms.Count;
+                }
+                else
+                {
+                    string[][] pairs = BuildGlossary().Select(g => new[] { g.Key, g.Value }).ToArray();
+                    RunWithUndo("Terjemahkan Istilah", () => ImplementBusinessEnglish(doc, pairs, false, ref count));
+                }
                 AddAiChatMessage(count > 0
                     ? "✅ " + count + " istilah diterjemahkan ke bahasa " + (toIndonesian ? "Indonesia" : "Inggris") + " di seluruh dokumen.\n💡 Untuk menerjemahkan kalimat, blok teksnya lalu kirim perintah ini lagi."
                     : "ℹ️ Tidak ada istilah glosarium yang perlu diterjemahkan. Blok teks yang ingin diterjemahkan lalu kirim perintah ini lagi.", null, null);
@@ -850,7 +867,8 @@ namespace AsistenSkripsi.TaskPane
             {
                 string excerpt = text.Length > 12000 ? text.Substring(0, 12000) : text;
                 string system = "Anda asisten akademik. Ringkas naskah skripsi berikut dalam bahasa Indonesia baku: satu paragraf inti (maksimal 200 kata) lalu poin-poin tujuan, metode, dan temuan utama bila ada. Jangan menambah fakta di luar naskah.";
-                string response = await System.Threading.Tasks.Task.Run(() => QueryAiModel(system, excerpt));
+                var request = new AssistantRequestState { Context = new bcj { cds = this }, Instruction = system, Input = excerpt };
+                string response = await System.Threading.Tasks.Task.Run(() => request.Run());
                 string summary = CleanAiResponse(response ?? string.Empty).Trim();
                 if (summary.Length == 0)
                 {
@@ -1375,6 +1393,11 @@ namespace AsistenSkripsi.TaskPane
                 {
                     if (!InTable(s)) AddAiChatMessage("⚠️ Letakkan kursor di dalam tabel terlebih dahulu.", null, null);
                     else { RunWithUndo("Tambah Baris Tabel", new TableState { Table = s.Tables[1] }.AddRow); AddAiChatMessage("✅ Satu baris ditambahkan di akhir tabel.", null, null); }
+                }),
+                Tuple.Create<string, Action<Word.Document, Word.Selection>>("Hapus tabel terpilih", (d, s) =>
+                {
+                    if (!InTable(s)) AddAiChatMessage("⚠️ Letakkan kursor di dalam tabel yang ingin dihapus.", null, null);
+                    else { RunWithUndo("Hapus Tabel", new TableRemover { table = s.Tables[1] }.Run); AddAiChatMessage("✅ Tabel dihapus (batalkan dengan Undo bila keliru).", null, null); }
                 }),
                 Tuple.Create<string, Action<Word.Document, Word.Selection>>("Tabel identitas tim peneliti", (d, s) => HandleTableInsertCommand(d, s, "tabel identitas tim peneliti", "Tabel identitas tim peneliti")),
                 Tuple.Create<string, Action<Word.Document, Word.Selection>>("Lembar pengesahan ujian", (d, s) => { RunWithUndo("Lembar Pengesahan", () => FillCoverTemplate(d, s, new TemplateFormInput())); AddAiChatMessage("✅ Lembar pengesahan ujian disisipkan di posisi kursor. Lengkapi nama peserta, penguji, dan pembimbing.", null, null); }));

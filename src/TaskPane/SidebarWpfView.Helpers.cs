@@ -537,9 +537,15 @@ namespace AsistenSkripsi.TaskPane
         {
             if (selection == null) return 0;
             Range range = selection.Range;
-            float indent = option ? doc.Application.CentimetersToPoints(1.27f) : 0f;
-            range.ParagraphFormat.LeftIndent = indent;
-            range.ParagraphFormat.FirstLineIndent = -indent;
+            if (option)
+            {
+                new HangingIndentState { Context = new bcj { cdn = doc.Application }, Format = range.ParagraphFormat }.Apply();
+            }
+            else
+            {
+                range.ParagraphFormat.LeftIndent = 0f;
+                range.ParagraphFormat.FirstLineIndent = 0f;
+            }
             return range.Paragraphs.Count;
         }
 

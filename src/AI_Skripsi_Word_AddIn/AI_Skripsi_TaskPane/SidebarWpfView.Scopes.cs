@@ -197,7 +197,7 @@ namespace AsistenSkripsi.TaskPane
             public void Apply()
             {
                 Word.Range range = Selection != null ? Selection.Range : Document.Content;
-                if (Selection == null) range.Collapse(Word.WdCollapseDirection.wdCollapseEnd);
+                range.Collapse(Selection != null ? Word.WdCollapseDirection.wdCollapseStart : Word.WdCollapseDirection.wdCollapseEnd);
                 var lines = new System.Text.StringBuilder("DAFTAR SINGKATAN");
                 foreach (string abbreviation in Abbreviations)
                 {
@@ -240,7 +240,7 @@ namespace AsistenSkripsi.TaskPane
                     return;
                 }
                 Word.Range range = Selection != null ? Selection.Range : Document.Content;
-                if (Selection == null) range.Collapse(Word.WdCollapseDirection.wdCollapseEnd);
+                range.Collapse(Selection != null ? Word.WdCollapseDirection.wdCollapseStart : Word.WdCollapseDirection.wdCollapseEnd);
                 range.Text = azm.ben.aVF();
                 range.Font.Name = azm.ben.di();
                 range.Font.Size = 12f;
