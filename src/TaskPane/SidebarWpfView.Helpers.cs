@@ -397,8 +397,10 @@ namespace AsistenSkripsi.TaskPane
         private static void InsertChapterTitle(Application app, Document doc, Range at, string label, string title)
         {
             Range range = at.Duplicate;
+            bool midParagraph = range.Start == range.End && range.Start != range.Paragraphs[1].Range.Start;
             string head = string.IsNullOrEmpty(label) ? string.Empty : label.ToUpperInvariant() + "\r";
-            range.Text = head + title.Trim().ToUpperInvariant() + "\r";
+            range.Text = (midParagraph ? "\r" : string.Empty) + head + title.Trim().ToUpperInvariant() + "\r";
+            if (midParagraph) range.Start = range.Start + 1;
             for (int i = 1; i <= range.Paragraphs.Count; i++)
             {
                 SetHeadingFormat(range.Paragraphs[i].Range, WdBuiltinStyle.wdStyleHeading1, WdParagraphAlignment.wdAlignParagraphCenter);
