@@ -425,7 +425,7 @@ namespace AsistenSkripsi.TaskPane
             }
             rows = Math.Max(1, Math.Min(rows, 100));
             columns = Math.Max(1, Math.Min(columns, 20));
-            InsertTable(doc, sel, rows, columns, headers);
+            RunWithUndo(Strings.auA(), () => InsertTable(doc, sel, rows, columns, headers));
             AddAiChatMessage(string.Format(Strings.aua(), rows, columns), null, null);
         }
 
@@ -1205,7 +1205,7 @@ namespace AsistenSkripsi.TaskPane
 
         private void InsertTable(Document doc, Selection sel, int rows, int columns, string[] headers)
         {
-            RunWithUndo(Strings.auA(), new InsertTableState { Context = new bcj { cdo = doc, cdp = sel }, Rows = rows, Columns = columns, Headers = headers }.Run);
+            new InsertTableState { Context = new bcj { cdo = doc, cdp = sel }, Rows = rows, Columns = columns, Headers = headers }.Run();
         }
 
         /// <summary>
