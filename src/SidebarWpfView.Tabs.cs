@@ -57,12 +57,13 @@ namespace AsistenSkripsi.TaskPane
             return tab;
         }
 
-        // Tab "Format": standar kampus, penomoran, pilihan ganda, evaluasi naskah, dan ekspor hasil cek.
+        // Tab "Format": standar kampus, perintah dokumen, penomoran, pilihan ganda, evaluasi naskah, dan ekspor hasil cek.
         private Grid CreateThirdTabContent()
         {
             Grid tab = new Grid();
             StackPanel content = BuildOuterTabPanel();
             content.Children.Add(CreateChatTabView());
+            content.Children.Add(WrapTabPanel(CreateDocumentCommandsPanel()));
             content.Children.Add(WrapTabPanel(BuildAppUiStackPanel()));
             content.Children.Add(WrapTabPanel(BuildPilihanGandaSection()));
             content.Children.Add(WrapTabPanel(BuildPaperEvaluationPanel()));
