@@ -225,8 +225,13 @@ namespace AsistenSkripsi.TaskPane
 
             bqg = CreateButton(BahasaManager.S.Agen_BtnReview, BahasaManager.S.Agen_TipReview, Strings.PRIMARY_BLUE);
             bqg.Height = 30;
-            bqg.Click += BtnAutoReviewChapter_Click;
+            bqg.Click += (s, e) => P2LCheckAllChecklist();
             panel.Children.Add(bqg);
+            var autoReviewButton = CreateButton(BahasaManager.S.Agen_BtnAutoReview, BahasaManager.S.Agen_TipAutoReview, "#0F766E");
+            autoReviewButton.Height = 30;
+            autoReviewButton.Margin = new Thickness(0, 4, 0, 0);
+            autoReviewButton.Click += BtnAutoReviewChapter_Click;
+            panel.Children.Add(autoReviewButton);
             bqf = CreateButton(BahasaManager.S.Agen_BtnRewrite, BahasaManager.S.Agen_TipRewrite, "#4338CA");
             bqf.Height = 30;
             bqf.Margin = new Thickness(0, 4, 0, 0);

@@ -529,8 +529,8 @@ namespace AsistenSkripsi.TaskPane
             this.formatFromDropdown = new ModernDropdown();
             this.formatFromDropdown.Items.Add(Strings.FROM_IEEE);
             this.formatFromDropdown.Items.Add(Strings.QUADRATIC_TEXT);
-            this.formatFromDropdown.Items.Add(Strings.NO_1);
-            this.formatFromDropdown.Items.Add(Strings.NO_2);
+            this.formatFromDropdown.Items.Add(Strings.SIDEBAR_METHOD_MIXED);
+            this.formatFromDropdown.Items.Add(Strings.SIDEBAR_METHOD_RND);
             this.formatFromDropdown.Items.Add(Strings.FROM_HARVARD);
             this.formatFromDropdown.Items.Add(Strings.PLAIN_TEXT);
             this.formatFromDropdown.SelectedIndex = 0;
