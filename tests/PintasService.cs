@@ -26,6 +26,15 @@ namespace AsistenSkripsi.Tests
 
         public PintasBackend Backend { get; }
 
+        /// <summary>Before any test runs, the whole run's user registry goes to a temp folder, removed at exit.</summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void KeepTheRunAwayFromTheRealProfile()
+        {
+            string run = Path.Combine(Path.GetTempPath(), "pintas-tests-run-" + Guid.NewGuid().ToString("N"));
+            PointUserRegistryAt(run);
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { Directory.Delete(run, true); } catch { } };
+        }
+
         public PintasService(int? manifestVersionCode = null)
         {
             Directory.CreateDirectory(folder);
@@ -130,4 +139,10 @@ namespace AsistenSkripsi.Tests
         static FieldInfo Static(string name) =>
             KeyHandler.GetField(name, BindingFlags.Static | BindingFlags.NonPublic) ?? throw new MissingFieldException(KeyHandler.FullName, name);
     }
+}
+
+namespace System.Runtime.CompilerServices
+{
+    [AttributeUsage(AttributeTargets.Method, Inherited = false)]
+    sealed class ModuleInitializerAttribute : Attribute { }
 }
