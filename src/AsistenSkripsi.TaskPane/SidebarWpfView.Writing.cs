@@ -156,6 +156,8 @@ namespace AsistenSkripsi.TaskPane
             bnm = ToolButton("TaskPaneShowDiff", "TaskPaneShowDiffTip", "#F1F5F9", (s, e) => ToggleDiffView());
             diffGrid.Children.Add(bnm);
             diffGrid.Children.Add(ToolButton("TaskPaneResetResult", "TaskPaneResetResultTip", "#F1F5F9", btnResetInput_Click));
+            diffGrid.Children.Add(ToolButton("TaskPaneInsertComment", "TaskPaneInsertCommentTip", "#F1F5F9", (s, e) => HandleInsertCommentClick()));
+            diffGrid.Children.Add(ToolButton("TaskPaneRedo", "TaskPaneRedoTip", "#F1F5F9", (s, e) => HandleRedoClick()));
             resultPanel.Children.Add(diffGrid);
             bnl = new RichTextBox { Height = 150, IsReadOnly = true, Visibility = Visibility.Collapsed, VerticalScrollBarVisibility = ScrollBarVisibility.Auto, BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)), Margin = new Thickness(0, 0, 0, 4) };
             resultPanel.Children.Add(bnl);
