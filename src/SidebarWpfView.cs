@@ -197,6 +197,29 @@ namespace AsistenSkripsi.TaskPane
 
         public static SidebarWpfView CurrentView { get; private set; }
 
+        public SidebarWpfView()
+        {
+            BuildLayout();
+            CurrentView = this;
+            StartSelectionTracking();
+            ToggleMainPanels(PintasLicenseManager.IsLoggedInAndActive);
+            RefreshSidebarState();
+            RefreshHistoryView();
+        }
+
+        public void ProcessCommand(string command)
+        {
+            if (string.IsNullOrEmpty(command)) return;
+            if (command == azm.ben.W()) MarkSelectedTextRedStrikethrough();
+            else if (command == azm.ben.X()) StrikeAndSuggestImprovement();
+            else if (command == azm.ben.Y()) ClearStrikethroughAndRestore();
+            else if (command == azm.ben.Z()) ToggleTrackChanges();
+            else if (command == azm.ben.aa()) ExportRevisionMatrix();
+            else if (command == azm.ben.ab()) AiAutoReviewBabLengkap();
+            else if (command.StartsWith(azm.ben.V())) SendChatCommandFromOutside(command.Substring(azm.ben.V().Length));
+            else if (command.StartsWith(azm.ben.U()) && int.TryParse(command.Substring(azm.ben.U().Length), out int tabIndex)) SwitchTab(tabIndex);
+        }
+
         private static string ApiUrl
         {
             get { return PintasLicenseManager.ActiveApiUrl; }

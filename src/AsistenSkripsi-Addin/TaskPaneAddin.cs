@@ -267,6 +267,7 @@ namespace AsistenSkripsi.TaskPane
                 {
                     wpfView.Dispatcher.BeginInvoke(new System.Action(delegate
                     {
+                        wpfView.AddAiChatMessage("✅ Margin diatur ke 4-4-4-3 cm untuk dokumen aktif.", null, null);
                     }));
                 }
             }
@@ -296,6 +297,7 @@ namespace AsistenSkripsi.TaskPane
                 {
                     wpfView.Dispatcher.BeginInvoke(new System.Action(delegate
                     {
+                        wpfView.HandleAutoPageNumberingRomawiArabCommand(doc);
                     }));
                 }
             }
@@ -324,6 +326,7 @@ namespace AsistenSkripsi.TaskPane
                 {
                     wpfView.Dispatcher.BeginInvoke(new System.Action(delegate
                     {
+                        wpfView.HandleBersihkanEnterBerlebihCommand(doc);
                     }));
                 }
                 else
@@ -453,6 +456,7 @@ namespace AsistenSkripsi.TaskPane
                 {
                     wpfView.Dispatcher.BeginInvoke(new System.Action(delegate
                     {
+                        wpfView.AddAiChatMessage("✅ Spasi diubah menjadi 1.5 dan Justify sesuai standar UNJ.", null, null);
                     }));
                 }
             }
@@ -483,6 +487,7 @@ namespace AsistenSkripsi.TaskPane
                 {
                     wpfView.Dispatcher.BeginInvoke(new System.Action(delegate
                     {
+                        wpfView.HandleFormatTabelSpssApaCommand(doc, sel);
                     }));
                 }
             }
@@ -515,6 +520,7 @@ namespace AsistenSkripsi.TaskPane
                 {
                     wpfView.Dispatcher.BeginInvoke(new System.Action(delegate
                     {
+                        wpfView.HandleFormatDaftarPustakaCommand(doc, sel, hasSelection);
                     }));
                 }
             }
@@ -544,6 +550,7 @@ namespace AsistenSkripsi.TaskPane
                 {
                     wpfView.Dispatcher.BeginInvoke(new System.Action(delegate
                     {
+                        wpfView.HandleAuditSitasiCommand(doc);
                     }));
                 }
             }
@@ -576,6 +583,7 @@ namespace AsistenSkripsi.TaskPane
                 {
                     wpfView.Dispatcher.BeginInvoke(new System.Action(delegate
                     {
+                        wpfView.HandleMiringkanKataAsingCommand(doc, sel, hasSelection);
                     }));
                 }
             }
