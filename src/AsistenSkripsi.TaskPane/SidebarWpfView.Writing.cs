@@ -281,7 +281,7 @@ namespace AsistenSkripsi.TaskPane
             SetParagraphBusy(true);
             try
             {
-                string result = await Task.Run(() => CallAiApi(prompt, system, 90000, null));
+                string result = await Task.Run(() => CallAiApi(prompt, system, 90000, new List<ChatHistoryEntry>()));
                 bns = 1;
                 if (bnk != null) bnk.Text = (result ?? string.Empty).Trim();
                 if (bnv != null) bnv.Text = string.Format(HukumLocalizer.GetString("TaskPaneDone"), label);
@@ -434,6 +434,8 @@ namespace AsistenSkripsi.TaskPane
             {
                 bool isParagraph;
                 _verLastInput = ReadParagraphTarget(out isParagraph);
+                bnx = _verLastInput;
+                bny = isParagraph;
                 _verOriginalText = null;
                 _verFoundFreq.Clear();
             }
@@ -578,7 +580,7 @@ namespace AsistenSkripsi.TaskPane
             if (bqj != null) bqj.Text = HukumLocalizer.GetString("TaskPaneEnhanceWorking");
             try
             {
-                string result = (await Task.Run(() => CallAiApi(prompt, HukumLocalizer.GetString("TaskPaneEnhanceSystemPrompt"), 60000, null)) ?? string.Empty).Trim();
+                string result = (await Task.Run(() => CallAiApi(prompt, HukumLocalizer.GetString("TaskPaneEnhanceSystemPrompt"), 60000, new List<ChatHistoryEntry>())) ?? string.Empty).Trim();
                 if (string.IsNullOrEmpty(result)) { if (bqj != null) bqj.Text = HukumLocalizer.GetString("TaskPaneEnhanceEmpty"); return; }
                 var range = selection.Range;
                 RunWithUndo(HukumLocalizer.GetString("TaskPaneEnhanceUndo"), () => { range.Text = result; });
