@@ -77,6 +77,10 @@ namespace AsistenSkripsi.TaskPane
             { "TaskPaneMultiProgress", "⏳ {0}: paragraf {1} dari {2}..." },
             { "TaskPaneMultiDone", "✅ {0}: {1} dari {2} paragraf diperbarui (Ctrl+Z untuk membatalkan)." },
             { "TaskPaneMultiSessionNew", "Sesi multi-paragraf baru dimulai." },
+            { "TaskPaneNewMultiSession", "＋ Sesi Baru" },
+            { "TaskPaneNewMultiSessionTip", "Mulai sesi multi-paragraf baru dan kosongkan hasil." },
+            { "TaskPaneClearMultiHistory", "🧹 Hapus Riwayat" },
+            { "TaskPaneClearMultiHistoryTip", "Hapus riwayat aksi multi-paragraf yang dipakai AI sebagai konteks gaya." },
             { "TaskPaneMultiHistoryCleared", "Riwayat multi-paragraf dihapus." },
             { "TaskPaneWbrResultCopied", "📋 Hasil disalin ke clipboard." },
             { "TaskPaneResultCopied", "📋 Hasil disalin." },
@@ -93,7 +97,9 @@ namespace AsistenSkripsi.TaskPane
             { "TaskPaneSessionVerified", "Session: tervalidasi, {0} temuan." },
             { "TaskPaneWbrTypoLine", "• '{0}' → '{1}' ({2}×)" },
             { "TaskPaneWbrSynonymLine", "• {0}: {1} ({2}×)" },
-            { "TaskPaneWbrNothingFound", "Tidak ada kata tidak baku atau kata bersinonim dalam teks." },
+            { "TaskPaneWbrNothingFound", "Tidak ada kata tidak baku, istilah asing, atau kata bersinonim dalam teks." },
+            { "TaskPaneWbrGlossaryLine", "• {0} → {1} ({2}×): {3}" },
+            { "TaskPaneWbrLocalVariants", "--- Variasi kalimat lokal (tanpa AI) ---" },
 
             // Agen bab: frasa/instruksi
             { "TaskPanePhraseFound", "✅ \"{0}\" ditemukan {1}× di paragraf aktif (kemunculan pertama dipilih)." },

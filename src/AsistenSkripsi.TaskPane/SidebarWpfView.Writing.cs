@@ -136,6 +136,8 @@ namespace AsistenSkripsi.TaskPane
             actionGrid.Children.Add(ToolButton("TaskPaneRunAction", "TaskPaneRunActionTip", "#0284C7", btnRunSingleAction_Click));
             actionGrid.Children.Add(ToolButton("TaskPaneRunMultiAction", "TaskPaneRunMultiActionTip", "#4338CA", btnRunMultiAction_Click));
             actionGrid.Children.Add(ToolButton("TaskPaneAlternatives", "TaskPaneAlternativesTip", "#7C3AED", btnGenerateAlternatives_Click));
+            actionGrid.Children.Add(ToolButton("TaskPaneNewMultiSession", "TaskPaneNewMultiSessionTip", "#F1F5F9", BtnNewMultiChat_Click));
+            actionGrid.Children.Add(ToolButton("TaskPaneClearMultiHistory", "TaskPaneClearMultiHistoryTip", "#F1F5F9", BtnClearMultiChat_Click));
             panel.Children.Add(actionGrid);
 
             bmt = new Border { Background = new SolidColorBrush(Color.FromRgb(248, 250, 252)), BorderBrush = new SolidColorBrush(Color.FromRgb(226, 232, 240)), BorderThickness = new Thickness(1), CornerRadius = new CornerRadius(6), Padding = new Thickness(8), Margin = new Thickness(0, 0, 0, 6) };
@@ -464,7 +466,20 @@ namespace AsistenSkripsi.TaskPane
                 int count = Regex.Matches(_verLastInput, @"\b" + Regex.Escape(pair.Key) + @"\b", RegexOptions.IgnoreCase).Count;
                 if (count > 0) log.AppendLine(string.Format(HukumLocalizer.GetString("TaskPaneWbrSynonymLine"), pair.Key, string.Join(", ", pair.Value), count));
             }
-            if (setupLogInput != null) setupLogInput.Text = log.Length > 0 ? log.ToString() : HukumLocalizer.GetString("TaskPaneWbrNothingFound");
+            if (bnu == null) bnu = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (var pair in BuildGlossary())
+            {
+                int count = Regex.Matches(_verLastInput, @"\b" + Regex.Escape(pair.Key) + @"\b", RegexOptions.IgnoreCase).Count;
+                if (count == 0) continue;
+                string note = DescribeTerm(pair.Key, pair.Value);
+                bnu[pair.Key.ToLowerInvariant()] = note;
+                log.AppendLine(string.Format(HukumLocalizer.GetString("TaskPaneWbrGlossaryLine"), pair.Key, pair.Value, count, note));
+            }
+            if (log.Length == 0) log.AppendLine(HukumLocalizer.GetString("TaskPaneWbrNothingFound"));
+            log.AppendLine();
+            log.AppendLine(HukumLocalizer.GetString("TaskPaneWbrLocalVariants"));
+            log.Append(BuildVerificationPayload(_verLastInput.Trim(), DetectLanguageMode(_verLastInput) == "EN"));
+            if (setupLogInput != null) setupLogInput.Text = log.ToString();
         }
 
         private void VerifyWBR()

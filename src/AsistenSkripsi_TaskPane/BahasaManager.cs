@@ -125,6 +125,8 @@ namespace AsistenSkripsi.TaskPane
             public const string Agen_TipBulkRewrite = "Tulis ulang seluruh sub-bab dari bab aktif satu per satu.";
             public const string Agen_StatusReady = "Siap. Pilih bab lalu jalankan tinjauan atau tulis ulang.";
             public const string Agen_UndoRewrite = "Tulis Ulang AI";
+            public const string Agen_LinkLampiran = "📎 Sisipkan Lampiran";
+            public const string Agen_TipLampiran = "Sisipkan LAMPIRAN berikutnya di akhir dokumen pada halaman baru; teks terpilih menjadi judulnya.";
         }
     }
 }

@@ -176,6 +176,9 @@ namespace AsistenSkripsi.TaskPane
                 Child = new ScrollViewer { VerticalScrollBarVisibility = ScrollBarVisibility.Auto, Content = bpy }
             };
             panel.Children.Add(bpx);
+            var appendixLink = new TextBlock { Text = BahasaManager.S.Agen_LinkLampiran, ToolTip = BahasaManager.S.Agen_TipLampiran, FontSize = 9.5, Foreground = new SolidColorBrush(Color.FromRgb(2, 132, 199)), Cursor = Cursors.Hand, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(0, 3, 0, 0) };
+            appendixLink.MouseDown += BtnFormatAndSuggestLampiran_MouseDown;
+            panel.Children.Add(appendixLink);
             if (bqa == null) bqa = new System.Collections.Generic.List<EntryInfo>();
 
             bpt = new TextBlock { Text = BahasaManager.S.Agen_LabelSelSection + BahasaManager.S.Agen_LabelSelFullDoc, FontSize = 10, Foreground = new SolidColorBrush(Color.FromRgb(3, 105, 161)), TextWrapping = TextWrapping.Wrap, Margin = new Thickness(0, 6, 0, 4) };
