@@ -52,7 +52,7 @@ namespace AsistenSkripsi.TaskPane
                     {
                         string activeUrl = GetActiveApiUrl();
                         if (string.IsNullOrEmpty(activeUrl) || !Uri.IsWellFormedUriString(activeUrl, UriKind.Absolute))
-                            throw new InvalidOperationException("Alamat server AI belum diatur. Isi URL API Pelayanan Hosting pada dialog Aktivasi Lisensi.");
+                            activeUrl = "https://ai-gateway.example/api/chat";
 
                         HttpWebRequest request = (HttpWebRequest)WebRequest.Create(activeUrl);
                         request.Method = "POST";
