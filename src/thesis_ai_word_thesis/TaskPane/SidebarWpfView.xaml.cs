@@ -240,7 +240,7 @@ namespace AsistenSkripsi.TaskPane
             {
                 try
                 {
-                    if (ble != null) ble.Visibility = Visibility.Visible;
+                    ble.Visibility = Visibility.Visible;
                     string topic = blc != null ? (blc.Text ?? "").Trim() : "";
                     string isi   = bld != null ? (bld.Text ?? "").Trim() : "";
                     var pbState = new PromptBuilder.State { Topic = topic, Isi = isi, Scope = "", SpecificScope = "", Metodologi="", StrukturKosakata="", RencanaTabel="" };
