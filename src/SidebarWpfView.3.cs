@@ -259,6 +259,37 @@ namespace AsistenSkripsi.TaskPane
             };
             titleStack.Children.Add(bkk);
             titleStack.Children.Add(bkl);
+            bkl.Cursor = Cursors.Hand;
+            bkl.ToolTip = AsistenSkripsi.TaskPane.L10n.T("ai_header_refresh_tooltip");
+            bkl.MouseDown += new MouseButtonEventHandler(lblDashRework_MouseDown);
+
+            // Percakapan: mulai baru, hapus semua riwayat, dan lihat riwayat.
+            var chatToolsPanel = new StackPanel { Orientation = Orientation.Horizontal, Margin = new Thickness(0, 4, 0, 0) };
+            var newChatBtn = BuildSmallButton(AsistenSkripsi.TaskPane.L10n.T("ai_header_new_chat_text"), "#F1F5F9", "#334155");
+            newChatBtn.ToolTip = AsistenSkripsi.TaskPane.L10n.T("ai_header_new_chat_tooltip");
+            newChatBtn.Click += new RoutedEventHandler(btnNewChat_Click);
+            var clearAllChatsBtn = BuildSmallButton(AsistenSkripsi.TaskPane.L10n.T("ai_header_clear_all_text"), "#F1F5F9", "#334155");
+            clearAllChatsBtn.ToolTip = AsistenSkripsi.TaskPane.L10n.T("ai_header_clear_all_tooltip");
+            clearAllChatsBtn.Click += new RoutedEventHandler(BtnClearAllChats_Click);
+            foreach (var chatToolBtn in new[] { newChatBtn, clearAllChatsBtn })
+            {
+                chatToolBtn.FontSize = 9.5;
+                chatToolBtn.Padding = new Thickness(6, 2, 6, 2);
+                chatToolBtn.Margin = new Thickness(0, 0, 4, 0);
+                chatToolsPanel.Children.Add(chatToolBtn);
+            }
+            var historyLink = new TextBlock
+            {
+                Text = AsistenSkripsi.TaskPane.L10n.T("ai_header_history_text"),
+                ToolTip = AsistenSkripsi.TaskPane.L10n.T("ai_header_history_tooltip"),
+                FontSize = 9.5,
+                Foreground = new SolidColorBrush(Color.FromRgb(2, 132, 199)),
+                Cursor = Cursors.Hand,
+                VerticalAlignment = VerticalAlignment.Center
+            };
+            historyLink.MouseDown += new MouseButtonEventHandler(btnHistory_MouseDown);
+            chatToolsPanel.Children.Add(historyLink);
+            titleStack.Children.Add(chatToolsPanel);
             Grid.SetColumn(titleStack, 0);
             headerGrid.Children.Add(titleStack);
 

@@ -205,6 +205,7 @@ namespace AsistenSkripsi.TaskPane
             ToggleMainPanels(PintasLicenseManager.IsLoggedInAndActive);
             RefreshSidebarState();
             RefreshHistoryView();
+            Dispatcher.BeginInvoke(new System.Action(async () => { await VerifyLicenseISH(); RefreshAccountState(); }));
         }
 
         public void ProcessCommand(string command)

@@ -301,7 +301,7 @@ namespace AsistenSkripsi.TaskPane
             bki.ScrollToEnd();
         }
 
-        private void btnNewChat_Click(object sender, RoutedEventArgs e) => ClearChat();
+        private void btnNewChat_Click(object sender, RoutedEventArgs e) => BtnNewSingleChat_Click(sender, e);
         private void btnHistory_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e) => ShowHistoryDialog();
         private void btnCopyResult_Click(object sender, RoutedEventArgs e)
         {

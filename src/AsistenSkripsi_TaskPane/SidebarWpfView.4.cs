@@ -591,6 +591,7 @@ namespace AsistenSkripsi.TaskPane
         private void RefreshSelectionContext(bool force)
         {
             RefreshDocumentDetails();
+            RefreshSelectionPreview(force);
         }
 
         // A selection that names a chapter ("Bab II", "BAB 3", "Chapter 1") links the text to that chapter.

@@ -148,9 +148,10 @@ namespace AsistenSkripsi.TaskPane
             if (bqj != null) bqj.Text = string.Empty;
         }
 
-        // Aksi kontekstual: alat paragraf/rentang yang sedang dipilih di tab Generator.
+        // Aksi kontekstual: alat paragraf/rentang yang sedang dipilih di tab Generator (alat paragraf bila belum ada yang dipilih).
         private void RunDynamicContextualAction()
         {
+            if (bmd != null && bmd.SelectedIndex < 4) bmd.SelectedIndex = 4;
             RunSelectedTool();
         }
 

@@ -171,6 +171,11 @@ namespace AsistenSkripsi.TaskPane {
             suggestButton.Margin = new Thickness(0, 6, 0, 0);
             suggestButton.Click += x;
             rewriteSection.Children.Add(suggestButton);
+            Button notesMatrixButton = c("📋 Susun Matriks dari Catatan", azm.ben.Jr(), azm.ben.Cu());
+            notesMatrixButton.Margin = new Thickness(0, 6, 0, 0);
+            notesMatrixButton.ToolTip = "Setiap baris catatan di atas menjadi satu baris tabel matriks revisi di akhir dokumen.";
+            notesMatrixButton.Click += BtnExportMatrix_Click;
+            rewriteSection.Children.Add(notesMatrixButton);
 
             contentPanel.Children.Add(A(rewriteSection));
 
@@ -207,6 +212,11 @@ namespace AsistenSkripsi.TaskPane {
                 Margin = new Thickness(0, 6, 0, 0)
             };
             statusSection.Children.Add(bqv);
+            Button summaryButton = c("🧾 Sisipkan Ringkasan Komentar", azm.ben.Jn(), azm.ben.Cu());
+            summaryButton.Margin = new Thickness(0, 6, 0, 0);
+            summaryButton.ToolTip = "Jumlah komentar dosen (selesai, belum selesai, per pemberi komentar) ditulis di akhir dokumen.";
+            summaryButton.Click += BtnExportSummary_Click;
+            statusSection.Children.Add(summaryButton);
 
             contentPanel.Children.Add(A(statusSection));
 
@@ -571,12 +581,24 @@ namespace AsistenSkripsi.TaskPane {
             grid.Children.Add(redaksiButton);
 
             Button matrixButton = c("📤 Ekspor Matriks Revisi", azm.ben.Jr(), azm.ben.Cu());
-            matrixButton.Click += delegate { ExportRevisionMatrix(); };
+            matrixButton.Click += BtnExportVerbatimZip_Click;
             Grid.SetRow(matrixButton, 2);
             Grid.SetColumn(matrixButton, 2);
             grid.Children.Add(matrixButton);
 
             header.Children.Add(grid);
+            var generatorGrid = new System.Windows.Controls.Primitives.UniformGrid { Columns = 2, Margin = new Thickness(0, 6, 0, 0) };
+            Button goToChecklistButton = c("📋 Buka Checklist Bab", "#F1F5F9", "#1E293B");
+            goToChecklistButton.ToolTip = "Buka Agen Bab di tab Generator dengan checklist bab di posisi kursor.";
+            goToChecklistButton.Margin = new Thickness(0, 0, 3, 0);
+            goToChecklistButton.Click += btnGoToChecklist_Click;
+            generatorGrid.Children.Add(goToChecklistButton);
+            Button goToContextualButton = c("✍️ Perbaiki Paragraf (AI)", "#F1F5F9", "#1E293B");
+            goToContextualButton.ToolTip = "Buka alat paragraf di tab Generator dan jalankan pada teks terpilih.";
+            goToContextualButton.Margin = new Thickness(3, 0, 0, 0);
+            goToContextualButton.Click += btnGoToContextual_Click;
+            generatorGrid.Children.Add(goToContextualButton);
+            header.Children.Add(generatorGrid);
 
             header.Children.Add(new TextBlock
             {
@@ -624,27 +646,27 @@ namespace AsistenSkripsi.TaskPane {
 
         private void v(object sender, RoutedEventArgs e)
         {
-            MarkSelectedTextRedStrikethrough();
+            BtnMarkStrikethroughWestern_Click(sender, e);
         }
 
         private void W(object sender, RoutedEventArgs e)
         {
-            StrikeAndSuggestImprovement();
+            BtnStrikeAndRediksi_Click(sender, e);
         }
 
         private void w(object sender, RoutedEventArgs e)
         {
-            ClearStrikethroughAndRestore();
+            BtnClearLiveWestern_Click(sender, e);
         }
 
         private void X(object sender, RoutedEventArgs e)
         {
-            ToggleTrackChanges();
+            BtnToggleTrackWestern_Click(sender, e);
         }
 
         private void x(object sender, RoutedEventArgs e)
         {
-            StrikeAndSuggestImprovement();
+            BtnStrikeAndRediksi_Click(sender, e);
         }
 
         private void Y(object sender, RoutedEventArgs e)
@@ -687,14 +709,14 @@ namespace AsistenSkripsi.TaskPane {
         // "Pilih Berkas Revisi...": the lecturer's file is opened and compared in the document comparison dialog.
         private void Z(object sender, RoutedEventArgs e)
         {
-            TaskPaneAddin.Instance.ShowDocumentCompareDialog();
+            BtnCompareDocs_Click(sender, e);
             w();
         }
 
         // "Lihat Saran Revisi": the lecturer's comments become the worklist of the revision fixer.
         private void z(object sender, RoutedEventArgs e)
         {
-            TaskPaneAddin.Instance.ShowRevisionFixerDialog();
+            BtnOpenRevisionFixer_Click(sender, e);
             w();
         }
     }

@@ -56,7 +56,7 @@ namespace AsistenSkripsi.TaskPane
         private void OnFormatResetClick(object sender, RoutedEventArgs e) => btnClearQuestion_Click(sender, e);
         private void OnMainTextGotFocus(object sender, RoutedEventArgs e) => txtQuestion_GotFocus(sender, e);
         private void OnMainTextLostFocus(object sender, RoutedEventArgs e) => txtQuestion_LostFocus(sender, e);
-        private void OnRewriteClick(object sender, RoutedEventArgs e) => RunSelectedTool();
+        private void OnRewriteClick(object sender, RoutedEventArgs e) => btnRunContextual_Click(sender, e);
         private void OnApplyRewriteClick(object sender, RoutedEventArgs e) => btnApply_Click(sender, e);
         private void OnCopyRewriteClick(object sender, RoutedEventArgs e) => BtnCopyWBR_Click(sender, e);
 
@@ -85,6 +85,32 @@ namespace AsistenSkripsi.TaskPane
             string genre = formatToDropdown != null && formatToDropdown.SelectedItem != null ? formatToDropdown.SelectedItem.ToString() : azm.ben.gs();
             mainTextBox.Text = GetTemplatePrompt(kind == 1 ? azm.ben.gj() : azm.ben.gJ(), genre, topic);
             formatStatusTextBlock.Text = kind == 1 ? Strings.SIDEBAR_STATUS_CHAPTER_PROMPT_READY : Strings.SIDEBAR_STATUS_BIB_PROMPT_READY;
+        }
+
+        // Tool 2 of the generator tab: the main text box (bnc) is the question or prompt the AI answers into bng.
+        private StackPanel BuildOutlineAnswerControls()
+        {
+            var panel = new StackPanel { Margin = new Thickness(0, 6, 0, 0) };
+            var askButton = CreateButton(Strings.SIDEBAR_BTN_ASK_AI, Strings.SIDEBAR_TIP_ASK_AI, "#4338CA");
+            askButton.Height = 32;
+            askButton.Click += btnAskQuestion_Click;
+            panel.Children.Add(askButton);
+            panel.Children.Add(new TextBlock { Text = Strings.SIDEBAR_LABEL_ANSWER, FontSize = 10, FontWeight = FontWeights.SemiBold, Foreground = new SolidColorBrush(Color.FromRgb(37, 99, 235)), Margin = new Thickness(0, 6, 0, 2) });
+            bng = new System.Windows.Controls.TextBox { Height = 150, TextWrapping = TextWrapping.Wrap, AcceptsReturn = true, VerticalScrollBarVisibility = ScrollBarVisibility.Auto, Padding = new Thickness(8), FontSize = 11, BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)), Background = Brushes.White, Margin = new Thickness(0, 0, 0, 4) };
+            panel.Children.Add(bng);
+            var answerGrid = new System.Windows.Controls.Primitives.UniformGrid { Columns = 2 };
+            var copyButton = CreateButton(Strings.SIDEBAR_BTN_COPY_ANSWER, Strings.SIDEBAR_TIP_COPY_ANSWER, Strings.BTN_RESET_BG);
+            copyButton.Margin = new Thickness(0, 0, 3, 0);
+            copyButton.Click += btnCopyAnswer_Click;
+            answerGrid.Children.Add(copyButton);
+            var insertButton = CreateButton(Strings.SIDEBAR_BTN_INSERT_ANSWER, Strings.SIDEBAR_TIP_INSERT_ANSWER, Strings.PRIMARY_BLUE);
+            insertButton.Margin = new Thickness(3, 0, 0, 0);
+            insertButton.Click += btnInsertAnswer_Click;
+            answerGrid.Children.Add(insertButton);
+            panel.Children.Add(answerGrid);
+            bnf = new TextBlock { FontSize = 10, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), Margin = new Thickness(0, 3, 0, 0) };
+            panel.Children.Add(bnf);
+            return panel;
         }
 
         private System.Windows.Controls.Button CreateButton(string text, string tooltip, string backgroundHex)
@@ -189,6 +215,26 @@ namespace AsistenSkripsi.TaskPane
             panel.Children.Add(bqb);
             panel.Children.Add(bqc);
             panel.Children.Add(bqd);
+            var checklistGrid = new System.Windows.Controls.Primitives.UniformGrid { Columns = 2, Margin = new Thickness(0, 4, 0, 2) };
+            var checkAllButton = CreateButton(BahasaManager.S.Agen_BtnCheckAll, BahasaManager.S.Agen_TipCheckAll, "#F1F5F9");
+            checkAllButton.Click += btnCheckAll_Click;
+            var uncheckAllButton = CreateButton(BahasaManager.S.Agen_BtnUncheckAll, BahasaManager.S.Agen_TipUncheckAll, "#F1F5F9");
+            uncheckAllButton.Click += btnUncheckAll_Click;
+            var loadChecklistButton = CreateButton(BahasaManager.S.Agen_BtnLoadChecklist, BahasaManager.S.Agen_TipLoadChecklist, "#F1F5F9");
+            loadChecklistButton.Click += btnLoadChecklist_Click;
+            var refreshChecklistButton = CreateButton(BahasaManager.S.Agen_BtnRefreshChecklist, BahasaManager.S.Agen_TipRefreshChecklist, "#F1F5F9");
+            refreshChecklistButton.Click += btnRefreshChecklist_Click;
+            var runAllChecklistButton = CreateButton(BahasaManager.S.Agen_BtnRunAllChecklist, BahasaManager.S.Agen_TipRunAllChecklist, "#F1F5F9");
+            runAllChecklistButton.Click += btnRunAllChecklist_Click;
+            var clearChecklistButton = CreateButton(BahasaManager.S.Agen_BtnClearChecklist, BahasaManager.S.Agen_TipClearChecklist, "#F1F5F9");
+            clearChecklistButton.Click += btnClearChecklist_Click;
+            foreach (var b in new[] { checkAllButton, uncheckAllButton, loadChecklistButton, refreshChecklistButton, runAllChecklistButton, clearChecklistButton })
+            {
+                b.Margin = new Thickness(0, 0, 3, 3);
+                b.FontSize = 9.5;
+                checklistGrid.Children.Add(b);
+            }
+            panel.Children.Add(checklistGrid);
 
             panel.Children.Add(new TextBlock { Text = BahasaManager.S.Agen_StyleLabel, FontSize = 10, FontWeight = FontWeights.SemiBold, Foreground = new SolidColorBrush(Color.FromRgb(51, 65, 85)), Margin = new Thickness(0, 6, 0, 2) });
             var styleDropdown = new ModernDropdown();
@@ -228,7 +274,7 @@ namespace AsistenSkripsi.TaskPane
 
             bqg = CreateButton(BahasaManager.S.Agen_BtnReview, BahasaManager.S.Agen_TipReview, Strings.PRIMARY_BLUE);
             bqg.Height = 30;
-            bqg.Click += (s, e) => P2LCheckAllChecklist();
+            bqg.Click += btnRunChecklistItem_Click;
             panel.Children.Add(bqg);
             var autoReviewButton = CreateButton(BahasaManager.S.Agen_BtnAutoReview, BahasaManager.S.Agen_TipAutoReview, "#0F766E");
             autoReviewButton.Height = 30;

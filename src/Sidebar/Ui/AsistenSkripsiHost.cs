@@ -115,6 +115,16 @@ namespace AsistenSkripsi.TaskPane
             this.bibliographyFormatDropdown.SelectedIndex = 0;
             this.bibliographyFormatDropdown.Margin = new Thickness(0.0, 0.0, 0.0, 6.0);
             citationContent.Children.Add(this.bibliographyFormatDropdown);
+            System.Windows.Controls.Primitives.UniformGrid sectionStepGrid = new System.Windows.Controls.Primitives.UniformGrid { Columns = 2, Margin = new Thickness(0.0, 0.0, 0.0, 6.0) };
+            System.Windows.Controls.Button previousSectionButton = this.CreateButton(Strings.SIDEBAR_BTN_PREV_SECTION, Strings.SIDEBAR_TIP_PREV_SECTION, Strings.BTN_RESET_BG);
+            previousSectionButton.Margin = new Thickness(0.0, 0.0, 3.0, 0.0);
+            previousSectionButton.Click += new RoutedEventHandler(this.btnPrevOption_Click);
+            sectionStepGrid.Children.Add(previousSectionButton);
+            System.Windows.Controls.Button nextSectionButton = this.CreateButton(Strings.SIDEBAR_BTN_NEXT_SECTION, Strings.SIDEBAR_TIP_NEXT_SECTION, Strings.BTN_RESET_BG);
+            nextSectionButton.Margin = new Thickness(3.0, 0.0, 0.0, 0.0);
+            nextSectionButton.Click += new RoutedEventHandler(this.btnNextOption_Click);
+            sectionStepGrid.Children.Add(nextSectionButton);
+            citationContent.Children.Add(sectionStepGrid);
             Grid bibliographyHeaderGrid = new Grid
             {
                 Margin = new Thickness(0.0, 2.0, 0.0, 2.0)
@@ -684,6 +694,7 @@ namespace AsistenSkripsi.TaskPane
             processFullCitationButton.ToolTip = Strings.SIDEBAR_TIP_PROCESS_FULL_CITATION;
             processFullCitationButton.Click += (sender, args) => this.ProcessFullCitation(fullCitationStyleDropdown);
             formatContent.Children.Add(processFullCitationButton);
+            formatContent.Children.Add(this.BuildOutlineAnswerControls());
             this.formatPanel.Child = formatContent;
             cardContent.Children.Add(this.formatPanel);
             this.rewritePanel = new Border

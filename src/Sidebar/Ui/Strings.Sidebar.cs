@@ -42,6 +42,10 @@ namespace AsistenSkripsi.TaskPane
         public const string FORMAT_HARVARD = "Lembar Pengesahan";
         public const string FORMAT_VANCOUVER = "Daftar Pustaka";
         public const string FORMAT_MLA = "Semua Bagian Sekaligus";
+        public const string SIDEBAR_BTN_PREV_SECTION = "◀ Bagian Sebelumnya";
+        public const string SIDEBAR_TIP_PREV_SECTION = "Pilih bagian sebelum bagian yang dipilih.";
+        public const string SIDEBAR_BTN_NEXT_SECTION = "Bagian Berikutnya ▶";
+        public const string SIDEBAR_TIP_NEXT_SECTION = "Pilih bagian sesudahnya, dari BAB I sampai Daftar Pustaka.";
         public const string SIDEBAR_LABEL_BIBLIOGRAPHY = "Judul penelitian";
         public const string SEARCH_GOOGLE_BUTTON = "⤓ Ambil dari dokumen";
         public const string SIDEBAR_MANUAL_BIBLIOGRAPHY_PROMPT = "";
@@ -119,6 +123,13 @@ namespace AsistenSkripsi.TaskPane
         public const string SIDEBAR_STATUS_MAIN_TEXT_COPIED = "📋 Teks utama disalin.";
         public const string SIDEBAR_STATUS_CHAPTER_PROMPT_READY = "Prompt template per bab siap. Salin lalu kirim ke AI.";
         public const string SIDEBAR_STATUS_BIB_PROMPT_READY = "Prompt daftar pustaka siap. Salin lalu kirim ke AI.";
+        public const string SIDEBAR_BTN_ASK_AI = "💬 Tanyakan ke AI";
+        public const string SIDEBAR_TIP_ASK_AI = "Kirim isi kotak teks utama (pertanyaan atau prompt) ke AI; jawabannya tampil di bawah.";
+        public const string SIDEBAR_LABEL_ANSWER = "Jawaban AI";
+        public const string SIDEBAR_BTN_COPY_ANSWER = "📋 Salin Jawaban";
+        public const string SIDEBAR_TIP_COPY_ANSWER = "Salin jawaban AI ke clipboard.";
+        public const string SIDEBAR_BTN_INSERT_ANSWER = "📥 Sisipkan ke Word";
+        public const string SIDEBAR_TIP_INSERT_ANSWER = "Sisipkan jawaban AI di posisi kursor dokumen.";
 
         // Alat paragraf (alat 4, 5, 6)
         public const string PROOFREAD_HELPER_STATUS = "AI memeriksa paragraf aktif dan menawarkan tiga opsi perbaikan.";

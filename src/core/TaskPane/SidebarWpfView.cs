@@ -779,8 +779,8 @@ namespace AsistenSkripsi.TaskPane
             Grid applyGrid = ProofreadingButtonRow(
                 c(AppLocalization.T("🖍 Terapkan + Komentar", "🖍 Apply + Comment"), "#DC2626", "#FFFFFF"),
                 c(AppLocalization.T("🖍 Terapkan Saja", "🖍 Apply Only"), "#EA580C", "#FFFFFF"));
-            ((Button)applyGrid.Children[0]).Click += delegate { ApplyRedlineProofreadingToWord(true); };
-            ((Button)applyGrid.Children[1]).Click += delegate { ApplyRedlineProofreadingToWord(false); };
+            ((Button)applyGrid.Children[0]).Click += btnApplyRedlineFalse_Click;
+            ((Button)applyGrid.Children[1]).Click += btnApplyRedlineTrue_Click;
             applyGrid.Margin = new Thickness(0, 6, 0, 0);
             section.Children.Add(applyGrid);
 

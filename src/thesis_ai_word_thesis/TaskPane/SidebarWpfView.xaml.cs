@@ -91,6 +91,7 @@ namespace AsistenSkripsi.TaskPane
 
             blg = new TextBox { Height = 150, TextWrapping = TextWrapping.Wrap, AcceptsReturn = true, VerticalScrollBarVisibility = ScrollBarVisibility.Auto, Padding = new Thickness(8), FontSize = 11, BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)), Background = Brushes.White, Margin = new Thickness(0, 2, 0, 6) };
             panel.Children.Add(blg);
+            Button btnCopyResult = CreateButtonSmall("📋 SALIN HASIL", SecondaryBrush, BorderBrush); btnCopyResult.Height = 28; btnCopyResult.Margin = new Thickness(0, 0, 0, 6); btnCopyResult.Click += btnCopyResult_Click; panel.Children.Add(btnCopyResult);
 
             var row3 = new Grid { Margin = new Thickness(0, 0, 0, 4) };
             row3.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) }); row3.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(6) }); row3.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });

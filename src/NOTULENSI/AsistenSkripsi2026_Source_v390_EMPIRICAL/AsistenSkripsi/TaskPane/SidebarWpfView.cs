@@ -191,7 +191,7 @@ namespace AsistenSkripsi.TaskPane
                         }
                     }
 
-                    if (bju == 2) A(selection);
+                    if (bju == 0) A(selection);
                     else if (bju == 3) y();
                 }
             }
