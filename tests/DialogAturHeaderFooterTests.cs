@@ -1,21 +1,22 @@
 using System.Windows.Forms;
-using AsistenSkripsi.TaskPane;
 using Xunit;
 
 namespace AsistenSkripsi.Tests
 {
-    // TaskPaneAddin.ShowAturHeaderFooterDialog(activePage, totalPages, totalSections) formats these properties after OK.
+    // ShowAturHeaderFooterDialog(activePage, totalPages, totalSections), called as a macro calls it:
+    // OK|scope|start|end|headerLeft|headerCenter|headerRight|headerBorder|footerLeft|footerCenter|footerRight|footerBorder|keepPageNumber|differentFirstPage,
+    // CLEAN|scope|start|end, or CANCEL.
     public class DialogAturHeaderFooterTests
     {
-        const int ActivePage = 5, TotalPages = 40, TotalSections = 3;
         const string Apply = "Terapkan Perubahan";
+        static readonly object[] Args = { 5, 40, 3 };
 
         [Fact]
-        public void Apply_ReturnsScopeAndHeaderFooterTexts()
+        public void ShowAturHeaderFooterDialog_ReturnsTheScopeAndTrimmedTexts_SwappingAReversedRange_OrCancel()
         {
-            using (var d = new DialogAturHeaderFooter(ActivePage, TotalPages, TotalSections))
+            using (var word = new WordHost())
             {
-                var result = Ui.Run(d, () =>
+                string fromPage = word.Show("ShowAturHeaderFooterDialog", Args, d =>
                 {
                     Ui.Field<RadioButton>(d, "rbFromPage").Checked = true;
                     Ui.Field<NumericUpDown>(d, "numFromPage").Value = 7;
@@ -27,49 +28,35 @@ namespace AsistenSkripsi.Tests
                     Ui.Field<CheckBox>(d, "chkDifferentFirstPage").Checked = false;
                     Ui.Press(d, Apply);
                 });
-
-                Assert.Equal(DialogResult.OK, result);
-                Assert.False(d.IsCleanAction);
-                Assert.Equal((2, 7, 40), (d.ScopeMode, d.StartPage, d.EndPage));
-                Assert.Equal(("Universitas Negeri Yogyakarta", "", "Skripsi", false), (d.HeaderLeft, d.HeaderCenter, d.HeaderRight, d.HeaderBorder));
-                Assert.Equal(("", "Halaman", "", true), (d.FooterLeft, d.FooterCenter, d.FooterRight, d.FooterBorder));
-                Assert.Equal((true, false), (d.KeepPageNumber, d.DifferentFirstPage));
-            }
-        }
-
-        [Theory]
-        [InlineData("rbActivePage", 1, ActivePage, ActivePage)]
-        [InlineData("rbAllPages", 4, 2, TotalPages)]
-        public void Clean_ReturnsCleanActionForTheChosenScope(string scope, int mode, int start, int end)
-        {
-            using (var d = new DialogAturHeaderFooter(ActivePage, TotalPages, TotalSections))
-            {
-                var result = Ui.Run(d, () =>
-                {
-                    Ui.Field<RadioButton>(d, scope).Checked = true;
-                    Ui.Press(d, "HAPUS SEMUA");
-                });
-
-                Assert.Equal(DialogResult.OK, result);
-                Assert.True(d.IsCleanAction);
-                Assert.Equal((mode, start, end), (d.ScopeMode, d.StartPage, d.EndPage));
-            }
-        }
-
-        [Fact]
-        public void ReversedPageRange_IsSwapped()
-        {
-            using (var d = new DialogAturHeaderFooter(ActivePage, TotalPages, TotalSections))
-            {
-                Ui.Run(d, () =>
+                string range = word.Show("ShowAturHeaderFooterDialog", Args, d =>
                 {
                     Ui.Field<RadioButton>(d, "rbRange").Checked = true;
                     Ui.Field<NumericUpDown>(d, "numRangeStart").Value = 30;
                     Ui.Field<NumericUpDown>(d, "numRangeEnd").Value = 12;
                     Ui.Press(d, Apply);
                 });
+                string cancelled = word.Show("ShowAturHeaderFooterDialog", Args, Ui.Cancel);
 
-                Assert.Equal((3, 12, 30), (d.ScopeMode, d.StartPage, d.EndPage));
+                Assert.Equal("OK|2|7|40|Universitas Negeri Yogyakarta||Skripsi|0||Halaman||1|1|0", fromPage);
+                Assert.StartsWith("OK|3|12|30|", range);
+                Assert.Equal("CANCEL", cancelled);
+            }
+        }
+
+        [Theory]
+        [InlineData("rbActivePage", "CLEAN|1|5|5")]
+        [InlineData("rbAllPages", "CLEAN|4|2|40")]
+        public void ShowAturHeaderFooterDialog_Clean_ReturnsCleanForTheChosenScope(string scope, string expected)
+        {
+            using (var word = new WordHost())
+            {
+                string result = word.Show("ShowAturHeaderFooterDialog", Args, d =>
+                {
+                    Ui.Field<RadioButton>(d, scope).Checked = true;
+                    Ui.Press(d, "HAPUS SEMUA");
+                });
+
+                Assert.Equal(expected, result);
             }
         }
     }

@@ -1,48 +1,39 @@
 using System.Windows.Forms;
-using AsistenSkripsi.TaskPane;
 using Xunit;
 
 namespace AsistenSkripsi.Tests
 {
-    // TaskPaneAddin.ShowBersihkanSectionBreakDialog(activePage, totalPages, totalSections) formats these properties after OK.
+    // ShowBersihkanSectionBreakDialog(activePage, totalPages, totalSections), called as a macro calls it:
+    // OK|scope|start|end|method|protectLandscape, or CANCEL.
     public class DialogBersihkanSectionBreakTests
     {
-        const int ActivePage = 6, TotalPages = 40, TotalSections = 5;
         const string Start = "Mulai Bersihkan Section Break";
+        static readonly object[] Args = { 6, 40, 5 };
 
         [Fact]
-        public void ChosenOptions_AreReturned()
+        public void ShowBersihkanSectionBreakDialog_ReturnsTheChosenOptions_SwappingAReversedRange_OrCancel()
         {
-            using (var d = new DialogBersihkanSectionBreak(ActivePage, TotalPages, TotalSections))
+            using (var word = new WordHost())
             {
-                var result = Ui.Run(d, () =>
+                string page = word.Show("ShowBersihkanSectionBreakDialog", Args, d =>
                 {
                     Ui.Field<RadioButton>(d, "rbScopePage").Checked = true;
                     Ui.Field<RadioButton>(d, "rbMethodBoth").Checked = true;
                     Ui.Field<CheckBox>(d, "chkProtectLandscape").Checked = false;
                     Ui.Press(d, Start);
                 });
-
-                Assert.Equal(DialogResult.OK, result);
-                Assert.Equal((3, ActivePage, ActivePage), (d.ScopeMode, d.StartPage, d.EndPage));
-                Assert.Equal((2, false), (d.CleanMethod, d.ProtectLandscape));
-            }
-        }
-
-        [Fact]
-        public void ReversedPageRange_IsSwapped()
-        {
-            using (var d = new DialogBersihkanSectionBreak(ActivePage, TotalPages, TotalSections))
-            {
-                Ui.Run(d, () =>
+                string range = word.Show("ShowBersihkanSectionBreakDialog", Args, d =>
                 {
                     Ui.Field<RadioButton>(d, "rbScopeRange").Checked = true;
                     Ui.Field<NumericUpDown>(d, "nudStartPage").Value = 20;
                     Ui.Field<NumericUpDown>(d, "nudEndPage").Value = 8;
                     Ui.Press(d, Start);
                 });
+                string cancelled = word.Show("ShowBersihkanSectionBreakDialog", Args, Ui.Cancel);
 
-                Assert.Equal((2, 8, 20), (d.ScopeMode, d.StartPage, d.EndPage));
+                Assert.Equal("OK|3|6|6|2|0", page);
+                Assert.Equal("OK|2|8|20|1|1", range);
+                Assert.Equal("CANCEL", cancelled);
             }
         }
     }

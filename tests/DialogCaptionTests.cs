@@ -1,38 +1,20 @@
 using System.Windows.Forms;
-using AsistenSkripsi.TaskPane;
 using Xunit;
 
 namespace AsistenSkripsi.Tests
 {
-    // TaskPaneAddin.ShowCaptionDialog(captionType, detectedBab, nextNumInBab, nextNumTotal, selection) returns ResultString after OK.
+    // ShowCaptionDialog(captionType, detectedBab, nextNumInBab, nextNumTotal, selection), called as a macro calls it:
+    // OK|scope|bab|number|caption|separator|position|reference|referenceLabel, or CANCEL.
     public class DialogCaptionTests
     {
         const string Insert = "Sisipkan Caption";
 
         [Fact]
-        public void EmptyCaptionText_IsRefusedWithAMessage()
+        public void ShowCaptionDialog_ReturnsTheChosenOptions_WithTheSelectionAsCaption()
         {
-            using (var d = new DialogCaption("Tabel", 4, 2, 10))
+            using (var word = new WordHost())
             {
-                string message = null;
-                var result = Ui.Run(d, () =>
-                {
-                    Ui.Field<TextBox>(d, "txtJudul").Text = "   ";
-                    message = Ui.AnswerMessageBox(() => Ui.Press(d, Insert));
-                });
-
-                Assert.Equal("Judul Kosong: Judul tabel belum diisi. Tulis judulnya terlebih dahulu.", message);
-                Assert.Equal(DialogResult.Cancel, result);
-                Assert.Null(d.ResultString);
-            }
-        }
-
-        [Fact]
-        public void FilledCaption_ResultCarriesTheChosenOptions()
-        {
-            using (var d = new DialogCaption("Gambar", 3, 5, 12, "  Kerangka berpikir \r"))
-            {
-                var result = Ui.Run(d, () =>
+                string result = word.Show("ShowCaptionDialog", new object[] { "Gambar", 3, 5, 12, "  Kerangka berpikir \r" }, d =>
                 {
                     Ui.Field<RadioButton>(d, "rbTandaStrip").Checked = true;
                     Ui.Field<NumericUpDown>(d, "nudTunggal").Value = 14;
@@ -42,9 +24,25 @@ namespace AsistenSkripsi.Tests
                     Ui.Press(d, Insert);
                 });
 
-                Assert.Equal(DialogResult.OK, result);
                 // a figure's caption goes below it by default
-                Assert.Equal("OK|GLOBAL|3|14|Kerangka berpikir|: |BAWAH|1|Sumber: BPS (2024)", d.ResultString);
+                Assert.Equal("OK|GLOBAL|3|14|Kerangka berpikir|: |BAWAH|1|Sumber: BPS (2024)", result);
+            }
+        }
+
+        [Fact]
+        public void ShowCaptionDialog_EmptyCaptionText_IsRefusedWithAMessage_AndGivesCancel()
+        {
+            using (var word = new WordHost())
+            {
+                string message = null;
+                string result = word.Show("ShowCaptionDialog", new object[] { "Tabel", 4, 2, 10 }, d =>
+                {
+                    Ui.Field<TextBox>(d, "txtJudul").Text = "   ";
+                    Ui.Press(d, Insert);
+                }, box => message = Ui.Title(box));
+
+                Assert.Equal("Judul Kosong: Judul tabel belum diisi. Tulis judulnya terlebih dahulu.", message);
+                Assert.Equal("CANCEL", result);
             }
         }
     }

@@ -1,20 +1,19 @@
 using System.Windows.Forms;
-using AsistenSkripsi.TaskPane;
 using Xunit;
 
 namespace AsistenSkripsi.Tests
 {
-    // TaskPaneAddin.ShowFormatSoalDialog(initialType) returns ResultString after OK.
+    // ShowFormatSoalDialog(initialType), called as a macro calls it: the question layout's parameters, or CANCEL.
     public class DialogFormatSoalTests
     {
         const string Save = "✨ Simpan & Susun Soal";
 
         [Fact]
-        public void PilihanGanda_ResultCarriesTheChosenParameters()
+        public void ShowFormatSoalDialog_ReturnsTheChosenParameters_SourceCodeStartingAt16_OrCancel()
         {
-            using (var d = new DialogFormatSoal("PG"))
+            using (var word = new WordHost())
             {
-                var result = Ui.Run(d, () =>
+                string pg = word.Show("ShowFormatSoalDialog", new object[] { "PG" }, d =>
                 {
                     Ui.Field<ComboBox>(d, "comboTingkatPilihan").SelectedIndex = 3;
                     Ui.Field<ComboBox>(d, "comboJumlahOpsi").SelectedIndex = 1;   // 5 opsi
@@ -24,26 +23,17 @@ namespace AsistenSkripsi.Tests
                     Ui.Field<CheckBox>(d, "checkKunciJawaban").Checked = false;
                     Ui.Press(d, Save);
                 });
-
-                Assert.Equal(DialogResult.OK, result);
-                Assert.Equal("Pilihan Ganda|3|5|Angka & Singkat (a. Kata Kunci)|0|0|5|0|5|10|Tidak|0", d.ResultString);
-            }
-        }
-
-        [Fact]
-        public void SourceCode_StartsAtNumber16AndCarriesItsComplexity()
-        {
-            using (var d = new DialogFormatSoal("Source Code"))
-            {
-                var result = Ui.Run(d, () =>
+                string code = word.Show("ShowFormatSoalDialog", new object[] { "Source Code" }, d =>
                 {
                     Ui.Field<ComboBox>(d, "comboKompleksitas").SelectedIndex = 2;   // Sangat Sulit
                     Ui.Field<NumericUpDown>(d, "numJumlahSoal").Value = 3;
                     Ui.Press(d, Save);
                 });
+                string cancelled = word.Show("ShowFormatSoalDialog", new object[0], Ui.Cancel);
 
-                Assert.Equal(DialogResult.OK, result);
-                Assert.Equal("Source Code|0|4|Kalimat Satu Baris|0|0|5|0|16|3|Ya|2", d.ResultString);
+                Assert.Equal("Pilihan Ganda|3|5|Angka & Singkat (a. Kata Kunci)|0|0|5|0|5|10|Tidak|0", pg);
+                Assert.Equal("Source Code|0|4|Kalimat Satu Baris|0|0|5|0|16|3|Ya|2", code);
+                Assert.Equal("CANCEL", cancelled);
             }
         }
     }

@@ -4,21 +4,21 @@ using Xunit;
 
 namespace AsistenSkripsi.Tests
 {
-    // TaskPaneAddin.ShowImportSoalDialog() returns ResultString after OK; the dialog writes its questions to a file in
-    // the temporary folder (Path.GetTempPath(), which Mono reads once per process; the test deletes the file).
+    // ShowImportSoalDialog(), called as a macro calls it: AUTO_SAVE:file|count|layout|…, or CANCEL. The dialog writes its
+    // questions to a file in the temporary folder (Path.GetTempPath(), which Mono reads once per process; the test deletes it).
     public class DialogImportSoalTests
     {
         const string Run = "Jalankan formattingnya";
         static readonly string SaveFile = Path.Combine(Path.GetTempPath(), "wizard_auto_save.txt");
 
         [Fact]
-        public void PastedQuestions_AreWrittenToTheFileAndReported()
+        public void ShowImportSoalDialog_WritesThePastedQuestionsToTheFile_AndReportsThem()
         {
             try
             {
-                using (var d = new DialogImportSoal())
+                using (var word = new WordHost())
                 {
-                    var result = Ui.Run(d, () =>
+                    string result = word.Show("ShowImportSoalDialog", new object[0], d =>
                     {
                         Ui.Field<TextBox>(d, "txtInput").Text =
                             "1. Apa ibu kota Indonesia?\r\nA. Jakarta\r\nB. Bandung\r\nC. Surabaya\r\nD. Medan\r\n\r\n" +
@@ -27,8 +27,7 @@ namespace AsistenSkripsi.Tests
                         Ui.Press(d, Run);
                     });
 
-                    Assert.Equal(DialogResult.OK, result);
-                    Assert.Equal("AUTO_SAVE:" + SaveFile + "|2|A. B. C. D. (Vertikal 1 Kolom)|0", d.ResultString);
+                    Assert.Equal("AUTO_SAVE:" + SaveFile + "|2|A. B. C. D. (Vertikal 1 Kolom)|0", result);
                     Assert.Equal(new[]
                     {
                         "---BEGIN_QUESTION---", "NOMOR: 1", "TIPE: PG", "PERTANYAAN: Apa ibu kota Indonesia?", "OPSI_COUNT: 4",
@@ -43,25 +42,24 @@ namespace AsistenSkripsi.Tests
         }
 
         [Fact]
-        public void NoQuestion_WarnsAndGivesNoResult()
+        public void ShowImportSoalDialog_NoQuestion_WarnsAndStaysOpen_ThenCancel()
         {
             File.Delete(SaveFile);
-            using (var d = new DialogImportSoal())
+            using (var word = new WordHost())
             {
                 string warning = null;
                 bool stillOpen = false;
-                var result = Ui.Run(d, () =>
+                string result = word.Show("ShowImportSoalDialog", new object[0], d =>
                 {
                     Ui.Press(d, "🗑️ Bersihkan");
-                    warning = Ui.AnswerMessageBox(() => Ui.Press(d, Run));
+                    Ui.Press(d, Run);
                     stillOpen = d.Visible;
                     Ui.Press(d, "Batal");
-                });
+                }, box => warning = Ui.Title(box));
 
                 Assert.Equal("Peringatan: Tidak ada soal dalam kolom editor input utama untuk diproses.", warning);
                 Assert.True(stillOpen);
-                Assert.Equal(DialogResult.Cancel, result);
-                Assert.Equal("", d.ResultString);
+                Assert.Equal("CANCEL", result);
                 Assert.False(File.Exists(SaveFile));
             }
         }

@@ -1,41 +1,31 @@
 using System.Windows.Forms;
-using AsistenSkripsi.TaskPane;
 using Xunit;
 
 namespace AsistenSkripsi.Tests
 {
-    // TaskPaneAddin.ShowInputTeksDialog(title, subtitle, prompt, placeholder, defaultValue) returns InputValue after OK.
+    // ShowInputTeksDialog(title, subtitle, prompt, placeholder, defaultValue), called as a macro calls it: the typed text, or CANCEL.
     public class DialogInputTeksTests
     {
         [Fact]
-        public void Save_ReturnsTheTrimmedInput()
+        public void ShowInputTeksDialog_ShowsItsTexts_ReturnsTheTrimmedInput_OrCancel()
         {
-            using (var d = new DialogInputTeks("Judul Bab", "Ganti judul bab terpilih", "Judul baru:", "BAB II TINJAUAN PUSTAKA", "BAB II"))
-            {
-                var result = Ui.Run(d, () =>
-                {
-                    Ui.Field<TextBox>(d, "txtInput").Text = "  BAB II KAJIAN TEORI \t";
-                    Ui.Press(d, "Simpan");
-                });
-
-                Assert.Equal(DialogResult.OK, result);
-                Assert.Equal("BAB II KAJIAN TEORI", d.InputValue);
-            }
-        }
-
-        [Fact]
-        public void ShowsItsTextsFromTheTable()
-        {
-            using (var d = new DialogInputTeks("Saran Judul", "", "Kata kunci topik:", "pengaruh media sosial"))
+            using (var word = new WordHost())
             {
                 string[] shown = null;
-                Ui.Run(d, () => shown = Ui.Texts(d));
+                string title = null, font = null;
+                string saved = word.Show("ShowInputTeksDialog", new object[] { "Saran Judul", "", "Kata kunci topik:", "pengaruh media sosial" }, d =>
+                {
+                    (shown, title, font) = (Ui.Texts(d), d.Text, d.Font.OriginalFontName);
+                    Ui.Field<TextBox>(d, "txtInput").Text = "  pengaruh media sosial terhadap prestasi \t";
+                    Ui.Press(d, "Simpan");
+                });
+                string cancelled = word.Show("ShowInputTeksDialog", new object[] { "Judul Bab", "Ganti judul bab terpilih", "Judul baru:", "", "BAB II" }, Ui.Cancel);
 
-                Assert.Equal("Saran Judul", d.Text);
-                Assert.Equal("Segoe UI", d.Font.OriginalFontName);
+                Assert.Equal("pengaruh media sosial terhadap prestasi", saved);
+                Assert.Equal("CANCEL", cancelled);
+                Assert.Equal(("Saran Judul", "Segoe UI"), (title, font));
                 Assert.Contains("Isi kolom di bawah ini, lalu tekan Simpan.", shown);   // subtitle left empty
                 Assert.Contains("Contoh: pengaruh media sosial", shown);
-                Assert.Contains("Simpan", shown);
                 Assert.Contains("Batal", shown);
             }
         }

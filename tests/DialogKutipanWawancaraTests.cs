@@ -1,13 +1,12 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using AsistenSkripsi.TaskPane;
 using Xunit;
 
 namespace AsistenSkripsi.Tests
 {
-    // TaskPaneAddin.ShowKutipanWawancaraDialog(selectedText) returns ResultString after OK:
-    // mode|subject|gender|religion|ethnicity|occupation|pronoun|WC code|WD alias|WD source|WE initials|WE date.
+    // ShowKutipanWawancaraDialog(selectedText), called as a macro calls it:
+    // mode|subject|gender|religion|ethnicity|occupation|pronoun|WC code|WD alias|WD source|WE initials|WE date, or CANCEL.
     public class DialogKutipanWawancaraTests
     {
         const string Apply = "✔ Terapkan Kutipan";
@@ -17,12 +16,12 @@ namespace AsistenSkripsi.Tests
             "WC|NARASUMBER|1.15|TIDAK_DISEBUT|1.0|DICANTUMKAN|1|(BS, Wawancara, 3 Mei 2025)|Informan A|Wawancara, 12 Maret 2025|AS|12 Maret 2025")]
         [InlineData("rbWD", 2, 0, 1, 2, 1, false, "(AS, Wawancara, 12 Maret 2025)", " Pak Budi ",
             "WD|PARTISIPAN|1.0|ISLAM|1.5|1.0|0|(AS, Wawancara, 12 Maret 2025)|Pak Budi|Wawancara, 12 Maret 2025|AS|12 Maret 2025")]
-        public void Apply_ReturnsTheTwelveFields(string mode, int subject, int gender, int religion, int ethnicity, int occupation,
+        public void ShowKutipanWawancaraDialog_ReturnsTheTwelveFields(string mode, int subject, int gender, int religion, int ethnicity, int occupation,
             bool pronoun, string wcCode, string wdAlias, string expected)
         {
-            using (var d = new DialogKutipanWawancara("Saya belajar setiap malam."))
+            using (var word = new WordHost())
             {
-                var result = Ui.Run(d, () =>
+                string result = word.Show("ShowKutipanWawancaraDialog", new object[] { "Saya belajar setiap malam." }, d =>
                 {
                     Ui.Field<RadioButton>(d, mode).Checked = true;
                     Ui.Field<ComboBox>(d, "cmbJenisOrang").SelectedIndex = subject;
@@ -36,31 +35,32 @@ namespace AsistenSkripsi.Tests
                     Ui.Press(d, Apply);
                 });
 
-                Assert.Equal(DialogResult.OK, result);
-                Assert.Equal(expected, d.ResultString);
+                Assert.Equal(expected, result);
             }
         }
 
         [Fact]
-        public void ShowsItsTextsFromTheTable()
+        public void ShowKutipanWawancaraDialog_ShowsItsTextsAndThePreview_AndCancelGivesCancel()
         {
-            using (var d = new DialogKutipanWawancara())
+            using (var word = new WordHost())
             {
-                string[] shown = null;
-                string[] preview = null;
-                Ui.Run(d, () =>
+                string[] shown = null, subjects = null, preview = null;
+                string title = null;
+                string result = word.Show("ShowKutipanWawancaraDialog", new object[0], d =>
                 {
                     Ui.Field<RadioButton>(d, "rbWE").Checked = true;
-                    shown = Ui.Texts(d);
+                    (title, shown) = (d.Text, Ui.Texts(d));
+                    subjects = Ui.Field<ComboBox>(d, "cmbJenisOrang").Items.Cast<string>().ToArray();
                     preview = Ui.Field<Label>(d, "lblResult").Text.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+                    Ui.Cancel(d);
                 });
 
-                Assert.Equal("Kutipan Wawancara", d.Text);
+                Assert.Equal("CANCEL", result);
+                Assert.Equal("Kutipan Wawancara", title);
                 Assert.Contains("Format Kutipan Wawancara", shown);
                 Assert.Contains("Keterangan Sumber", shown);
-                Assert.Contains("Batal", shown);
                 Assert.Contains(Apply, shown);
-                Assert.Equal(new[] { "Informan", "Narasumber", "Partisipan" }, Ui.Field<ComboBox>(d, "cmbJenisOrang").Items.Cast<string>());
+                Assert.Equal(new[] { "Informan", "Narasumber", "Partisipan" }, subjects);
                 Assert.Equal(new[] { "▶ PRATINJAU KETERANGAN SUMBER", "Inisial informan  : AS", "Tanggal wawancara : 12 Maret 2025" }, preview);
             }
         }

@@ -1,46 +1,44 @@
-using System.Windows.Forms;
-using AsistenSkripsi.TaskPane;
 using Xunit;
 
 namespace AsistenSkripsi.Tests
 {
-    // TaskPaneAddin.ShowPesanDialog(title, subtitle, message, type, buttons) returns ResultAction ("OK" when empty).
+    // ShowPesanDialog(title, subtitle, message, type, buttons), called as a macro calls it: the pressed button's action.
     public class DialogPesanTests
     {
         [Theory]
-        [InlineData("YESNOCANCEL", "Ya", DialogResult.Yes, "YES")]
-        [InlineData("YESNOCANCEL", "Tidak", DialogResult.No, "NO")]
-        [InlineData("YESNOCANCEL", "Batal", DialogResult.Cancel, "CANCEL")]
-        [InlineData("okcancel", "OK", DialogResult.OK, "OK")]            // the caller's lower case is accepted
-        [InlineData("OKCANCEL", "Batal", DialogResult.Cancel, "CANCEL")]
-        public void PressedButton_GivesItsAction(string buttons, string press, DialogResult expectedResult, string expectedAction)
+        [InlineData("YESNOCANCEL", "Ya", "YES")]
+        [InlineData("YESNOCANCEL", "Tidak", "NO")]
+        [InlineData("YESNOCANCEL", "Batal", "CANCEL")]
+        [InlineData("okcancel", "OK", "OK")]            // the caller's lower case is accepted
+        [InlineData("OKCANCEL", "Batal", "CANCEL")]
+        public void ShowPesanDialog_ReturnsThePressedButtonsAction(string buttons, string press, string expected)
         {
-            using (var d = new DialogPesan("Hapus Komentar", "", "Hapus semua komentar di dokumen ini?", "WARNING", buttons))
+            using (var word = new WordHost())
             {
-                var result = Ui.Run(d, () => Ui.Press(d, press));
+                string result = word.Show("ShowPesanDialog", new object[] { "Hapus Komentar", "", "Hapus semua komentar di dokumen ini?", "WARNING", buttons }, d => Ui.Press(d, press));
 
-                Assert.Equal(expectedResult, result);
-                Assert.Equal(expectedAction, d.ResultAction);
+                Assert.Equal(expected, result);
             }
         }
 
         [Fact]
-        public void ShowsItsTextsFromTheTable()
+        public void ShowPesanDialog_TitleAndSubtitleLeftEmpty_AndButtonsOmitted_ShowsTheDefaults()
         {
-            using (var d = new DialogPesan("", "", "Daftar isi diperbarui.\nHalaman: 1-40", "success"))
+            using (var word = new WordHost())
             {
                 string[] shown = null;
-                var result = Ui.Run(d, () =>
+                string title = null;
+                string result = word.Show("ShowPesanDialog", new object[] { "", "", "Daftar isi diperbarui.\nHalaman: 1-40", "success" }, d =>
                 {
-                    shown = Ui.Texts(d);
+                    (shown, title) = (Ui.Texts(d), d.Text);
                     Ui.Press(d, "Mengerti");
                 });
 
-                Assert.Equal("Pintas Paper", d.Text);                    // title left empty
+                Assert.Equal("OK", result);
+                Assert.Equal("Pintas Paper", title);
                 Assert.Contains("Pintas Paper", shown);
-                Assert.Contains("Proses berhasil diselesaikan", shown);    // subtitle of SUCCESS, left empty
+                Assert.Contains("Proses berhasil diselesaikan", shown);    // subtitle of SUCCESS
                 Assert.Contains("Daftar isi diperbarui.\r\nHalaman: 1-40", shown);
-                Assert.Equal((DialogResult.OK, "OK"), (result, d.ResultAction));
             }
         }
     }

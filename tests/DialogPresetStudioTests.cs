@@ -7,7 +7,7 @@ using Xunit;
 
 namespace AsistenSkripsi.Tests
 {
-    // TaskPaneAddin.ShowPresetStudioDialog(initialJson) returns ResultJson after OK; the sidebar passes "".
+    // ShowPresetStudioDialog(initialJson), called as a macro calls it (the sidebar passes ""): the preset's JSON, or CANCEL.
     // Saved presets go to GetFolderPath(ApplicationData)/AsistenSkripsi_Presets; under Mono that folder is
     // $XDG_CONFIG_HOME (read at each call), pointed here at a temporary folder.
     public class DialogPresetStudioTests : IDisposable
@@ -28,7 +28,7 @@ namespace AsistenSkripsi.Tests
         }
 
         [Fact]
-        public void Ok_ResultJsonHoldsTheCallersPresetWithTheUsersChanges()
+        public void ShowPresetStudioDialog_ReturnsTheCallersPresetWithTheUsersChanges_OrCancel()
         {
             var initial = new CampusPreset
             {
@@ -39,54 +39,51 @@ namespace AsistenSkripsi.Tests
                 EnableShortcuts = true, ShortcutBab = "Ctrl+1", ShortcutSubBab = "Ctrl+2", ShortcutAnakSub = "F8", ShortcutPoin = "F10",
                 AutoEnterBody = false,
             };
-            using (var d = new DialogPresetStudio(initial.ToJson()))
+            using (var word = new WordHost())
             {
-                var result = Ui.Run(d, () =>
+                string result = word.Show("ShowPresetStudioDialog", new object[] { initial.ToJson() }, d =>
                 {
                     Ui.Press(d, "Margin Tesis Weldadex (3-3-3-3)");
                     Ui.Field<RadioButton>(d, "radSpasi1").Checked = true;
                     Ui.Field<CheckBox>(d, "chkSafetyMargin").Checked = false;
                     Ui.Press(d, "Simpan Preset Kampus");
                 });
+                string cancelled = word.Show("ShowPresetStudioDialog", new object[] { initial.ToJson() }, Ui.Cancel);
 
-                Assert.Equal(DialogResult.OK, result);
                 var expected = CampusPreset.FromJson(initial.ToJson());
                 expected.MarginKiri = expected.MarginAtas = expected.MarginKanan = expected.MarginBawah = 3.0;
                 expected.LineSpacing = 1.0;
                 expected.SafetyMarginCm = 0;
-                Assert.Equal(expected.ToJson(), CampusPreset.FromJson(d.ResultJson).ToJson());
+                Assert.Equal(expected.ToJson(), CampusPreset.FromJson(result).ToJson());
+                Assert.Equal("CANCEL", cancelled);
             }
         }
 
         [Fact]
-        public void SavedPreset_IsWrittenToThePresetsFolderAndListedNextTime()
+        public void ShowPresetStudioDialog_SavedPreset_IsWrittenToThePresetsFolderAndListedNextTime()
         {
             const string name = "FT/UNY: S1";   // '/' and ':' can't stand in a file name
-            string dir = Path.Combine(configHome, "AsistenSkripsi_Presets");
-            using (var d = new DialogPresetStudio(""))
+            string file = Path.Combine(configHome, "AsistenSkripsi_Presets", "FT_UNY_ S1.json");
+            using (var word = new WordHost())
             {
-                string message = null;
-                Ui.Run(d, () =>
+                string message = null, selected = null, listed = null;
+                bool kept = false;
+                word.Show("ShowPresetStudioDialog", new object[] { "" }, d =>
                 {
                     Ui.Field<TextBox>(d, "txtPresetNama").Text = name;
                     Ui.Field<ComboBox>(d, "cboFontName").SelectedItem = "Georgia";
                     Ui.Field<RadioButton>(d, "radSpasi115").Checked = true;
                     Ui.Field<RadioButton>(d, "radStrukturModern").Checked = true;
-                    message = Ui.AnswerMessageBox(() => Ui.Press(d, "Simpan ke Koleksi"));
-                });
+                    Ui.Press(d, "Simpan ke Koleksi");
+                    selected = (string)Ui.Field<ComboBox>(d, "cboSavedPresets").SelectedItem;
+                    kept = Ui.Field<RadioButton>(d, "radSpasi115").Checked && Ui.Field<RadioButton>(d, "radStrukturModern").Checked;
+                }, box => message = Ui.Title(box));
+                word.Show("ShowPresetStudioDialog", new object[] { "" }, d => listed = Ui.Field<ComboBox>(d, "cboSavedPresets").Items.Cast<string>().Last());
 
-                string file = Path.Combine(dir, "FT_UNY_ S1.json");
                 Assert.Equal("Preset Tersimpan: Preset berhasil disimpan di: " + file, message);
                 var saved = CampusPreset.FromJson(File.ReadAllText(file));
                 Assert.Equal((name, "Georgia", 1.15), (saved.Name, saved.FontName, saved.LineSpacing));
-                Assert.Equal(name, Ui.Field<ComboBox>(d, "cboSavedPresets").SelectedItem);
-                Assert.True(Ui.Field<RadioButton>(d, "radSpasi115").Checked && Ui.Field<RadioButton>(d, "radStrukturModern").Checked);
-            }
-
-            using (var again = new DialogPresetStudio(""))
-            {
-                var listed = Ui.Field<ComboBox>(again, "cboSavedPresets").Items.Cast<string>();
-                Assert.Equal(name, listed.Last());
+                Assert.Equal((name, true, name), (selected, kept, listed));
             }
         }
     }

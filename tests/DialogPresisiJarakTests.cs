@@ -1,44 +1,35 @@
+using System.Linq;
 using System.Windows.Forms;
-using AsistenSkripsi.TaskPane;
 using Xunit;
 
 namespace AsistenSkripsi.Tests
 {
-    // TaskPaneAddin.ShowPresisiJarakDialog(currentCm) formats JarakCm after OK.
+    // ShowPresisiJarakDialog(currentCm), called as a macro calls it: OK|cm (invariant), or CANCEL.
     public class DialogPresisiJarakTests
     {
         const string Apply = "Terapkan Jarak";
 
         [Fact]
-        public void Preset_GivesItsDistance()
+        public void ShowPresisiJarakDialog_ReturnsThePresetOrTheClampedCustomDistance_OrCancel()
         {
-            using (var d = new DialogPresisiJarak(1.5))
+            using (var word = new WordHost())
             {
-                var result = Ui.Run(d, () =>
+                string preset = word.Show("ShowPresisiJarakDialog", new object[] { 1.5 }, d =>
                 {
                     Ui.Field<RadioButton>(d, "_rb175").Checked = true;
                     Ui.Press(d, Apply);
                 });
-
-                Assert.Equal(DialogResult.OK, result);
-                Assert.Equal(1.75, d.JarakCm);
-            }
-        }
-
-        [Theory]
-        [InlineData("7", 5.0)]
-        [InlineData("0", 0.5)]
-        public void CustomValueOutside05To5_IsClampedAndChosen(string typed, double expected)
-        {
-            using (var d = new DialogPresisiJarak(1.5))
-            {
-                Ui.Run(d, () =>
+                // typed by the user, custom radio not clicked; the custom value stays within 0.5–5 cm
+                string[] custom = new[] { "7", "0" }.Select(typed => word.Show("ShowPresisiJarakDialog", new object[] { 1.5 }, d =>
                 {
-                    Ui.Field<NumericUpDown>(d, "_nudCustom").Text = typed;   // typed by the user, custom radio not clicked
+                    Ui.Field<NumericUpDown>(d, "_nudCustom").Text = typed;
                     Ui.Press(d, Apply);
-                });
+                })).ToArray();
+                string cancelled = word.Show("ShowPresisiJarakDialog", new object[] { 1.5 }, Ui.Cancel);
 
-                Assert.Equal(expected, d.JarakCm);
+                Assert.Equal("OK|1.75", preset);
+                Assert.Equal(new[] { "OK|5", "OK|0.5" }, custom);
+                Assert.Equal("CANCEL", cancelled);
             }
         }
     }

@@ -1,44 +1,34 @@
 using System.Windows.Forms;
-using AsistenSkripsi.TaskPane;
 using Xunit;
 
 namespace AsistenSkripsi.Tests
 {
-    // TaskPaneAddin.ShowRentangHalamanDialog(startPage, endPage, totalPages) formats these properties after OK.
+    // ShowRentangHalamanDialog(startPage, endPage, totalPages), called as a macro calls it: OK|start|end|format|restart, or CANCEL.
     public class DialogRentangHalamanTests
     {
         const string Apply = "Terapkan ke Halaman";
 
         [Fact]
-        public void StartPageAboveEnd_RaisesTheEndPage()
+        public void ShowRentangHalamanDialog_ReturnsTheRangeAndFormat_RaisingTheEndPage_OrCancel()
         {
-            using (var d = new DialogRentangHalaman(1, 5, 40))
+            using (var word = new WordHost())
             {
-                var result = Ui.Run(d, () =>
+                string raised = word.Show("ShowRentangHalamanDialog", new object[] { 1, 5, 40 }, d =>
                 {
                     Ui.Field<NumericUpDown>(d, "nudStart").Value = 12;
                     Ui.Press(d, Apply);
                 });
-
-                Assert.Equal(DialogResult.OK, result);
-                Assert.Equal((12, 12), (d.StartPage, d.EndPage));
-            }
-        }
-
-        [Fact]
-        public void ChosenFormat_IsReturned()
-        {
-            using (var d = new DialogRentangHalaman(3, 9, 40))
-            {
-                Ui.Run(d, () =>
+                string chosen = word.Show("ShowRentangHalamanDialog", new object[] { 3, 9, 40 }, d =>
                 {
                     Ui.Field<RadioButton>(d, "rbLetterDash").Checked = true;
                     Ui.Field<CheckBox>(d, "chkRestart").Checked = false;
                     Ui.Press(d, Apply);
                 });
+                string cancelled = word.Show("ShowRentangHalamanDialog", new object[] { 3, 9, 40 }, Ui.Cancel);
 
-                Assert.Equal(("LOWER_LETTER_DASH", false), (d.FormatChoice, d.RestartNumbering));
-                Assert.Equal((3, 9), (d.StartPage, d.EndPage));
+                Assert.Equal("OK|12|12|DECIMAL|1", raised);
+                Assert.Equal("OK|3|9|LOWER_LETTER_DASH|0", chosen);
+                Assert.Equal("CANCEL", cancelled);
             }
         }
     }

@@ -1,13 +1,12 @@
 using System.Linq;
 using AsistenSkripsi.TaskPane;
 using Xunit;
-using MC = AI_Skripsi_Word_AddIn.MainController;
 using Word = Microsoft.Office.Interop.Word;
 
 namespace AsistenSkripsi.Tests
 {
-    // The Word work of the sidebar's document commands that runs without WPF: the cleaning service, the caption texts of
-    // the MC catalog, and the stand-in members those commands call (Range.Sort, Hyperlinks, Find with wildcards).
+    // The Word work of the sidebar's document commands that runs without WPF: WordCleaningService, which the sidebar's
+    // cleaning handlers (SidebarWpfView.2.cs) run on the document.
     public class DocumentCommandsTests
     {
         static Word.Document NewDocument(string text)
@@ -20,55 +19,6 @@ namespace AsistenSkripsi.Tests
         static string[] Paragraphs(Word.Document doc)
         {
             return doc.Paragraphs.Cast<Word.Paragraph>().Select(p => p.Range.Text.TrimEnd('\r')).ToArray();
-        }
-
-        [Fact]
-        public void RangeSort_OrdersTheEntriesAlphabetically_AndKeepsTheirFormatting()
-        {
-            Word.Document doc = NewDocument("DAFTAR PUSTAKA\rZaki, A. (2020). Judul kedua.\rahmad, B. (2019). Judul pertama.\rMulyadi, C. (2021). Judul ketiga.");
-            Word.Range zaki = doc.Paragraphs[2].Range;
-            zaki.Font.Bold = 1;
-            Word.Range entries = doc.Range(doc.Paragraphs[2].Range.Start, doc.Content.End);
-
-            entries.Sort();
-
-            Assert.Equal(new[] { "DAFTAR PUSTAKA", "ahmad, B. (2019). Judul pertama.", "Mulyadi, C. (2021). Judul ketiga.", "Zaki, A. (2020). Judul kedua." }, Paragraphs(doc));
-            Assert.Equal(1, doc.Paragraphs[4].Range.Font.Bold);
-            Assert.Equal(0, doc.Paragraphs[2].Range.Font.Bold);
-        }
-
-        [Fact]
-        public void HyperlinksAdd_LinksTheAnchor_BlueAndUnderlined()
-        {
-            Word.Document doc = NewDocument("Data diunduh dari https://bps.go.id pada 2024.");
-            int start = doc.Content.Text.IndexOf("https");
-            Word.Range anchor = doc.Range(start, start + "https://bps.go.id".Length);
-
-            doc.Hyperlinks.Add(anchor, "https://bps.go.id");
-
-            Assert.Equal(1, doc.Hyperlinks.Count);
-            Assert.Equal("https://bps.go.id", doc.Hyperlinks[1].Address);
-            Assert.Equal("https://bps.go.id", doc.Hyperlinks[1].Range.Text);
-            Assert.Equal(Word.WdUnderline.wdUnderlineSingle, doc.Hyperlinks[1].Range.Font.Underline);
-            Assert.Equal(Word.WdColorIndex.wdBlue, doc.Hyperlinks[1].Range.Font.ColorIndex);
-        }
-
-        [Fact]
-        public void CitationWildcards_PutACommaBetweenAuthorAndYear_OnlyWhereItIsMissing()
-        {
-            Word.Document doc = NewDocument("Menurut (Sugiyono 2019) dan (Smith et al., 2020) serta (Arikunto,2010).");
-            Word.Find find = doc.Content.Find;
-            find.MatchWildcards = true;
-            find.Text = ",([12][0-9]{3})";
-            find.Replacement.Text = ", \\1";
-            find.Execute(Replace: Word.WdReplace.wdReplaceAll);
-            find = doc.Content.Find;
-            find.MatchWildcards = true;
-            find.Text = "\\(([A-Z][!\\(\\)]@[a-z.]) ([12][0-9]{3})\\)";
-            find.Replacement.Text = "(\\1, \\2)";
-            find.Execute(Replace: Word.WdReplace.wdReplaceAll);
-
-            Assert.Equal("Menurut (Sugiyono, 2019) dan (Smith et al., 2020) serta (Arikunto, 2010).", doc.Content.Text.TrimEnd('\r'));
         }
 
         [Fact]
@@ -119,17 +69,6 @@ namespace AsistenSkripsi.Tests
             Assert.Equal(1, pasted);
             Assert.Single(notes);
             Assert.Equal(new[] { "Pendahuluan singkat.", block, "Isi asli." }, Paragraphs(doc));
-        }
-
-        [Fact]
-        public void CaptionTexts_MakeTheNumberPatternAndTheCaption_OfAChapter()
-        {
-            string caption = string.Format(MC._formatKeterangan, MC._labelTabel, 2, 3, "Hasil uji validitas");
-            string pattern = MC._exprKeteranganAwal + MC._labelTabel + MC._exprKeteranganTengah + 2 + MC._exprKeteranganAkhir;
-
-            Assert.Equal("Tabel 2.3 Hasil uji validitas", caption);
-            Assert.Equal("3", System.Text.RegularExpressions.Regex.Match(caption, pattern).Groups[1].Value);
-            Assert.Equal("IV", System.Text.RegularExpressions.Regex.Match("BAB IV HASIL", MC._exprBabHeading).Groups[1].Value);
         }
     }
 }

@@ -73,6 +73,67 @@ namespace AsistenSkripsi.Tests
         }
 
         /// <summary>
+        /// Runs <paramref name="call"/>, which opens windows modally as the add-in does (its dialogs, MessageBoxes). Each
+        /// window, once on screen, goes to the next of <paramref name="users"/> (null: none); one its user leaves open,
+        /// or with no user left, is closed (Cancel). Returns each window's title, a MessageBox's as "caption: text".
+        /// A window left open 20 s fails the test instead of hanging it.
+        /// </summary>
+        public static System.Collections.Generic.List<string> Windows(Action call, params Action<Form>[] users)
+        {
+            var seen = new System.Collections.Generic.List<string>();
+            var handled = new System.Collections.Generic.HashSet<Form>();
+            Exception failure = null;
+            var until = DateTime.Now.AddSeconds(20);
+            // A timer's Tick doesn't come again while it runs, so a window opened by a user's press is watched by a new timer.
+            Func<Timer> watch = null;
+            watch = () =>
+            {
+                var timer = new Timer { Interval = 50 };
+                timer.Tick += (s, e) =>
+                {
+                    if (DateTime.Now > until)
+                    {
+                        failure = failure ?? new TimeoutException("a window was left open");
+                        foreach (var f in Application.OpenForms.Cast<Form>().Reverse().ToList()) f.Close();
+                        return;
+                    }
+                    var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !handled.Contains(f));
+                    if (form == null) return;
+                    handled.Add(form);
+                    int index = seen.Count;
+                    seen.Add(Title(form));
+                    timer.Stop();
+                    using (watch())
+                    {
+                        try { if (index < users.Length) users[index]?.Invoke(form); }
+                        catch (Exception ex) { failure = failure ?? ex; }
+                    }
+                    if (!form.IsDisposed && form.Visible && form.DialogResult == DialogResult.None) form.Close();
+                    timer.Start();
+                };
+                timer.Start();
+                return timer;
+            };
+            using (watch()) call();
+            if (failure != null) throw new Exception("while a window was open: " + failure.Message, failure);
+            return seen;
+        }
+
+        /// <summary>A window's title; a MessageBox's as "caption: text".</summary>
+        public static string Title(Form form)
+        {
+            var text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(form);
+            return text == null ? form.Text : form.Text + ": " + text;
+        }
+
+        /// <summary>Presses the dialog's cancel button (Escape's), else the one labelled Batal.</summary>
+        public static void Cancel(Form dialog)
+        {
+            if (dialog.CancelButton != null) dialog.CancelButton.PerformClick();
+            else Press(dialog, "Batal");
+        }
+
+        /// <summary>
         /// Runs <paramref name="action"/>, answering with OK the MessageBox it opens; returns that box's caption and text
         /// (null when none opened). Under Mono a MessageBox is a Form (MessageBox+MessageBoxForm) in Application.OpenForms.
         /// </summary>

@@ -118,7 +118,7 @@ namespace AsistenSkripsi.TaskPane
                 string[] res = new string[arr.Length];
                 for (int i = 0; i < arr.Length; i++)
                 {
-                    object val = arr.GetValue(i);
+                    object val = arr.GetValue(arr.GetLowerBound(0) + i);
                     res[i] = val != null ? val.ToString() : "";
                 }
                 return res;
