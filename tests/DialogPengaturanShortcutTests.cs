@@ -9,23 +9,8 @@ namespace AsistenSkripsi.Tests
     // ShowShortcutManagerDialog(), called as a macro calls it: the dialog saves its own changes (to
     // GetFolderPath(ApplicationData)/AsistenSkripsi_TaskPane_Shortcuts.ini, $XDG_CONFIG_HOME under Mono, pointed at a
     // temporary folder here); it has only "Tutup", and the wrapper gives OK once it is closed.
-    public class DialogPengaturanShortcutTests : IDisposable
+    public class DialogPengaturanShortcutTests : TempConfigHome
     {
-        readonly string configHome = Path.Combine(Path.GetTempPath(), "shortcuts-" + Guid.NewGuid().ToString("N"));
-        readonly string previous = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-
-        public DialogPengaturanShortcutTests()
-        {
-            Directory.CreateDirectory(configHome);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", previous);
-            Directory.Delete(configHome, true);
-        }
-
         [Fact]
         public void ShowShortcutManagerDialog_SavesTheChangedShortcut_ListedNextTime_AndGivesOkWhenClosed()
         {

@@ -10,23 +10,8 @@ namespace AsistenSkripsi.Tests
     // ShowPresetStudioDialog(initialJson), called as a macro calls it (the sidebar passes ""): the preset's JSON, or CANCEL.
     // Saved presets go to GetFolderPath(ApplicationData)/AsistenSkripsi_Presets; under Mono that folder is
     // $XDG_CONFIG_HOME (read at each call), pointed here at a temporary folder.
-    public class DialogPresetStudioTests : IDisposable
+    public class DialogPresetStudioTests : TempConfigHome
     {
-        readonly string configHome = Path.Combine(Path.GetTempPath(), "presetstudio-" + Guid.NewGuid().ToString("N"));
-        readonly string previous = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-
-        public DialogPresetStudioTests()
-        {
-            Directory.CreateDirectory(configHome);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", previous);
-            Directory.Delete(configHome, true);
-        }
-
         [Fact]
         public void ShowPresetStudioDialog_ReturnsTheCallersPresetWithTheUsersChanges_OrCancel()
         {

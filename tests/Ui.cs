@@ -156,4 +156,24 @@ namespace AsistenSkripsi.Tests
             return seen;
         }
     }
+
+    /// <summary>Points GetFolderPath(ApplicationData) at a temporary folder for one test: under Mono that is
+    /// $XDG_CONFIG_HOME, read at each call.</summary>
+    public abstract class TempConfigHome : IDisposable
+    {
+        protected readonly string configHome = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "config-" + Guid.NewGuid().ToString("N"));
+        readonly string previous = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+
+        protected TempConfigHome()
+        {
+            System.IO.Directory.CreateDirectory(configHome);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", previous);
+            System.IO.Directory.Delete(configHome, true);
+        }
+    }
 }
