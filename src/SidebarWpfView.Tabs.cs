@@ -238,32 +238,6 @@ namespace AsistenSkripsi.TaskPane
             return app != null && app.Documents.Count > 0 ? app.ActiveDocument : null;
         }
 
-        // Ekspor PDF, audit sitasi, dan audit format melaporkan hasilnya di percakapan.
-        private void AccountMenuAction8() { SwitchTab(1); HandleExportPdfCommand(ActiveDocumentOrNull()); }
-        private void AccountMenuAction9() { SwitchTab(1); HandleAuditSitasiCommand(ActiveDocumentOrNull()); }
-        private void AccountMenuAction10() { SwitchTab(1); HandleAuditFormatCommand(ActiveDocumentOrNull()); }
-
-        // Muat ulang data akun: minta status lisensi terbaru ke server, lalu perbarui menu, lencana, dan layar login.
-        private async void AccountMenuAction12()
-        {
-            bool ok;
-            string message;
-            try
-            {
-                var result = await PintasLicenseManager.VerifyHeartbeatAsync();
-                ok = result.Item1;
-                message = result.Item2;
-                if (ok) await PintasLicenseManager.SyncAiConfigOnlineAsync();
-            }
-            catch (Exception ex)
-            {
-                ok = false;
-                message = ex.Message;
-            }
-            RefreshAccountState();
-            if (!ok) LockSidebarAndShowLogin(message);
-        }
-
         private void RefreshAccountState()
         {
             var root = Content as Grid;

@@ -203,7 +203,7 @@ namespace AsistenSkripsi.TaskPane
             CurrentView = this;
             StartSelectionTracking();
             ToggleMainPanels(PintasLicenseManager.IsLoggedInAndActive);
-            RefreshSidebarState();
+            Loaded += (s, e) => RefreshSidebarState();
             RefreshHistoryView();
             Dispatcher.BeginInvoke(new System.Action(async () => { await VerifyLicenseISH(); RefreshAccountState(); }));
         }
@@ -417,13 +417,13 @@ namespace AsistenSkripsi.TaskPane
             items.Children.Add(CreateMenuItem(azm.ben.bK(), azm.ben.bk(), OpenLicenseForm));
             items.Children.Add(CreateMenuItem(azm.ben.bL(), azm.ben.bl(), OpenDocumentComparison));
             items.Children.Add(CreateMenuItem(azm.ben.bM(), azm.ben.bm(), OpenRevisionFixer));
-            items.Children.Add(CreateMenuItem(azm.ben.bN(), azm.ben.bn(), btnExportMatrix_Click));
-            items.Children.Add(CreateMenuItem(azm.ben.bO(), azm.ben.bo(), AccountMenuAction8));
-            items.Children.Add(CreateMenuItem(azm.ben.bP(), azm.ben.bp(), AccountMenuAction9));
-            items.Children.Add(CreateMenuItem(azm.ben.bQ(), azm.ben.bq(), AccountMenuAction10));
+            items.Children.Add(CreateMenuItem(azm.ben.bN(), azm.ben.bn(), btnAutoReviewBab_Click));
+            items.Children.Add(CreateMenuItem(azm.ben.bO(), azm.ben.bo(), btnGoToReview_Click));
+            items.Children.Add(CreateMenuItem(azm.ben.bP(), azm.ben.bp(), btnContextualRun_Click));
+            items.Children.Add(CreateMenuItem(azm.ben.bQ(), azm.ben.bq(), btnExportMatrix_Click));
             items.Children.Add(CreateSeparatorLine());
-            items.Children.Add(CreateMenuItem(azm.ben.bR(), azm.ben.br(), OpenUpdateDialog));
-            items.Children.Add(CreateMenuItem(azm.ben.bR(), azm.ben.bS(), AccountMenuAction12));
+            items.Children.Add(CreateMenuItem(azm.ben.bR(), azm.ben.br(), btnRefreshContext_Click));
+            items.Children.Add(CreateMenuItem(azm.ben.bR(), azm.ben.bS(), OpenUpdateDialog));
             items.Children.Add(CreateMenuItem(azm.ben.bs(), azm.ben.bT(), btnAbout_Click));
 
             if (PintasLicenseManager.IsLoggedInAndActive)

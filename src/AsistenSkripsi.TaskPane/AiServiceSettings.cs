@@ -14,7 +14,6 @@ namespace AsistenSkripsi.TaskPane
 
         public static string GeminiApiKey => Read("GEMINI_API_KEY", "GeminiApiKey");
         public static string GeminiApiBaseUrl => Read("GEMINI_API_BASE_URL", "GeminiApiBaseUrl").TrimEnd('/');
-        public static string OllamaChatUrl => Read("OLLAMA_CHAT_URL", "OllamaChatUrl");
         public static string OllamaModel => Read("OLLAMA_MODEL", "OllamaModel");
 
         private static string Read(string environmentVariable, string valueName)

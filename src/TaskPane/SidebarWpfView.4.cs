@@ -312,7 +312,8 @@ namespace AsistenSkripsi.TaskPane
         private async Task RunActivation()
         {
             btnActivate.IsEnabled = false; btnActivate.Content = "Memvalidasi...";
-            string result = await Task.Run(() => PintasLicenseManager.ActivateLicense(txtActivateKey.Text.Trim()));
+            string licenseKey = txtActivateKey.Text.Trim();
+            string result = await Task.Run(() => PintasLicenseManager.ActivateLicense(licenseKey));
             if (result == "OK") {
                 btnActivate.Content = "AKTIVAS BERHASIL!";
                 LockSidebarAndShowLogin("Masukkan kredensial login Anda.");

@@ -138,7 +138,6 @@ namespace AsistenSkripsi.TaskPane
         // Ollama /api/chat without streaming; the model is a setting.
         private string CallOllamaAPI(string url, string systemPrompt, string userPrompt, int timeoutMs)
         {
-            if (string.IsNullOrEmpty(url)) throw new InvalidOperationException("Alamat layanan Ollama belum diatur (OLLAMA_CHAT_URL).");
             string model = AiServiceSettings.OllamaModel;
             if (string.IsNullOrEmpty(model)) throw new InvalidOperationException("Model Ollama belum diatur (OLLAMA_MODEL).");
             string body = "{\"model\":" + EscapeJson(model) + ",\"stream\":false,\"messages\":[" +

@@ -111,7 +111,7 @@ namespace AsistenSkripsi.TaskPane
                         return CallGeminiAPI(sysPrompt, userPrompt);
                     }
                     return CallOllamaAPI(
-                        AiServiceSettings.OllamaChatUrl,
+                        "http://localhost:11434/api/chat",
                         sysPrompt,
                         userPrompt,
                         180000);
