@@ -195,8 +195,7 @@ namespace AsistenSkripsi.TaskPane
                     && (cleanedLower.Contains(Strings.os()) || cleanedLower.Contains(Strings.@or()) || cleanedLower.Contains(Strings.aRD()) || cleanedLower.Contains(Strings.aRd()) || cleanedLower.StartsWith(Strings.aRb()));
                 if (isTableInsertCommand && !IsQuestionLike(cleanedLower, cleanedMsg))
                 {
-                    HandleTableInsertCommand(doc, sel, cleanedLower, cleanedMsg);
-                    return;
+                    if (HandleTableInsertCommand(doc, sel, cleanedLower, cleanedMsg)) return;
                 }
 
                 bool isFigureFormatCommand = cleanedLower.Contains(Strings.aRE()) || cleanedLower.Contains(Strings.aRe()) || cleanedLower.Contains(Strings.aRF()) || cleanedLower.Contains(Strings.aRf());
@@ -578,8 +577,7 @@ namespace AsistenSkripsi.TaskPane
             {
                 if (lowerMsg.Contains(Strings.Qj()) || lowerMsg.Contains(Strings.PB()) || lowerMsg.Contains(Strings.QK()) || lowerMsg.Contains(Strings.Pb()))
                 {
-                    HandleTableInsertCommand(doc, sel, cleanedLower, cleanedMsg);
-                    return;
+                    if (HandleTableInsertCommand(doc, sel, cleanedLower, cleanedMsg)) return;
                 }
             }
             if (lowerMsg.Contains(Strings.asP()) || lowerMsg.Contains(Strings.aRe()) || lowerMsg.Contains(Strings.aRf()))
@@ -1193,14 +1191,7 @@ namespace AsistenSkripsi.TaskPane
 
             if (lowerMsg.Contains(Strings.aqq()) || lowerMsg.Contains(Strings.auB()) || lowerMsg.Contains(Strings.aub()) || lowerMsg.Contains(Strings.auC()) || lowerMsg.Contains(Strings.auc()))
             {
-                int issueCount = 0;
-                string issueList = string.Empty;
-                ExecuteWordAction(Strings.auD(), () => { issueCount = FindFormattingIssues(doc, out issueList); });
-                if (issueList.EndsWith(Strings.Py()))
-                {
-                    issueList = issueList.Substring(0, issueList.Length - 2);
-                }
-                AddAiChatMessage(string.Format(Strings.aud() + (issueCount > 0 ? Strings.aue() + issueList : Strings.auE()), new object[0]));
+                HandleAuditFormatCommand(doc);
                 return;
             }
 

@@ -373,60 +373,36 @@ namespace AsistenSkripsi.TaskPane
         }
 
         /// <summary>
-        /// New tables: the research schedule, the research team identity table, the comparison with earlier research, or an
-        /// empty table of the size asked (rows × columns, with the column titles given).
+        /// New tables: the research schedule, the research team identity table or the comparison with earlier research;
+        /// false for any other table, which the chat's insert-table rule makes.
         /// </summary>
-        private void HandleTableInsertCommand(Document doc, Selection sel, string lower, string message)
+        private bool HandleTableInsertCommand(Document doc, Selection sel, string lower, string message)
         {
             if (doc == null || sel == null)
             {
                 AddAiChatMessage(azm.ben.ov(), null, null);
-                return;
+                return true;
             }
             Application app = doc.Application;
             if (lower.Contains("jadwal"))
             {
                 RunWithUndo("Sisipkan Jadwal Penelitian", new Bj { ckc = app, ckd = doc, cke = sel }.InsertScheduleTable);
                 AddAiChatMessage("✅ Tabel jadwal penelitian (8 kegiatan × 6 bulan) disisipkan dengan judul \"Tabel 3.1 Jadwal Penelitian\". Sesuaikan kegiatan dan bulannya.", null, null);
-                return;
+                return true;
             }
             if (lower.Contains("identitas") || lower.Contains("tim peneliti") || lower.Contains("anggota"))
             {
                 RunWithUndo("Sisipkan Tabel Identitas Tim", () => ImplementTitleTable(app, doc, sel));
                 AddAiChatMessage("✅ Tabel identitas tim peneliti disisipkan. Ganti isian dalam kurung siku dengan data tim Anda.", null, null);
-                return;
+                return true;
             }
             if (lower.Contains("perbandingan") || lower.Contains("terdahulu"))
             {
                 RunWithUndo("Sisipkan Tabel Perbandingan", new bcj { cdn = app, cdo = doc, cdp = sel }.D);
                 AddAiChatMessage("✅ Tabel perbandingan penelitian terdahulu (aspek, persamaan, perbedaan) disisipkan di posisi kursor.", null, null);
-                return;
+                return true;
             }
-            int rows = 4, columns = 3;
-            Match size = Regex.Match(lower, Strings.aUY());
-            if (size.Success)
-            {
-                rows = int.Parse(size.Groups[1].Value);
-                columns = int.Parse(size.Groups[2].Value);
-            }
-            else
-            {
-                Match r = Regex.Match(lower, Strings.aUy());
-                Match c = Regex.Match(lower, Strings.aUZ());
-                if (r.Success) rows = int.Parse(r.Groups[1].Value);
-                if (c.Success) columns = int.Parse(c.Groups[1].Value);
-            }
-            string[] headers = null;
-            Match header = Regex.Match(message ?? string.Empty, Strings.aUz(), RegexOptions.IgnoreCase);
-            if (header.Success)
-            {
-                headers = header.Groups[1].Value.Split(new[] { ',', ';', '|' }, StringSplitOptions.RemoveEmptyEntries);
-                if (headers.Length > 0) columns = headers.Length;
-            }
-            rows = Math.Max(1, Math.Min(rows, 100));
-            columns = Math.Max(1, Math.Min(columns, 20));
-            RunWithUndo(Strings.auA(), () => InsertTable(doc, sel, rows, columns, headers));
-            AddAiChatMessage(string.Format(Strings.aua(), rows, columns), null, null);
+            return false;
         }
 
         private void HandleFigureFormatCommand(Document doc, Selection sel) => ExecuteImageFormatting(doc, sel, HasText(sel, 1));
@@ -1208,51 +1184,6 @@ namespace AsistenSkripsi.TaskPane
             new InsertTableState { Context = new bcj { cdo = doc, cdp = sel }, Rows = rows, Columns = columns, Headers = headers }.Run();
         }
 
-        /// <summary>
-        /// What departs from the usual thesis format (margins 4-4-3-3, Times New Roman 12, 1.5 spacing, justified body,
-        /// no highlights, no double spaces or runs of empty paragraphs); the list joined with ", ".
-        /// </summary>
-        private int FindFormattingIssues(Document doc, out string issueList)
-        {
-            var issues = new List<string>();
-            Application app = doc.Application;
-            PageSetup setup = doc.PageSetup;
-            float[] wanted = { app.CentimetersToPoints(4f), app.CentimetersToPoints(4f), app.CentimetersToPoints(3f), app.CentimetersToPoints(3f) };
-            float[] actual = { setup.TopMargin, setup.LeftMargin, setup.RightMargin, setup.BottomMargin };
-            if (Enumerable.Range(0, 4).Any(i => Math.Abs(actual[i] - wanted[i]) > 3f)) issues.Add("margin belum 4-4-3-3 cm");
-            int otherFont = 0, otherSize = 0, notJustified = 0, spacing = 0, emptyRun = 0;
-            bool previousEmpty = false;
-            foreach (Paragraph paragraph in doc.Paragraphs)
-            {
-                Range p = paragraph.Range;
-                string raw = p.Text ?? string.Empty;
-                string text = raw.Trim();
-                if (text.Length == 0)
-                {
-                    if (previousEmpty && raw.IndexOf('\f') < 0) emptyRun++;
-                    previousEmpty = true;
-                    continue;
-                }
-                previousEmpty = false;
-                if (raw.IndexOf('\a') >= 0 || raw.IndexOf('\t') >= 0 || IsStructuralHeading(text) || CaptionLineRegex.IsMatch(text)) continue;
-                if (!string.Equals(p.Font.Name, azm.ben.di(), StringComparison.OrdinalIgnoreCase)) otherFont++;
-                if (Math.Abs(p.Font.Size - 12f) > 0.1f) otherSize++;
-                WdParagraphAlignment alignment = p.ParagraphFormat.Alignment;
-                if (alignment != WdParagraphAlignment.wdAlignParagraphJustify && alignment != WdParagraphAlignment.wdAlignParagraphCenter) notJustified++;
-                if (p.ParagraphFormat.LineSpacingRule != WdLineSpacing.wdLineSpace1pt5 && Math.Abs(p.ParagraphFormat.LineSpacing - 18f) > 0.5f) spacing++;
-            }
-            if (otherFont > 0) issues.Add(otherFont + " paragraf bukan Times New Roman");
-            if (otherSize > 0) issues.Add(otherSize + " paragraf bukan ukuran 12");
-            if (notJustified > 0) issues.Add(notJustified + " paragraf belum rata kanan-kiri");
-            if (spacing > 0) issues.Add(spacing + " paragraf belum spasi 1,5");
-            if (emptyRun > 0) issues.Add(emptyRun + " enter berlebih");
-            int doubleSpaces = Regex.Matches(doc.Content.Text ?? string.Empty, " {2,}").Count;
-            if (doubleSpaces > 0) issues.Add(doubleSpaces + " spasi ganda");
-            if (doc.Content.HighlightColorIndex != WdColorIndex.wdNoHighlight) issues.Add("masih ada stabilo (highlight)");
-            issueList = string.Join(azm.ben.Py(), issues);
-            return issues.Count;
-        }
-
         private void SetSelectionSuperscript(Selection sel) => sel.Font.Superscript = 1;
 
         private void ItalicizeSelection(Selection sel) => new bcj { cdp = sel }.E();
@@ -1400,7 +1331,7 @@ namespace AsistenSkripsi.TaskPane
                     else { RunWithUndo("Hapus Tabel", new TableRemover { table = s.Tables[1] }.Run); AddAiChatMessage("✅ Tabel dihapus (batalkan dengan Undo bila keliru).", null, null); }
                 }),
                 Tuple.Create<string, Action<Word.Document, Word.Selection>>("Tabel identitas tim peneliti", (d, s) => HandleTableInsertCommand(d, s, "tabel identitas tim peneliti", "Tabel identitas tim peneliti")),
-                Tuple.Create<string, Action<Word.Document, Word.Selection>>("Lembar pengesahan ujian", (d, s) => { RunWithUndo("Lembar Pengesahan", () => FillCoverTemplate(d, s, new TemplateFormInput())); AddAiChatMessage("✅ Lembar pengesahan ujian disisipkan di posisi kursor. Lengkapi nama peserta, penguji, dan pembimbing.", null, null); }));
+                Tuple.Create<string, Action<Word.Document, Word.Selection>>("Lembar pengesahan ujian", (d, s) => { RunWithUndo("Lembar Pengesahan", () => FillCoverTemplate(d, s, new TemplateFormInput(), true)); AddAiChatMessage("✅ Lembar pengesahan ujian disisipkan di posisi kursor. Lengkapi nama peserta, penguji, dan pembimbing.", null, null); }));
 
             AddCommandGroup(panel, "Orientasi halaman",
                 Tuple.Create<string, Action<Word.Document, Word.Selection>>("Landscape untuk teks terpilih", (d, s) => { RunWithUndo("Landscape Terpilih", () => AplikasikanPerubahanOrientasi(d, s, true)); AddAiChatMessage("✅ Bagian terpilih dijadikan section landscape tersendiri.", null, null); }),

@@ -574,10 +574,6 @@ namespace AsistenSkripsi.TaskPane
         public static string aub() { return dko[4839] ?? dkp(4839, 77333, 14); }
         public static string auC() { return dko[4840] ?? dkp(4840, 77347, 14); }
         public static string auc() { return dko[4841] ?? dkp(4841, 77361, 17); }
-        public static string auD() { return dko[4842] ?? dkp(4842, 77378, 22); }
-        public static string aud() { return dko[4843] ?? dkp(4843, 77400, 39); }
-        public static string auE() { return dko[4844] ?? dkp(4844, 77439, 60); }
-        public static string aue() { return dko[4845] ?? dkp(4845, 77499, 34); }
         public static string auF() { return dko[4846] ?? dkp(4846, 77533, 11); }
         public static string auf() { return dko[4847] ?? dkp(4847, 77544, 7); }
         public static string auG() { return dko[4848] ?? dkp(4848, 77551, 19); }

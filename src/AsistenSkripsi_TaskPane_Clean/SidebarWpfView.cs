@@ -640,6 +640,8 @@ namespace AsistenSkripsi.TaskPane
             if (longParas > 0) reasons.Add(string.Format("{0} paragraf panjang (lebih dari 40 kata) ikut dinomori; periksa apakah itu paragraf isi.", longParas));
             if (numbered > sameStyle) reasons.Add(string.Format("{0} nomor lama bergaya lain diganti dengan format yang dipilih.", numbered - sameStyle));
             bos.Text = reasons.Count > 0 ? string.Join(" ", reasons) : "Semua paragraf sasaran pendek dan bukan opsi jawaban, sehingga penomoran aman.";
+            bpf = doc.Name; bou = risk; bov = share; bow = match; box = complexity; boy = context; boz = risk;
+            bpa = bog.Text; bpc = boh.Text; bpd = bod.Text; bpe = bos.Text;
             boe.Visibility = Visibility.Visible;
         }
 

@@ -250,6 +250,7 @@ namespace AsistenSkripsi.TaskPane
         /// </summary>
         private void FixCaptions(Document doc, Selection sel, string label, string captionRule)
         {
+            label = label == azm.ben.PD() ? azm.ben.pn() : label == azm.ben.Pd() ? "Tabel" : label;
             var caption = new Regex("^" + Regex.Escape(label) + @"\s+[\dIVX]+(?:[.\-]\d+)*\.?\s*(.*)$", RegexOptions.IgnoreCase);
             int chapter = 0;
             int number = 0;

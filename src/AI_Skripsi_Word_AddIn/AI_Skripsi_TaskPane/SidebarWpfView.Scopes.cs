@@ -71,13 +71,10 @@ namespace AsistenSkripsi.TaskPane
                     bool landscape = setup.Orientation == Word.WdOrientation.wdOrientLandscape;
                     setup.PageWidth = Application.CentimetersToPoints(landscape ? 29.7f : 21f);
                     setup.PageHeight = Application.CentimetersToPoints(landscape ? 21f : 29.7f);
-                    setup.TopMargin = Application.CentimetersToPoints(4f);
-                    setup.LeftMargin = Application.CentimetersToPoints(4f);
-                    setup.RightMargin = Application.CentimetersToPoints(3f);
-                    setup.BottomMargin = Application.CentimetersToPoints(3f);
                     setup.HeaderDistance = Application.CentimetersToPoints(1.75f);
                     setup.FooterDistance = Application.CentimetersToPoints(1.75f);
                 }
+                new MarginState { Context = new bcj { cdn = Application, cdo = Document, cdm = string.Empty }, Top = 4f, Left = 4f, Right = 3f, Bottom = 3f }.Apply();
             }
         }
 
@@ -229,27 +226,8 @@ namespace AsistenSkripsi.TaskPane
 
             public void Apply()
             {
-                if (Document.TablesOfContents.Count > 0)
-                {
-                    for (int i = 1; i <= Document.TablesOfContents.Count; i++)
-                    {
-                        Word.TableOfContents toc = Document.TablesOfContents[i];
-                        toc.Update();
-                        toc.Range.Font.Name = azm.ben.di();
-                    }
-                    return;
-                }
-                Word.Range range = Selection != null ? Selection.Range : Document.Content;
-                range.Collapse(Selection != null ? Word.WdCollapseDirection.wdCollapseStart : Word.WdCollapseDirection.wdCollapseEnd);
-                range.Text = azm.ben.aVF();
-                range.Font.Name = azm.ben.di();
-                range.Font.Size = 12f;
-                range.Font.Bold = 1;
-                range.ParagraphFormat.Alignment = Word.WdParagraphAlignment.wdAlignParagraphCenter;
-                range.ParagraphFormat.SpaceAfter = 18f;
-                range.Collapse(Word.WdCollapseDirection.wdCollapseEnd);
-                Word.TableOfContents added = Document.TablesOfContents.Add(range, true, 1, 3);
-                added.Range.Font.Name = azm.ben.di();
+                if (Document.TablesOfContents.Count > 0) CurrentView.UpdateAndFormatTablesOfContents(Document);
+                else CurrentView.AddTableOfContents(Document, Selection);
             }
         }
 
