@@ -64,6 +64,7 @@ static class Program
             ex = ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex;
             Console.WriteLine("error: " + ex.GetType().Name + ": " + ex.Message);
         }
+        if (answer != null) Pump();
 
         Print(doc);
         if (word.Documents.Count > 0 && word.ActiveDocument != doc) Print(word.ActiveDocument);
@@ -117,7 +118,19 @@ static class Program
         Console.WriteLine(doc.Content.Text.TrimEnd('\r').Replace("\r", Environment.NewLine));
     }
 
-    // Each window the command opens is answered once with the key; one still open at the next look is closed.
+    // Word stays open after a command: windows that its background work opens later (an update offer) still come and are answered.
+    static void Pump()
+    {
+        DateTime until = DateTime.Now.AddSeconds(5);
+        while (DateTime.Now < until || Application.OpenForms.Count > 0)
+        {
+            Application.DoEvents();
+            System.Threading.Thread.Sleep(50);
+        }
+    }
+
+    // Each window the command opens is answered once with the key, on the window's own thread; one still open at the
+    // next look is closed. Enter presses the default button: the form's AcceptButton, else its OK button.
     static void Answer(string key)
     {
         var answered = new HashSet<Form>();
@@ -126,17 +139,23 @@ static class Program
         {
             Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
             if (form == null) return;
-            if (!answered.Add(form))
+            form.Invoke(new Action(() =>
             {
-                form.Close();
-                return;
-            }
-            object message = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(form);
-            Console.WriteLine("[" + key + "] " + form.Text + (message != null ? ": " + message : ""));
-            IButtonControl pressed = key == "enter" ? form.AcceptButton ?? form.Controls.OfType<Button>().FirstOrDefault() : form.CancelButton;
-            if (pressed != null) pressed.PerformClick();
-            else form.Close();
+                if (!answered.Add(form))
+                {
+                    form.Close();
+                    return;
+                }
+                object message = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(form);
+                Console.WriteLine("[" + key + "] " + form.Text + (message != null ? ": " + message : ""));
+                IButtonControl pressed = key == "enter" ? form.AcceptButton ?? Buttons(form).FirstOrDefault(b => b.DialogResult == DialogResult.OK) : form.CancelButton;
+                if (pressed != null) pressed.PerformClick();
+                else form.Close();
+            }));
         };
         timer.Start();
     }
+
+    static IEnumerable<Button> Buttons(Control root) =>
+        root.Controls.Cast<Control>().SelectMany(c => Buttons(c).Prepend(c as Button)).Where(b => b != null);
 }

@@ -36,14 +36,8 @@ namespace AsistenSkripsi.TaskPane
                 {
                     HashSet<Form> before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
                     action();
-                    List<Form> opened = Application.OpenForms.Cast<Form>().Where(f => !before.Contains(f)).ToList();
-                    if (opened.Count > 0)
-                    {
-                        int open = opened.Count;
-                        foreach (Form form in opened)
-                            form.FormClosed += (s, e) => { if (--open == 0) Application.ExitThread(); };
-                        Application.Run();
-                    }
+                    Form opened = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !before.Contains(f));
+                    if (opened != null) Application.Run(opened);
                     done.SetResult(true);
                 }
                 catch (Exception ex)
