@@ -56,6 +56,7 @@ namespace AsistenSkripsi.TaskPane
                 .Replace(Strings.Um(), Strings.UN())
                 .Replace(Strings.Uo(), Strings.UP())
                 .Replace(Strings.Up(), Strings.UQ());
+            chatCommandMessage = cleanedLower;
 
             if (forceChat)
             {
@@ -1320,6 +1321,8 @@ namespace AsistenSkripsi.TaskPane
         private static string lastQuizIntentType { get { return lastMultiAction; } set { lastMultiAction = value; } }
 
         private static string s_activeFeature;
+
+        private string chatCommandMessage;
 
         private string ActiveAiFeature { get { return s_activeFeature; } set { s_activeFeature = value; } }
 

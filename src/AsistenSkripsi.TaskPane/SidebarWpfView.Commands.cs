@@ -650,7 +650,7 @@ namespace AsistenSkripsi.TaskPane
             ExecuteHeadingFormatting(doc, sel);
         }
 
-        private void HandleHeaderFooterCommand(Document doc, Selection sel) => ApplyHeaderAndPageNumberCommand(doc, sel, string.Empty);
+        private void HandleHeaderFooterCommand(Document doc, Selection sel) => ApplyHeaderAndPageNumberCommand(doc, sel, chatCommandMessage);
 
         /// <summary>Finds a word or phrase (quoted, or what follows "cari"): how often it occurs, and selects the next occurrence after the cursor.</summary>
         private void HandleSearchInDocumentCommand(Document doc, Selection sel, string message)
@@ -1111,7 +1111,7 @@ namespace AsistenSkripsi.TaskPane
 
         private void ApplyPageMargins(Document doc, float topCm, float leftCm, float rightCm, float bottomCm)
         {
-            new MarginState { Context = new bcj { cdn = doc.Application, cdo = doc, cdm = string.Empty }, Top = topCm, Left = leftCm, Right = rightCm, Bottom = bottomCm }.Apply();
+            new MarginState { Context = new bcj { cdn = doc.Application, cdo = doc, cdm = chatCommandMessage }, Top = topCm, Left = leftCm, Right = rightCm, Bottom = bottomCm }.Apply();
         }
 
         private void ApplyFont(Document doc, Selection sel, bool applyToSelection, string fontName, float fontSize)

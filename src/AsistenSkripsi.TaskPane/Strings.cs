@@ -327,8 +327,8 @@ namespace AsistenSkripsi.TaskPane
         public static string aSI() { return dko[4592] ?? dkp(4592, 72311, 15); }
         public static string aSi() { return dko[4593] ?? dkp(4593, 72326, 15); }
         public static string aSJ() { return dko[4594] ?? dkp(4594, 72341, 11); }
-        public static string aSj() { return dko[4595] ?? dkp(4595, 72352, 8); }
-        public static string aSK() { return dko[4596] ?? dkp(4596, 72360, 7); }
+        public static string aSj() { return dko[4595] ?? dkp(4595, 82951, 12); }
+        public static string aSK() { return dko[4596] ?? dkp(4596, 82963, 14); }
         public static string aSk() { return dko[4597] ?? dkp(4597, 72367, 7); }
         public static string aSL() { return dko[4598] ?? dkp(4598, 72374, 7); }
         public static string aSl() { return dko[4599] ?? dkp(4599, 72381, 7); }
@@ -368,7 +368,7 @@ namespace AsistenSkripsi.TaskPane
         public static string asc() { return dko[4633] ?? dkp(4633, 72972, 8); }
         public static string asD() { return dko[4634] ?? dkp(4634, 72980, 10); }
         public static string asd() { return dko[4635] ?? dkp(4635, 72990, 4); }
-        public static string asE() { return dko[4636] ?? dkp(4636, 72994, 6); }
+        public static string asE() { return dko[4636] ?? dkp(4636, 82977, 9); }
         public static string ase() { return dko[4637] ?? dkp(4637, 73000, 15); }
         public static string asF() { return dko[4638] ?? dkp(4638, 73015, 7); }
         public static string asf() { return dko[4639] ?? dkp(4639, 73022, 4); }
@@ -416,12 +416,12 @@ namespace AsistenSkripsi.TaskPane
         public static string aTa() { return dko[4681] ?? dkp(4681, 73662, 14); }
         public static string aTB() { return dko[4682] ?? dkp(4682, 73676, 31); }
         public static string aTb() { return dko[4683] ?? dkp(4683, 73707, 112); }
-        public static string aTC() { return dko[4684] ?? dkp(4684, 73819, 14); }
+        public static string aTC() { return dko[4684] ?? dkp(4684, 73819, 12); }
         public static string aTc() { return dko[4685] ?? dkp(4685, 73833, 15); }
         public static string aTD() { return dko[4686] ?? dkp(4686, 73848, 29); }
         public static string aTd() { return dko[4687] ?? dkp(4687, 73877, 70); }
         public static string aTE() { return dko[4688] ?? dkp(4688, 73947, 14); }
-        public static string aTe() { return dko[4689] ?? dkp(4689, 73961, 9); }
+        public static string aTe() { return dko[4689] ?? dkp(4689, 82986, 11); }
         public static string aTF() { return dko[4690] ?? dkp(4690, 73970, 12); }
         public static string aTf() { return dko[4691] ?? dkp(4691, 73982, 50); }
         public static string aTG() { return dko[4692] ?? dkp(4692, 74032, 15); }
@@ -590,7 +590,7 @@ namespace AsistenSkripsi.TaskPane
         public static string aul() { return dko[4859] ?? dkp(4859, 77767, 37); }
         public static string auM() { return dko[4860] ?? dkp(4860, 77804, 9); }
         public static string aum() { return dko[4861] ?? dkp(4861, 77813, 8); }
-        public static string auN() { return dko[4862] ?? dkp(4862, 77821, 9); }
+        public static string auN() { return dko[4862] ?? dkp(4862, 77821, 7); }
         public static string aun() { return dko[4863] ?? dkp(4863, 77830, 7); }
         public static string auO() { return dko[4864] ?? dkp(4864, 77837, 50); }
         public static string auo() { return dko[4865] ?? dkp(4865, 77887, 9); }
