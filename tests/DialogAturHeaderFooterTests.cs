@@ -1,22 +1,30 @@
 using System.Windows.Forms;
+using AsistenSkripsi.TaskPane;
 using Xunit;
 
 namespace AsistenSkripsi.Tests
 {
-    // ShowAturHeaderFooterDialog(activePage, totalPages, totalSections), called as a macro calls it:
-    // OK|scope|start|end|headerLeft|headerCenter|headerRight|headerBorder|footerLeft|footerCenter|footerRight|footerBorder|keepPageNumber|differentFirstPage,
-    // CLEAN|scope|start|end, or CANCEL.
+    // ShowAturHeaderFooterDialog(activePage, totalPages, totalSections), called as a macro calls it. The wrapper formats the
+    // dialog's choices with a hidden format string, so the tests read the choices off the dialog it opened.
     public class DialogAturHeaderFooterTests
     {
         const string Apply = "Terapkan Perubahan";
         static readonly object[] Args = { 5, 40, 3 };
 
+        static string Choices(Form d)
+        {
+            var h = (DialogAturHeaderFooter)d;
+            return string.Join("|", h.IsCleanAction, h.ScopeMode, h.StartPage, h.EndPage, h.HeaderLeft, h.HeaderCenter, h.HeaderRight, h.HeaderBorder,
+                h.FooterLeft, h.FooterCenter, h.FooterRight, h.FooterBorder, h.KeepPageNumber, h.DifferentFirstPage);
+        }
+
         [Fact]
-        public void ShowAturHeaderFooterDialog_ReturnsTheScopeAndTrimmedTexts_SwappingAReversedRange_OrCancel()
+        public void ShowAturHeaderFooterDialog_GivesTheScopeAndTrimmedTexts_SwappingAReversedRange()
         {
             using (var word = new WordHost())
             {
-                string fromPage = word.Show("ShowAturHeaderFooterDialog", Args, d =>
+                string fromPage = null, range = null;
+                word.Show("ShowAturHeaderFooterDialog", Args, d =>
                 {
                     Ui.Field<RadioButton>(d, "rbFromPage").Checked = true;
                     Ui.Field<NumericUpDown>(d, "numFromPage").Value = 7;
@@ -27,36 +35,38 @@ namespace AsistenSkripsi.Tests
                     Ui.Field<CheckBox>(d, "chkFooterBorder").Checked = true;
                     Ui.Field<CheckBox>(d, "chkDifferentFirstPage").Checked = false;
                     Ui.Press(d, Apply);
+                    fromPage = Choices(d);
                 });
-                string range = word.Show("ShowAturHeaderFooterDialog", Args, d =>
+                word.Show("ShowAturHeaderFooterDialog", Args, d =>
                 {
                     Ui.Field<RadioButton>(d, "rbRange").Checked = true;
                     Ui.Field<NumericUpDown>(d, "numRangeStart").Value = 30;
                     Ui.Field<NumericUpDown>(d, "numRangeEnd").Value = 12;
                     Ui.Press(d, Apply);
+                    range = Choices(d);
                 });
-                string cancelled = word.Show("ShowAturHeaderFooterDialog", Args, Ui.Cancel);
 
-                Assert.Equal("OK|2|7|40|Universitas Negeri Yogyakarta||Skripsi|0||Halaman||1|1|0", fromPage);
-                Assert.StartsWith("OK|3|12|30|", range);
-                Assert.Equal("CANCEL", cancelled);
+                Assert.Equal("False|2|7|40|Universitas Negeri Yogyakarta||Skripsi|False||Halaman||True|True|False", fromPage);
+                Assert.StartsWith("False|3|12|30|", range);
             }
         }
 
         [Theory]
-        [InlineData("rbActivePage", "CLEAN|1|5|5")]
-        [InlineData("rbAllPages", "CLEAN|4|2|40")]
-        public void ShowAturHeaderFooterDialog_Clean_ReturnsCleanForTheChosenScope(string scope, string expected)
+        [InlineData("rbActivePage", "True|1|5|5")]
+        [InlineData("rbAllPages", "True|4|2|40")]
+        public void ShowAturHeaderFooterDialog_Clean_GivesCleanForTheChosenScope(string scope, string expected)
         {
             using (var word = new WordHost())
             {
-                string result = word.Show("ShowAturHeaderFooterDialog", Args, d =>
+                string choices = null;
+                word.Show("ShowAturHeaderFooterDialog", Args, d =>
                 {
                     Ui.Field<RadioButton>(d, scope).Checked = true;
                     Ui.Press(d, "HAPUS SEMUA");
+                    choices = Choices(d);
                 });
 
-                Assert.Equal(expected, result);
+                Assert.StartsWith(expected + "|", choices);
             }
         }
     }

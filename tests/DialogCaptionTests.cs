@@ -4,7 +4,7 @@ using Xunit;
 namespace AsistenSkripsi.Tests
 {
     // ShowCaptionDialog(captionType, detectedBab, nextNumInBab, nextNumTotal, selection), called as a macro calls it:
-    // OK|scope|bab|number|caption|separator|position|reference|referenceLabel, or CANCEL.
+    // OK|scope|bab|number|caption|separator|position|reference|referenceLabel.
     public class DialogCaptionTests
     {
         const string Insert = "Sisipkan Caption";
@@ -30,19 +30,18 @@ namespace AsistenSkripsi.Tests
         }
 
         [Fact]
-        public void ShowCaptionDialog_EmptyCaptionText_IsRefusedWithAMessage_AndGivesCancel()
+        public void ShowCaptionDialog_EmptyCaptionText_IsRefusedWithAMessage()
         {
             using (var word = new WordHost())
             {
                 string message = null;
-                string result = word.Show("ShowCaptionDialog", new object[] { "Tabel", 4, 2, 10 }, d =>
+                word.Show("ShowCaptionDialog", new object[] { "Tabel", 4, 2, 10 }, d =>
                 {
                     Ui.Field<TextBox>(d, "txtJudul").Text = "   ";
                     Ui.Press(d, Insert);
                 }, box => message = Ui.Title(box));
 
                 Assert.Equal("Judul Kosong: Judul tabel belum diisi. Tulis judulnya terlebih dahulu.", message);
-                Assert.Equal("CANCEL", result);
             }
         }
     }

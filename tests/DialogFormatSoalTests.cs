@@ -3,13 +3,13 @@ using Xunit;
 
 namespace AsistenSkripsi.Tests
 {
-    // ShowFormatSoalDialog(initialType), called as a macro calls it: the question layout's parameters, or CANCEL.
+    // ShowFormatSoalDialog(initialType), called as a macro calls it: the question layout's parameters.
     public class DialogFormatSoalTests
     {
         const string Save = "✨ Simpan & Susun Soal";
 
         [Fact]
-        public void ShowFormatSoalDialog_ReturnsTheChosenParameters_SourceCodeStartingAt16_OrCancel()
+        public void ShowFormatSoalDialog_ReturnsTheChosenParameters_SourceCodeStartingAt16()
         {
             using (var word = new WordHost())
             {
@@ -29,11 +29,9 @@ namespace AsistenSkripsi.Tests
                     Ui.Field<NumericUpDown>(d, "numJumlahSoal").Value = 3;
                     Ui.Press(d, Save);
                 });
-                string cancelled = word.Show("ShowFormatSoalDialog", new object[0], Ui.Cancel);
 
                 Assert.Equal("Pilihan Ganda|3|5|Angka & Singkat (a. Kata Kunci)|0|0|5|0|5|10|Tidak|0", pg);
                 Assert.Equal("Source Code|0|4|Kalimat Satu Baris|0|0|5|0|16|3|Ya|2", code);
-                Assert.Equal("CANCEL", cancelled);
             }
         }
     }

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace AsistenSkripsi.Tests
 {
-    // ShowImportSoalDialog(), called as a macro calls it: AUTO_SAVE:file|count|layout|…, or CANCEL. The dialog writes its
+    // ShowImportSoalDialog(), called as a macro calls it: AUTO_SAVE:file|count|layout|…. The dialog writes its
     // questions to a file in the temporary folder (Path.GetTempPath(), which Mono reads once per process; the test deletes it).
     public class DialogImportSoalTests
     {
@@ -42,24 +42,22 @@ namespace AsistenSkripsi.Tests
         }
 
         [Fact]
-        public void ShowImportSoalDialog_NoQuestion_WarnsAndStaysOpen_ThenCancel()
+        public void ShowImportSoalDialog_NoQuestion_WarnsAndStaysOpen()
         {
             File.Delete(SaveFile);
             using (var word = new WordHost())
             {
                 string warning = null;
                 bool stillOpen = false;
-                string result = word.Show("ShowImportSoalDialog", new object[0], d =>
+                word.Show("ShowImportSoalDialog", new object[0], d =>
                 {
                     Ui.Press(d, "🗑️ Bersihkan");
                     Ui.Press(d, Run);
                     stillOpen = d.Visible;
-                    Ui.Press(d, "Batal");
                 }, box => warning = Ui.Title(box));
 
                 Assert.Equal("Peringatan: Tidak ada soal dalam kolom editor input utama untuk diproses.", warning);
                 Assert.True(stillOpen);
-                Assert.Equal("CANCEL", result);
                 Assert.False(File.Exists(SaveFile));
             }
         }

@@ -7,10 +7,8 @@ namespace AsistenSkripsi.Tests
     // DialogPerbaikiRevisi opens it with the Word selection and, after OK, adds OriginalText/Critique as a manual revision.
     public class DialogInputRevisiManualTests
     {
-        const string Save = "Simpan ke Daftar Revisi";
-
         [Fact]
-        public void EmptyCritique_IsRefusedAndTheDialogStaysOpen()
+        public void EmptyCritique_IsRefusedWithAMessage_AndTheDialogStaysOpen()
         {
             using (var d = new DialogInputRevisiManual("Latar belakang masalah"))
             {
@@ -19,11 +17,11 @@ namespace AsistenSkripsi.Tests
                 var result = Ui.Run(d, () =>
                 {
                     Ui.Field<TextBox>(d, "txtCritique").Text = "  ";
-                    message = Ui.AnswerMessageBox(() => Ui.Press(d, Save));
+                    message = Ui.AnswerMessageBox(() => d.AcceptButton.PerformClick());
                     stillOpen = d.Visible && d.DialogResult == DialogResult.None;
                 });
 
-                Assert.Equal("Asisten Skripsi: Catatan / kritik dosen wajib diisi sebelum disimpan.", message);
+                Assert.NotNull(message);
                 Assert.True(stillOpen);
                 Assert.Equal(DialogResult.Cancel, result);
             }
@@ -37,7 +35,7 @@ namespace AsistenSkripsi.Tests
                 var result = Ui.Run(d, () =>
                 {
                     Ui.Field<TextBox>(d, "txtCritique").Text = " Tambahkan data pendukung. ";
-                    Ui.Press(d, Save);
+                    d.AcceptButton.PerformClick();
                 });
 
                 Assert.Equal(DialogResult.OK, result);

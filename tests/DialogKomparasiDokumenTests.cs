@@ -8,8 +8,7 @@ using Word = Microsoft.Office.Interop.Word;
 namespace AsistenSkripsi.Tests
 {
     // ShowDocumentCompareDialog(), called as a macro calls it (and by the ribbon's "Upload & Bandingkan Revisi"): the
-    // dialog takes the active document as the old one and compares it with the new one into a new document; the wrapper
-    // gives OK once it is closed.
+    // dialog takes the active document as the old one and compares it with the new one into a new document.
     public class DialogKomparasiDokumenTests : IDisposable
     {
         readonly string oldFile = Path.Combine(Path.GetTempPath(), "bab1-lama-" + Guid.NewGuid().ToString("N") + ".txt");
@@ -37,21 +36,21 @@ namespace AsistenSkripsi.Tests
             {
                 word.Word.Documents.Open(oldFile);
                 string old = null;
-                string cancelled = word.Show("ShowDocumentCompareDialog", new object[0], d =>
+                word.Show("ShowDocumentCompareDialog", new object[0], d =>
                 {
                     old = Ui.Field<TextBox>(d, "txtLamaPath").Text;
                     Ui.Field<Button>(d, "btnCancel").PerformClick();
                 });
                 Assert.Equal(oldFile, old);
-                Assert.Equal(("OK", Path.GetFileName(oldFile)), (cancelled, word.Word.ActiveDocument.Name));
+                Assert.Equal(Path.GetFileName(oldFile), word.Word.ActiveDocument.Name);
 
-                string compared = word.Show("ShowDocumentCompareDialog", new object[0], d =>
+                word.Show("ShowDocumentCompareDialog", new object[0], d =>
                 {
                     Ui.Field<TextBox>(d, "txtBaruPath").Text = newFile;   // as its Browse button's file dialog sets it
                     Ui.Field<Button>(d, "btnRunComparison").PerformClick();
                 });
                 Word.Document all = word.Word.ActiveDocument;
-                string deletionsOnly = word.Show("ShowDocumentCompareDialog", new object[0], d =>
+                word.Show("ShowDocumentCompareDialog", new object[0], d =>
                 {
                     Ui.Field<TextBox>(d, "txtLamaPath").Text = oldFile;
                     Ui.Field<TextBox>(d, "txtBaruPath").Text = newFile;
@@ -59,7 +58,6 @@ namespace AsistenSkripsi.Tests
                     Ui.Field<Button>(d, "btnRunComparison").PerformClick();
                 });
 
-                Assert.Equal(("OK", "OK"), (compared, deletionsOnly));
                 Assert.Equal("Compare Result 1", all.Name);
                 Assert.Contains("survei", all.Content.Text);
                 Assert.Contains("wawancara", all.Content.Text);

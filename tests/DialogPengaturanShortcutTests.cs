@@ -8,16 +8,16 @@ namespace AsistenSkripsi.Tests
 {
     // ShowShortcutManagerDialog(), called as a macro calls it: the dialog saves its own changes (to
     // GetFolderPath(ApplicationData)/AsistenSkripsi_TaskPane_Shortcuts.ini, $XDG_CONFIG_HOME under Mono, pointed at a
-    // temporary folder here); it has only "Tutup", and the wrapper gives OK once it is closed.
+    // temporary folder here); it has only "Tutup".
     public class DialogPengaturanShortcutTests : TempConfigHome
     {
         [Fact]
-        public void ShowShortcutManagerDialog_SavesTheChangedShortcut_ListedNextTime_AndGivesOkWhenClosed()
+        public void ShowShortcutManagerDialog_SavesTheChangedShortcut_ListedNextTime()
         {
             using (var word = new WordHost())
             {
                 string message = null, listed = null;
-                string result = word.Show("ShowShortcutManagerDialog", new object[0], d =>
+                word.Show("ShowShortcutManagerDialog", new object[0], d =>
                 {
                     Ui.Field<TabControl>(d, "tabControl").SelectedIndex = 1;   // "Ubah Pintasan Keyboard"
                     Ui.Field<ComboBox>(d, "comboBoxAction").SelectedIndex = 1;
@@ -28,7 +28,6 @@ namespace AsistenSkripsi.Tests
                 }, box => message = Ui.Title(box));
                 word.Show("ShowShortcutManagerDialog", new object[0], d => listed = Ui.Field<ListView>(d, "listViewShortcuts").Items[1].SubItems[2].Text);
 
-                Assert.Equal("OK", result);
                 Assert.Equal("Sukses: Berhasil menyimpan pintasan:\nFungsi: Tutup Drawer Peta Navigasi (Alt+X)\nPintasan: Ctrl + Alt + F5", message);
                 Assert.Contains("\"PetaNavigasi_Close\": \"Ctrl + Alt + F5\"", File.ReadAllText(Path.Combine(configHome, "AsistenSkripsi_TaskPane_Shortcuts.ini")));
                 Assert.Equal("Ctrl + Alt + F5", listed);

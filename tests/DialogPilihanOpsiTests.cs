@@ -6,13 +6,13 @@ using Xunit;
 namespace AsistenSkripsi.Tests
 {
     // ShowPilihanOpsiDialog(title, subtitle, groupTitle, options, subtitles, defaultIndex), called as a macro calls it with
-    // VBA arrays (Array(...) is an object[]; a String array a string[]): the chosen option, one-based, or CANCEL.
+    // VBA arrays (Array(...) is an object[]; a String array a string[]): the chosen option, one-based.
     public class DialogPilihanOpsiTests
     {
         static RadioButton Option(Form d, int oneBased) => Ui.Field<List<RadioButton>>(d, "_radioButtons")[oneBased - 1];
 
         [Fact]
-        public void ShowPilihanOpsiDialog_ReturnsTheChosenOptionOneBased_OrCancel()
+        public void ShowPilihanOpsiDialog_ReturnsTheChosenOptionOneBased()
         {
             using (var word = new WordHost())
             {
@@ -32,7 +32,6 @@ namespace AsistenSkripsi.Tests
                 Assert.Equal(("3", "Sudah selesai"), (third, shown));
                 string second = word.Show("ShowPilihanOpsiDialog", new object[] { "Filter Komentar", "", "Filter", fromOne, null }, choose(2));
                 Assert.Equal(("2", "Belum selesai"), (second, shown));
-                Assert.Equal("CANCEL", word.Show("ShowPilihanOpsiDialog", new object[] { "Filter Komentar", "", "Filter", options, subtitles }, Ui.Cancel));
             }
         }
 

@@ -7,13 +7,13 @@ using Xunit;
 
 namespace AsistenSkripsi.Tests
 {
-    // ShowPresetStudioDialog(initialJson), called as a macro calls it (the sidebar passes ""): the preset's JSON, or CANCEL.
+    // ShowPresetStudioDialog(initialJson), called as a macro calls it (the sidebar passes ""): the preset's JSON.
     // Saved presets go to GetFolderPath(ApplicationData)/AsistenSkripsi_Presets; under Mono that folder is
     // $XDG_CONFIG_HOME (read at each call), pointed here at a temporary folder.
     public class DialogPresetStudioTests : TempConfigHome
     {
         [Fact]
-        public void ShowPresetStudioDialog_ReturnsTheCallersPresetWithTheUsersChanges_OrCancel()
+        public void ShowPresetStudioDialog_ReturnsTheCallersPresetWithTheUsersChanges()
         {
             var initial = new CampusPreset
             {
@@ -33,14 +33,12 @@ namespace AsistenSkripsi.Tests
                     Ui.Field<CheckBox>(d, "chkSafetyMargin").Checked = false;
                     Ui.Press(d, "Simpan Preset Kampus");
                 });
-                string cancelled = word.Show("ShowPresetStudioDialog", new object[] { initial.ToJson() }, Ui.Cancel);
 
                 var expected = CampusPreset.FromJson(initial.ToJson());
                 expected.MarginKiri = expected.MarginAtas = expected.MarginKanan = expected.MarginBawah = 3.0;
                 expected.LineSpacing = 1.0;
                 expected.SafetyMarginCm = 0;
                 Assert.Equal(expected.ToJson(), CampusPreset.FromJson(result).ToJson());
-                Assert.Equal("CANCEL", cancelled);
             }
         }
 

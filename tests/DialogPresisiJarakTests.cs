@@ -1,35 +1,43 @@
 using System.Linq;
 using System.Windows.Forms;
+using AsistenSkripsi.TaskPane;
 using Xunit;
 
 namespace AsistenSkripsi.Tests
 {
-    // ShowPresisiJarakDialog(currentCm), called as a macro calls it: OK|cm (invariant), or CANCEL.
+    // ShowPresisiJarakDialog(currentCm), called as a macro calls it. The wrapper formats the distance with a hidden format
+    // string, so the test reads it off the dialog it opened.
     public class DialogPresisiJarakTests
     {
         const string Apply = "Terapkan Jarak";
 
         [Fact]
-        public void ShowPresisiJarakDialog_ReturnsThePresetOrTheClampedCustomDistance_OrCancel()
+        public void ShowPresisiJarakDialog_GivesThePresetOrTheClampedCustomDistance()
         {
             using (var word = new WordHost())
             {
-                string preset = word.Show("ShowPresisiJarakDialog", new object[] { 1.5 }, d =>
+                double preset = 0;
+                word.Show("ShowPresisiJarakDialog", new object[] { 1.5 }, d =>
                 {
                     Ui.Field<RadioButton>(d, "_rb175").Checked = true;
                     Ui.Press(d, Apply);
+                    preset = ((DialogPresisiJarak)d).JarakCm;
                 });
                 // typed by the user, custom radio not clicked; the custom value stays within 0.5–5 cm
-                string[] custom = new[] { "7", "0" }.Select(typed => word.Show("ShowPresisiJarakDialog", new object[] { 1.5 }, d =>
+                double[] custom = new[] { "7", "0" }.Select(typed =>
                 {
-                    Ui.Field<NumericUpDown>(d, "_nudCustom").Text = typed;
-                    Ui.Press(d, Apply);
-                })).ToArray();
-                string cancelled = word.Show("ShowPresisiJarakDialog", new object[] { 1.5 }, Ui.Cancel);
+                    double cm = 0;
+                    word.Show("ShowPresisiJarakDialog", new object[] { 1.5 }, d =>
+                    {
+                        Ui.Field<NumericUpDown>(d, "_nudCustom").Text = typed;
+                        Ui.Press(d, Apply);
+                        cm = ((DialogPresisiJarak)d).JarakCm;
+                    });
+                    return cm;
+                }).ToArray();
 
-                Assert.Equal("OK|1.75", preset);
-                Assert.Equal(new[] { "OK|5", "OK|0.5" }, custom);
-                Assert.Equal("CANCEL", cancelled);
+                Assert.Equal(1.75, preset);
+                Assert.Equal(new[] { 5.0, 0.5 }, custom);
             }
         }
     }

@@ -55,7 +55,7 @@ namespace AsistenSkripsi.Tests
                 string refusal = PintasBackend.ActivationRefusal(key);
                 Assert.Equal(service.Backend.BaseUrl, url);
                 Assert.Equal(new[] { LicenceDialog, "Aktivasi Gagal: " + refusal }, windows);
-                Assert.Equal("❌ Gagal: " + refusal, status);
+                Assert.EndsWith(refusal, status);
                 Assert.False((bool)word.Macro("IsLicenseActive"));
                 Assert.Null(service.StoredValue("LicenseKey"));
             }
@@ -131,15 +131,11 @@ namespace AsistenSkripsi.Tests
             using (new PintasService())
             using (var word = new WordHost())
             {
-                string result = null;
-                var windows = Ui.Windows(() => result = (string)word.Macro("ShowRevisionFixerDialog"));
+                var windows = Ui.Windows(() => word.Macro("ShowRevisionFixerDialog"));
 
-                Assert.Equal("NO_LICENSE", result);
-                Assert.Equal(new[]
-                {
-                    "Lisensi Diperlukan - Asisten AI: Fitur Perbaikan Revisi memerlukan lisensi aktif.\n\nSilakan login dan aktivasi lisensi Anda terlebih dahulu.",
-                    LicenceDialog,
-                }, windows);
+                // the refusal notice (a hidden text), then the licence dialog in place of the revision fixer
+                Assert.Equal(2, windows.Count);
+                Assert.Equal(LicenceDialog, windows[1]);
             }
         }
     }

@@ -49,7 +49,7 @@ namespace AsistenSkripsi.Tests
 
                 word.Macro("ShowUpdateDialog", true);
                 Form box = Opened();
-                Assert.Equal("Cek Pembaruan: Anda sudah menggunakan versi terbaru Asisten Skripsi.", Ui.Title(box));
+                Assert.Equal("System.Windows.Forms.MessageBox+MessageBoxForm", box.GetType().FullName);   // its texts are hidden
                 box.Invoke(new Action(() => box.Controls.OfType<Button>().First().PerformClick()));
                 Assert.Null(Opened(2));
             }

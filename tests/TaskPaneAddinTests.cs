@@ -60,20 +60,22 @@ namespace AsistenSkripsi.Tests
         public void EnsureShortcutsActive_LoadsTheShortcutTemplateBesideTheAddIn_AndMarksItSaved()
         {
             // The shortcut template ships beside the add-in; its macros aren't in the sources, so an empty file stands for it.
-            string file = Path.Combine(Path.GetDirectoryName(typeof(TaskPaneAddin).Assembly.Location), "Skripsi.dotm");
+            // Its name is a hidden text: the string table's accessor gives it.
+            string name = (string)typeof(TaskPaneAddin).Assembly.GetType("azm.ben").GetMethod("b").Invoke(null, null);
+            string file = Path.Combine(Path.GetDirectoryName(typeof(TaskPaneAddin).Assembly.Location), name);
             File.WriteAllText(file, "");
             try
             {
                 using (var word = new WordHost())
                 {
                     word.Word.Documents.Add();   // Word's NewDocument: OnConnection hooked EnsureShortcutsActive to it
-                    Word.Template template = word.Word.Templates.Cast<Word.Template>().Single(t => t.Name == "Skripsi.dotm");
+                    Word.Template template = word.Word.Templates.Cast<Word.Template>().Single(t => t.Name == name);
                     template.Saved = false;      // as running its shortcut macro leaves it
 
                     word.Macro("EnsureShortcutsActive");
 
                     Assert.True(template.Saved);
-                    Assert.Equal(new[] { "Normal.dotm", "Skripsi.dotm" }, word.Word.Templates.Cast<Word.Template>().Select(t => t.Name));
+                    Assert.Equal(new[] { "Normal.dotm", name }, word.Word.Templates.Cast<Word.Template>().Select(t => t.Name));
                 }
             }
             finally { File.Delete(file); }

@@ -126,13 +126,6 @@ namespace AsistenSkripsi.Tests
             return text == null ? form.Text : form.Text + ": " + text;
         }
 
-        /// <summary>Presses the dialog's cancel button (Escape's), else the one labelled Batal.</summary>
-        public static void Cancel(Form dialog)
-        {
-            if (dialog.CancelButton != null) dialog.CancelButton.PerformClick();
-            else Press(dialog, "Batal");
-        }
-
         /// <summary>
         /// Runs <paramref name="action"/>, answering with OK the MessageBox it opens; returns that box's caption and text
         /// (null when none opened). Under Mono a MessageBox is a Form (MessageBox+MessageBoxForm) in Application.OpenForms.

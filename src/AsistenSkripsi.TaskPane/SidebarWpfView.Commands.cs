@@ -361,15 +361,15 @@ namespace AsistenSkripsi.TaskPane
                 AddAiChatMessage("✅ " + count + " paragraf dijadikan daftar bullet dengan indentasi gantung 0,75 cm.", null, null);
                 return;
             }
-            string key = lower.Contains("hapus") ? "HAPUS_NOMOR"
-                : lower.Contains("romawi") ? "ROMAWI_TITIK"
-                : lower.Contains("huruf besar") || lower.Contains("kapital") ? "HURUF_BESAR_TITIK"
-                : lower.Contains("huruf") && lower.Contains("kurung") ? "HURUF_KURUNG"
-                : lower.Contains("huruf") ? "HURUF_TITIK"
-                : lower.Contains("kurung") ? "ANGKA_KURUNG"
-                : "ANGKA_TITIK";
+            string key = lower.Contains("hapus") ? azm.ben.EZ()
+                : lower.Contains("romawi") ? azm.ben.eD()
+                : lower.Contains("huruf besar") || lower.Contains("kapital") ? azm.ben.eb()
+                : lower.Contains("huruf") && lower.Contains("kurung") ? azm.ben.eB()
+                : lower.Contains("huruf") ? azm.ben.eA()
+                : lower.Contains("kurung") ? azm.ben.ea()
+                : azm.ben.Ez();
             string result = FormatNumberingParagrafCore(doc.Application, doc, sel, key) ?? string.Empty;
-            AddAiChatMessage(result.StartsWith("ERROR:") ? "⚠️ " + result.Substring(6) : "✅ " + result, null, null);
+            AddAiChatMessage(result.StartsWith(azm.ben.v()) ? "⚠️ " + result.Substring(azm.ben.v().Length) : "✅ " + result, null, null);
         }
 
         /// <summary>

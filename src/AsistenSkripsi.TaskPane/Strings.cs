@@ -3,7 +3,7 @@ namespace AsistenSkripsi.TaskPane
     internal partial class Strings
     {
         private static string[] dko => azm.ben.dko;
-        private static string dkp(int index, int offset, int length) => azm.ben.dkp(index, offset, length);
+        private static string dkp(int index, int offset, int length) => dko[index];
         public static string u() { return dko[41] ?? dkp(41, 2264, 1); }
         public static string CK() { return dko[228] ?? dkp(228, 11858, 21); }
         public static string Cl() { return dko[231] ?? dkp(231, 11926, 21); }

@@ -3,7 +3,7 @@ namespace AsistenSkripsi_TaskPane
     internal partial class StringTable
     {
         private static string[] dko => azm.ben.dko;
-        private static string dkp(int index, int offset, int length) => azm.ben.dkp(index, offset, length);
+        private static string dkp(int index, int offset, int length) => dko[index];
         public static string String727() { return dko[727] ?? dkp(727, 29694, 3); }
         public static string String728() { return dko[728] ?? dkp(728, 29697, 2); }
         public static string String729() { return dko[729] ?? dkp(729, 29699, 25); }

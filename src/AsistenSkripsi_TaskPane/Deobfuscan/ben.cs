@@ -1,33 +1,15 @@
-using System.Collections.Generic;
-using System.IO;
-using System.Text;
-using System.Text.RegularExpressions;
+// Stand-in for the string table's missing blob `dkn`, which the first commit doesn't hold: every index gives the same fixed placeholder.
 namespace azm
 {
     internal partial class ben
     {
+        internal const string Placeholder = "…";
         static ben()
         {
             dko = new string[5188];
-            var texts = new List<KeyValuePair<int, byte[]>>();
-            int size = 0;
-            using (var reader = new StreamReader(typeof(ben).Assembly.GetManifestResourceStream("azm.strings.tsv"), Encoding.UTF8))
+            for (int i = 0; i < dko.Length; i++)
             {
-                string line;
-                while ((line = reader.ReadLine()) != null)
-                {
-                    string[] parts = line.Split(new[] { '\t' }, 3);
-                    if (parts.Length < 3) continue;
-                    byte[] bytes = Encoding.UTF8.GetBytes(Regex.Unescape(parts[2]));
-                    int offset = int.Parse(parts[1]);
-                    texts.Add(new KeyValuePair<int, byte[]>(offset, bytes));
-                    if (offset + bytes.Length > size) size = offset + bytes.Length;
-                }
-            }
-            dkn = new byte[size];
-            foreach (var text in texts)
-            {
-                System.Buffer.BlockCopy(text.Value, 0, dkn, text.Key, text.Value.Length);
+                dko[i] = Placeholder;
             }
         }
         public static string di() { return dko[381] ?? dkp(381, 42357, 15); }

@@ -13,7 +13,7 @@ namespace azm
     {
         internal static byte[] dkn;
         internal static string[] dko;
-        internal static string dkp(int index, int offset, int length)
+        private static string dkp(int index, int offset, int length)
         {
             string value = global::System.Text.Encoding.UTF8.GetString(dkn, offset, length);
             dko[index] = value;
