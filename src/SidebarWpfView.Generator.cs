@@ -21,7 +21,7 @@ namespace AsistenSkripsi.TaskPane
             public string bvx;
         }
 
-        // Templat bab lewat makro RunJson di templat Skripsi.dotm (mode "template").
+        // Templat bab lewat makro templat Word: azm.ben.anP(), lalu anp() dan anQ() bila makro sebelumnya tidak ada.
         private sealed class bas
         {
             public bar bvu;

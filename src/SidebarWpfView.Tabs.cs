@@ -72,7 +72,7 @@ namespace AsistenSkripsi.TaskPane
             return tab;
         }
 
-        // Tab "Revisi Dosen": panel revisi, lalu setelan AI, lisensi, dan pembaruan.
+        // Tab keempat (azm.ben.bD()): panel revisi, lalu setelan AI, lisensi, dan pembaruan.
         private Grid CreateFourthTabContent()
         {
             Grid tab = new Grid();

@@ -11,8 +11,8 @@ namespace AsistenSkripsi.TaskPane
         public const string UI_ConfirmTitle = "Konfirmasi";
 
         // Jendela dan tombol
-        public const string UI_RevisionTitle = "Perbaiki Revisi Dosen";
-        public const string UI_RevisionTitleLabel = "Perbaiki Revisi Dosen dengan AI";
+        public static readonly string UI_RevisionTitle = azm.ben.bm();
+        public const string UI_RevisionTitleLabel = "Perbaikan Catatan Dosen dengan AI";
         public const string UI_RevisionSubLabel = "Komentar dosen dibaca satu per satu; AI menyusun perbaikannya, Anda yang memutuskan.";
         public const string UI_BtnGenerateAllPending = "Perbaiki Semua Revisi Tertunda (AI)";
         public const string UI_BtnExportMatrix = "Analisis Seksi Aktif";

@@ -10,7 +10,7 @@ namespace AI_Skripsi_Word_AddIn
 
         // Pesan umum
         public const string _pesanNoDocument = "⚠️ Tidak ada dokumen yang terbuka. Buka naskah skripsi di Word terlebih dahulu.";
-        public const string _pesanNoDocumentAktif = "⚠️ Tidak ada dokumen aktif. Buka dokumen skripsi di Word terlebih dahulu.";
+        public static readonly string _pesanNoDocumentAktif = azm.ben.ok();
 
         // Parafrase pendahuluan / KAK
         public const string _labelKAK = "kak";

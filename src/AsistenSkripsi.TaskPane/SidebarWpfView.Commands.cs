@@ -387,7 +387,7 @@ namespace AsistenSkripsi.TaskPane
             if (lower.Contains("jadwal"))
             {
                 RunWithUndo("Sisipkan Jadwal Penelitian", new Bj { ckc = app, ckd = doc, cke = sel }.InsertScheduleTable);
-                AddAiChatMessage("✅ Tabel jadwal penelitian (8 kegiatan × 6 bulan) disisipkan dengan judul \"Tabel 3.1 Jadwal Penelitian\". Sesuaikan kegiatan dan bulannya.", null, null);
+                AddAiChatMessage("✅ Tabel jadwal penelitian (8 kegiatan × 6 bulan) disisipkan dengan judul \"" + azm.ben.awm() + "\". Sesuaikan kegiatan dan bulannya.", null, null);
                 return true;
             }
             if (lower.Contains("identitas") || lower.Contains("tim peneliti") || lower.Contains("anggota"))

@@ -6,7 +6,7 @@ namespace AsistenSkripsi.TaskPane
         internal static class Tr
         {
             // Document details in the chat header
-            public const string NoDocumentOpen = "Belum ada dokumen yang terbuka";
+            public const string NoDocumentOpen = "Dokumen belum dibuka";
             public const string OpenWordToUse = "Buka dokumen skripsi di Word untuk mulai menggunakan asisten.";
             public const string FilePrefix = "📄 ";
             public const string SelectionStatsFormat = "{0} kata diblok • halaman {1} dari {2}";

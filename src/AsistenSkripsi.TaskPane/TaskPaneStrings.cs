@@ -37,9 +37,9 @@ namespace AsistenSkripsi.TaskPane
         public const string Hint_HeaderGeneral = "Belum ada analisis";
         public const string Hint_CountFormat = "{0} kata • {1} baris";
         public const string Hint_Working = "⏳ AI sedang membaca naskah...";
-        public const string Hint_DoneFormat = "✅ Selesai dalam {0:F1} detik";
+        public const string Hint_DoneFormat = "✅ Analisis rampung ({0:F1} detik)";
         public const string Hint_FailedFormat = "❌ Gagal: {0}";
-        public const string Hint_EmptyDocument = "Dokumen masih kosong. Buka naskah skripsi terlebih dahulu.";
+        public const string Hint_EmptyDocument = "Naskah belum berisi teks untuk dianalisis.";
         public const string Hint_NoSelection = "Sorot teks yang ingin diproses terlebih dahulu.";
         public const string Hint_NoQuestion = "Tulis pertanyaan Anda terlebih dahulu.";
 
@@ -74,7 +74,7 @@ namespace AsistenSkripsi.TaskPane
         public const string Prompt_System = "Anda adalah dosen pembimbing skripsi di perguruan tinggi Indonesia. Jawab dalam Bahasa Indonesia yang baku dan jelas. Bila memberi saran, tulis setiap saran sebagai butir bernomor (1., 2., 3.) agar dapat dipilih satu per satu.";
         public const string Prompt_QuickAnalysis = "Berikut naskah skripsi mahasiswa:\n\n{0}\n\nLakukan analisis cepat: sebutkan kekuatan naskah, kelemahan utama, dan saran perbaikan yang paling penting.";
         public const string Prompt_OutlineBab4 = "Berikut naskah skripsi mahasiswa:\n\n{0}\n\nSusun outline BAB IV Hasil dan Pembahasan yang menjawab setiap rumusan masalah sesuai metode penelitian naskah. Tulis setiap subbab sebagai butir bernomor beserta isi singkatnya.";
-        public const string Prompt_CustomQuestion = "Berikut naskah skripsi mahasiswa:\n\n{0}\n\nPertanyaan mahasiswa: {1}";
+        public static readonly string Prompt_CustomQuestion = "Berikut naskah skripsi mahasiswa:\n\n{0}" + azm.ben.axR() + "{1}";
         public const string Prompt_Tool1 = "Ringkas teks berikut menjadi satu paragraf akademik yang padat tanpa mengubah makna:\n\n{0}";
         public const string Prompt_Tool2 = "Tulis ulang (parafrase) teks berikut dengan kalimat akademik yang berbeda namun bermakna sama. Pertahankan data dan sitasi:\n\n{0}";
         public const string Prompt_Tool3 = "Periksa ejaan dan tata bahasa teks berikut sesuai PUEBI dan KBBI. Sebutkan setiap kesalahan sebagai butir bernomor beserta perbaikannya:\n\n{0}";

@@ -104,7 +104,7 @@ namespace AsistenSkripsi.TaskPane
             public const string Agen_PanelHint = "Pilih bab dari kerangka dokumen, centang poin tinjauan, lalu minta AI meninjau atau menulis ulang bab itu dengan gaya pilihan.";
             public const string Agen_StyleLabel = "Gaya tulis ulang";
             public const string Agen_StyleFree = "Instruksi bebas (baku PUEBI)";
-            public const string Agen_StyleJournal = "Gaya artikel jurnal";
+            public const string Agen_StyleJournal = "Artikel jurnal";
             public const string Agen_StyleImitate = "Tiru gaya tulisan acuan";
             public const string Agen_InstructionLabel = "Instruksi / acuan gaya / frasa";
             public const string Agen_BtnPhraseCheck = "Cek";

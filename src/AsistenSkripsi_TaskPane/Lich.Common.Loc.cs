@@ -8,13 +8,13 @@ namespace Lich.Common
         private static readonly Dictionary<string, string> Texts = new Dictionary<string, string>
         {
             // Lacak Perubahan
-            { "sidebar_track_btn_active", "👁 Lacak Perubahan: Aktif" },
-            { "sidebar_track_btn_inactive", "👁 Lacak Perubahan: Mati" },
+            { "sidebar_track_btn_active", azm.ben.kv() + ": Aktif" },
+            { "sidebar_track_btn_inactive", azm.ben.kv() + ": Mati" },
             { "sidebar_track_status_active", "✓ Lacak Perubahan aktif: setiap suntingan tercatat sebagai revisi." },
             { "sidebar_track_status_inactive", "Lacak Perubahan nonaktif: suntingan tidak lagi ditandai sebagai revisi." },
 
             // Daftar komentar
-            { "sidebar_no_active_doc", "📊 Belum ada dokumen yang terbuka" },
+            { "sidebar_no_active_doc", "📊 Dokumen belum dibuka" },
             { "sidebar_no_comments", "📊 Belum ada komentar di dokumen ini" },
             { "sidebar_comment_click_hint", "Belum ada komentar dosen. Klik 🔄 Segarkan setelah membuka berkas revisi, atau blok teks lalu tambahkan komentar." },
             { "sidebar_total_comments_format", "📊 {0} komentar: {1} selesai, {2} belum" },

@@ -551,13 +551,13 @@ namespace AsistenSkripsi.TaskPane
             string systemPrompt = "Anda adalah dosen pembimbing skripsi di perguruan tinggi Indonesia yang memeriksa naskah bab mahasiswa dengan teliti: alur logika, kecukupan argumen dan sitasi, konsistensi istilah, serta ejaan dan tata bahasa sesuai PUEBI dan KBBI. Jawab dalam bahasa Indonesia tanpa format markdown.";
             StringBuilder prompt = new StringBuilder();
             prompt.AppendLine("Periksa " + babTitle + " berikut dan tuliskan paling banyak 8 temuan terpenting dengan format persis seperti ini:");
-            prompt.AppendLine("ISU 1");
-            prompt.AppendLine("KUTIPAN: potongan kalimat yang bermasalah, disalin persis dari naskah (paling panjang 40 karakter)");
-            prompt.AppendLine("CATATAN: penjelasan masalahnya dan saran perbaikan yang konkret");
-            prompt.AppendLine("ISU 2");
+            prompt.AppendLine(azm.ben.kL() + "1");
+            prompt.AppendLine(azm.ben.kl() + " potongan kalimat yang bermasalah, disalin persis dari naskah (paling panjang 40 karakter)");
+            prompt.AppendLine(azm.ben.Dw() + " penjelasan masalahnya dan saran perbaikan yang konkret");
+            prompt.AppendLine(azm.ben.kL() + "2");
             prompt.AppendLine("...");
             prompt.AppendLine("Akhiri dengan satu baris:");
-            prompt.AppendLine("MASALAH UMUM BAB: catatan umum untuk keseluruhan bab");
+            prompt.AppendLine(azm.ben.kM() + " catatan umum untuk keseluruhan bab");
             if (!string.IsNullOrEmpty(focus)) prompt.AppendLine("Fokus pemeriksaan: " + focus);
             prompt.AppendLine();
             prompt.AppendLine("Naskah bab:");

@@ -540,7 +540,7 @@ namespace AsistenSkripsi.TaskPane
             Word.Application app = TaskPaneAddin.WordApp;
             if (app == null || app.Documents.Count == 0)
             {
-                bod.Text = "Tidak ada dokumen aktif yang terbuka.";
+                bod.Text = "Dokumen Word belum dibuka.";
                 return;
             }
             Word.Document doc = app.ActiveDocument;

@@ -88,7 +88,7 @@ namespace AsistenSkripsi.TaskPane
             txtActivateError = new TextBlock { FontSize = 10, Foreground = new SolidColorBrush(Color.FromRgb(220, 38, 38)), TextWrapping = TextWrapping.Wrap, Margin = new Thickness(0, 2, 0, 0) };
             panel.Children.Add(txtActivateError);
 
-            btnCheckUpdate = BuildSmallButton("🔁 Cek Pembaruan", "#F1F5F9", "#1E293B");
+            btnCheckUpdate = BuildSmallButton(azm.ben.bS(), "#F1F5F9", "#1E293B");
             btnCheckUpdate.Margin = new Thickness(0, 10, 0, 0);
             btnCheckUpdate.Click += async (s, e) => await DoUpdateCheck();
             panel.Children.Add(btnCheckUpdate);

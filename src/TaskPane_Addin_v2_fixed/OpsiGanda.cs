@@ -7,9 +7,9 @@ namespace AsistenSkripsi.TaskPane
         public const string ModeAsesmenMandiri = "ASESMEN_MANDIRI";
         public const string ModeStudiKasus = "STUDI_KASUS";
 
-        // Mode pemformat: AUTO memberi huruf ulang tiap baris setelah soal; PARAGRAPH_ONLY hanya merapikan paragraf;
+        // Mode pemformat: TxtAuto memberi huruf ulang tiap baris setelah soal; PARAGRAPH_ONLY hanya merapikan paragraf;
         // NON_EMPTY_LINES merapikan baris berisi teks; mode lain (RAPID_CLEAN) mengganti huruf opsi yang sudah ada.
-        public const string TxtAuto = "AUTO";
+        public static readonly string TxtAuto = azm.ben.Eu();
         public const string TxtParagraphOnly = "PARAGRAPH_ONLY";
         public const string TxtNonEmptyLines = "NON_EMPTY_LINES";
 
@@ -53,9 +53,9 @@ namespace AsistenSkripsi.TaskPane
         public const string TxtRomanuVI = "\u24BB";
 
         public const string TxtUndoFormatSoal = "Format Soal Pilihan Ganda";
-        public const string TxtSuccessFormatSoal = "SUCCESS:{0}";
-        public const string TxtErrorFormat = "ERROR:";
-        public const string TxtErrorNoSelection = "ERROR:Belum ada teks soal yang diseleksi. Blok soal pilihan ganda terlebih dahulu.";
+        public static readonly string TxtSuccessFormatSoal = azm.ben.Ew();
+        public static readonly string TxtErrorFormat = azm.ben.v();
+        public static readonly string TxtErrorNoSelection = azm.ben.Z();
 
         // Panel "Pilihan Ganda": gaya prelim (indeks = gaya FormatOptionPrefix) dan jumlah opsi untuk format otomatis.
         public const string TxtGayaAngkaHurufBesar = "A.  B.  C.  D.";

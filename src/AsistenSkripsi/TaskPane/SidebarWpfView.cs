@@ -574,13 +574,13 @@ namespace AsistenSkripsi.TaskPane {
             Grid.SetColumn(checklistButton, 2);
             grid.Children.Add(checklistButton);
 
-            Button redaksiButton = c("🖊 Revisi Redaksi Bab", azm.ben.Jx(), azm.ben.Cu());
+            Button redaksiButton = c("🖊 Perbaiki Redaksi Bab", azm.ben.Jx(), azm.ben.Cu());
             redaksiButton.Click += delegate { P2LApplyRedaksi(); w(); };
             Grid.SetRow(redaksiButton, 2);
             Grid.SetColumn(redaksiButton, 0);
             grid.Children.Add(redaksiButton);
 
-            Button matrixButton = c("📤 Ekspor Matriks Revisi", azm.ben.Jr(), azm.ben.Cu());
+            Button matrixButton = c(azm.ben.bq(), azm.ben.Jr(), azm.ben.Cu());
             matrixButton.Click += BtnExportVerbatimZip_Click;
             Grid.SetRow(matrixButton, 2);
             Grid.SetColumn(matrixButton, 2);
@@ -675,7 +675,7 @@ namespace AsistenSkripsi.TaskPane {
             W();
         }
 
-        // "Simpan Versi Sekarang": saves the document, then keeps a dated copy next to it.
+        // saveVersionButton: saves the document, then keeps a dated copy next to it.
         private void y(object sender, RoutedEventArgs e)
         {
             Word.Application wordApp = TaskPaneAddin.WordApp;
@@ -706,14 +706,14 @@ namespace AsistenSkripsi.TaskPane {
             }
         }
 
-        // "Pilih Berkas Revisi...": the lecturer's file is opened and compared in the document comparison dialog.
+        // loadFilesButton: the lecturer's file is opened and compared in the document comparison dialog.
         private void Z(object sender, RoutedEventArgs e)
         {
             BtnCompareDocs_Click(sender, e);
             w();
         }
 
-        // "Lihat Saran Revisi": the lecturer's comments become the worklist of the revision fixer.
+        // advicesButton: the lecturer's comments become the worklist of the revision fixer.
         private void z(object sender, RoutedEventArgs e)
         {
             BtnOpenRevisionFixer_Click(sender, e);

@@ -20,7 +20,7 @@ namespace AsistenSkripsi.TaskPane
             if (!string.IsNullOrEmpty(info.ErrorMessage))
             {
                 if (forceShow)
-                    MessageBox.Show("Gagal memeriksa pembaruan: " + info.ErrorMessage, "Cek Pembaruan", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    MessageBox.Show(azm.ben.ac() + info.ErrorMessage, azm.ben.ab(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
             if (!info.HasUpdate && !forceShow) return;

@@ -3,8 +3,8 @@ namespace AsistenSkripsi.TaskPane
     public partial class SidebarWpfView
     {
         // Tabel identitas tim peneliti
-        private static string res_str_TabelLU_Title() { return "Tabel 3.1 Identitas Tim Peneliti"; }
-        private static string res_str_TabelLU_Label() { return "Tabel 3.1"; }
+        private static string res_str_TabelLU_Title() { return azm.ben.awm(); }
+        private static string res_str_TabelLU_Label() { return azm.ben.awN(); }
         private static string res_str_Fn() { return "Times New Roman"; }
         private static string res_str_NoL() { return "No."; }
         private static string res_str_NamaPelaku() { return "Nama Pelaku"; }

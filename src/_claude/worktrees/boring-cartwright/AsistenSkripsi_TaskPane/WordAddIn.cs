@@ -22,7 +22,7 @@ namespace AsistenSkripsi.Services
             public const string AuthorLabel = "Dibuat oleh Elvaza";
             public const string StandardAuto = "Deteksi otomatis dari dokumen";
             public const string StandardUniversity = "Pedoman resmi universitas Anda";
-            public static string Description { get { return "Pintas Paper v" + AsistenSkripsi.TaskPane.PintasApp.CurrentVersion + " — asisten penulisan skripsi. Periksa kembali hasil AI sebelum diserahkan ke dosen pembimbing."; } }
+            public static string Description { get { return azm.ben.ab() + " v" + AsistenSkripsi.TaskPane.PintasApp.CurrentVersion + " — asisten penulisan skripsi. Periksa kembali hasil AI sebelum diserahkan ke dosen pembimbing."; } }
         }
     }
 }
