@@ -85,6 +85,8 @@ namespace AsistenSkripsi.TaskPane
             return m.Success ? m.Groups[1].Value.Trim() : null;
         }
 
+        private static string KeywordPattern(params string[] keywords) => string.Join("|", keywords.Select(Regex.Escape));
+
         #region Perintah chat
 
         /// <summary>Moves the cursor: start or end of the document, a page, the next or previous chapter, a chapter by number, or a text.</summary>
@@ -94,16 +96,16 @@ namespace AsistenSkripsi.TaskPane
             string where = null;
             Match page = Regex.Match(lower, @"halaman\s+(\d+)");
             int chapter = ChapterNumberFromText(lower);
-            if (lower.Contains("awal dokumen"))
+            if (lower.Contains(Strings.aQF()))
             {
                 target = doc.Range(0, 0);
-                where = "awal dokumen";
+                where = Strings.aQF();
             }
-            else if (lower.Contains("akhir dokumen"))
+            else if (lower.Contains(Strings.aQf()))
             {
                 int end = doc.Content.End - 1;
                 target = doc.Range(end, end);
-                where = "akhir dokumen";
+                where = Strings.aQf();
             }
             else if (page.Success)
             {
@@ -117,7 +119,7 @@ namespace AsistenSkripsi.TaskPane
                 target = doc.GoTo(WdGoToItem.wdGoToPage, WdGoToDirection.wdGoToAbsolute, number);
                 where = "halaman " + number;
             }
-            else if (chapter > 0 || lower.Contains("bab selanjutnya") || lower.Contains("bab berikutnya") || lower.Contains("bab sebelumnya"))
+            else if (chapter > 0 || lower.Contains(Strings.aQG()) || lower.Contains("bab berikutnya") || lower.Contains("bab sebelumnya"))
             {
                 int from = sel != null ? sel.Range.End : 0;
                 bool previous = lower.Contains("bab sebelumnya");
@@ -137,7 +139,7 @@ namespace AsistenSkripsi.TaskPane
             }
             else
             {
-                Match m = Regex.Match(message ?? string.Empty, @"(?:pergi ke|lompat ke|pindah ke|navigasi ke|navigasi|go to)\s+(.+)$", RegexOptions.IgnoreCase);
+                Match m = Regex.Match(message ?? string.Empty, "(?:" + KeywordPattern(Strings.aQd(), Strings.aQE(), Strings.aQg(), Strings.aQe() + " ke", Strings.aQe(), Strings.aQH()) + @")\s+(.+)$", RegexOptions.IgnoreCase);
                 string wanted = QuotedText(message) ?? (m.Success ? m.Groups[1].Value.Trim().TrimEnd('.', '!', '?') : string.Empty);
                 if (wanted.Length > 0)
                 {
@@ -160,7 +162,7 @@ namespace AsistenSkripsi.TaskPane
             }
             if (target == null)
             {
-                AddAiChatMessage("⚠️ Tujuan " + (where ?? "navigasi") + " tidak ditemukan di dokumen. Contoh: \"pergi ke halaman 5\", \"lompat ke bab 2\", \"pergi ke awal dokumen\".", null, null);
+                AddAiChatMessage(string.Format("⚠️ Tujuan {0} tidak ditemukan di dokumen. Contoh: \"{1} halaman 5\", \"{2} bab 2\", \"{1} {3}\".", where ?? "yang diminta", Strings.aQd(), Strings.aQE(), Strings.aQF()), null, null);
                 return;
             }
             target.Select();
@@ -233,12 +235,12 @@ namespace AsistenSkripsi.TaskPane
                 HandleConvertFigureCaptionApaOnlyCommand(doc, sel, HasText(sel, 3), sel != null ? sel.Text : string.Empty, lower);
                 return;
             }
-            if (lower.Contains("label") || lower.Contains("daftar"))
+            if (lower.Contains("label") || lower.Contains(Strings.aSM()))
             {
                 HandleCustomCaptionCommand(doc, sel, lower, message);
                 return;
             }
-            if (Regex.IsMatch(lower, @"\b(rapikan|rapihkan|perbaiki|seragamkan|urutkan|nomori|format)\b"))
+            if (Regex.IsMatch(lower, @"\b(" + KeywordPattern(Strings.oR(), Strings.aQt(), Strings.oq(), Strings.aqw(), Strings.arD(), Strings.aQu(), Strings.aqv()) + @")\b"))
             {
                 HandleFixFigureCaptionCommand(doc, sel, lower, message);
                 return;
@@ -290,8 +292,8 @@ namespace AsistenSkripsi.TaskPane
         }
 
         /// <summary>
-        /// "sisipkan bagian …": a chapter title for "bab …", a numbered figure caption for "masukkan gambar …", otherwise a
-        /// part divider page with the named title (and subtitle after " - ").
+        /// The insert-section command (Strings.aqZ()): a chapter title when a chapter number is named, a numbered figure caption
+        /// when a figure is named (Strings.sM()), otherwise a part divider page with the named title (and subtitle after " - ").
         /// </summary>
         private void HandleInsertSectionCommand(Document doc, Selection sel, string lower, string message)
         {
@@ -300,7 +302,7 @@ namespace AsistenSkripsi.TaskPane
                 AddAiChatMessage(azm.ben.ok(), null, null);
                 return;
             }
-            if (lower.Contains("gambar") && !lower.Contains("sisipkan bagian"))
+            if (lower.Contains(Strings.sM()) && !lower.Contains(Strings.aqZ()))
             {
                 ExecuteInsertCaption(doc, sel, lower, message);
                 return;
@@ -310,11 +312,11 @@ namespace AsistenSkripsi.TaskPane
                 InsertChapterHeading(doc, sel, lower);
                 return;
             }
-            Match m = Regex.Match(message ?? string.Empty, @"sisipkan bagian\s*[:\-]?\s*(.+)$", RegexOptions.IgnoreCase);
+            Match m = Regex.Match(message ?? string.Empty, Regex.Escape(Strings.aqZ()) + @"\s*[:\-]?\s*(.+)$", RegexOptions.IgnoreCase);
             string named = m.Success ? m.Groups[1].Value.Trim() : string.Empty;
             if (named.Length == 0)
             {
-                AddAiChatMessage("⚠️ Sebutkan judul bagiannya, misalnya: \"sisipkan bagian LAMPIRAN - Instrumen Penelitian\" atau \"sisipkan bagian bab 2\".", null, null);
+                AddAiChatMessage(string.Format("⚠️ Sebutkan judul bagiannya, misalnya: \"{0} LAMPIRAN - Instrumen Penelitian\" atau \"{0} bab 2\".", Strings.aqZ()), null, null);
                 return;
             }
             string[] parts = named.Split(new[] { " - ", ": " }, 2, StringSplitOptions.None);
@@ -337,7 +339,7 @@ namespace AsistenSkripsi.TaskPane
                 AddAiChatMessage("⚠️ Blok paragraf yang ingin dijadikan daftar (bullet/numbering) terlebih dahulu.", null, null);
                 return;
             }
-            if (lower.Contains("bullet") && !lower.Contains("numbering"))
+            if (lower.Contains(Strings.Tt()) && !lower.Contains("numbering"))
             {
                 int count = 0;
                 RunWithUndo("Daftar Bullet", () =>
@@ -362,10 +364,10 @@ namespace AsistenSkripsi.TaskPane
                 return;
             }
             string key = lower.Contains("hapus") ? azm.ben.EZ()
-                : lower.Contains("romawi") ? azm.ben.eD()
-                : lower.Contains("huruf besar") || lower.Contains("kapital") ? azm.ben.eb()
-                : lower.Contains("huruf") && lower.Contains("kurung") ? azm.ben.eB()
-                : lower.Contains("huruf") ? azm.ben.eA()
+                : lower.Contains(Strings.aRG()) ? azm.ben.eD()
+                : lower.Contains(Strings.aUE()) || lower.Contains(Strings.Xy()) ? azm.ben.eb()
+                : lower.Contains(Strings.tr()) && lower.Contains("kurung") ? azm.ben.eB()
+                : lower.Contains(Strings.tr()) ? azm.ben.eA()
                 : lower.Contains("kurung") ? azm.ben.ea()
                 : azm.ben.Ez();
             string result = FormatNumberingParagrafCore(doc.Application, doc, sel, key) ?? string.Empty;
@@ -663,12 +665,12 @@ namespace AsistenSkripsi.TaskPane
             string term = QuotedText(message);
             if (term == null)
             {
-                Match m = Regex.Match(message ?? string.Empty, @"(?:cari|temukan|search)(?:\s+(?:kata|frasa|teks|istilah))?\s+(.+?)(?:\s+(?:di|dalam)\s+dokumen)?[.!?]?$", RegexOptions.IgnoreCase);
+                Match m = Regex.Match(message ?? string.Empty, "(?:" + KeywordPattern(Strings.arp(), Strings.arQ(), Strings.arq()) + @")(?:\s+(?:" + KeywordPattern(Strings.arr(), "frasa", "teks", Strings.aQq()) + @"))?\s+(.+?)(?:\s+(?:di|dalam)\s+" + KeywordPattern(Strings.arR()) + @")?[.!?]?$", RegexOptions.IgnoreCase);
                 term = m.Success ? m.Groups[1].Value.Trim() : string.Empty;
             }
             if (term.Length == 0)
             {
-                AddAiChatMessage("⚠️ Tuliskan kata yang dicari, misalnya: cari \"kepuasan pelanggan\".", null, null);
+                AddAiChatMessage("⚠️ Tuliskan kata yang dicari, misalnya: " + Strings.arp() + " \"kepuasan pelanggan\".", null, null);
                 return;
             }
             string text = doc.Content.Text ?? string.Empty;
@@ -684,7 +686,7 @@ namespace AsistenSkripsi.TaskPane
             if (first < from) first = hits[0];
             Range found = doc.Range(first, first + term.Length);
             found.Select();
-            AddAiChatMessage("🔎 \"" + term + "\" ditemukan " + hits.Count + " kali. Kemunculan berikutnya dipilih di halaman " + PageOf(found) + ".\n💡 Kirim perintah yang sama lagi untuk lompat ke kemunculan selanjutnya.", null, null);
+            AddAiChatMessage("🔎 \"" + term + "\" ditemukan " + hits.Count + " kali. Kemunculan berikutnya dipilih di halaman " + PageOf(found) + ".\n💡 Kirim perintah yang sama lagi untuk memilih kemunculan selanjutnya.", null, null);
         }
 
         /// <summary>Breaks before every chapter line that does not start a page yet: section breaks (next page), or page breaks when asked.</summary>
@@ -695,7 +697,7 @@ namespace AsistenSkripsi.TaskPane
                 AddAiChatMessage(azm.ben.ok(), null, null);
                 return;
             }
-            bool pageBreak = lower.Contains("page break") || lower.Contains("pisah halaman");
+            bool pageBreak = lower.Contains(Strings.aru()) || lower.Contains(Strings.arV());
             int inserted = 0;
             RunWithUndo(pageBreak ? "Pemisah Halaman Antarbab" : "Section Break Antarbab", () =>
             {
@@ -975,10 +977,10 @@ namespace AsistenSkripsi.TaskPane
             {
                 if (lower.Contains(known.ToLowerInvariant())) font.Name = known;
             }
-            Match size = Regex.Match(lower, @"(\d{1,2}(?:[.,]5)?)\s*(?:pt|poin|point)|ukuran(?: huruf)?\s*(\d{1,2}(?:[.,]5)?)");
+            Match size = Regex.Match(lower, @"(\d{1,2}(?:[.,]5)?)\s*(?:pt|poin|point)|(?:" + KeywordPattern(Strings.UP(), Strings.uk()) + @")\s*(\d{1,2}(?:[.,]5)?)");
             if (size.Success) font.Size = ParseFloat((size.Groups[1].Success ? size.Groups[1].Value : size.Groups[2].Value).Replace(',', '.'), 0f);
             var alignment = new AlignmentSetting();
-            if (lower.Contains("rata kanan-kiri") || lower.Contains("justify")) alignment.Alignment = WdParagraphAlignment.wdAlignParagraphJustify;
+            if (lower.Contains(Strings.ats()) || lower.Contains(Strings.atq())) alignment.Alignment = WdParagraphAlignment.wdAlignParagraphJustify;
             else if (lower.Contains(Strings.UN()) || lower.Contains(Strings.ug())) alignment.Alignment = WdParagraphAlignment.wdAlignParagraphCenter;
             else if (lower.Contains(Strings.UJ()) || lower.Contains(Strings.uH())) alignment.Alignment = WdParagraphAlignment.wdAlignParagraphRight;
             else if (lower.Contains(Strings.Ul()) || lower.Contains(Strings.uM())) alignment.Alignment = WdParagraphAlignment.wdAlignParagraphLeft;
@@ -986,7 +988,7 @@ namespace AsistenSkripsi.TaskPane
             {
                 if (lower.Contains(Strings.Uq()) || lower.Contains(Strings.UR())) { context.d(); done.Add("tebal"); }
                 if (lower.Contains(Strings.UI()) || lower.Contains(Strings.US()) || lower.Contains("miring")) { context.E(); done.Add("miring"); }
-                if (lower.Contains("garis bawah") || lower.Contains("underline")) { context.e(); done.Add("bergaris bawah"); }
+                if (lower.Contains(Strings.auK()) || lower.Contains(Strings.auk())) { context.e(); done.Add("bergaris bawah"); }
                 if (font.Name != null || font.Size > 0f)
                 {
                     new FontState { Setting = font, Context = context, SelectionOnly = true }.Apply();
@@ -999,7 +1001,7 @@ namespace AsistenSkripsi.TaskPane
                     done.Add("perataan " + (alignment.Alignment == WdParagraphAlignment.wdAlignParagraphJustify ? "kanan-kiri" : alignment.Alignment == WdParagraphAlignment.wdAlignParagraphCenter ? "tengah" : alignment.Alignment == WdParagraphAlignment.wdAlignParagraphRight ? "kanan" : "kiri"));
                 }
             });
-            AddAiChatMessage(done.Count > 0 ? "✅ Teks terpilih diformat: " + string.Join(", ", done) + "." : "⚠️ Format yang diminta tidak dikenali. Contoh: \"format teks tebal miring ukuran 14 rata tengah\".", null, null);
+            AddAiChatMessage(done.Count > 0 ? "✅ Teks terpilih diformat: " + string.Join(", ", done) + "." : string.Format("⚠️ Format yang diminta tidak dikenali. Contoh: \"{0} {1} {2} 14 {3}\".", Strings.uJ(), Strings.Uq(), Strings.uk(), Strings.UN()), null, null);
         }
 
         /// <summary>Bold and italic together, for the selection or the quoted text.</summary>
@@ -1292,7 +1294,7 @@ namespace AsistenSkripsi.TaskPane
 
             AddCommandGroup(panel, "Halaman dan struktur",
                 Tuple.Create<string, Action<Word.Document, Word.Selection>>("Halaman A4, margin 4-4-3-3", (d, s) => ExecutePageSetup(d, s)),
-                Tuple.Create<string, Action<Word.Document, Word.Selection>>("Susun ulang daftar isi", (d, s) => HandleFixDaftarIsiCommand(d, s, "rapikan heading daftar isi", "Rapikan heading daftar isi")),
+                Tuple.Create<string, Action<Word.Document, Word.Selection>>("Susun ulang daftar isi", (d, s) => HandleFixDaftarIsiCommand(d, s, azm.ben.oR(), "Susun ulang daftar isi")),
                 Tuple.Create<string, Action<Word.Document, Word.Selection>>("Perbarui semua daftar isi", (d, s) => { RunWithUndo("Perbarui Daftar Isi", () => UpdateTablesOfContents(d)); AddAiChatMessage("✅ " + d.TablesOfContents.Count + " daftar isi diperbarui.", null, null); }),
                 Tuple.Create<string, Action<Word.Document, Word.Selection>>("Analisis nomor halaman", (d, s) => AnalyzePageNumberingSections(d)),
                 Tuple.Create<string, Action<Word.Document, Word.Selection>>("Ekspor ke PDF", (d, s) => HandleExportPdfCommand(d)));
