@@ -665,7 +665,7 @@ namespace AsistenSkripsi.TaskPane
             string term = QuotedText(message);
             if (term == null)
             {
-                Match m = Regex.Match(message ?? string.Empty, "(?:" + KeywordPattern(Strings.arp(), Strings.arQ(), Strings.arq()) + @")(?:\s+(?:" + KeywordPattern(Strings.arr(), "frasa", "teks", Strings.aQq()) + @"))?\s+(.+?)(?:\s+(?:di|dalam)\s+" + KeywordPattern(Strings.arR()) + @")?[.!?]?$", RegexOptions.IgnoreCase);
+                Match m = Regex.Match(message ?? string.Empty, "(?:" + KeywordPattern(Strings.arp(), Strings.arQ(), Strings.arq()) + @")(?:\s+(?:" + KeywordPattern(Strings.arr(), "frasa", "teks", Strings.aQq()) + @"))?\s+(.+?)(?:\s+(?:di|dalam)\s+" + Regex.Escape(Strings.arR()) + @")?[.!?]?$", RegexOptions.IgnoreCase);
                 term = m.Success ? m.Groups[1].Value.Trim() : string.Empty;
             }
             if (term.Length == 0)
