@@ -69,6 +69,16 @@ namespace AsistenSkripsi.TaskPane
                 }
             }
 
+            private bool IsInTableOfContents(Word.Range r)
+            {
+                for (int t = 1; t <= cli.TablesOfContents.Count; t++)
+                {
+                    Word.Range toc = cli.TablesOfContents[t].Range;
+                    if (r.Start >= toc.Start && r.End <= toc.End) return true;
+                }
+                return false;
+            }
+
             public void ApplyPageNumbering()
             {
                 foreach (Word.Section section in cli.Sections)
@@ -100,7 +110,7 @@ namespace AsistenSkripsi.TaskPane
                         if (System.Text.RegularExpressions.Regex.IsMatch(
                             txt,
                             @"^\s*(bab)\s+(\d+|i|ii|iii|iv|v|vi|vii|viii|ix|x)\b",
-                            System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+                            System.Text.RegularExpressions.RegexOptions.IgnoreCase) && !IsInTableOfContents(pf.Range))
                         {
                             int secIndex = (int)pf.Range.get_Information(Word.WdInformation.wdActiveEndSectionNumber);
                             Word.Section secr = cli.Sections[secIndex];
@@ -140,7 +150,7 @@ namespace AsistenSkripsi.TaskPane
                         if (System.Text.RegularExpressions.Regex.IsMatch(
                             txt,
                             @"^\s*(bab)\s+(\d+|i|ii|iii|iv|v|vi|vii|viii|ix|x)\b",
-                            System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+                            System.Text.RegularExpressions.RegexOptions.IgnoreCase) && !IsInTableOfContents(cli.Paragraphs[i].Range))
                         {
                             firstSecBagi = (int)cli.Paragraphs[i].Range.get_Information(Word.WdInformation.wdActiveEndSectionNumber);
                             break;
