@@ -895,7 +895,7 @@ namespace AsistenSkripsi.TaskPane
                 // Segarkan list
                 RefreshPresetList();
                 // Cari index yang cocok
-                for (int i = 0; i < cboSavedPresets.Items.Count; i++)
+                for (int i = cboSavedPresets.Items.Count - 1; i >= 0; i--)
                 {
                     if (cboSavedPresets.Items[i].ToString() == preset.Name)
                     {
