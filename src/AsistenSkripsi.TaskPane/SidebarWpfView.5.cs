@@ -283,7 +283,7 @@ namespace AsistenSkripsi.TaskPane
                 {
                 }
 
-                Word.Range end = section.Range;
+                Word.Range end = range.Duplicate;
                 end.Collapse(Word.WdCollapseDirection.wdCollapseEnd);
                 end.InsertBreak(Word.WdBreakType.wdSectionBreakNextPage);
                 try
