@@ -87,6 +87,16 @@ namespace AsistenSkripsi.TaskPane
 
         private static string KeywordPattern(params string[] keywords) => string.Join("|", keywords.Select(Regex.Escape));
 
+        /// <summary>The document position where the text next occurs in the scope at or after the given position (-1 when none).</summary>
+        private static int FindFrom(Range scope, int from, string text, bool wholeWord = false)
+        {
+            if (from >= scope.End || string.IsNullOrEmpty(text)) return -1;
+            Range range = scope.Document.Range(Math.Max(from, scope.Start), scope.End);
+            range.Find.ClearFormatting();
+            string wanted = text.Length > 255 ? text.Substring(0, 255) : text;
+            return range.Find.Execute(FindText: wanted, MatchCase: false, MatchWholeWord: wholeWord, MatchWildcards: false, MatchSoundsLike: false, MatchAllWordForms: false, Forward: true, Wrap: WdFindWrap.wdFindStop, Format: false) ? range.Start : -1;
+        }
+
         #region Perintah chat
 
         /// <summary>Moves the cursor: start or end of the document, a page, the next or previous chapter, a chapter by number, or a text.</summary>
@@ -154,7 +164,7 @@ namespace AsistenSkripsi.TaskPane
                     }
                     if (target == null)
                     {
-                        int at = (doc.Content.Text ?? string.Empty).IndexOf(wanted, StringComparison.OrdinalIgnoreCase);
+                        int at = FindFrom(doc.Content, 0, wanted);
                         if (at >= 0) target = doc.Range(at, at + wanted.Length);
                     }
                     where = "\"" + wanted + "\"";
@@ -574,7 +584,7 @@ namespace AsistenSkripsi.TaskPane
             {
                 Range range = sel.Range;
                 bool midParagraph = !HasText(sel, 1) && range.Start != range.Paragraphs[1].Range.Start;
-                range.Text = (midParagraph ? "\r" : string.Empty) + "\t" + equation + "\t" + label + (HasText(sel, 1) ? string.Empty : "\r");
+                range.Text = (midParagraph ? "\r" : string.Empty) + "\t" + equation + "\t" + label + (HasText(sel, 1) && !(sel.Text ?? string.Empty).EndsWith("\r") ? string.Empty : "\r");
                 if (midParagraph) range.Start = range.Start + 1;
                 PageSetup setup = doc.PageSetup;
                 float width = setup.PageWidth - setup.LeftMargin - setup.RightMargin;
@@ -673,9 +683,8 @@ namespace AsistenSkripsi.TaskPane
                 AddAiChatMessage("⚠️ Tuliskan kata yang dicari, misalnya: " + Strings.arp() + " \"kepuasan pelanggan\".", null, null);
                 return;
             }
-            string text = doc.Content.Text ?? string.Empty;
             var hits = new List<int>();
-            for (int at = text.IndexOf(term, StringComparison.OrdinalIgnoreCase); at >= 0; at = text.IndexOf(term, at + term.Length, StringComparison.OrdinalIgnoreCase)) hits.Add(at);
+            for (int at = FindFrom(doc.Content, 0, term); at >= 0; at = FindFrom(doc.Content, at + term.Length, term)) hits.Add(at);
             if (hits.Count == 0)
             {
                 AddAiChatMessage("🔎 \"" + term + "\" tidak ditemukan di dokumen.", null, null);
@@ -908,9 +917,11 @@ namespace AsistenSkripsi.TaskPane
             string text = scope.Text ?? string.Empty;
             var linked = new List<int>();
             for (int i = 1; i <= doc.Hyperlinks.Count; i++) linked.Add(doc.Hyperlinks[i].Range.Start);
+            int next = scope.Start;
             var urls = Regex.Matches(text, @"(https?://|www\.|doi\.org/)[^\s<>""”)\]]+", RegexOptions.IgnoreCase).Cast<Match>()
-                .Select(m => new { Start = scope.Start + m.Index, Value = m.Value.TrimEnd('.', ',', ';', ':') })
-                .Where(u => !linked.Contains(u.Start)).ToList();
+                .Select(m => m.Value.TrimEnd('.', ',', ';', ':'))
+                .Select(v => { int start = FindFrom(scope, next, v); if (start >= 0) next = start + v.Length; return new { Start = start, Value = v }; })
+                .Where(u => u.Start >= 0 && !linked.Contains(u.Start)).ToList();
             if (urls.Count == 0)
             {
                 AddAiChatMessage("ℹ️ Tidak ada alamat web (http/www/doi) tanpa tautan di " + (HasText(sel, 3) ? "bagian terpilih." : "dokumen."), null, null);
@@ -951,9 +962,8 @@ namespace AsistenSkripsi.TaskPane
 
         private static int FormatOccurrences(Document doc, string text, Action<Range> format)
         {
-            string content = doc.Content.Text ?? string.Empty;
             int count = 0;
-            for (int at = content.IndexOf(text, StringComparison.OrdinalIgnoreCase); at >= 0; at = content.IndexOf(text, at + text.Length, StringComparison.OrdinalIgnoreCase))
+            for (int at = FindFrom(doc.Content, 0, text); at >= 0; at = FindFrom(doc.Content, at + text.Length, text))
             {
                 format(doc.Range(at, at + text.Length));
                 count++;
@@ -1071,13 +1081,12 @@ namespace AsistenSkripsi.TaskPane
         {
             Selection sel = doc.Application.Selection;
             Range scope = HasText(sel, 3) && text.Trim() == sel.Text.Trim() ? sel.Range : doc.Content;
-            string content = scope.Text ?? string.Empty;
             foreach (string[] pair in InformalWords)
             {
-                foreach (Match m in Regex.Matches(content, @"\b" + Regex.Escape(pair[0]) + @"\b", RegexOptions.IgnoreCase))
+                for (int at = FindFrom(scope, scope.Start, pair[0], true); at >= 0; at = FindFrom(scope, at + pair[0].Length, pair[0], true))
                 {
-                    Range word = doc.Range(scope.Start + m.Index, scope.Start + m.Index + m.Length);
-                    doc.Comments.Add(word, "Gaya bahasa akademik: ganti \"" + m.Value + "\" dengan \"" + pair[1] + "\".");
+                    Range word = doc.Range(at, at + pair[0].Length);
+                    doc.Comments.Add(word, "Gaya bahasa akademik: ganti \"" + word.Text + "\" dengan \"" + pair[1] + "\".");
                 }
             }
         }
