@@ -209,7 +209,7 @@ namespace Microsoft.Office.Interop.Word
                 else if (c == '[')
                 {
                     int j = t.IndexOf(']', i + 2);
-                    string set = t.Substring(i + 1, j - i - 1);
+                    string set = t.Substring(i + 1, j - i - 1).Replace("^t", "\t").Replace("^p", "\r");
                     sb.Append('[').Append(set.StartsWith("!") ? "^" + set.Substring(1).Replace("\\", "\\\\") : set.Replace("\\", "\\\\")).Append(']');
                     i = j;
                 }

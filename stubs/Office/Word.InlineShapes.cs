@@ -1,5 +1,5 @@
 // Stand-in for Word's interop (not the real interop; a plain in-memory Word for running the add-in here): inline pictures.
-// The in-memory document is text only and holds no pictures, so its collection of inline shapes is empty.
+// The in-memory document is text only and holds no pictures, so its collections of inline and floating shapes are empty.
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -33,5 +33,16 @@ namespace Microsoft.Office.Interop.Word
         public int Count => list.Count;
         public InlineShape this[int Index] => list[Index - 1];
         public IEnumerator GetEnumerator() => list.GetEnumerator();
+    }
+
+    [ComImport, Guid("000209B5-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsDual)]
+    public interface ShapeRange
+    {
+        int Count { get; }
+    }
+
+    public class ShapeRangeClass : ShapeRange
+    {
+        public int Count => 0;
     }
 }

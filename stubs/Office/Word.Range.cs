@@ -37,6 +37,7 @@ namespace Microsoft.Office.Interop.Word
         WdCharacterCase Case { get; set; }
         Document Document { get; }
         Fields Fields { get; }
+        ShapeRange ShapeRange { get; }
         void Sort([In, Optional] ref object ExcludeHeader);
     }
 
@@ -281,6 +282,8 @@ namespace Microsoft.Office.Interop.Word
         public Document Document => st.Doc;
 
         public Fields Fields => new FieldsClass(this);
+
+        public ShapeRange ShapeRange => new ShapeRangeClass();
     }
 
     // The selection of a document's window: a range of that document that moves when selected, and tells the application.

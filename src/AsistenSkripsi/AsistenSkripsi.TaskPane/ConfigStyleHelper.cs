@@ -131,7 +131,8 @@ namespace AsistenSkripsi.TaskPane
             {
                 Word.Paragraph paragraph = doc.Paragraphs[i];
                 Word.Paragraph previous = doc.Paragraphs[i - 1];
-                if ((paragraph.Range.Text ?? string.Empty).Trim().Length == 0 && (previous.Range.Text ?? string.Empty).Trim().Length == 0)
+                if ((paragraph.Range.Text ?? string.Empty).Trim().Length == 0 && (previous.Range.Text ?? string.Empty).Trim().Length == 0
+                    && (paragraph.Range.Text ?? string.Empty).IndexOf('\f') < 0 && paragraph.Range.ShapeRange.Count == 0)
                 {
                     paragraph.Range.Delete();
                 }
@@ -146,7 +147,11 @@ namespace AsistenSkripsi.TaskPane
                 cleaned = Regex.Replace(cleaned, @" +([,.;:!?])", "$1");
                 if (cleaned == text) continue;
                 Word.Range range = paragraph.Range;
-                doc.Range(range.Start, range.End - 1).Text = cleaned.TrimEnd('\r');
+                range.Find.ClearFormatting();
+                range.Find.Replacement.ClearFormatting();
+                range.Find.Execute(FindText: "[ ^t]{2,}", MatchWildcards: true, Wrap: Word.WdFindWrap.wdFindStop, Format: false, ReplaceWith: " ", Replace: Word.WdReplace.wdReplaceAll);
+                range = paragraph.Range;
+                range.Find.Execute(FindText: " @([,.;:\\!\\?])", MatchWildcards: true, Wrap: Word.WdFindWrap.wdFindStop, Format: false, ReplaceWith: "\\1", Replace: Word.WdReplace.wdReplaceAll);
             }
         }
     }
