@@ -309,7 +309,7 @@ namespace AsistenSkripsi.TaskPane {
             if (string.IsNullOrEmpty(text)) return;
             Microsoft.Office.Interop.Word.Range after = pictures[pictures.Count - 1].Range.Paragraphs[1].Range;
             after.InsertParagraphAfter();
-            Microsoft.Office.Interop.Word.Range captionRange = doc.Range(after.End, after.End);
+            Microsoft.Office.Interop.Word.Range captionRange = doc.Range(after.End - 1, after.End - 1);
             captionRange.InsertAfter(text);
             captionRange.ParagraphFormat.Alignment = Microsoft.Office.Interop.Word.WdParagraphAlignment.wdAlignParagraphCenter;
         }
