@@ -53,7 +53,7 @@ namespace AsistenSkripsi.Tests
 
         [Theory]
         [InlineData("rbActivePage", "True|1|5|5")]
-        [InlineData("rbAllPages", "True|4|2|40")]
+        [InlineData("rbAllPages", "True|4|1|40")]
         public void ShowAturHeaderFooterDialog_Clean_GivesCleanForTheChosenScope(string scope, string expected)
         {
             using (var word = new WordHost())

@@ -268,7 +268,7 @@ namespace AsistenSkripsi.TaskPane
                 ScopeMode = 3; StartPage = (int)numRangeStart.Value; EndPage = (int)numRangeEnd.Value;
                 if (EndPage < StartPage) { int sw = StartPage; StartPage = EndPage; EndPage = sw; }
             }
-            else { ScopeMode = 4; StartPage = 2; EndPage = e; }
+            else { ScopeMode = 4; StartPage = 1; EndPage = e; }
         }
     }
 }
