@@ -147,7 +147,7 @@ namespace AsistenSkripsi.TaskPane
                 PositionFooterButtonsYesNo();
 
                 this.AcceptButton = btnYes;
-                this.CancelButton = btnNo;
+                this.CancelButton = btnCancel ?? btnNo;
             }
             else if (buttonsUp == azm.ben.aGG())
             {
