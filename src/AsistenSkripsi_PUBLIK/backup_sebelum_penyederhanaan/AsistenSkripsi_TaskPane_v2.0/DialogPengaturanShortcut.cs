@@ -478,7 +478,7 @@ namespace AsistenSkripsi.TaskPane
             }
 
             // Set modifier
-            int modIndex = comboBoxModifier.FindStringExact(mod);
+            int modIndex = mod.Length == 0 ? 4 : mod.Equals("Alt", StringComparison.OrdinalIgnoreCase) ? 3 : comboBoxModifier.FindStringExact(mod);
             if (modIndex >= 0)
             {
                 comboBoxModifier.SelectedIndex = modIndex;
@@ -507,7 +507,8 @@ namespace AsistenSkripsi.TaskPane
             string mod = comboBoxModifier.SelectedItem != null ? comboBoxModifier.SelectedItem.ToString() : "Alt + Shift";
             string key = comboBoxKey.SelectedItem != null ? comboBoxKey.SelectedItem.ToString() : "-";
 
-            lblGeneratedKey.Text = mod + " + " + key;
+            lblGeneratedKey.Text = comboBoxModifier.SelectedIndex == 4 ? key
+                : (comboBoxModifier.SelectedIndex == 3 ? "Alt + " + key : mod + " + " + key);
         }
 
         private void SaveShortcutChange()
@@ -518,7 +519,8 @@ namespace AsistenSkripsi.TaskPane
             string mod = comboBoxModifier.SelectedItem != null ? comboBoxModifier.SelectedItem.ToString() : "Alt + Shift";
             string key = comboBoxKey.SelectedItem != null ? comboBoxKey.SelectedItem.ToString() : "-";
 
-            string newPrimaryKey = mod + " + " + key;
+            string newPrimaryKey = comboBoxModifier.SelectedIndex == 4 ? key
+                : (comboBoxModifier.SelectedIndex == 3 ? "Alt + " + key : mod + " + " + key);
 
             // Validate existence
             for (int i = 0; i < shortcuts.Count; i++)
