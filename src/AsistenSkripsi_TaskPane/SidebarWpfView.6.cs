@@ -51,7 +51,7 @@ namespace AsistenSkripsi.TaskPane
                     while (doc.Paragraphs.Count > 1)
                     {
                         Paragraph lastPara = doc.Paragraphs[doc.Paragraphs.Count];
-                        string paraText = lastPara.Range.Text ?? "";
+                        string paraText = (lastPara.Range.Text ?? "").TrimEnd('\r');
                         
                         paraText = paraText.Replace("[", "").Replace("]", "").Replace("[", "").Replace("]", "").Replace("【", "");
                         
@@ -130,28 +130,28 @@ namespace AsistenSkripsi.TaskPane
                 freshFont.ColorIndex = WdColorIndex.wdBlack;
 
                 Paragraph p_spacing1 = targetRange.Paragraphs.Add();
-                p_spacing1.Range.Text = AppConfig.LangMetinRingkasanA;
+                p_spacing1.Range.InsertBefore(AppConfig.LangMetinRingkasanA);
                 p_spacing1.Range.Font.Size = 11;
                 p_spacing1.Range.Font.Bold = 1;
                 p_spacing1.Range.ParagraphFormat.Alignment = WdParagraphAlignment.wdAlignParagraphCenter;
                 p_spacing1.Range.ParagraphFormat.SpaceAfter = 1;
 
                 Paragraph p_spacing2 = targetRange.Paragraphs.Add();
-                p_spacing2.Range.Text = AppConfig.LangMetinRingkasanB;
+                p_spacing2.Range.InsertBefore(AppConfig.LangMetinRingkasanB);
                 p_spacing2.Range.Font.Size = 13;
                 p_spacing2.Range.Font.Bold = 1;
                 p_spacing2.Range.ParagraphFormat.Alignment = WdParagraphAlignment.wdAlignParagraphCenter;
                 p_spacing2.Range.ParagraphFormat.SpaceAfter = 1;
 
                 Paragraph p_subtitle = targetRange.Paragraphs.Add();
-                p_subtitle.Range.Text = "【Judul Laporan sesuai Kesepakatan】";
+                p_subtitle.Range.InsertBefore("【Judul Laporan sesuai Kesepakatan】");
                 p_subtitle.Range.Font.Size = 12;
                 p_subtitle.Range.Font.Bold = 1;
                 p_subtitle.Range.ParagraphFormat.Alignment = WdParagraphAlignment.wdAlignParagraphCenter;
                 p_subtitle.Range.ParagraphFormat.SpaceAfter = 2;
 
                 Paragraph pKeterangan = targetRange.Paragraphs.Add();
-                pKeterangan.Range.Text = "（※ Pastikan semua data diisi dengan benar）";
+                pKeterangan.Range.InsertBefore("（※ Pastikan semua data diisi dengan benar）");
                 pKeterangan.Range.Font.Size = 9;
                 pKeterangan.Range.Font.Bold = 0;
                 pKeterangan.Range.Font.Italic = 1;
@@ -167,7 +167,7 @@ namespace AsistenSkripsi.TaskPane
                 catch { }
 
                 Paragraph pCompanyHeading = targetRange.Paragraphs.Add();
-                pCompanyHeading.Range.Text = "Peserta Ujian:";
+                pCompanyHeading.Range.InsertBefore("Peserta Ujian:");
                 pCompanyHeading.Range.Font.Size = 11.5f;
                 pCompanyHeading.Range.Font.Bold = 0;
                 pCompanyHeading.Range.ParagraphFormat.Alignment = WdParagraphAlignment.wdAlignParagraphLeft;
@@ -184,20 +184,20 @@ namespace AsistenSkripsi.TaskPane
                 catch { }
 
                 Paragraph pCompany = targetRange.Paragraphs.Add();
-                pCompany.Range.Text = ""; 
+                pCompany.Range.InsertBefore(""); 
                 pCompany.Range.Font.Size = 11.5f;
                 pCompany.Range.ParagraphFormat.Alignment = WdParagraphAlignment.wdAlignParagraphLeft;
                 pCompany.Range.ParagraphFormat.SpaceAfter = 6;
                 
                 Paragraph pDept = targetRange.Paragraphs.Add();
-                pDept.Range.Text = "";
+                pDept.Range.InsertBefore("");
                 pDept.Range.Font.Size = 11.5f;
                 pDept.Range.ParagraphFormat.Alignment = WdParagraphAlignment.wdAlignParagraphJustify;
                 pDept.Range.ParagraphFormat.LineSpacing = WordApp.LinesToPoints(1.15f);
                 pDept.Range.ParagraphFormat.SpaceAfter = 6;
 
                 Paragraph pNameHeading = targetRange.Paragraphs.Add();
-                pNameHeading.Range.Text = AppConfig.LangMetinPenanggungJawab;
+                pNameHeading.Range.InsertBefore(AppConfig.LangMetinPenanggungJawab);
                 pNameHeading.Range.Font.Size = 11.5f;
                 pNameHeading.Range.ParagraphFormat.Alignment = WdParagraphAlignment.wdAlignParagraphLeft;
                 pNameHeading.Range.ParagraphFormat.LeftIndent = (float)WordApp.CentimetersToPoints(0.75f);
@@ -213,7 +213,7 @@ namespace AsistenSkripsi.TaskPane
                 catch { }
 
                 Paragraph pName = targetRange.Paragraphs.Add();
-                pName.Range.Text = "";
+                pName.Range.InsertBefore("");
                 pName.Range.Font.Size = 11.5f;
                 pName.Range.ParagraphFormat.Alignment = WdParagraphAlignment.wdAlignParagraphJustify;
                 pName.Range.ParagraphFormat.LineSpacing = WordApp.LinesToPoints(1.15f);

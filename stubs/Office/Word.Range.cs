@@ -27,6 +27,7 @@ namespace Microsoft.Office.Interop.Word
         void InsertParagraphBefore();
         void InsertParagraphAfter();
         void InsertAfter(string Text);
+        void InsertBefore(string Text);
         void Select();
         object get_Information(WdInformation Type);
         WdColorIndex HighlightColorIndex { get; set; }
@@ -197,7 +198,7 @@ namespace Microsoft.Office.Interop.Word
 
         public void InsertParagraphAfter() => InsertAfter("\r");
 
-        internal void InsertBefore(string text)
+        public void InsertBefore(string text)
         {
             int end = e;
             int n = st.Replace(s, s, text, this);
