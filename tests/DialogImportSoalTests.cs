@@ -42,6 +42,36 @@ namespace AsistenSkripsi.Tests
         }
 
         [Fact]
+        public void ShowImportSoalDialog_QuizletTermsBecomeOneQuestionEach_LabelledInTheChosenStyle()
+        {
+            try
+            {
+                using (var word = new WordHost())
+                {
+                    string result = word.Show("ShowImportSoalDialog", new object[0], d =>
+                    {
+                        Ui.Field<RadioButton>(d, "rbQuizlet").Checked = true;
+                        Ui.Field<TextBox>(d, "txtInput").Text = "Hipotiroid\tKekurangan hormon tiroid\r\nAnemia\tKekurangan sel darah merah";
+                        Ui.Field<ComboBox>(d, "cmbGaya").SelectedIndex = 2;   // 1. 2. 3. 4.
+                        Ui.Field<ComboBox>(d, "cmbFormat").SelectedIndex = 0;   // 3 opsi
+                        Ui.Press(d, Run);
+                    });
+
+                    Assert.StartsWith("AUTO_SAVE:" + SaveFile + "|2|", result);
+                    Assert.Equal(new[]
+                    {
+                        "---BEGIN_QUESTION---", "NOMOR: 1", "TIPE: PG", "PERTANYAAN: Hipotiroid", "OPSI_COUNT: 3",
+                        "OPSI_0_1: Kekurangan hormon tiroid", "OPSI_1_2: (B) Paste_teks_disini", "OPSI_2_3: (C) Paste_teks_disini", "---END_QUESTION---",
+                        "---BEGIN_QUESTION---", "NOMOR: 2", "TIPE: PG", "PERTANYAAN: Anemia", "OPSI_COUNT: 3",
+                        "OPSI_0_1: Kekurangan sel darah merah", "OPSI_1_2: (B) Paste_teks_disini", "OPSI_2_3: (C) Paste_teks_disini",
+                        "---END_QUESTION---",
+                    }, File.ReadAllLines(SaveFile));
+                }
+            }
+            finally { File.Delete(SaveFile); }
+        }
+
+        [Fact]
         public void ShowImportSoalDialog_NoQuestion_WarnsAndStaysOpen()
         {
             File.Delete(SaveFile);

@@ -534,13 +534,13 @@ namespace AsistenSkripsi
         {
             switch (selectedHurufIndex)
             {
-                case 1: return new string[] { "1", "2", "3", "4", "5" };      
-                case 2: return new string[] { "U", "V", "W", "X", "Y" };      
-                case 3: return new string[] { "X", "Y", "Z", "W", "V" };      
-                case 4: return new string[] { "I", "II", "III", "IV", "V" };  
-                case 5: return new string[] { "i", "ii", "iii", "iv", "v" };  
-                case 6: return new string[] { "α", "β", "γ", "δ", "ε" };      
-                case 7: return new string[] { "-", "*", "+", ">", "#" };      
+                case 1: return new string[] { "A", "B", "C", "D", "E" };      
+                case 2: return new string[] { "1", "2", "3", "4", "5" };      
+                case 3: return new string[] { "1", "2", "3", "4", "5" };      
+                case 4: return new string[] { "A", "B", "C", "D", "E" };  
+                case 5: return new string[] { "A", "B", "C", "D", "E" };  
+                case 6: return new string[] { "I", "II", "III", "IV", "V" };      
+                case 7: return new string[] { "i", "ii", "iii", "iv", "v" };      
                 default: return new string[] { "A", "B", "C", "D", "E" };     
             }
         }
@@ -636,6 +636,22 @@ namespace AsistenSkripsi
             {
                 string lineTrim = line.Trim();
                 if (string.IsNullOrEmpty(lineTrim)) continue;
+
+                if (isQuizlet && lineTrim.Contains("\t"))
+                {
+                    if (currentItem != null)
+                    {
+                        ForceAlignOptions(currentItem, isQuizlet, desiredOptions);
+                        resultItems.Add(currentItem);
+                    }
+                    string[] parts = lineTrim.Split(new[] { '\t' }, 2);
+                    currentItem = new ItemSoalImport();
+                    currentItem.Nomor = dynamicCounter++;
+                    currentItem.Tipe = "PG";
+                    currentItem.Pertanyaan = parts[0].Trim();
+                    currentItem.Opsi.Add(parts[1].Trim());
+                    continue;
+                }
 
                 Match hMatch = headerRegex.Match(lineTrim);
                 if (hMatch.Success)
@@ -891,6 +907,7 @@ namespace AsistenSkripsi
                     item.Opsi = item.Opsi.GetRange(0, desiredOptions);
                 }
             }
+            if (item.Opsi.Count > curLetters.Length) item.Opsi = item.Opsi.GetRange(0, curLetters.Length);
         }
 
         private void BtnImport_Click(object sender, EventArgs e)
