@@ -35,9 +35,17 @@ namespace AsistenSkripsi.Tests
                     });
                     return cm;
                 }).ToArray();
+                // a current distance that is no preset, kept as the custom one
+                double kept = 0;
+                word.Show("ShowPresisiJarakDialog", new object[] { 1.3 }, d =>
+                {
+                    Ui.Press(d, Apply);
+                    kept = ((DialogPresisiJarak)d).JarakCm;
+                });
 
                 Assert.Equal(1.75, preset);
                 Assert.Equal(new[] { 5.0, 0.5 }, custom);
+                Assert.Equal(1.3, kept, 6);
             }
         }
     }

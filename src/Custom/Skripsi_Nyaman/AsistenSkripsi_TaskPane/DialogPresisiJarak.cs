@@ -193,6 +193,7 @@ namespace AsistenSkripsi.TaskPane
                 ForeColor = Color.FromArgb(15, 23, 42),
                 Location = new Point(16, 196),
                 Size = new Size(82, 26),
+                Checked = !(_rb15.Checked || _rb175.Checked || _rb20.Checked),
                 Cursor = Cursors.Hand
             };
             _nudCustom = new NumericUpDown
