@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -18,8 +19,8 @@ namespace AsistenSkripsi.TaskPane
             else
             {
                 string upper = text.ToUpperInvariant();
-                bool hasChapter1 = upper.Contains("BAB I") || upper.Contains("BAB 1") || upper.Contains("CHAPTER I");
-                bool hasChapter2 = upper.Contains("BAB II") || upper.Contains("BAB 2") || upper.Contains("CHAPTER II");
+                bool hasChapter1 = Regex.IsMatch(upper, @"\b(BAB|CHAPTER) I\b") || upper.Contains("BAB 1");
+                bool hasChapter2 = Regex.IsMatch(upper, @"\b(BAB|CHAPTER) II\b") || upper.Contains("BAB 2");
                 bool hasChapter3 = upper.Contains("BAB III") || upper.Contains("BAB 3") || upper.Contains("CHAPTER III");
                 bool hasChapter4 = upper.Contains("BAB IV") || upper.Contains("BAB 4");
                 if (hasChapter4 || (hasChapter3 && !hasChapter1 && !hasChapter2)) chapterKey = "khir/bab4";
