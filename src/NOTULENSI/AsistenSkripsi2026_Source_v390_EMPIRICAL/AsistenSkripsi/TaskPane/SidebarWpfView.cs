@@ -90,7 +90,7 @@ namespace AsistenSkripsi.TaskPane
                     var range = selection.Paragraphs[index].Range;
                     string original = range.Text ?? "";
                     string normalized = NormalizeTerms(original.TrimEnd('\r', '\n', '\v', '\a'));
-                    if (normalized != original.TrimEnd('\r', '\n', '\v', '\a')) range.Text = normalized + "";
+                    if (normalized != original.TrimEnd('\r', '\n', '\v', '\a')) { range.End = range.End - (original.Length - original.TrimEnd('\r', '\n', '\v', '\a').Length); range.Text = normalized; }
                 }
             });
         }
