@@ -165,7 +165,7 @@ namespace AsistenSkripsi.TaskPane
         {
             if (string.IsNullOrEmpty(txt)) return azm.ben.aK();
             var t = txt.Trim();
-            t = Regex.Replace(t, @"^(ya|tentu|siap|baik|berikut|ini adalah|berikut adalah|berikut judul|ini)[^\n]*:?\s*", azm.ben.aK(), RegexOptions.IgnoreCase);
+            t = Regex.Replace(t, @"^(ya|tentu|siap|baik|berikut|ini adalah|berikut adalah|berikut judul|ini)\b[^\n]*:?\s*", azm.ben.aK(), RegexOptions.IgnoreCase);
             t = Regex.Replace(t, @"^Judul:\s*", "", RegexOptions.IgnoreCase);
             t = Regex.Replace(t, @"^Draft Judul:\s*", "", RegexOptions.IgnoreCase);
             t = Regex.Replace(t, @"^Proposal:\s*", "", RegexOptions.IgnoreCase);
