@@ -104,7 +104,7 @@ namespace AsistenSkripsi.TaskPane
                     bool isDone = false;
                     try { isDone = comment.Done; } catch {}
 
-                    string replyText = L10n.T("matrix_na_txt");
+                    string replyText = string.Empty;
                     try
                     {
                         if (comment.Replies != null && comment.Replies.Count > 0)
