@@ -99,7 +99,7 @@ private void InsertSmartFormattedText(Word.Selection oSelection, string smartTex
         }
         else
         {
-            bool isAppendixLine = System.Text.RegularExpressions.Regex.IsMatch(cleanText, @"^\d+(\.\d+)*\s+[A-Z]", System.Text.RegularExpressions.RegexOptions.IgnoreCase) || (i > paragraphs.Length - 10 && (lower.Contains("lampiran") || lower.Contains("keputusan") || lower.Contains("koding")));
+            bool isAppendixLine = i > paragraphs.Length - 10 && (System.Text.RegularExpressions.Regex.IsMatch(cleanText, @"^\d+(\.\d+)*\s+[A-Z]", System.Text.RegularExpressions.RegexOptions.IgnoreCase) || lower.Contains("lampiran") || lower.Contains("keputusan") || lower.Contains("koding"));
             bool isBlockKeyword = lower.StartsWith("program") || lower.StartsWith("if ") || lower.StartsWith("else") || lower.StartsWith("do while") || lower.StartsWith("do ") || lower.StartsWith("enddo") || lower.StartsWith("procedure") || lower.StartsWith("return") || lower.StartsWith("\"/");
 
             if (isAppendixLine || (i > paragraphs.Length - 8 && isBlockKeyword))
