@@ -31,7 +31,7 @@ namespace AsistenSkripsi.Tests
                 });
 
                 Assert.Equal("Pilihan Ganda|3|5|Angka & Singkat (a. Kata Kunci)|0|0|5|0|5|10|Tidak|0", pg);
-                Assert.Equal("Source Code|0|4|Kalimat Satu Baris|0|0|5|0|16|3|Ya|2", code);
+                Assert.Equal("Source Code|0|2|Kalimat Satu Baris|0|0|5|0|16|3|Ya|2", code);
             }
         }
     }

@@ -214,7 +214,7 @@ namespace AsistenSkripsi.TaskPane
             int startNumber = (int)numNomorAwal.Value;
             if (radioPilihanGanda.Checked)
             {
-                int optionCount = comboJumlahOpsi.SelectedIndex == 1 ? 5 : comboJumlahOpsi.SelectedIndex == 2 ? 3 : 4;
+                int optionCount = comboJumlahOpsi.SelectedIndex == 1 ? 5 : comboJumlahOpsi.SelectedIndex == 2 ? 3 : 2;
                 string[] options = GetSampleOptions(comboTingkatPilihan.SelectedIndex, optionCount);
                 sb.AppendLine($"▶ BLOK SOAL PILIHAN GANDA (mulai nomor {startNumber}):");
                 if (comboBentukOpsi.SelectedIndex == 1)
@@ -277,7 +277,7 @@ namespace AsistenSkripsi.TaskPane
             if (radioEsai.Checked) type = "Esai"; else if (radioMenjodohkan.Checked) type = "Menjodohkan";
             else if (radioBenarSalah.Checked) type = "Benar/Salah"; else if (radioSourceCode.Checked) type = "Source Code";
             int tingkatPilihan = comboTingkatPilihan.SelectedIndex;
-            int jumlahOpsi = comboJumlahOpsi.SelectedIndex == 1 ? 5 : comboJumlahOpsi.SelectedIndex == 2 ? 3 : 4;
+            int jumlahOpsi = comboJumlahOpsi.SelectedIndex == 1 ? 5 : comboJumlahOpsi.SelectedIndex == 2 ? 3 : 2;
             string bentukOpsi = comboBentukOpsi.SelectedIndex == 1 ? "Dua Kalimat (1. Kalimat ... 2. Kalimat ...)" : comboBentukOpsi.SelectedIndex == 2 ? "Angka & Singkat (a. Kata Kunci)" : "Kalimat Satu Baris";
             int kesulitanEsai = comboKesulitanEsai.SelectedIndex; int panjangEsai = comboPanjangEsai.SelectedIndex;
             int kesulitanMenjodohkan = comboKesulitanMenjodohkan.SelectedIndex == 1 ? 4 : 5; int jumlahPasangan = comboJumlahPasangan.SelectedIndex;
