@@ -184,6 +184,7 @@ namespace AsistenSkripsi.TaskPane
             pnlMain.Controls.Add(txtCritique, 0, 3);
 
             this.Controls.Add(pnlMain);
+            pnlMain.BringToFront();
 
             this.AcceptButton = btnSave;
             this.CancelButton = btnCancel;
