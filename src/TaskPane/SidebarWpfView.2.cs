@@ -281,7 +281,7 @@ namespace AsistenSkripsi.TaskPane
                             if (!String.IsNullOrEmpty(pText))
                             {
                                 string up = pText.ToUpperInvariant();
-                                if (up.Contains("BAB I") || up.Contains("INTRODUCTION") || up.Contains("PENDAHULUAN"))
+                                if (Regex.IsMatch(up, "\\bBAB I\\b") || up.Contains("INTRODUCTION") || up.Contains("PENDAHULUAN"))
                                 {
                                     label = "Bagian Bab 1 Pendahuluan";
                                     if (totalResolved == -1)
@@ -290,7 +290,7 @@ namespace AsistenSkripsi.TaskPane
                                     }
                                     break;
                                 }
-                                if (up.Contains("BAB II") || up.Contains("LANDASAN"))
+                                if (Regex.IsMatch(up, "\\bBAB II\\b") || up.Contains("LANDASAN"))
                                 {
                                     label = "Bagian Bab 2 Landasan Teori";
                                     break;
