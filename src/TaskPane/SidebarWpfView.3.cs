@@ -131,7 +131,7 @@ namespace AsistenSkripsi.TaskPane
             if (h1Start >= 0 && h2Start > h1Start)
             {
                 int startBracketClose = fullText.IndexOf(']', h1Start);
-                int start1 = startBracketClose >= 0 ? startBracketClose + 1 : h1Start;
+                int start1 = startBracketClose >= 0 && startBracketClose < h2Start ? startBracketClose + 1 : h1Start;
                 opt1 = CleanExtractedResult(fullText.Substring(start1, h2Start - start1));
             }
 
@@ -139,7 +139,7 @@ namespace AsistenSkripsi.TaskPane
             if (h2Start >= 0 && h3Start > h2Start)
             {
                 int startBracketClose = fullText.IndexOf(']', h2Start);
-                int start2 = startBracketClose >= 0 ? startBracketClose + 1 : h2Start;
+                int start2 = startBracketClose >= 0 && startBracketClose < h3Start ? startBracketClose + 1 : h2Start;
                 opt2 = CleanExtractedResult(fullText.Substring(start2, h3Start - start2));
             }
 
@@ -276,7 +276,7 @@ namespace AsistenSkripsi.TaskPane
             }
             else if (res.Contains("seiring denga"))
             {
-                res = res.Replace("seiring denga", "selaras deng");
+                res = res.Replace("seiring denga", "selaras denga");
             }
             else
             {
