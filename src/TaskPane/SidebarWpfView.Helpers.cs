@@ -508,7 +508,7 @@ namespace AsistenSkripsi.TaskPane
         private int RemovePastedParagraphsCore(Document doc)
         {
             int removed = WordCleaningService.RemoveAllExternalGhostAndPlagiarismParagraphs(doc);
-            for (int i = doc.Paragraphs.Count; i >= 1; i--)
+            for (int i = 1; i <= doc.Paragraphs.Count; i++)
             {
                 Range p = doc.Paragraphs[i].Range;
                 string text = (p.Text ?? string.Empty).Trim();
@@ -518,6 +518,7 @@ namespace AsistenSkripsi.TaskPane
                 {
                     p.Delete();
                     removed++;
+                    i--;
                 }
             }
             return removed;
