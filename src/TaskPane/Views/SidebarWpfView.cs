@@ -161,7 +161,7 @@ namespace AsistenSkripsi.TaskPane
                 }
 
                 // Judul yang memuat tahun
-                bool isYearHeading = Regex.IsMatch(lower, @"\b(tahun|\d{4})\b");
+                bool isYearHeading = Regex.IsMatch(lower, @"\b(tahun|\d{4})\b") && !trimmed.EndsWith(".");
                 if (isYearHeading)
                 {
                     try
@@ -381,7 +381,7 @@ namespace AsistenSkripsi.TaskPane
                    lower.Contains("sitasi") ||
                    lower.Contains("open alex") ||
                    lower.Contains("vector") ||
-                   lower.Contains("rag");
+                   Regex.IsMatch(lower, @"\brag\b");
         }
     }
 }
