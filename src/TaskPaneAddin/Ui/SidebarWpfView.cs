@@ -99,6 +99,9 @@ namespace AsistenSkripsi.TaskPane
                     "Evaluasilah draf artikel ilmiah berikut secara objektif sebagai reviewer jurnal bereputasi.\n" +
                     "Target Publikasi: Artikel Jurnal " + targetJournal + " | Subjek: " + discipline + "\n\n" +
                     "Berikan skor performa per-aspek (skor 0 - 100 untuk setiap aspek: Tata Letak & Struktur, Kepatuhan Kitasi NI, Kemutakhiran Citasi, Kekuatan Argumentasi Akademik, Kelayakan Publikasi).\n" +
+                    "Tuliskan juga dua baris terpisah persis dengan format berikut (ganti <skor> dengan angka 1 - 100):\n" +
+                    "SCORE_ARGUMENT: <skor>\n" +
+                    "SCORE_PUBLICATION: <skor>\n" +
                     "Berikan evaluasi kritis komprehensif per paragraf berserta contoh perbaikannya.\n" +
                     "Setiap kritik harus mengandung blok kode HTML25 berwarna pink yang berisi revisi draf paragraf yang disarankan.\n\n" +
                     "Teks Draf Paper:\n" +
