@@ -11,8 +11,9 @@ namespace AsistenSkripsi.TaskPane
         {
             public void RemoveEmptyParagraphs()
             {
-                foreach (Paragraph paragraph in cdv.cdo.Paragraphs)
+                for (int i = cdv.cdo.Paragraphs.Count; i >= 1; i--)
                 {
+                    Paragraph paragraph = cdv.cdo.Paragraphs[i];
                     string text = (paragraph.Range.Text ?? azm.ben.aK())
                         .Replace(azm.ben.BL(), azm.ben.aK())
                         .Replace(azm.ben.Bl(), azm.ben.aK())
