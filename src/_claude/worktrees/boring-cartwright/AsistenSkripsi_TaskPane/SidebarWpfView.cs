@@ -70,6 +70,16 @@ namespace AsistenSkripsi.TaskPane
             // Click wiring
             btn.PreviewMouseLeftButtonDown += (s, e) =>
             {
+                if (btn.Parent is Panel parentPanel)
+                {
+                    foreach (var child in parentPanel.Children)
+                    {
+                        if (child is Border b && b.Child is StackPanel)
+                        {
+                            UpdateScopeStyle(b, false);
+                        }
+                    }
+                }
                 UpdateScopeStyle(btn, true);
             };
 
