@@ -114,11 +114,11 @@ public partial class SidebarWpfView : UserControl
             pageBreakRange.InsertBreak(WdBreakType.wdPageBreak);
             Microsoft.Office.Interop.Word.Document titleDocument=document;
             Microsoft.Office.Interop.Word.Range titleRange = titleDocument.Range(document.Content.End-1, document.Content.End-1);
-            titleRange.Text = "HASIL CEK NASKAH SKRIPSI";
+            titleRange.Text = "HASIL CEK NASKAH SKRIPSI\r";
             titleRange.Font.Name=di(); titleRange.Font.Size=13; titleRange.Font.Bold=1; titleRange.ParagraphFormat.Alignment=WdParagraphAlignment.wdAlignParagraphCenter; titleRange.ParagraphFormat.SpaceAfter=2;
             Microsoft.Office.Interop.Word.Document subtitleDocument=document;
             Microsoft.Office.Interop.Word.Range subtitleRange = subtitleDocument.Range(document.Content.End-1, document.Content.End-1);
-            subtitleRange.Text = "Asisten Skripsi Fakultas Kedokteran GALNORIO"; subtitleRange.Font.Name=di(); subtitleRange.Font.Size=10; subtitleRange.Font.Italic=1; subtitleRange.Font.Color=WdColor.wdColorGray50; subtitleRange.ParagraphFormat.Alignment=WdParagraphAlignment.wdAlignParagraphCenter; subtitleRange.ParagraphFormat.SpaceAfter=10;
+            subtitleRange.Text = "Asisten Skripsi Fakultas Kedokteran GALNORIO\r"; subtitleRange.Font.Name=di(); subtitleRange.Font.Size=10; subtitleRange.Font.Italic=1; subtitleRange.Font.Color=WdColor.wdColorGray50; subtitleRange.ParagraphFormat.Alignment=WdParagraphAlignment.wdAlignParagraphCenter; subtitleRange.ParagraphFormat.SpaceAfter=10;
             Microsoft.Office.Interop.Word.Document infoDocument=document;
             Microsoft.Office.Interop.Word.Range infoRange = infoDocument.Range(document.Content.End-1, document.Content.End-1);
             Microsoft.Office.Interop.Word.Tables infoTables = document.Tables;
@@ -135,7 +135,7 @@ public partial class SidebarWpfView : UserControl
             infoTable.Cell(4,1).Range.Text="Tingkat Kepercayaan:"; infoTable.Cell(4,1).Range.Font.Bold=1; infoTable.Cell(4,2).Range.Text=bpa; infoTable.Cell(4,2).Range.Font.Bold=1;
             Microsoft.Office.Interop.Word.Document summaryHeadingDocument=document;
             Microsoft.Office.Interop.Word.Range summaryHeadingRange = summaryHeadingDocument.Range(document.Content.End-1, document.Content.End-1);
-            summaryHeadingRange.Text="A. Ringkasan Hasil Pemeriksaan Global"; summaryHeadingRange.Font.Name=di(); summaryHeadingRange.Font.Size=11; summaryHeadingRange.Font.Bold=1; summaryHeadingRange.ParagraphFormat.Alignment=WdParagraphAlignment.wdAlignParagraphLeft; summaryHeadingRange.ParagraphFormat.SpaceAfter=4;
+            summaryHeadingRange.Text="A. Ringkasan Hasil Pemeriksaan Global\r"; summaryHeadingRange.Font.Name=di(); summaryHeadingRange.Font.Size=11; summaryHeadingRange.Font.Bold=1; summaryHeadingRange.ParagraphFormat.Alignment=WdParagraphAlignment.wdAlignParagraphLeft; summaryHeadingRange.ParagraphFormat.SpaceAfter=4;
             Microsoft.Office.Interop.Word.Document summaryDocument=document;
             Microsoft.Office.Interop.Word.Range summaryRange = summaryDocument.Range(document.Content.End-1, document.Content.End-1);
             Microsoft.Office.Interop.Word.Tables summaryTables = document.Tables;
@@ -159,10 +159,10 @@ public partial class SidebarWpfView : UserControl
             for(int rowIndex=0;rowIndex<6;rowIndex++) for(int columnIndex=0;columnIndex<5;columnIndex++) { summaryTable.Cell(rowIndex+2,columnIndex+1).Range.Text=rows[rowIndex,columnIndex]; if(rowIndex==5) { summaryTable.Cell(rowIndex+2,columnIndex+1).Range.Font.Bold=1; summaryTable.Cell(rowIndex+2,columnIndex+1).Shading.BackgroundPatternColor=(WdColor)0xDCFCE7;}}
             Microsoft.Office.Interop.Word.Document recommendationHeadingDocument=document;
             Microsoft.Office.Interop.Word.Range recommendationHeadingRange = recommendationHeadingDocument.Range(document.Content.End-1, document.Content.End-1);
-            recommendationHeadingRange.Text="Rekomendasi Poin Prioritas & Kritik"; recommendationHeadingRange.Font.Name=di(); recommendationHeadingRange.Font.Size=11; recommendationHeadingRange.Font.Bold=1; recommendationHeadingRange.ParagraphFormat.Alignment=WdParagraphAlignment.wdAlignParagraphLeft; recommendationHeadingRange.ParagraphFormat.SpaceAfter=2;
+            recommendationHeadingRange.Text="Rekomendasi Poin Prioritas & Kritik\r"; recommendationHeadingRange.Font.Name=di(); recommendationHeadingRange.Font.Size=11; recommendationHeadingRange.Font.Bold=1; recommendationHeadingRange.ParagraphFormat.Alignment=WdParagraphAlignment.wdAlignParagraphLeft; recommendationHeadingRange.ParagraphFormat.SpaceAfter=2;
             Microsoft.Office.Interop.Word.Document recommendationDocument=document;
             Microsoft.Office.Interop.Word.Range recommendationRange = recommendationDocument.Range(document.Content.End-1, document.Content.End-1);
-            recommendationRange.Text=$"1. Kronologi Skripsi: {bpc}\r2. Referensi Ilmiah: {bpd}\r3. Gaya Bahasa Ilmiah: {bpe}"; recommendationRange.Font.Name=di(); recommendationRange.Font.Size=10; recommendationRange.ParagraphFormat.SpaceAfter=6;
+            recommendationRange.Text=$"1. Kronologi Skripsi: {bpc}\r2. Referensi Ilmiah: {bpd}\r3. Gaya Bahasa Ilmiah: {bpe}\r"; recommendationRange.Font.Name=di(); recommendationRange.Font.Size=10; recommendationRange.ParagraphFormat.SpaceAfter=6;
             Microsoft.Office.Interop.Word.Document signatureDocument=document;
             Microsoft.Office.Interop.Word.Range signatureRange = signatureDocument.Range(document.Content.End-1, document.Content.End-1);
             Microsoft.Office.Interop.Word.Tables signatureTables = document.Tables;
