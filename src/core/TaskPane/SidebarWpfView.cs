@@ -361,6 +361,11 @@ namespace AsistenSkripsi.TaskPane
                 List<DiffItem> diffs = ComputeInlineWordDiff(original, activeHighlightText);
                 int diffCount = 0;
                 foreach (var d in diffs) { if (d.Op != DiffOp.Equal) diffCount++; }
+                if (diffCount == 0)
+                {
+                    statusTextBlock.Text = AppLocalization.T("ℹ Tidak ada perubahan yang perlu diterapkan.", "ℹ There are no changes to apply.");
+                    return;
+                }
 
                 if (diffCount > 0 && diffCount <= 12)
                 {
