@@ -83,7 +83,7 @@ namespace AsistenSkripsi.TaskPane
 
             bld = new TextBox { Height = 44, TextWrapping = TextWrapping.Wrap, AcceptsReturn = true, Padding = new Thickness(6), FontSize = 11, BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)), Background = Brushes.White, Margin = new Thickness(0, 0, 0, 6) };
             blk.Children.Add(bld);
-            Button btnSend = CreateButtonSmall("KIRIM", SecondaryBrush, BorderBrush); btnSend.FontWeight = FontWeights.Bold; btnSend.Height = 32; btnSend.Click += BtnBkWriteOutline_Click; blk.Children.Add(btnSend);
+            Button btnSend = CreateButtonSmall("KIRIM", SecondaryBrush, BorderBrush); btnSend.FontWeight = FontWeights.Bold; btnSend.Height = 32; btnSend.Click += BtnSendChat_Click; blk.Children.Add(btnSend);
             panel.Children.Add(blk);
 
             ble = new ProgressBar { Height = 3, Margin = new Thickness(0, 6, 0, 2), Visibility = Visibility.Collapsed }; panel.Children.Add(ble);
