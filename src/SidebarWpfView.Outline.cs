@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Microsoft.Office.Interop.Word;
-using WdExtObj = Microsoft.Office.Interop.Word;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace AsistenSkripsi.TaskPane
 {
@@ -287,14 +287,14 @@ namespace AsistenSkripsi.TaskPane
             catch { }
         }
 
-        private void SyncWordSelection(WdExtObj.Selection selection)
+        private void SyncWordSelection(Word.Selection selection)
         {
             if (bpt == null || selection == null) return;
             if (bpz != null && bpz.Level >= 0) return;
 
             try
             {
-                if (selection.Type != WdExtObj.WdSelectionType.wdSelectionIP
+                if (selection.Type != Word.WdSelectionType.wdSelectionIP
                     && !string.IsNullOrEmpty(selection.Text)
                     && selection.Text.Trim().Length >= 25)
                 {
@@ -323,7 +323,7 @@ namespace AsistenSkripsi.TaskPane
             catch { }
         }
 
-        private string FindCurrentHeading(WdExtObj.Selection selection)
+        private string FindCurrentHeading(Word.Selection selection)
         {
             if (selection == null || selection.Paragraphs == null || selection.Paragraphs.Count == 0) return BahasaManager.S.Agen_StrEmpty;
 
@@ -365,7 +365,7 @@ namespace AsistenSkripsi.TaskPane
             try
             {
                 // Word Outline Level
-                if (para.OutlineLevel == WdExtObj.WdOutlineLevel.wdOutlineLevel1) return true;
+                if (para.OutlineLevel == Word.WdOutlineLevel.wdOutlineLevel1) return true;
 
                 // Style name
                 string styleName = BahasaManager.S.Agen_StrEmpty;
@@ -397,7 +397,7 @@ namespace AsistenSkripsi.TaskPane
 
             try
             {
-                if (para.OutlineLevel == WdExtObj.WdOutlineLevel.wdOutlineLevel2) return true;
+                if (para.OutlineLevel == Word.WdOutlineLevel.wdOutlineLevel2) return true;
 
                 string styleName = BahasaManager.S.Agen_StrEmpty;
                 try 
