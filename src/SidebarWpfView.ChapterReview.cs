@@ -489,9 +489,9 @@ namespace AsistenSkripsi.TaskPane
 
         private string P2LCleanBabDisplayName(string text) => CleanTitle(text);
 
-        private bool P2LIsHeadingText(Paragraph paragraph, string text) => IsMinorHeading(paragraph, text);
+        private bool P2LIsHeadingText(Paragraph paragraph, string text) => IsChapterHeading(paragraph, text);
 
-        private bool P2LIsMajorHeading(Paragraph paragraph, string text) => IsMajorHeading(paragraph, text);
+        private bool P2LIsMajorHeading(Paragraph paragraph, string text) => IsSubChapterHeading(paragraph, text);
 
         private string P2LTag(System.Windows.Controls.CheckBox checkBox) => GetChkText(checkBox);
 

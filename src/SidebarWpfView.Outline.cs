@@ -165,14 +165,14 @@ namespace AsistenSkripsi.TaskPane
                         if (!text.StartsWith(BahasaManager.S.Agen_ContextBab, StringComparison.OrdinalIgnoreCase)) continue;
                     }
 
-                    if (IsMajorHeading(para, text))
+                    if (IsSubChapterHeading(para, text))
                     {
                         string title = CleanTitle(text);
                         var section = new EntryInfo { Title = BahasaManager.S.Agen_MajorPrefix + title, ParentTitle = title, Level = (int)para.Range.Start };
                         bqa.Add(section);
                         RenderSection(section, false, true);
                     }
-                    else if (IsMinorHeading(para, text))
+                    else if (IsChapterHeading(para, text))
                     {
                         string title = CleanTitle(text);
                         var section = new EntryInfo { Title = BahasaManager.S.Agen_MinorPrefix + title, ParentTitle = title, Level = (int)para.Range.Start };
@@ -342,7 +342,7 @@ namespace AsistenSkripsi.TaskPane
                         continue;
                     }
 
-                    if (IsMinorHeading(curr, text) || IsMajorHeading(curr, text))
+                    if (IsChapterHeading(curr, text) || IsSubChapterHeading(curr, text))
                     {
                         return CleanTitle(text);
                     }
@@ -354,7 +354,7 @@ namespace AsistenSkripsi.TaskPane
             return BahasaManager.S.Agen_StrEmpty;
         }
 
-        private bool IsMinorHeading(Paragraph para, string text)
+        private bool IsChapterHeading(Paragraph para, string text)
         {
             if (string.IsNullOrEmpty(text) || text.Length > 85) return false;
             if (text.EndsWith(BahasaManager.S.Agen_PunctPeriod) || text.Contains(BahasaManager.S.Agen_PunctComma) || text.Contains(BahasaManager.S.Agen_PunctSemicolon)) return false;
@@ -384,7 +384,7 @@ namespace AsistenSkripsi.TaskPane
             return false;
         }
 
-        private bool IsMajorHeading(Paragraph para, string text)
+        private bool IsSubChapterHeading(Paragraph para, string text)
         {
             if (string.IsNullOrEmpty(text) || text.Length > 85) return false;
             if (text.EndsWith(BahasaManager.S.Agen_PunctPeriod) || text.Contains(BahasaManager.S.Agen_PunctSemicolon)) return false;
@@ -464,7 +464,7 @@ namespace AsistenSkripsi.TaskPane
             {
                 string text = (para.Range.Text ?? BahasaManager.S.Agen_StrEmpty).Trim();
                 if (text.Length == 0 || text.Length > 85) continue;
-                if ((IsMajorHeading(para, text) || IsMinorHeading(para, text)) && string.Equals(CleanTitle(text), title, StringComparison.OrdinalIgnoreCase))
+                if ((IsSubChapterHeading(para, text) || IsChapterHeading(para, text)) && string.Equals(CleanTitle(text), title, StringComparison.OrdinalIgnoreCase))
                 {
                     match = text;
                     matchPara = para;

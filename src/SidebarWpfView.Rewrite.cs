@@ -20,7 +20,7 @@ namespace AsistenSkripsi.TaskPane
             var wordApp = TaskPaneAddin.WordApp;
             if (wordApp == null || wordApp.Documents.Count == 0) { System.Windows.Forms.MessageBox.Show(azm.ben.kP(), azm.ben.ab(), MessageBoxButtons.OK, MessageBoxIcon.Information); return; }
             var document = wordApp.ActiveDocument; if (document == null) return;
-            string tabName; Paragraph paragraph; Range range = A(out tabName, out paragraph);
+            string tabName; Paragraph paragraph; Range range = P2LObtainCurrentBabRange(out tabName, out paragraph);
             if (range == null || paragraph == null) { System.Windows.Forms.MessageBox.Show(azm.ben.aoh(), azm.ben.ab(), MessageBoxButtons.OK, MessageBoxIcon.Warning); return; }
             // Scroll Word window mengarah ke paragraf yang sedang diproses
             // supaya user bisa lihat progress visual di dokumen sambil menunggu.
@@ -41,7 +41,7 @@ namespace AsistenSkripsi.TaskPane
                 else { string targetLabel = !string.IsNullOrEmpty(instruction) ? instruction : azm.ben.aoU(); target = targetLabel; systemBase = azm.ben.aou(); string rulesHead = azm.ben.aoV(); string rulesBody = string.IsNullOrEmpty(instruction) ? azm.ben.aov() : azm.ben.aoW() + instruction + azm.ben.aow() + instruction + azm.ben.aoX() + instruction + azm.ben.aox(); styleRules = rulesHead + rulesBody + azm.ben.aoY(); }
                 string systemPrompt = systemBase + azm.ben.aoy(); string userPrompt = azm.ben.aoZ() + tabName + azm.ben.gN() + styleRules + azm.ben.aoz() + target + azm.ben.aPA() + (!string.IsNullOrEmpty(instruction) ? azm.ben.aPa() + instruction : azm.ben.aK()) + azm.ben.aPB() + target + azm.ben.aPb() + target + azm.ben.aPC() + target + azm.ben.aPc() + target + azm.ben.aPD() + inputText;
                 string result = await Task.Run(() => BackendClient.GenerateStyledText(userPrompt, systemPrompt));
-                stopwatch.Stop(); int changeCount = A(document, range, paragraph, result);
+                stopwatch.Stop(); int changeCount = ApplyRewrite(document, range, paragraph, result);
                 if (bqj != null) bqj.Text = string.Format(azm.ben.aPd(), stopwatch.Elapsed.TotalSeconds, changeCount, tabName);
                 w();
             }
@@ -54,28 +54,28 @@ namespace AsistenSkripsi.TaskPane
             if (wordApp == null || wordApp.Documents.Count == 0) { System.Windows.Forms.MessageBox.Show(azm.ben.kP(), azm.ben.ab(), MessageBoxButtons.OK, MessageBoxIcon.Information); return; }
             var document = wordApp.ActiveDocument; if (document == null) return;
             Paragraph heading = null; var selection = wordApp.Selection;
-            if (bpz != null && bpz.B() >= 0) { try { var anchorRange = document.Range(bpz.B(), bpz.B()); if (anchorRange.Paragraphs != null && anchorRange.Paragraphs.Count > 0) { var candidate = anchorRange.Paragraphs[1]; for (int limit = 200; candidate != null && limit-- > 0; ) { string candidateText = (candidate.Range.Text ?? azm.ben.aK()).Trim(); if (a(candidate, candidateText)) { heading = candidate; break; } try { candidate = candidate.Previous(); } catch { break; } } } } catch { } }
+            if (bpz != null && bpz.B() >= 0) { try { var anchorRange = document.Range(bpz.B(), bpz.B()); if (anchorRange.Paragraphs != null && anchorRange.Paragraphs.Count > 0) { var candidate = anchorRange.Paragraphs[1]; for (int limit = 200; candidate != null && limit-- > 0; ) { string candidateText = (candidate.Range.Text ?? azm.ben.aK()).Trim(); if (IsChapterHeading(candidate, candidateText)) { heading = candidate; break; } try { candidate = candidate.Previous(); } catch { break; } } } } catch { } }
             if (heading == null && selection != null && selection.Paragraphs != null && selection.Paragraphs.Count > 0)
             {
                 var candidate = selection.Paragraphs[1]; for (int limit = 300; candidate != null && limit-- > 0; )
                 {
-                    string candidateText = (candidate.Range.Text ?? azm.ben.aK()).Trim(); if (!string.IsNullOrEmpty(candidateText) && a(candidate, candidateText)) { heading = candidate; break; }
+                    string candidateText = (candidate.Range.Text ?? azm.ben.aK()).Trim(); if (!string.IsNullOrEmpty(candidateText) && IsChapterHeading(candidate, candidateText)) { heading = candidate; break; }
                     try { candidate = candidate.Previous(); } catch { break; }
                 }
             }
-            if (heading == null) { foreach (Paragraph para in document.Paragraphs) { string paraText = (para.Range.Text ?? azm.ben.aK()).Trim(); if (a(para, paraText)) { heading = para; break; } } }
+            if (heading == null) { foreach (Paragraph para in document.Paragraphs) { string paraText = (para.Range.Text ?? azm.ben.aK()).Trim(); if (IsChapterHeading(para, paraText)) { heading = para; break; } } }
             if (heading == null) { System.Windows.Forms.MessageBox.Show(azm.ben.aPe(), azm.ben.ab(), MessageBoxButtons.OK, MessageBoxIcon.Warning); return; }
-            string headingTitle = d((heading.Range.Text ?? azm.ben.aK()).Trim()); int headingStart = heading.Range.Start; int sectionEnd = document.Content.End;
+            string headingTitle = CleanTitle((heading.Range.Text ?? azm.ben.aK()).Trim()); int headingStart = heading.Range.Start; int sectionEnd = document.Content.End;
             try
             {
-                var next = heading.Next(); for (int limit = 1500; next != null && limit-- > 0; ) { string nextText = (next.Range.Text ?? azm.ben.aK()).Trim(); if (a(next, nextText)) { sectionEnd = next.Range.Start; break; } try { next = next.Next(); } catch { break; } }
+                var next = heading.Next(); for (int limit = 1500; next != null && limit-- > 0; ) { string nextText = (next.Range.Text ?? azm.ben.aK()).Trim(); if (IsChapterHeading(next, nextText)) { sectionEnd = next.Range.Start; break; } try { next = next.Next(); } catch { break; } }
             }
             catch { }
-            var subHeadings = new List<azv>(); try { var next = heading.Next(); for (int limit = 1500; next != null && next.Range.Start < sectionEnd && limit-- > 0; ) { string nextText = (next.Range.Text ?? azm.ben.aK()).Trim(); if (A(next, nextText)) subHeadings.Add(new azv { A = next, brw = d(nextText), brx = next.Range.Start, a = sectionEnd }); try { next = next.Next(); } catch { break; } } }
+            var subHeadings = new List<SubChapter>(); try { var next = heading.Next(); for (int limit = 1500; next != null && next.Range.Start < sectionEnd && limit-- > 0; ) { string nextText = (next.Range.Text ?? azm.ben.aK()).Trim(); if (IsSubChapterHeading(next, nextText)) subHeadings.Add(new SubChapter { Heading = next, Title = CleanTitle(nextText), Start = next.Range.Start, End = sectionEnd }); try { next = next.Next(); } catch { break; } } }
             catch { }
-            for (int i = 0; i < subHeadings.Count; i++) { if (i < subHeadings.Count - 1) subHeadings[i].a = subHeadings[i + 1].brx; else subHeadings[i].a = sectionEnd; }
+            for (int i = 0; i < subHeadings.Count; i++) { if (i < subHeadings.Count - 1) subHeadings[i].End = subHeadings[i + 1].Start; else subHeadings[i].End = sectionEnd; }
             if (subHeadings.Count == 0) { System.Windows.Forms.MessageBox.Show(string.Format(azm.ben.aPF(), headingTitle), azm.ben.ab(), MessageBoxButtons.OK, MessageBoxIcon.Information); return; }
-            var overview = new System.Text.StringBuilder(); int shown = Math.Min(subHeadings.Count, 6); for (int i = 0; i < shown; i++) overview.AppendLine(string.Format(azm.ben.aPf(), i + 1, subHeadings[i].brw));
+            var overview = new System.Text.StringBuilder(); int shown = Math.Min(subHeadings.Count, 6); for (int i = 0; i < shown; i++) overview.AppendLine(string.Format(azm.ben.aPf(), i + 1, subHeadings[i].Title));
             if (subHeadings.Count > shown) overview.AppendLine(string.Format(azm.ben.aPG(), subHeadings.Count - shown));
             string confirmText = string.Format(azm.ben.aPg(), headingTitle, subHeadings.Count, overview.ToString());
             if (System.Windows.Forms.MessageBox.Show(confirmText, azm.ben.aPH(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes) return;
@@ -108,14 +108,14 @@ namespace AsistenSkripsi.TaskPane
                 {
                     var sub = subHeadings[i];
                     if (bqi != null) bqi.Value = i;
-                    if (bqj != null) bqj.Text = string.Format(azm.ben.aPj(), i + 1, subHeadings.Count, sub.brw);
+                    if (bqj != null) bqj.Text = string.Format(azm.ben.aPj(), i + 1, subHeadings.Count, sub.Title);
                     await Task.Delay(25);
-                    try { sub.A.Range.Select(); } catch { }
-                    var subRange = document.Range(sub.brx, sub.a);
+                    try { sub.Heading.Range.Select(); } catch { }
+                    var subRange = document.Range(sub.Start, sub.End);
                     string rawText = subRange.Text ?? azm.ben.aK(); string text = rawText.Trim();
                     if (text.Length < 30) continue;
                     string inputText = text.Length > 4800 ? text.Substring(0, 4800) + azm.ben.aoJ() : text;
-                    string userPrompt = azm.ben.aPK() + headingTitle + azm.ben.aPk() + sub.brw + azm.ben.gN() + styleRules + azm.ben.aoz() + target + azm.ben.aPA() + (!string.IsNullOrEmpty(instruction) ? azm.ben.aPa() + instruction : azm.ben.aK()) + azm.ben.aPB() + target + azm.ben.aPb() + target + azm.ben.aPC() + target + azm.ben.aPc() + target + azm.ben.aPD() + inputText;
+                    string userPrompt = azm.ben.aPK() + headingTitle + azm.ben.aPk() + sub.Title + azm.ben.gN() + styleRules + azm.ben.aoz() + target + azm.ben.aPA() + (!string.IsNullOrEmpty(instruction) ? azm.ben.aPa() + instruction : azm.ben.aK()) + azm.ben.aPB() + target + azm.ben.aPb() + target + azm.ben.aPC() + target + azm.ben.aPc() + target + azm.ben.aPD() + inputText;
                     string result = null; Exception error = null;
                     try { result = await Task.Run(() => BackendClient.GenerateStyledText(userPrompt, systemPrompt)); }
                     catch (Exception callEx) { error = callEx; }
@@ -123,9 +123,9 @@ namespace AsistenSkripsi.TaskPane
                     {
                         await Task.Delay(1500);
                         try { result = await Task.Run(() => BackendClient.GenerateStyledText(userPrompt, systemPrompt)); }
-                        catch (Exception retryEx) { if (bqj != null) bqj.Text = string.Format(azm.ben.aPL(), sub.brw, retryEx.Message); }
+                        catch (Exception retryEx) { if (bqj != null) bqj.Text = string.Format(azm.ben.aPL(), sub.Title, retryEx.Message); }
                     }
-                    if (!string.IsNullOrEmpty(result)) { int changes = A(document, subRange, sub.A, result); changeCount += changes; doneCount++; }
+                    if (!string.IsNullOrEmpty(result)) { int changes = ApplyRewrite(document, subRange, sub.Heading, result); changeCount += changes; doneCount++; }
                 }
                 try { object commentText = string.Format(azm.ben.aPl(), headingTitle, doneCount); document.Comments.Add(heading.Range, ref commentText); changeCount++; } catch { }
                 stopwatch.Stop(); if (bqi != null) bqi.Value = subHeadings.Count; if (bqj != null) bqj.Text = string.Format(azm.ben.aPM(), stopwatch.Elapsed.TotalSeconds, doneCount, headingTitle, changeCount);
@@ -140,22 +140,18 @@ namespace AsistenSkripsi.TaskPane
             }
         }
 
-        private Range A(out string title, out Paragraph heading) => P2LObtainCurrentBabRange(out title, out heading);
-        private bool a(Paragraph paragraph, string text) => IsMinorHeading(paragraph, text);
-        private bool A(Paragraph paragraph, string text) => IsMajorHeading(paragraph, text);
-        private string d(string heading) => CleanTitle(heading);
 
         // A sub-chapter of the bulk rewrite: its heading, title, and the span of its text.
-        private sealed class azv
+        private sealed class SubChapter
         {
-            public Paragraph A;
-            public string brw;
-            public int brx;
-            public int a;
+            public Paragraph Heading;
+            public string Title;
+            public int Start;
+            public int End;
         }
 
         // Writes the AI rewrite over the body paragraphs of range (headings stay), paragraph by paragraph, and returns how many changed.
-        private int A(Document document, Range range, Paragraph anchor, string rewritten)
+        private int ApplyRewrite(Document document, Range range, Paragraph anchor, string rewritten)
         {
             if (document == null || range == null || string.IsNullOrWhiteSpace(rewritten)) return 0;
             var bodies = new List<Range>();
@@ -164,7 +160,7 @@ namespace AsistenSkripsi.TaskPane
             {
                 string text = (paragraph.Range.Text ?? azm.ben.aK()).Trim();
                 if (text.Length == 0) continue;
-                if (a(paragraph, text) || A(paragraph, text)) { headings.Add(text); continue; }
+                if (IsChapterHeading(paragraph, text) || IsSubChapterHeading(paragraph, text)) { headings.Add(text); continue; }
                 bodies.Add(paragraph.Range);
             }
             if (bodies.Count == 0 && anchor != null) bodies.Add(anchor.Range);

@@ -318,7 +318,7 @@ namespace AsistenSkripsi.TaskPane
                 foreach (Word.Paragraph p in selection.Paragraphs)
                 {
                     string t = (p.Range.Text ?? string.Empty).Trim();
-                    if (t.Length >= 35 && !IsMinorHeading(p, t) && !IsMajorHeading(p, t)) targets.Add(p.Range);
+                    if (t.Length >= 35 && !IsChapterHeading(p, t) && !IsSubChapterHeading(p, t)) targets.Add(p.Range);
                 }
             }
             if (targets.Count == 0)
@@ -657,7 +657,7 @@ namespace AsistenSkripsi.TaskPane
             {
                 if (p.Range.Start > at) break;
                 string t = (p.Range.Text ?? string.Empty).Trim();
-                if (IsMinorHeading(p, t) || IsMajorHeading(p, t)) heading = CleanTitle(t);
+                if (IsChapterHeading(p, t) || IsSubChapterHeading(p, t)) heading = CleanTitle(t);
             }
             return heading;
         }
