@@ -109,42 +109,24 @@ public partial class SidebarWpfView : UserControl
         try
         {
             wordApp.ScreenUpdating=false;
-            Microsoft.Office.Interop.Word.Document pageBreakDocument=document;
-            Microsoft.Office.Interop.Word.Range pageBreakRange = pageBreakDocument.Range(document.Content.End-1, document.Content.End-1);
+            Microsoft.Office.Interop.Word.Range pageBreakRange = document.Range(document.Content.End-1, document.Content.End-1);
             pageBreakRange.InsertBreak(WdBreakType.wdPageBreak);
-            Microsoft.Office.Interop.Word.Document titleDocument=document;
-            Microsoft.Office.Interop.Word.Range titleRange = titleDocument.Range(document.Content.End-1, document.Content.End-1);
+            Microsoft.Office.Interop.Word.Range titleRange = document.Range(document.Content.End-1, document.Content.End-1);
             titleRange.Text = "HASIL CEK NASKAH SKRIPSI\r";
             titleRange.Font.Name=di(); titleRange.Font.Size=13; titleRange.Font.Bold=1; titleRange.ParagraphFormat.Alignment=WdParagraphAlignment.wdAlignParagraphCenter; titleRange.ParagraphFormat.SpaceAfter=2;
-            Microsoft.Office.Interop.Word.Document subtitleDocument=document;
-            Microsoft.Office.Interop.Word.Range subtitleRange = subtitleDocument.Range(document.Content.End-1, document.Content.End-1);
+            Microsoft.Office.Interop.Word.Range subtitleRange = document.Range(document.Content.End-1, document.Content.End-1);
             subtitleRange.Text = "Asisten Skripsi Fakultas Kedokteran GALNORIO\r"; subtitleRange.Font.Name=di(); subtitleRange.Font.Size=10; subtitleRange.Font.Italic=1; subtitleRange.Font.Color=WdColor.wdColorGray50; subtitleRange.ParagraphFormat.Alignment=WdParagraphAlignment.wdAlignParagraphCenter; subtitleRange.ParagraphFormat.SpaceAfter=10;
-            Microsoft.Office.Interop.Word.Document infoDocument=document;
-            Microsoft.Office.Interop.Word.Range infoRange = infoDocument.Range(document.Content.End-1, document.Content.End-1);
-            Microsoft.Office.Interop.Word.Tables infoTables = document.Tables;
-            Microsoft.Office.Interop.Word.Range infoTableRange = infoRange;
-            const int infoRows = 4;
-            const int infoColumns = 2;
-            object infoDefaultBehavior = System.Reflection.Missing.Value;
-            object infoAutoFitBehavior = System.Reflection.Missing.Value;
-            Microsoft.Office.Interop.Word.Table infoTable = infoTables.Add(infoTableRange, infoRows, infoColumns, ref infoDefaultBehavior, ref infoAutoFitBehavior);
+            Microsoft.Office.Interop.Word.Range infoRange = document.Range(document.Content.End-1, document.Content.End-1);
+            Microsoft.Office.Interop.Word.Table infoTable = document.Tables.Add(infoRange, 4, 2);
             infoTable.Borders.Enable=1; infoTable.Range.Font.Name=di(); infoTable.Range.Font.Size=10;
             infoTable.Cell(1,1).Range.Text="Tanggal:"; infoTable.Cell(1,1).Range.Font.Bold=1; infoTable.Cell(1,2).Range.Text=DateTime.Now.ToString("dd MMM yyyy HH:mm")+" WIB";
             infoTable.Cell(2,1).Range.Text="Berkas:"; infoTable.Cell(2,1).Range.Font.Bold=1; infoTable.Cell(2,2).Range.Text=bpf;
             infoTable.Cell(3,1).Range.Text="Total Error:"; infoTable.Cell(3,1).Range.Font.Bold=1; infoTable.Cell(3,2).Range.Text=bou+" masalah ("+bou+"%)"; infoTable.Cell(3,2).Range.Font.Bold=1;
             infoTable.Cell(4,1).Range.Text="Tingkat Kepercayaan:"; infoTable.Cell(4,1).Range.Font.Bold=1; infoTable.Cell(4,2).Range.Text=bpa; infoTable.Cell(4,2).Range.Font.Bold=1;
-            Microsoft.Office.Interop.Word.Document summaryHeadingDocument=document;
-            Microsoft.Office.Interop.Word.Range summaryHeadingRange = summaryHeadingDocument.Range(document.Content.End-1, document.Content.End-1);
+            Microsoft.Office.Interop.Word.Range summaryHeadingRange = document.Range(document.Content.End-1, document.Content.End-1);
             summaryHeadingRange.Text="A. Ringkasan Hasil Pemeriksaan Global\r"; summaryHeadingRange.Font.Name=di(); summaryHeadingRange.Font.Size=11; summaryHeadingRange.Font.Bold=1; summaryHeadingRange.ParagraphFormat.Alignment=WdParagraphAlignment.wdAlignParagraphLeft; summaryHeadingRange.ParagraphFormat.SpaceAfter=4;
-            Microsoft.Office.Interop.Word.Document summaryDocument=document;
-            Microsoft.Office.Interop.Word.Range summaryRange = summaryDocument.Range(document.Content.End-1, document.Content.End-1);
-            Microsoft.Office.Interop.Word.Tables summaryTables = document.Tables;
-            Microsoft.Office.Interop.Word.Range summaryTableRange = summaryRange;
-            const int summaryRows = 7;
-            const int summaryColumns = 5;
-            object summaryDefaultBehavior = System.Reflection.Missing.Value;
-            object summaryAutoFitBehavior = System.Reflection.Missing.Value;
-            Microsoft.Office.Interop.Word.Table summaryTable = summaryTables.Add(summaryTableRange, summaryRows, summaryColumns, ref summaryDefaultBehavior, ref summaryAutoFitBehavior);
+            Microsoft.Office.Interop.Word.Range summaryRange = document.Range(document.Content.End-1, document.Content.End-1);
+            Microsoft.Office.Interop.Word.Table summaryTable = document.Tables.Add(summaryRange, 7, 5);
             summaryTable.Borders.Enable=1; summaryTable.Range.Font.Name=di(); summaryTable.Range.Font.Size=9.5f;
             string[] headers ={"Komponen / Aspek","Fakta Analisis","Kesimpulan","Skor (%)","Keputusan Akhir"};
             for(int column=1;column<=5;column++) {Cell headerCell=summaryTable.Cell(1,column); headerCell.Range.Text=headers[column-1]; headerCell.Range.Font.Bold=1; headerCell.Shading.BackgroundPatternColor=(WdColor)0xF1F5F9;}
@@ -157,21 +139,12 @@ public partial class SidebarWpfView : UserControl
                 {"6. Evaluasi Kebaruan & Validitas Umum","Metrik mesin konsistensi JARVIS terintegrasi memandu evaluasi skor standar normatif heuristik addin fakultas.","Hasil akhir mengikuti tingkat kepercayaan pemeriksaan.",bou+"%",bpa}
             };
             for(int rowIndex=0;rowIndex<6;rowIndex++) for(int columnIndex=0;columnIndex<5;columnIndex++) { summaryTable.Cell(rowIndex+2,columnIndex+1).Range.Text=rows[rowIndex,columnIndex]; if(rowIndex==5) { summaryTable.Cell(rowIndex+2,columnIndex+1).Range.Font.Bold=1; summaryTable.Cell(rowIndex+2,columnIndex+1).Shading.BackgroundPatternColor=(WdColor)0xDCFCE7;}}
-            Microsoft.Office.Interop.Word.Document recommendationHeadingDocument=document;
-            Microsoft.Office.Interop.Word.Range recommendationHeadingRange = recommendationHeadingDocument.Range(document.Content.End-1, document.Content.End-1);
+            Microsoft.Office.Interop.Word.Range recommendationHeadingRange = document.Range(document.Content.End-1, document.Content.End-1);
             recommendationHeadingRange.Text="Rekomendasi Poin Prioritas & Kritik\r"; recommendationHeadingRange.Font.Name=di(); recommendationHeadingRange.Font.Size=11; recommendationHeadingRange.Font.Bold=1; recommendationHeadingRange.ParagraphFormat.Alignment=WdParagraphAlignment.wdAlignParagraphLeft; recommendationHeadingRange.ParagraphFormat.SpaceAfter=2;
-            Microsoft.Office.Interop.Word.Document recommendationDocument=document;
-            Microsoft.Office.Interop.Word.Range recommendationRange = recommendationDocument.Range(document.Content.End-1, document.Content.End-1);
+            Microsoft.Office.Interop.Word.Range recommendationRange = document.Range(document.Content.End-1, document.Content.End-1);
             recommendationRange.Text=$"1. Kronologi Skripsi: {bpc}\r2. Referensi Ilmiah: {bpd}\r3. Gaya Bahasa Ilmiah: {bpe}\r"; recommendationRange.Font.Name=di(); recommendationRange.Font.Size=10; recommendationRange.ParagraphFormat.SpaceAfter=6;
-            Microsoft.Office.Interop.Word.Document signatureDocument=document;
-            Microsoft.Office.Interop.Word.Range signatureRange = signatureDocument.Range(document.Content.End-1, document.Content.End-1);
-            Microsoft.Office.Interop.Word.Tables signatureTables = document.Tables;
-            Microsoft.Office.Interop.Word.Range signatureTableRange = signatureRange;
-            const int signatureRows = 2;
-            const int signatureColumns = 2;
-            object signatureDefaultBehavior = System.Reflection.Missing.Value;
-            object signatureAutoFitBehavior = System.Reflection.Missing.Value;
-            Microsoft.Office.Interop.Word.Table signatureTable = signatureTables.Add(signatureTableRange, signatureRows, signatureColumns, ref signatureDefaultBehavior, ref signatureAutoFitBehavior);
+            Microsoft.Office.Interop.Word.Range signatureRange = document.Range(document.Content.End-1, document.Content.End-1);
+            Microsoft.Office.Interop.Word.Table signatureTable = document.Tables.Add(signatureRange, 2, 2);
             signatureTable.Borders.Enable=0; signatureTable.Range.Font.Name=di(); signatureTable.Range.Font.Size=10;
             signatureTable.Cell(1,1).Range.Text="..........................................."; signatureTable.Cell(1,1).Range.ParagraphFormat.Alignment=WdParagraphAlignment.wdAlignParagraphCenter;
             signatureTable.Cell(1,2).Range.Text="..........................................."; signatureTable.Cell(1,2).Range.ParagraphFormat.Alignment=WdParagraphAlignment.wdAlignParagraphCenter;
