@@ -9,39 +9,13 @@ namespace AsistenSkripsi.TaskPane
     public partial class SidebarWpfView : System.Windows.Controls.UserControl
     {
         // BuildToolsTab names its controls; the other parts read the same controls under the obfuscated names.
-        private ModernDropdown modeDropdown { get { return bmd; } set { bmd = value; } }
-        private Border citationPanel { get { return blm; } set { blm = value; } }
-        private ModernDropdown bibliographySourceDropdown { get { return bln; } set { bln = value; } }
-        private ModernDropdown bibliographyFormatDropdown { get { return blo; } set { blo = value; } }
         private System.Windows.Controls.TextBox manualBibliographyTextBox { get { return blp; } set { blp = value; } }
-        private System.Windows.Controls.TextBox authorTextBox { get { return blq; } set { blq = value; } }
-        private System.Windows.Controls.TextBox yearTextBox { get { return blr; } set { blr = value; } }
-        private System.Windows.Controls.TextBox titleTextBox { get { return bls; } set { bls = value; } }
         private System.Windows.Controls.TextBox publisherTextBox { get { return blt; } set { blt = value; } }
-        private System.Windows.Controls.TextBox resultCountTextBox { get { return blu; } set { blu = value; } }
         private ModernDropdown citationInTextDropdown { get { return blv; } set { blv = value; } }
-        private ModernDropdown pageNumberDropdown { get { return blw; } set { blw = value; } }
         private ModernDropdown pageFormatDropdown { get { return blx; } set { blx = value; } }
-        private ModernDropdown pagePositionDropdown { get { return bly; } set { bly = value; } }
         private ProgressBar citationProgressBar { get { return blz; } set { blz = value; } }
         private TextBlock citationStatusTextBlock { get { return bma; } set { bma = value; } }
-        private StackPanel bibliographyDetailsPanel { get { return bmb; } set { bmb = value; } }
-        private TextBlock chooseFileTextBlock { get { return bmc; } set { bmc = value; } }
-        private Border formatPanel { get { return bme; } set { bme = value; } }
-        private Border quadraticPanel { get { return bmf; } set { bmf = value; } }
-        private Border rewritePanel { get { return bmg; } set { bmg = value; } }
-        private System.Windows.Controls.TextBox formatInputTextBox { get { return bmx; } set { bmx = value; } }
-        private ModernDropdown formatFromDropdown { get { return bmy; } set { bmy = value; } }
-        private ModernDropdown formatToDropdown { get { return bmz; } set { bmz = value; } }
-        private ProgressBar formatProgressBar { get { return bna; } set { bna = value; } }
-        private TextBlock formatStatusTextBlock { get { return bnb; } set { bnb = value; } }
         private System.Windows.Controls.TextBox mainTextBox { get { return bnc; } set { bnc = value; } }
-        private TextBlock rewriteTitleTextBlock { get { return bmp; } set { bmp = value; } }
-        private TextBlock rewriteDescriptionTextBlock { get { return bmq; } set { bmq = value; } }
-        private TextBlock rewriteSelectionTextBlock { get { return bnh; } set { bnh = value; } }
-        private System.Windows.Controls.Button rewriteButton { get { return bmr; } set { bmr = value; } }
-        private ProgressBar rewriteProgressBar { get { return progressBar5; } set { progressBar5 = value; } }
-        private TextBlock rewriteStatusTextBlock { get { return bnv; } set { bnv = value; } }
         private System.Windows.Controls.TextBox rewriteResultTextBox { get { return bnk; } set { bnk = value; } }
 
         private void OnModeSelectionChanged(object sender, EventArgs e) => DocModeChanged(sender, e);
@@ -205,7 +179,7 @@ namespace AsistenSkripsi.TaskPane
             var appendixLink = new TextBlock { Text = BahasaManager.S.Agen_LinkLampiran, ToolTip = BahasaManager.S.Agen_TipLampiran, FontSize = 9.5, Foreground = new SolidColorBrush(Color.FromRgb(2, 132, 199)), Cursor = Cursors.Hand, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(0, 3, 0, 0) };
             appendixLink.MouseDown += BtnFormatAndSuggestLampiran_MouseDown;
             panel.Children.Add(appendixLink);
-            if (bqa == null) bqa = new System.Collections.Generic.List<EntryInfo>();
+            if (entries == null) entries = new System.Collections.Generic.List<EntryInfo>();
 
             bpt = new TextBlock { Text = BahasaManager.S.Agen_LabelSelSection + BahasaManager.S.Agen_LabelSelFullDoc, FontSize = 10, Foreground = new SolidColorBrush(Color.FromRgb(3, 105, 161)), TextWrapping = TextWrapping.Wrap, Margin = new Thickness(0, 6, 0, 4) };
             panel.Children.Add(bpt);

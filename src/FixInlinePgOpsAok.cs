@@ -595,13 +595,6 @@ namespace AsistenSkripsi.TaskPane
         #endregion
 
         // Kontrol panel "Pilihan Ganda", yang dibaca ApplyMultipleChoiceFormat dan ApplyMultipleChoiceFormatWithOptionCount.
-        private ModernDropdown cbRomawiPrelim { get { return bmi; } set { bmi = value; } }
-        private ModernDropdown cbGayaAngka { get { return bmj; } set { bmj = value; } }
-        private CheckBox chkNomorSoal { get { return bmk; } set { bmk = value; } }
-        private CheckBox chkAutoIndent { get { return bml; } set { bml = value; } }
-        private Button btnFormatPG { get { return button1; } set { button1 = value; } }
-        private Button btnFormatPGHTML { get { return button2; } set { button2 = value; } }
-        private TextBlock txtPGStatus { get { return bmo; } set { bmo = value; } }
         private const string SidebarHoverBlue = "#2563EB";
         private const string SidebarPrimaryBg = "#FFFFFF";
 

@@ -151,7 +151,7 @@ namespace AsistenSkripsi.TaskPane
         // Aksi kontekstual: alat paragraf/rentang yang sedang dipilih di tab Generator (alat paragraf bila belum ada yang dipilih).
         private void RunDynamicContextualAction()
         {
-            if (bmd != null && bmd.SelectedIndex < 4) bmd.SelectedIndex = 4;
+            if (modeDropdown != null && modeDropdown.SelectedIndex < 4) modeDropdown.SelectedIndex = 4;
             RunSelectedTool();
         }
 
@@ -298,20 +298,20 @@ namespace AsistenSkripsi.TaskPane
             string question = bnc.Text.Trim();
             if (question.Length == 0)
             {
-                bnb.Text = "Tulis pertanyaan terlebih dahulu.";
+                formatStatusTextBlock.Text = "Tulis pertanyaan terlebih dahulu.";
                 return;
             }
-            bnb.Text = "⏳ AI sedang menjawab...";
+            formatStatusTextBlock.Text = "⏳ AI sedang menjawab...";
             try
             {
                 string answer = await Task.Run(() => CallAiApi(question, "Anda adalah dosen pembimbing skripsi. Jawab pertanyaan mahasiswa dengan jelas dalam Bahasa Indonesia yang baku.", 90000, bkt));
                 bng.Text = CleanDung(answer);
                 bnf.Text = string.Empty;
-                bnb.Text = "✅ Jawaban siap.";
+                formatStatusTextBlock.Text = "✅ Jawaban siap.";
             }
             catch (Exception ex)
             {
-                bnb.Text = "❌ Gagal: " + ex.Message;
+                formatStatusTextBlock.Text = "❌ Gagal: " + ex.Message;
             }
         }
 

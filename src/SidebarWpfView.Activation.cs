@@ -347,9 +347,9 @@ namespace AsistenSkripsi.TaskPane
 
         public void LockSidebarAndShowLogin(string message)
         {
-            if (bjz != null)
+            if (loginOverlay != null)
             {
-                bjz.Visibility = System.Windows.Visibility.Visible;
+                loginOverlay.Visibility = System.Windows.Visibility.Visible;
                 if (bkc != null)
                 {
                     bkc.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(220, 38, 38));

@@ -356,22 +356,22 @@ namespace AsistenSkripsi.TaskPane
         private void btnClearSelection_Click(object sender, MouseButtonEventArgs e)
         {
             ModernDropdown.CloseAllExcept(e.OriginalSource as DependencyObject);
-            if (bkv != null && bkv.Visibility == Visibility.Visible)
+            if (accountMenu != null && accountMenu.Visibility == Visibility.Visible)
             {
                 DependencyObject d = e.OriginalSource as DependencyObject;
                 bool inside = false;
-                while (d != null) { if (d == bkv || d == bku) { inside = true; break; } d = VisualTreeHelper.GetParent(d); }
-                if (!inside) bkv.Visibility = Visibility.Collapsed;
+                while (d != null) { if (d == accountMenu || d == menuButton) { inside = true; break; } d = VisualTreeHelper.GetParent(d); }
+                if (!inside) accountMenu.Visibility = Visibility.Collapsed;
             }
         }
 
         // HANDLERS & EVENTS
         private void lblDashRework_MouseDown(object sender, MouseButtonEventArgs e) { RefreshDashboardSummary(); e.Handled = true; }
 
-        private void Logo_MouseEnter(object sender, MouseEventArgs e) { bku.Background = new SolidColorBrush(Color.FromRgb(241, 245, 249)); bku.BorderBrush = new SolidColorBrush(Color.FromRgb(2, 132, 199)); }
-        private void Logo_MouseLeave(object sender, MouseEventArgs e) { bku.Background = Brushes.White; bku.BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)); }
+        private void Logo_MouseEnter(object sender, MouseEventArgs e) { menuButton.Background = new SolidColorBrush(Color.FromRgb(241, 245, 249)); menuButton.BorderBrush = new SolidColorBrush(Color.FromRgb(2, 132, 199)); }
+        private void Logo_MouseLeave(object sender, MouseEventArgs e) { menuButton.Background = Brushes.White; menuButton.BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)); }
 
-        private void userNameLabelBrdr_MouseLeftButtonDown(object sender, MouseButtonEventArgs e) { if (bkv != null) bkv.Visibility = bkv.Visibility == Visibility.Visible ? Visibility.Collapsed : Visibility.Visible; e.Handled = true; }
+        private void userNameLabelBrdr_MouseLeftButtonDown(object sender, MouseButtonEventArgs e) { if (accountMenu != null) accountMenu.Visibility = accountMenu.Visibility == Visibility.Visible ? Visibility.Collapsed : Visibility.Visible; e.Handled = true; }
 
         private void btnTabRenungkan_Click() { SwitchTab(1); }
         private void btnTabMulai_Click() { SwitchTab(0); }
@@ -411,7 +411,7 @@ namespace AsistenSkripsi.TaskPane
         private void btnGoToReview_Click()
         {
             SwitchTab(0);
-            if (bmd != null) bmd.SelectedIndex = 3;
+            if (modeDropdown != null) modeDropdown.SelectedIndex = 3;
             LoadChecklistForAction();
         }
 
@@ -551,7 +551,7 @@ namespace AsistenSkripsi.TaskPane
         private void btnGoToChecklist_Click(object sender, RoutedEventArgs e)
         {
             SwitchTab(0);
-            if (bmd != null) bmd.SelectedIndex = 3;
+            if (modeDropdown != null) modeDropdown.SelectedIndex = 3;
             LoadChecklistForAction();
         }
 
@@ -580,14 +580,14 @@ namespace AsistenSkripsi.TaskPane
 
         private void btnToggleDetail_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            if (bmb.Visibility == Visibility.Visible)
+            if (bibliographyDetailsPanel.Visibility == Visibility.Visible)
             {
-                bmb.Visibility = Visibility.Collapsed;
-                bmc.Text = "▸ Tampilkan detail";
+                bibliographyDetailsPanel.Visibility = Visibility.Collapsed;
+                chooseFileTextBlock.Text = "▸ Tampilkan detail";
                 return;
             }
-            bmb.Visibility = Visibility.Visible;
-            bmc.Text = "▾ Sembunyikan detail";
+            bibliographyDetailsPanel.Visibility = Visibility.Visible;
+            chooseFileTextBlock.Text = "▾ Sembunyikan detail";
         }
 
         private void btnCheckAll_Click(object sender, RoutedEventArgs e) { SetAllItemsChecked(true); }
@@ -595,12 +595,12 @@ namespace AsistenSkripsi.TaskPane
 
         private void btnPrevOption_Click(object sender, RoutedEventArgs e)
         {
-            if (blo.SelectedIndex > 0) blo.SelectedIndex -= 1;
+            if (bibliographyFormatDropdown.SelectedIndex > 0) bibliographyFormatDropdown.SelectedIndex -= 1;
         }
 
         private void btnNextOption_Click(object sender, RoutedEventArgs e)
         {
-            if (blo.SelectedIndex < blo.Items.Count - 2) blo.SelectedIndex += 1;
+            if (bibliographyFormatDropdown.SelectedIndex < bibliographyFormatDropdown.Items.Count - 2) bibliographyFormatDropdown.SelectedIndex += 1;
         }
 
         private void btnSaveCustomPrompt_Click(object sender, RoutedEventArgs e) { SaveCustomPrompt(); }
@@ -621,7 +621,7 @@ namespace AsistenSkripsi.TaskPane
         private void btnClearQuestion_Click(object sender, RoutedEventArgs e)
         {
             bnc.Text = "";
-            bnb.Text = "Siap menerima pertanyaan.";
+            formatStatusTextBlock.Text = "Siap menerima pertanyaan.";
         }
 
         private void btnAskQuestion_Click(object sender, RoutedEventArgs e) { SubmitQuestion(); }

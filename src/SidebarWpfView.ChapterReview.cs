@@ -27,7 +27,7 @@ namespace AsistenSkripsi.TaskPane
             Paragraph anchorPara = null;
             var sel = app.Selection;
 
-            if (bpz == null && sel != null && sel.Type != Microsoft.Office.Interop.Word.WdSelectionType.wdSelectionIP && sel.Range != null)
+            if (currentEntry == null && sel != null && sel.Type != Microsoft.Office.Interop.Word.WdSelectionType.wdSelectionIP && sel.Range != null)
             {
                 string selText = (sel.Text ?? azm.ben.aK()).Trim();
                 if (selText.Length >= 25) // Selection is substantial (long text)
@@ -49,9 +49,9 @@ namespace AsistenSkripsi.TaskPane
                 }
             }
 
-            if (bpz != null && bpz.GetStart() >= 0)
+            if (currentEntry != null && currentEntry.GetStart() >= 0)
             {
-                var head = bpz;
+                var head = currentEntry;
                 try
                 {
                     var r = doc.Range(head.GetStart(), head.GetStart());

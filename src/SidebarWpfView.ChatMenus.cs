@@ -165,7 +165,7 @@ namespace AsistenSkripsi.TaskPane
         {
             string topic = GetSelectedChatTextOrWord();
             if (string.IsNullOrEmpty(topic)) { System.Windows.Forms.MessageBox.Show("\u26A0\uFE0F Teks topik atau area kerangka topik masih kosong.", "Asisten Chat", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk); return; }
-            if (bmx != null) bmx.Text = topic;
+            if (formatInputTextBox != null) formatInputTextBox.Text = topic;
             SwitchToOutlineGenerator();
         }
 

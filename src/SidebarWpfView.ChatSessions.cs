@@ -75,34 +75,34 @@ namespace AsistenSkripsi.TaskPane
 
         private void DocModeChanged(object sender, EventArgs e)
         {
-            int modeIdx = bmd.SelectedIndex;
+            int modeIdx = modeDropdown.SelectedIndex;
 
             // Toggle panels
             if (bky != null) bky.Visibility = modeIdx == 0 ? Visibility.Visible : Visibility.Collapsed;
-            if (blm != null) blm.Visibility = modeIdx == 1 ? Visibility.Visible : Visibility.Collapsed;
-            if (bme != null) bme.Visibility = modeIdx == 2 ? Visibility.Visible : Visibility.Collapsed;
-            if (bmf != null) bmf.Visibility = modeIdx == 3 ? Visibility.Visible : Visibility.Collapsed;
-            if (bmg != null) bmg.Visibility = modeIdx >= 4 ? Visibility.Visible : Visibility.Collapsed;
+            if (citationPanel != null) citationPanel.Visibility = modeIdx == 1 ? Visibility.Visible : Visibility.Collapsed;
+            if (formatPanel != null) formatPanel.Visibility = modeIdx == 2 ? Visibility.Visible : Visibility.Collapsed;
+            if (quadraticPanel != null) quadraticPanel.Visibility = modeIdx == 3 ? Visibility.Visible : Visibility.Collapsed;
+            if (rewritePanel != null) rewritePanel.Visibility = modeIdx >= 4 ? Visibility.Visible : Visibility.Collapsed;
 
             if (modeIdx == 4)
             {
-                bmp.Text = HukumLocalizer.GetString("TaskPaneCurrentParagraph");
-                bmq.Text = HukumLocalizer.GetString("TaskPaneFocusNowInstruction");
-                bmr.Content = HukumLocalizer.GetString("TaskPaneCheckParagraph");
+                rewriteTitleTextBlock.Text = HukumLocalizer.GetString("TaskPaneCurrentParagraph");
+                rewriteDescriptionTextBlock.Text = HukumLocalizer.GetString("TaskPaneFocusNowInstruction");
+                rewriteButton.Content = HukumLocalizer.GetString("TaskPaneCheckParagraph");
                 return;
             }
             if (modeIdx == 5)
             {
-                bmp.Text = HukumLocalizer.GetString("TaskPanePageRange");
-                bmq.Text = HukumLocalizer.GetString("TaskPaneMultiApplyTwoColumns");
-                bmr.Content = HukumLocalizer.GetString("TaskPaneRefreshRange");
+                rewriteTitleTextBlock.Text = HukumLocalizer.GetString("TaskPanePageRange");
+                rewriteDescriptionTextBlock.Text = HukumLocalizer.GetString("TaskPaneMultiApplyTwoColumns");
+                rewriteButton.Content = HukumLocalizer.GetString("TaskPaneRefreshRange");
                 return;
             }
             if (modeIdx == 6)
             {
-                bmp.Text = HukumLocalizer.GetString("TaskPaneModeSixLabel");
-                bmq.Text = HukumLocalizer.GetString("TaskPaneModeSixPreview");
-                bmr.Content = HukumLocalizer.GetString("TaskPaneModeSixButton");
+                rewriteTitleTextBlock.Text = HukumLocalizer.GetString("TaskPaneModeSixLabel");
+                rewriteDescriptionTextBlock.Text = HukumLocalizer.GetString("TaskPaneModeSixPreview");
+                rewriteButton.Content = HukumLocalizer.GetString("TaskPaneModeSixButton");
             }
         }
 
@@ -143,7 +143,7 @@ namespace AsistenSkripsi.TaskPane
             if (!string.IsNullOrEmpty(bnk.Text))
             {
                 Clipboard.SetText(bnk.Text);
-                bnv.Text = HukumLocalizer.GetString("TaskPaneWbrResultCopied");
+                rewriteStatusTextBlock.Text = HukumLocalizer.GetString("TaskPaneWbrResultCopied");
             }
         }
         private void btnSearchWBR_Click(object sender, RoutedEventArgs e) { SearchWBR(); }

@@ -14,9 +14,9 @@ namespace AsistenSkripsi.TaskPane
         {
             get
             {
-                if (bqz == null)
+                if (cachedPolywords == null)
                 {
-                    bqz = new List<WsdPolyWord>();
+                    cachedPolywords = new List<WsdPolyWord>();
 
                     var wordBias = new WsdPolyWord(App.L("poli_word_bias"));
                     wordBias.Senses.Add(new WsdSenseDef 
@@ -37,7 +37,7 @@ namespace AsistenSkripsi.TaskPane
                         Clues = new[] { App.L("poli_word_bias_s3_c1"), App.L("poli_word_bias_s3_c2"), App.L("poli_word_bias_s3_c3"), App.L("poli_word_bias_s3_c4"), App.L("poli_word_bias_s3_c5") }, 
                         Synonyms = new[] { App.L("poli_word_bias_s3_syn1"), App.L("poli_word_bias_s3_syn2"), App.L("poli_word_bias_s3_syn3") } 
                     });
-                    bqz.Add(wordBias);
+                    cachedPolywords.Add(wordBias);
 
                     var wordLabel = new WsdPolyWord(App.L("poli_word_label"));
                     wordLabel.Senses.Add(new WsdSenseDef 
@@ -52,7 +52,7 @@ namespace AsistenSkripsi.TaskPane
                         Clues = new[] { App.L("poli_word_label_s2_c1"), App.L("poli_word_label_s2_c2"), App.L("poli_word_label_s2_c3"), App.L("poli_word_label_s2_c4"), App.L("poli_word_label_s2_c5"), App.L("poli_word_label_s2_c6"), App.L("poli_word_label_s2_c7"), App.L("poli_word_label_s2_c8"), App.L("poli_word_label_s2_c9"), App.L("poli_word_label_s2_c10"), App.L("poli_word_label_s2_c11") }, 
                         Synonyms = new[] { App.L("poli_word_label_s2_c3"), App.L("poli_word_label_s2_syn2"), App.L("poli_word_label_s2_syn3") } 
                     });
-                    bqz.Add(wordLabel);
+                    cachedPolywords.Add(wordLabel);
 
                     var wordField = new WsdPolyWord(App.L("poli_word_bias_s1_c17"));
                     wordField.Senses.Add(new WsdSenseDef 
@@ -67,7 +67,7 @@ namespace AsistenSkripsi.TaskPane
                         Clues = new[] { App.L("poli_word_field_s2_c1"), App.L("poli_word_field_s2_c2"), App.L("poli_word_field_s2_c3"), App.L("poli_word_field_s2_c4"), App.L("poli_word_field_s2_c5"), App.L("poli_word_field_s2_c6"), App.L("poli_word_field_s2_c7"), App.L("poli_word_field_s2_c8"), App.L("poli_word_field_s2_c9"), App.L("poli_word_field_s2_c10"), App.L("poli_word_field_s2_c11") }, 
                         Synonyms = new[] { App.L("poli_word_field_s2_syn1"), App.L("poli_word_field_s2_syn2"), App.L("poli_word_field_s2_syn3") } 
                     });
-                    bqz.Add(wordField);
+                    cachedPolywords.Add(wordField);
 
                     var wordClass = new WsdPolyWord(App.L("poli_word_class"));
                     wordClass.Senses.Add(new WsdSenseDef 
@@ -82,7 +82,7 @@ namespace AsistenSkripsi.TaskPane
                         Clues = new[] { App.L("poli_word_class_s2_c1"), App.L("poli_word_class_s2_c2"), App.L("poli_word_class_s2_c3"), App.L("poli_word_class_s2_c4"), App.L("poli_word_class_s2_c5"), App.L("poli_word_class_s2_c6"), App.L("poli_word_class_s2_c7"), App.L("poli_word_class_s2_c8"), App.L("poli_word_class_s2_c9"), App.L("poli_word_class_s2_c10"), App.L("poli_word_class_s2_c11") }, 
                         Synonyms = new[] { App.L("poli_word_class_s2_syn1"), App.L("poli_word_class_s2_syn2"), App.L("poli_word_class_s2_syn3") } 
                     });
-                    bqz.Add(wordClass);
+                    cachedPolywords.Add(wordClass);
 
                     var wordLive = new WsdPolyWord(App.L("poli_word_field_s2_c6"));
                     wordLive.Senses.Add(new WsdSenseDef 
@@ -97,7 +97,7 @@ namespace AsistenSkripsi.TaskPane
                         Clues = new[] { App.L("poli_word_live_s2_c1"), App.L("poli_word_live_s2_c2"), App.L("poli_word_live_s2_c3"), App.L("poli_word_bias_s2_c7"), App.L("poli_word_live_s2_c5"), App.L("poli_word_live_s2_c6"), App.L("poli_word_live_s2_c7"), App.L("poli_word_live_s2_c8"), App.L("poli_word_live_s2_c9"), App.L("poli_word_live_s2_c10") }, 
                         Synonyms = new[] { App.L("poli_word_live_s2_syn1"), App.L("poli_word_live_s2_syn2"), App.L("poli_word_live_s2_syn3") } 
                     });
-                    bqz.Add(wordLive);
+                    cachedPolywords.Add(wordLive);
 
                     var wordValue = new WsdPolyWord(App.L("poli_word_value"));
                     wordValue.Senses.Add(new WsdSenseDef 
@@ -112,7 +112,7 @@ namespace AsistenSkripsi.TaskPane
                         Clues = new[] { App.L("poli_word_live_s2_c9"), App.L("poli_word_class_s2_c10"), App.L("poli_word_value_s2_c3"), App.L("poli_word_value_s2_c4"), App.L("poli_word_value_s2_c5"), App.L("poli_word_value_s2_c6"), App.L("poli_word_value_s2_c7"), App.L("poli_word_value_s2_c8") }, 
                         Synonyms = new[] { App.L("poli_word_live_s2_c9"), App.L("poli_word_value_s2_syn2") } 
                     });
-                    bqz.Add(wordValue);
+                    cachedPolywords.Add(wordValue);
 
                     var wordDrift = new WsdPolyWord(App.L("poli_word_drift"));
                     wordDrift.Senses.Add(new WsdSenseDef 
@@ -127,7 +127,7 @@ namespace AsistenSkripsi.TaskPane
                         Clues = new[] { App.L("poli_word_drift_s2_c1"), App.L("poli_word_drift_s2_c2"), App.L("poli_word_drift_s2_c3"), App.L("poli_word_drift_s2_c4"), App.L("poli_word_drift_s2_c5"), App.L("poli_word_drift_s2_c6"), App.L("poli_word_drift_s2_c7"), App.L("poli_word_drift_s2_c8"), App.L("poli_word_drift_s2_c9") }, 
                         Synonyms = new[] { App.L("poli_word_drift_s2_syn1"), App.L("poli_word_drift_s2_syn2") } 
                     });
-                    bqz.Add(wordDrift);
+                    cachedPolywords.Add(wordDrift);
 
                     var wordModel = new WsdPolyWord(App.L("poli_word_model"));
                     wordModel.Senses.Add(new WsdSenseDef 
@@ -142,9 +142,9 @@ namespace AsistenSkripsi.TaskPane
                         Clues = new[] { App.L("poli_word_model_s2_c1"), App.L("poli_word_model_s2_c2"), App.L("poli_word_model_s2_c3"), App.L("poli_word_model_s2_c4"), App.L("poli_word_model_s2_c5"), App.L("poli_word_model_s2_c6"), App.L("poli_word_model_s2_c7"), App.L("poli_word_model_s2_c8"), App.L("poli_word_model_s2_c9"), App.L("poli_word_model_s2_c10"), App.L("poli_word_bias_s2_c16"), App.L("poli_word_model_s2_c12"), App.L("poli_word_model_s2_c13") }, 
                         Synonyms = new[] { App.L("poli_word_model_s2_c10"), App.L("poli_word_model_s2_syn2"), App.L("poli_word_model_s2_syn3") } 
                     });
-                    bqz.Add(wordModel);
+                    cachedPolywords.Add(wordModel);
                 }
-                return bqz;
+                return cachedPolywords;
             }
         }
 
@@ -177,11 +177,11 @@ namespace AsistenSkripsi.TaskPane
 
             if (redoSuccess)
             {
-                bnv.Text = App.L("redo_success");
+                rewriteStatusTextBlock.Text = App.L("redo_success");
             }
             else
             {
-                bnv.Text = App.L("redo_empty");
+                rewriteStatusTextBlock.Text = App.L("redo_empty");
             }
         }
 
@@ -223,9 +223,9 @@ namespace AsistenSkripsi.TaskPane
                     object txtParamWpf = commentText;
                     selWpf.Comments.Add(selWpf.Range, ref txtParamWpf);
                     
-                    if (this.bnv != null)
+                    if (this.rewriteStatusTextBlock != null)
                     {
-                        this.bnv.Text = App.L("comment_inserted");
+                        this.rewriteStatusTextBlock.Text = App.L("comment_inserted");
                     }
                 }
             }

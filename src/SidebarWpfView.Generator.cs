@@ -48,8 +48,8 @@ namespace AsistenSkripsi.TaskPane
         }
 
         // Alat paragraf (4), rentang halaman (5), dan alternatif kalimat (6) di tab Generator.
-        private void O() { btnProcessPara_Click(bmr, new System.Windows.RoutedEventArgs()); }
-        private void o() { btnProcessRange_Click(bmr, new System.Windows.RoutedEventArgs()); }
+        private void O() { btnProcessPara_Click(rewriteButton, new System.Windows.RoutedEventArgs()); }
+        private void o() { btnProcessRange_Click(rewriteButton, new System.Windows.RoutedEventArgs()); }
         private void P() { GenerateAlternatives(); }
 
         private static string SectionLabel(string section)

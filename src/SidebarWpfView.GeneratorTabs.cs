@@ -17,9 +17,9 @@ namespace AsistenSkripsi.TaskPane
         public void SwitchToJudulGenerator()
         {
             SwitchTab(0);
-            if (bmd != null)
+            if (modeDropdown != null)
             {
-                bmd.SelectedIndex = 0;
+                modeDropdown.SelectedIndex = 0;
             }
         }
 
@@ -29,9 +29,9 @@ namespace AsistenSkripsi.TaskPane
         public void SwitchToProposalGenerator()
         {
             SwitchTab(0);
-            if (bmd != null)
+            if (modeDropdown != null)
             {
-                bmd.SelectedIndex = 1;
+                modeDropdown.SelectedIndex = 1;
             }
 
             PrefillDeskripsi();
@@ -43,9 +43,9 @@ namespace AsistenSkripsi.TaskPane
         public void SwitchToOutlineGenerator()
         {
             SwitchTab(0);
-            if (bmd != null)
+            if (modeDropdown != null)
             {
-                bmd.SelectedIndex = 2;
+                modeDropdown.SelectedIndex = 2;
             }
 
             PrefillParagraf();
@@ -61,10 +61,10 @@ namespace AsistenSkripsi.TaskPane
                 var sel = word.Selection;
                 if (sel != null && !string.IsNullOrWhiteSpace(sel.Text) && sel.Text.Trim().Length > 3)
                 {
-                    if (bmx != null)
+                    if (formatInputTextBox != null)
                     {
-                        bmx.Text = sel.Text.Trim();
-                        if (bnb != null) bnb.Text = "Input dari teks yang disorot (seleksi).";
+                        formatInputTextBox.Text = sel.Text.Trim();
+                        if (formatStatusTextBlock != null) formatStatusTextBlock.Text = "Input dari teks yang disorot (seleksi).";
                     }
                     return;
                 }
@@ -72,17 +72,17 @@ namespace AsistenSkripsi.TaskPane
                 var doc = word.ActiveDocument;
                 if (doc != null && doc.Paragraphs.Count > 0)
                 {
-                    if (bmx == null || string.IsNullOrWhiteSpace(bmx.Text))
+                    if (formatInputTextBox == null || string.IsNullOrWhiteSpace(formatInputTextBox.Text))
                     {
                         for (int i = 1; i <= Math.Min(10, doc.Paragraphs.Count); i++)
                         {
                             var pText = doc.Paragraphs[i].Range.Text.Trim();
                             if (pText.Length > 10 && !pText.StartsWith("BAB ", StringComparison.OrdinalIgnoreCase))
                             {
-                                if (bmx == null) break;
-                                bmx.Text = pText;
-                                if (bnb == null) break;
-                                bnb.Text = "Input dari paragraf pertama dokumen otomatis.";
+                                if (formatInputTextBox == null) break;
+                                formatInputTextBox.Text = pText;
+                                if (formatStatusTextBlock == null) break;
+                                formatStatusTextBlock.Text = "Input dari paragraf pertama dokumen otomatis.";
                                 break;
                             }
                         }
@@ -147,7 +147,7 @@ namespace AsistenSkripsi.TaskPane
 
         private void RunSelectedTool()
         {
-            int tabIdx = bmd != null ? bmd.SelectedIndex : 4;
+            int tabIdx = modeDropdown != null ? modeDropdown.SelectedIndex : 4;
             if (tabIdx == 4)
             {
                 O();
@@ -176,16 +176,16 @@ namespace AsistenSkripsi.TaskPane
 
         private void GenerateJudulPrompt()
         {
-            var input = bmx.Text.Trim();
+            var input = formatInputTextBox.Text.Trim();
             if (string.IsNullOrEmpty(input))
             {
                 System.Windows.Forms.MessageBox.Show(azm.ben.gS(), azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                 return;
             }
 
-            var genre = bmz.SelectedItem != null ? bmz.SelectedItem.ToString() : azm.ben.gs();
+            var genre = formatToDropdown.SelectedItem != null ? formatToDropdown.SelectedItem.ToString() : azm.ben.gs();
             bnc.Text = GetJudulGeneratorPromptForTemplate(input, genre);
-            bnb.Text = azm.ben.gT();
+            formatStatusTextBlock.Text = azm.ben.gT();
         }
 
         private static string GetJudulGeneratorPromptForTemplate(string deskripsi, string genre)

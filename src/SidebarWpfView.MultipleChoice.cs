@@ -279,20 +279,20 @@ namespace AsistenSkripsi.TaskPane
             }
             Word.Document doc = app.ActiveDocument;
             Word.Selection sel = app.Selection;
-            int styleIndex = bmi != null ? bmi.SelectedIndex : 0;
-            bool lowerCase = bmk != null && bmk.IsChecked == true;
-            bool period = bml != null && bml.IsChecked == true;
+            int styleIndex = cbRomawiPrelim != null ? cbRomawiPrelim.SelectedIndex : 0;
+            bool lowerCase = chkNomorSoal != null && chkNomorSoal.IsChecked == true;
+            bool period = chkAutoIndent != null && chkAutoIndent.IsChecked == true;
             string result = FormatPilihanGandaCore(app, doc, sel, azm.ben.eq(), styleIndex, 4, lowerCase, period);
-            if (bmo != null)
+            if (txtPGStatus != null)
             {
                 if (result.StartsWith(azm.ben.eR()))
                 {
-                    bmo.Text = string.Format(azm.ben.er(), result.Substring(8));
+                    txtPGStatus.Text = string.Format(azm.ben.er(), result.Substring(8));
                     return;
                 }
                 if (result.StartsWith(azm.ben.v()))
                 {
-                    bmo.Text = result.Substring(6);
+                    txtPGStatus.Text = result.Substring(6);
                 }
             }
         }
@@ -306,31 +306,31 @@ namespace AsistenSkripsi.TaskPane
             }
             Word.Document doc = app.ActiveDocument;
             Word.Selection sel = app.Selection;
-            int styleIndex = bmi != null ? bmi.SelectedIndex : 0;
+            int styleIndex = cbRomawiPrelim != null ? cbRomawiPrelim.SelectedIndex : 0;
             int optionCount = 4;
-            if (bmj != null)
+            if (cbGayaAngka != null)
             {
-                if (bmj.SelectedIndex == 1)
+                if (cbGayaAngka.SelectedIndex == 1)
                 {
                     optionCount = 5;
                 }
-                else if (bmj.SelectedIndex == 2)
+                else if (cbGayaAngka.SelectedIndex == 2)
                 {
                     optionCount = 3;
                 }
             }
-            bool lowerCase = bmk != null && bmk.IsChecked == true;
+            bool lowerCase = chkNomorSoal != null && chkNomorSoal.IsChecked == true;
             string result = FormatPilihanGandaCore(app, doc, sel, azm.ben.Eu(), styleIndex, optionCount, lowerCase, true);
-            if (bmo != null)
+            if (txtPGStatus != null)
             {
                 if (result.StartsWith(azm.ben.eR()))
                 {
-                    bmo.Text = string.Format(azm.ben.eS(), result.Substring(8));
+                    txtPGStatus.Text = string.Format(azm.ben.eS(), result.Substring(8));
                     return;
                 }
                 if (result.StartsWith(azm.ben.v()))
                 {
-                    bmo.Text = result.Substring(6);
+                    txtPGStatus.Text = result.Substring(6);
                 }
             }
         }

@@ -110,7 +110,7 @@ namespace AsistenSkripsi.TaskPane
             }
             else
             {
-                if (bqa.Count <= 1)
+                if (entries.Count <= 1)
                 {
                     AnalyzeDocumentStructure(false);
                 }
@@ -147,12 +147,12 @@ namespace AsistenSkripsi.TaskPane
             bql = true;
             try
             {
-                bqa.Clear();
+                entries.Clear();
                 if (bpy != null) bpy.Children.Clear();
 
                 // Root node
                 var rootSection = new EntryInfo { Title = BahasaManager.S.Agen_RootTitle, ParentTitle = BahasaManager.S.Agen_StrEmpty, Level = -1 };
-                bqa.Add(rootSection);
+                entries.Add(rootSection);
                 RenderSection(rootSection, true, false);
 
                 foreach (Paragraph para in activeDoc.Paragraphs)
@@ -169,27 +169,27 @@ namespace AsistenSkripsi.TaskPane
                     {
                         string title = CleanTitle(text);
                         var section = new EntryInfo { Title = BahasaManager.S.Agen_MajorPrefix + title, ParentTitle = title, Level = (int)para.Range.Start };
-                        bqa.Add(section);
+                        entries.Add(section);
                         RenderSection(section, false, true);
                     }
                     else if (IsChapterHeading(para, text))
                     {
                         string title = CleanTitle(text);
                         var section = new EntryInfo { Title = BahasaManager.S.Agen_MinorPrefix + title, ParentTitle = title, Level = (int)para.Range.Start };
-                        bqa.Add(section);
+                        entries.Add(section);
                         RenderSection(section, false, false);
                     }
                 }
 
-                if (bpz == null)
+                if (currentEntry == null)
                 {
-                    bpz = rootSection;
+                    currentEntry = rootSection;
                     if (bpv != null) bpv.Text = rootSection.Title;
                 }
 
                 if (bqj != null)
                 {
-                    bqj.Text = string.Format(BahasaManager.S.Agen_SectionCount, (bqa.Count - 1));
+                    bqj.Text = string.Format(BahasaManager.S.Agen_SectionCount, (entries.Count - 1));
                 }
 
                 if (autoOpenOutline)
@@ -232,8 +232,8 @@ namespace AsistenSkripsi.TaskPane
             };
             border.Child = txt;
 
-            border.MouseEnter += (s, e) => { if (!isRoot && bpz != sec) border.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(248, 250, 252)); };
-            border.MouseLeave += (s, e) => { if (!isRoot && bpz != sec) border.Background = System.Windows.Media.Brushes.Transparent; };
+            border.MouseEnter += (s, e) => { if (!isRoot && currentEntry != sec) border.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(248, 250, 252)); };
+            border.MouseLeave += (s, e) => { if (!isRoot && currentEntry != sec) border.Background = System.Windows.Media.Brushes.Transparent; };
             border.PreviewMouseLeftButtonDown += (s, e) => { SelectSection(sec); };
 
             bpy.Children.Add(border);
@@ -241,7 +241,7 @@ namespace AsistenSkripsi.TaskPane
 
         private void SelectSection(EntryInfo sec)
         {
-            bpz = sec;
+            currentEntry = sec;
             if (bpv != null) bpv.Text = sec.Title;
             CollapseOutline();
 
@@ -251,7 +251,7 @@ namespace AsistenSkripsi.TaskPane
         private void SyncWordSelectionToSection()
         {
             if (bql) return;
-            if (bpz == null || bpz.Level < 0)
+            if (currentEntry == null || currentEntry.Level < 0)
             {
                 try
                 {
@@ -265,7 +265,7 @@ namespace AsistenSkripsi.TaskPane
                 return;
             }
 
-            var sec = bpz;
+            var sec = currentEntry;
             if (sec == null || string.IsNullOrEmpty(sec.ParentTitle)) return;
 
             string titleText = sec.ParentTitle;
@@ -290,7 +290,7 @@ namespace AsistenSkripsi.TaskPane
         private void SyncWordSelection(Word.Selection selection)
         {
             if (bpt == null || selection == null) return;
-            if (bpz != null && bpz.Level >= 0) return;
+            if (currentEntry != null && currentEntry.Level >= 0) return;
 
             try
             {
@@ -442,12 +442,12 @@ namespace AsistenSkripsi.TaskPane
             match = BahasaManager.S.Agen_StrEmpty;
             matchPara = null;
             var wordApp = TaskPaneAddin.WordApp;
-            if (wordApp == null || wordApp.Documents.Count == 0 || bpz == null) return;
+            if (wordApp == null || wordApp.Documents.Count == 0 || currentEntry == null) return;
             var doc = wordApp.ActiveDocument;
-            string title = bpz.GetTitle() ?? BahasaManager.S.Agen_StrEmpty;
-            if (bpz.Level >= 0 && bpz.Level < doc.Content.End)
+            string title = currentEntry.GetTitle() ?? BahasaManager.S.Agen_StrEmpty;
+            if (currentEntry.Level >= 0 && currentEntry.Level < doc.Content.End)
             {
-                var at = doc.Range(bpz.Level, bpz.Level);
+                var at = doc.Range(currentEntry.Level, currentEntry.Level);
                 if (at.Paragraphs != null && at.Paragraphs.Count > 0)
                 {
                     var para = at.Paragraphs[1];

@@ -103,7 +103,7 @@ namespace AsistenSkripsi.TaskPane
 
         private void HideFloatingPanels()
         {
-            if (bkv != null) bkv.Visibility = Visibility.Collapsed;
+            if (accountMenu != null) accountMenu.Visibility = Visibility.Collapsed;
         }
 
         // Tab Format dibuka: baca ulang dokumen aktif (ringkasan, aksi cepat) dan struktur bab/subbabnya.

@@ -172,10 +172,10 @@ namespace AsistenSkripsi.TaskPane
                                     azm.ben.vJ(), preview, wordCount, text.Length);
                             }
 
-                            if (bnh != null)
+                            if (rewriteSelectionTextBlock != null)
                             {
-                                if (isParagraph) { bnh.Text = string.Format(azm.ben.vj(), preview, wordCount, text.Length); bnh.FontStyle = FontStyles.Normal; bnh.Foreground = new SolidColorBrush(Color.FromRgb(3, 105, 161)); }
-                                else { bnh.Text = string.Format(azm.ben.vK(), preview, wordCount, text.Length); bnh.FontStyle = FontStyles.Normal; bnh.Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42)); }
+                                if (isParagraph) { rewriteSelectionTextBlock.Text = string.Format(azm.ben.vj(), preview, wordCount, text.Length); rewriteSelectionTextBlock.FontStyle = FontStyles.Normal; rewriteSelectionTextBlock.Foreground = new SolidColorBrush(Color.FromRgb(3, 105, 161)); }
+                                else { rewriteSelectionTextBlock.Text = string.Format(azm.ben.vK(), preview, wordCount, text.Length); rewriteSelectionTextBlock.FontStyle = FontStyles.Normal; rewriteSelectionTextBlock.Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42)); }
                             }
 
                             if (bnd != null)
@@ -184,9 +184,9 @@ namespace AsistenSkripsi.TaskPane
                                 bnd.Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42));
                             }
 
-                            if (updateStatus && bnv != null)
+                            if (updateStatus && rewriteStatusTextBlock != null)
                             {
-                                bnv.Text = string.Format(isParagraph ? azm.ben.vl() : azm.ben.vL(), wordCount);
+                                rewriteStatusTextBlock.Text = string.Format(isParagraph ? azm.ben.vl() : azm.ben.vL(), wordCount);
                             }
                         }
                     }
@@ -235,16 +235,16 @@ namespace AsistenSkripsi.TaskPane
                     if (bny && selection.Paragraphs != null && selection.Paragraphs.Count > 0)
                     {
                         selection.Paragraphs[1].Range.Text = chosen + azm.ben.Bl();
-                        bnv.Text = string.Format(azm.ben.vN(), optNum);
+                        rewriteStatusTextBlock.Text = string.Format(azm.ben.vN(), optNum);
                     }
                     else if (selection.Range != null)
-                    { selection.Range.Text = chosen; bnv.Text = string.Format(azm.ben.vn(), optNum); }
+                    { selection.Range.Text = chosen; rewriteStatusTextBlock.Text = string.Format(azm.ben.vn(), optNum); }
                 }
                 RenderDiffPreview();
             }
             catch (Exception ex)
             {
-                bnv.Text = azm.ben.vO() + ex.Message;
+                rewriteStatusTextBlock.Text = azm.ben.vO() + ex.Message;
             }
             finally
             {

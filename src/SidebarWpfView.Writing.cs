@@ -16,7 +16,6 @@ namespace AsistenSkripsi.TaskPane
         // The term glossary is the revision list the chapter review applies and the term check reads.
         private static Dictionary<string, string> bqy => PintasDict;
         private static Dictionary<string, string> NiDictionary => PintasDict;
-        private static List<WsdPolyWord> bqz { get { return cachedPolywords; } set { cachedPolywords = value; } }
         private static int bju { get { return selectedTabIndex; } set { selectedTabIndex = value; } }
 
         private string CallAi(string prompt, string system, int timeoutMs, List<ChatHistoryEntry> history) => CallAiApi(prompt, system, timeoutMs, history);
@@ -55,13 +54,13 @@ namespace AsistenSkripsi.TaskPane
         {
             lastMultiAction = null;
             if (bnk != null) bnk.Text = HukumLocalizer.GetString("AppNone");
-            if (bnv != null) bnv.Text = HukumLocalizer.GetString("TaskPaneMultiSessionNew");
+            if (rewriteStatusTextBlock != null) rewriteStatusTextBlock.Text = HukumLocalizer.GetString("TaskPaneMultiSessionNew");
         }
 
         private void ClearMultiChatHistory()
         {
             chatMemory.Clear();
-            if (bnv != null) bnv.Text = HukumLocalizer.GetString("TaskPaneMultiHistoryCleared");
+            if (rewriteStatusTextBlock != null) rewriteStatusTextBlock.Text = HukumLocalizer.GetString("TaskPaneMultiHistoryCleared");
         }
 
         private void ClearAllChats()
@@ -279,19 +278,19 @@ namespace AsistenSkripsi.TaskPane
             string toneText = HukumLocalizer.GetString(ToneKeys[tone >= 0 && tone < ToneKeys.Length ? tone : 0]);
             string system = HukumLocalizer.GetString("TaskPaneParagraphSystemPrompt");
             string prompt = string.Format(HukumLocalizer.GetString("TaskPaneParagraphPrompt"), instruction, toneText, original);
-            if (bnv != null) bnv.Text = string.Format(HukumLocalizer.GetString("TaskPaneWorking"), label);
+            if (rewriteStatusTextBlock != null) rewriteStatusTextBlock.Text = string.Format(HukumLocalizer.GetString("TaskPaneWorking"), label);
             SetParagraphBusy(true);
             try
             {
                 string result = await Task.Run(() => CallAiApi(prompt, system, 90000, new List<ChatHistoryEntry>()));
                 bns = 1;
                 if (bnk != null) bnk.Text = (result ?? string.Empty).Trim();
-                if (bnv != null) bnv.Text = string.Format(HukumLocalizer.GetString("TaskPaneDone"), label);
+                if (rewriteStatusTextBlock != null) rewriteStatusTextBlock.Text = string.Format(HukumLocalizer.GetString("TaskPaneDone"), label);
                 RenderDiffPreview();
             }
             catch (Exception ex)
             {
-                if (bnv != null) bnv.Text = HukumLocalizer.GetString("TaskPaneFailed") + ex.Message;
+                if (rewriteStatusTextBlock != null) rewriteStatusTextBlock.Text = HukumLocalizer.GetString("TaskPaneFailed") + ex.Message;
             }
             finally
             {
@@ -336,7 +335,7 @@ namespace AsistenSkripsi.TaskPane
             {
                 for (int i = 0; i < targets.Count; i++)
                 {
-                    if (bnv != null) bnv.Text = string.Format(HukumLocalizer.GetString("TaskPaneMultiProgress"), label, i + 1, targets.Count);
+                    if (rewriteStatusTextBlock != null) rewriteStatusTextBlock.Text = string.Format(HukumLocalizer.GetString("TaskPaneMultiProgress"), label, i + 1, targets.Count);
                     string original = targets[i].Text.TrimEnd('\r', '\n', '\a', '\v');
                     string prompt = string.Format(HukumLocalizer.GetString("TaskPaneMultiPrompt"), instruction, toneText, original.Trim());
                     var memory = chatMemory.ToList();
@@ -359,11 +358,11 @@ namespace AsistenSkripsi.TaskPane
                         changed++;
                     }
                 });
-                if (bnv != null) bnv.Text = string.Format(HukumLocalizer.GetString("TaskPaneMultiDone"), label, changed, targets.Count);
+                if (rewriteStatusTextBlock != null) rewriteStatusTextBlock.Text = string.Format(HukumLocalizer.GetString("TaskPaneMultiDone"), label, changed, targets.Count);
             }
             catch (Exception ex)
             {
-                if (bnv != null) bnv.Text = HukumLocalizer.GetString("TaskPaneFailed") + ex.Message;
+                if (rewriteStatusTextBlock != null) rewriteStatusTextBlock.Text = HukumLocalizer.GetString("TaskPaneFailed") + ex.Message;
             }
             finally
             {

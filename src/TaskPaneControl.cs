@@ -69,9 +69,9 @@ namespace AsistenSkripsi.TaskPane
                 title = azm.ben.fW();
             }
 
-            int chapterIndex = bln != null ? bln.SelectedIndex : 0;
+            int chapterIndex = bibliographySourceDropdown != null ? bibliographySourceDropdown.SelectedIndex : 0;
             int chapter = chapterIndex + 1;
-            int sectionIndex = blo != null ? blo.SelectedIndex : 0;
+            int sectionIndex = bibliographyFormatDropdown != null ? bibliographyFormatDropdown.SelectedIndex : 0;
             string section = azm.ben.u();
             switch (sectionIndex)
             {
@@ -107,11 +107,11 @@ namespace AsistenSkripsi.TaskPane
                     break;
             }
 
-            string authorName = blq != null && !string.IsNullOrWhiteSpace(blq.Text) ? blq.Text.Trim() : azm.ben.fx();
-            string studentId = blr != null && !string.IsNullOrWhiteSpace(blr.Text) ? blr.Text.Trim() : azm.ben.fy();
-            string studyProgram = bls != null && !string.IsNullOrWhiteSpace(bls.Text) ? bls.Text.Trim() : azm.ben.anr();
+            string authorName = authorTextBox != null && !string.IsNullOrWhiteSpace(authorTextBox.Text) ? authorTextBox.Text.Trim() : azm.ben.fx();
+            string studentId = yearTextBox != null && !string.IsNullOrWhiteSpace(yearTextBox.Text) ? yearTextBox.Text.Trim() : azm.ben.fy();
+            string studyProgram = titleTextBox != null && !string.IsNullOrWhiteSpace(titleTextBox.Text) ? titleTextBox.Text.Trim() : azm.ben.anr();
             string institution = blt != null && !string.IsNullOrWhiteSpace(blt.Text) ? blt.Text.Trim() : azm.ben.anS();
-            string year = blu != null && !string.IsNullOrWhiteSpace(blu.Text) ? blu.Text.Trim() : azm.ben.Gb();
+            string year = resultCountTextBox != null && !string.IsNullOrWhiteSpace(resultCountTextBox.Text) ? resultCountTextBox.Text.Trim() : azm.ben.Gb();
 
             string writingStyle = azm.ben.agQ();
             if (blv != null)
@@ -132,9 +132,9 @@ namespace AsistenSkripsi.TaskPane
             }
 
             string citationStyle = azm.ben.xi();
-            if (blw != null)
+            if (pageNumberDropdown != null)
             {
-                int citationIndex = blw.SelectedIndex;
+                int citationIndex = pageNumberDropdown.SelectedIndex;
                 if (citationIndex == 0)
                 {
                     citationStyle = azm.ben.ajO();
@@ -160,13 +160,13 @@ namespace AsistenSkripsi.TaskPane
             string language = blx != null && blx.SelectedIndex == 1 ? azm.ben.ajR() : azm.ben.ajq();
 
             string detailLevel = azm.ben.anV();
-            if (bly != null)
+            if (pagePositionDropdown != null)
             {
-                if (bly.SelectedIndex == 1)
+                if (pagePositionDropdown.SelectedIndex == 1)
                 {
                     detailLevel = azm.ben.anv();
                 }
-                else if (bly.SelectedIndex == 2)
+                else if (pagePositionDropdown.SelectedIndex == 2)
                 {
                     detailLevel = azm.ben.anW();
                 }
@@ -361,19 +361,19 @@ namespace AsistenSkripsi.TaskPane
 
         private async void GenerateOutline()
         {
-            string topic = bmx.Text.Trim();
+            string topic = formatInputTextBox.Text.Trim();
             if (string.IsNullOrEmpty(topic))
             {
                 System.Windows.Forms.MessageBox.Show(azm.ben.aON(), azm.ben.ab(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
             }
 
-            string method = bmy.SelectedItem != null ? bmy.SelectedItem.ToString() : azm.ben.KX();
-            string field = bmz.SelectedItem != null ? bmz.SelectedItem.ToString() : azm.ben.gs();
+            string method = formatFromDropdown.SelectedItem != null ? formatFromDropdown.SelectedItem.ToString() : azm.ben.KX();
+            string field = formatToDropdown.SelectedItem != null ? formatToDropdown.SelectedItem.ToString() : azm.ben.gs();
 
-            bnb.Text = azm.ben.aOn();
-            bna.Visibility = Visibility.Visible;
-            bna.IsIndeterminate = true;
+            formatStatusTextBlock.Text = azm.ben.aOn();
+            formatProgressBar.Visibility = Visibility.Visible;
+            formatProgressBar.IsIndeterminate = true;
             bnc.Text = azm.ben.aOO();
 
             Stopwatch stopwatch = Stopwatch.StartNew();
@@ -387,24 +387,24 @@ namespace AsistenSkripsi.TaskPane
                 if (string.IsNullOrWhiteSpace(result) || !Regex.IsMatch(result, azm.ben.aOp(), RegexOptions.IgnoreCase))
                 {
                     bnc.Text = B(topic, field);
-                    bnb.Text = azm.ben.aOQ();
+                    formatStatusTextBlock.Text = azm.ben.aOQ();
                 }
                 else
                 {
                     bnc.Text = result;
-                    bnb.Text = string.Format(azm.ben.aOq(), stopwatch.Elapsed.TotalSeconds);
+                    formatStatusTextBlock.Text = string.Format(azm.ben.aOq(), stopwatch.Elapsed.TotalSeconds);
                 }
             }
             catch (Exception ex)
             {
                 stopwatch.Stop();
                 bnc.Text = B(topic, field);
-                bnb.Text = azm.ben.aOR() + ex.Message + azm.ben.aOr();
+                formatStatusTextBlock.Text = azm.ben.aOR() + ex.Message + azm.ben.aOr();
             }
             finally
             {
-                bna.Visibility = Visibility.Collapsed;
-                bna.IsIndeterminate = false;
+                formatProgressBar.Visibility = Visibility.Collapsed;
+                formatProgressBar.IsIndeterminate = false;
             }
         }
     }
