@@ -8,7 +8,7 @@ namespace AsistenSkripsi.TaskPane
 {
     public partial class SidebarWpfView : System.Windows.Controls.UserControl
     {
-        // BuildToolsTab names its controls; the other parts read the same controls under the obfuscated names.
+        // BuildToolsTab names its controls; the other parts read the same controls under the names they give them.
         private System.Windows.Controls.TextBox manualBibliographyTextBox { get { return blp; } set { blp = value; } }
         private System.Windows.Controls.TextBox publisherTextBox { get { return blt; } set { blt = value; } }
         private ModernDropdown citationInTextDropdown { get { return blv; } set { blv = value; } }
