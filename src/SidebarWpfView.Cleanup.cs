@@ -7,13 +7,13 @@ namespace AsistenSkripsi.TaskPane
 {
     public partial class SidebarWpfView : UserControl
     {
-        private sealed partial class bcl
+        private sealed partial class EmptyParagraphRemovalState
         {
             public void RemoveEmptyParagraphs()
             {
-                for (int i = cdv.cdo.Paragraphs.Count; i >= 1; i--)
+                for (int i = Context.Document.Paragraphs.Count; i >= 1; i--)
                 {
-                    Paragraph paragraph = cdv.cdo.Paragraphs[i];
+                    Paragraph paragraph = Context.Document.Paragraphs[i];
                     string text = (paragraph.Range.Text ?? azm.ben.aK())
                         .Replace(azm.ben.BL(), azm.ben.aK())
                         .Replace(azm.ben.Bl(), azm.ben.aK())
@@ -24,11 +24,11 @@ namespace AsistenSkripsi.TaskPane
                     {
                         try
                         {
-                            if (paragraph.Range.End < cdv.cdo.Content.End)
+                            if (paragraph.Range.End < Context.Document.Content.End)
                             {
                                 Range range = paragraph.Range;
                                 range.Delete();
-                                cdw++;
+                                RemovedCount++;
                             }
                         }
                         catch
@@ -41,12 +41,12 @@ namespace AsistenSkripsi.TaskPane
 
         private sealed class CollapseRepeatsState
         {
-            public SidebarWpfView.bcj Context;
+            public SidebarWpfView.CommandContext Context;
             public int Passes;
 
             public void Run()
             {
-                Range content = Context.cdo.Content;
+                Range content = Context.Document.Content;
                 Find find = content.Find;
                 find.ClearFormatting();
                 find.Replacement.ClearFormatting();
@@ -67,7 +67,7 @@ namespace AsistenSkripsi.TaskPane
 
         private sealed class MarginState
         {
-            public SidebarWpfView.bcj Context;
+            public SidebarWpfView.CommandContext Context;
             public float Top;
             public float Left;
             public float Right;
@@ -77,28 +77,28 @@ namespace AsistenSkripsi.TaskPane
             {
                 if (Top > 0f)
                 {
-                    Context.cdo.PageSetup.TopMargin = Context.cdn.CentimetersToPoints(Top);
+                    Context.Document.PageSetup.TopMargin = Context.Application.CentimetersToPoints(Top);
                 }
                 if (Left > 0f)
                 {
-                    Context.cdo.PageSetup.LeftMargin = Context.cdn.CentimetersToPoints(Left);
+                    Context.Document.PageSetup.LeftMargin = Context.Application.CentimetersToPoints(Left);
                 }
                 if (Right > 0f)
                 {
-                    Context.cdo.PageSetup.RightMargin = Context.cdn.CentimetersToPoints(Right);
+                    Context.Document.PageSetup.RightMargin = Context.Application.CentimetersToPoints(Right);
                 }
                 if (Bottom > 0f)
                 {
-                    Context.cdo.PageSetup.BottomMargin = Context.cdn.CentimetersToPoints(Bottom);
+                    Context.Document.PageSetup.BottomMargin = Context.Application.CentimetersToPoints(Bottom);
                 }
-                if (Context.cdm.Contains(azm.ben.afI()) || Context.cdm.Contains(azm.ben.apo()))
+                if (Context.CommandMessage.Contains(azm.ben.afI()) || Context.CommandMessage.Contains(azm.ben.apo()))
                 {
-                    Context.cdo.Content.ParagraphFormat.LineSpacingRule = WdLineSpacing.wdLineSpace1pt5;
+                    Context.Document.Content.ParagraphFormat.LineSpacingRule = WdLineSpacing.wdLineSpace1pt5;
                     return;
                 }
-                if (Context.cdm.Contains(azm.ben.apP()) || Context.cdm.Contains(azm.ben.app()) || Context.cdm.Contains(azm.ben.apQ()))
+                if (Context.CommandMessage.Contains(azm.ben.apP()) || Context.CommandMessage.Contains(azm.ben.app()) || Context.CommandMessage.Contains(azm.ben.apQ()))
                 {
-                    Context.cdo.Content.ParagraphFormat.LineSpacingRule = WdLineSpacing.wdLineSpaceDouble;
+                    Context.Document.Content.ParagraphFormat.LineSpacingRule = WdLineSpacing.wdLineSpaceDouble;
                 }
             }
         }
@@ -112,12 +112,12 @@ namespace AsistenSkripsi.TaskPane
         private sealed class FontState
         {
             public SidebarWpfView.FontSetting Setting;
-            public SidebarWpfView.bcj Context;
+            public SidebarWpfView.CommandContext Context;
             public bool SelectionOnly;
 
             public void Apply()
             {
-                Font font = SelectionOnly ? Context.cdp.Font : Context.cdo.Content.Font;
+                Font font = SelectionOnly ? Context.Selection.Font : Context.Document.Content.Font;
                 if (!string.IsNullOrEmpty(Setting.Name))
                 {
                     font.Name = Setting.Name;
@@ -138,16 +138,16 @@ namespace AsistenSkripsi.TaskPane
         private sealed class LineSpacingState
         {
             public SidebarWpfView.LineSpacingSetting Setting;
-            public SidebarWpfView.bcj Context;
+            public SidebarWpfView.CommandContext Context;
             public bool SelectionOnly;
 
             public void Apply()
             {
-                ParagraphFormat format = SelectionOnly ? Context.cdp.ParagraphFormat : Context.cdo.Content.ParagraphFormat;
+                ParagraphFormat format = SelectionOnly ? Context.Selection.ParagraphFormat : Context.Document.Content.ParagraphFormat;
                 if (Setting.Lines > 0f)
                 {
                     format.LineSpacingRule = WdLineSpacing.wdLineSpaceMultiple;
-                    format.LineSpacing = Context.cdn.LinesToPoints(Setting.Lines);
+                    format.LineSpacing = Context.Application.LinesToPoints(Setting.Lines);
                     return;
                 }
                 format.LineSpacingRule = Setting.Rule;
@@ -162,37 +162,37 @@ namespace AsistenSkripsi.TaskPane
         private sealed class AlignmentState
         {
             public SidebarWpfView.AlignmentSetting Setting;
-            public SidebarWpfView.bcj Context;
+            public SidebarWpfView.CommandContext Context;
             public bool SelectionOnly;
 
             public void Apply()
             {
-                ParagraphFormat format = SelectionOnly ? Context.cdp.ParagraphFormat : Context.cdo.Content.ParagraphFormat;
+                ParagraphFormat format = SelectionOnly ? Context.Selection.ParagraphFormat : Context.Document.Content.ParagraphFormat;
                 format.Alignment = Setting.Alignment.Value;
             }
         }
 
         private sealed class HangingIndentState
         {
-            public SidebarWpfView.bcj Context;
+            public SidebarWpfView.CommandContext Context;
             public ParagraphFormat Format;
 
             public void Apply()
             {
-                Format.LeftIndent = Context.cdn.CentimetersToPoints(1.27f);
-                Format.FirstLineIndent = -Context.cdn.CentimetersToPoints(1.27f);
+                Format.LeftIndent = Context.Application.CentimetersToPoints(1.27f);
+                Format.FirstLineIndent = -Context.Application.CentimetersToPoints(1.27f);
             }
         }
 
         private sealed class FirstLineIndentState
         {
             public SidebarWpfView.HangingIndentState Outer;
-            public SidebarWpfView.bcj Context;
+            public SidebarWpfView.CommandContext Context;
             public float Centimeters;
 
             public void Apply()
             {
-                Outer.Format.FirstLineIndent = Context.cdn.CentimetersToPoints(Centimeters);
+                Outer.Format.FirstLineIndent = Context.Application.CentimetersToPoints(Centimeters);
             }
         }
 
@@ -205,12 +205,12 @@ namespace AsistenSkripsi.TaskPane
         private sealed class ReplaceState
         {
             public SidebarWpfView.ReplaceSetting Setting;
-            public SidebarWpfView.bcj Context;
+            public SidebarWpfView.CommandContext Context;
             public int Count;
 
             public void Run()
             {
-                Range content = Context.cdo.Content;
+                Range content = Context.Document.Content;
                 Find find = content.Find;
                 find.ClearFormatting();
                 find.Replacement.ClearFormatting();
@@ -231,18 +231,18 @@ namespace AsistenSkripsi.TaskPane
 
         private sealed class CaseState
         {
-            public SidebarWpfView.bcj Context;
+            public SidebarWpfView.CommandContext Context;
             public WdCharacterCase Case;
 
             public void Apply()
             {
-                Context.cdp.Range.Case = Case;
+                Context.Selection.Range.Case = Case;
             }
         }
 
         private sealed class TableState
         {
-            public SidebarWpfView.bcj Context;
+            public SidebarWpfView.CommandContext Context;
             public Table Table;
 
             public void AddRow()
@@ -296,15 +296,15 @@ namespace AsistenSkripsi.TaskPane
 
         private sealed class InsertTableState
         {
-            public SidebarWpfView.bcj Context;
+            public SidebarWpfView.CommandContext Context;
             public int Rows;
             public int Columns;
             public string[] Headers;
 
             public void Run()
             {
-                Range range = Context.cdp.Range;
-                Table table = Context.cdo.Tables.Add(range, Rows, Columns);
+                Range range = Context.Selection.Range;
+                Table table = Context.Document.Tables.Add(range, Rows, Columns);
                 table.Borders.Enable = 1;
                 table.AutoFitBehavior(WdAutoFitBehavior.wdAutoFitWindow);
                 Row header = table.Rows[1];
@@ -336,16 +336,16 @@ namespace AsistenSkripsi.TaskPane
 
         private sealed class TermReplaceState
         {
-            public SidebarWpfView.bcj Context;
+            public SidebarWpfView.CommandContext Context;
             public int Count;
             public string Summary;
 
             public void Run()
             {
-                Range range = Context.cdp != null && !string.IsNullOrEmpty(Context.cdp.Text) && Context.cdp.Text.Trim().Length > 2
-                    ? Context.cdp.Range
-                    : Context.cdo.Content;
-                Dictionary<string, string> terms = Context.cds.BuildGlossary();
+                Range range = Context.Selection != null && !string.IsNullOrEmpty(Context.Selection.Text) && Context.Selection.Text.Trim().Length > 2
+                    ? Context.Selection.Range
+                    : Context.Document.Content;
+                Dictionary<string, string> terms = Context.View.BuildGlossary();
                 foreach (KeyValuePair<string, string> term in terms)
                 {
                     Find find = range.Find;
@@ -369,13 +369,13 @@ namespace AsistenSkripsi.TaskPane
 
         private sealed class AssistantRequestState
         {
-            public SidebarWpfView.bcj Context;
+            public SidebarWpfView.CommandContext Context;
             public string Instruction;
             public string Input;
 
             public string Run()
             {
-                return Context.cds.CallAiApi(Input, Instruction, 45000, SidebarWpfView.bkt);
+                return Context.View.CallAiApi(Input, Instruction, 45000, SidebarWpfView.bkt);
             }
         }
     }

@@ -398,7 +398,7 @@ namespace AsistenSkripsi.TaskPane
             Application app = doc.Application;
             if (lower.Contains("jadwal"))
             {
-                RunWithUndo("Sisipkan Jadwal Penelitian", new Bj { ckc = app, ckd = doc, cke = sel }.InsertScheduleTable);
+                RunWithUndo("Sisipkan Jadwal Penelitian", new ResearchScheduleInserter { Application = app, Document = doc, Selection = sel }.InsertScheduleTable);
                 AddAiChatMessage("✅ Tabel jadwal penelitian (8 kegiatan × 6 bulan) disisipkan dengan judul \"" + azm.ben.awm() + "\". Sesuaikan kegiatan dan bulannya.", null, null);
                 return true;
             }
@@ -410,7 +410,7 @@ namespace AsistenSkripsi.TaskPane
             }
             if (lower.Contains("perbandingan") || lower.Contains("terdahulu"))
             {
-                RunWithUndo("Sisipkan Tabel Perbandingan", new bcj { cdn = app, cdo = doc, cdp = sel }.D);
+                RunWithUndo("Sisipkan Tabel Perbandingan", new CommandContext { Application = app, Document = doc, Selection = sel }.InsertComparisonTable);
                 AddAiChatMessage("✅ Tabel perbandingan penelitian terdahulu (aspek, persamaan, perbedaan) disisipkan di posisi kursor.", null, null);
                 return true;
             }
@@ -447,15 +447,15 @@ namespace AsistenSkripsi.TaskPane
                 AddAiChatMessage(azm.ben.ok(), null, null);
                 return;
             }
-            var context = new bcj { cdn = doc.Application, cdo = doc, cdp = sel };
+            var context = new CommandContext { Application = doc.Application, Document = doc, Selection = sel };
             if (HasText(sel, 1))
             {
-                RunWithUndo("Bersihkan Format Terpilih", context.C);
+                RunWithUndo("Bersihkan Format Terpilih", context.ClearSelectionFormatting);
                 AddAiChatMessage("✅ Format langsung pada teks terpilih dibersihkan (kembali ke style paragrafnya).", null, null);
                 return;
             }
-            context.cdp = null;
-            RunWithUndo("Bersihkan Warna dan Stabilo", context.b);
+            context.Selection = null;
+            RunWithUndo("Bersihkan Warna dan Stabilo", context.ClearHighlightAndFontColor);
             AddAiChatMessage("✅ Stabilo (highlight) dan warna huruf di seluruh dokumen dikembalikan ke hitam polos.", null, null);
         }
 
@@ -537,7 +537,7 @@ namespace AsistenSkripsi.TaskPane
                 AddAiChatMessage(azm.ben.ok(), null, null);
                 return;
             }
-            var parts = new List<az>();
+            var parts = new List<AbstractFormatting>();
             for (int i = 1; i <= doc.Paragraphs.Count; i++)
             {
                 string title = (doc.Paragraphs[i].Range.Text ?? string.Empty).Trim().ToUpperInvariant();
@@ -551,7 +551,7 @@ namespace AsistenSkripsi.TaskPane
                     part.End = next.End;
                     if ((next.Text ?? string.Empty).IndexOf('\f') >= 0) break;
                 }
-                parts.Add(new az { cho = part, chn = title == azm.ben.cG() });
+                parts.Add(new AbstractFormatting { AbstractRange = part, IsEnglish = title == azm.ben.cG() });
             }
             if (parts.Count == 0)
             {
@@ -559,7 +559,7 @@ namespace AsistenSkripsi.TaskPane
                 return;
             }
             RunWithUndo("Format Abstrak", () => parts.ForEach(p => p.FormatAbstract()));
-            AddAiChatMessage("✅ " + parts.Count + " abstrak dirapikan: judul tebal di tengah, isi rata kanan-kiri spasi tunggal, kata kunci miring" + (parts.Any(p => p.chn) ? ", abstract bahasa Inggris dicetak miring." : "."), null, null);
+            AddAiChatMessage("✅ " + parts.Count + " abstrak dirapikan: judul tebal di tengah, isi rata kanan-kiri spasi tunggal, kata kunci miring" + (parts.Any(p => p.IsEnglish) ? ", abstract bahasa Inggris dicetak miring." : "."), null, null);
         }
 
         /// <summary>A numbered equation line at the cursor: the equation (the selection or a placeholder) centred, its number (chapter.n) at the right margin.</summary>
@@ -767,7 +767,7 @@ namespace AsistenSkripsi.TaskPane
                 int count = 0;
                 if (toIndonesian)
                 {
-                    var terms = new TermReplaceState { Context = new bcj { cdo = doc, cdp = sel, cds = this }, Summary = string.Empty };
+                    var terms = new TermReplaceState { Context = new CommandContext { Document = doc, Selection = sel, View = this }, Summary = string.Empty };
                     RunWithUndo("Terjemahkan Istilah", terms.Run);
                     count = terms.Count;
                 }
@@ -854,7 +854,7 @@ namespace AsistenSkripsi.TaskPane
             {
                 string excerpt = text.Length > 12000 ? text.Substring(0, 12000) : text;
                 string system = "Anda asisten akademik. Ringkas naskah skripsi berikut dalam bahasa Indonesia baku: satu paragraf inti (maksimal 200 kata) lalu poin-poin tujuan, metode, dan temuan utama bila ada. Jangan menambah fakta di luar naskah.";
-                var request = new AssistantRequestState { Context = new bcj { cds = this }, Instruction = system, Input = excerpt };
+                var request = new AssistantRequestState { Context = new CommandContext { View = this }, Instruction = system, Input = excerpt };
                 string response = await System.Threading.Tasks.Task.Run(() => request.Run());
                 string summary = CleanAiResponse(response ?? string.Empty).Trim();
                 if (summary.Length == 0)
@@ -955,8 +955,8 @@ namespace AsistenSkripsi.TaskPane
                 AddAiChatMessage("⚠️ Blok teks yang ingin dicetak " + name + ", atau tulis teksnya dalam tanda kutip.", null, null);
                 return;
             }
-            var context = new bcj { cdp = sel };
-            RunWithUndo("Cetak " + name, bold ? (Action)context.d : context.E);
+            var context = new CommandContext { Selection = sel };
+            RunWithUndo("Cetak " + name, bold ? (Action)context.ApplyBold : context.ApplyItalic);
             AddAiChatMessage("✅ Teks terpilih dicetak " + name + ".", null, null);
         }
 
@@ -981,7 +981,7 @@ namespace AsistenSkripsi.TaskPane
             }
             string lower = (message ?? string.Empty).ToLowerInvariant();
             var done = new List<string>();
-            var context = new bcj { cdn = doc.Application, cdo = doc, cdp = sel };
+            var context = new CommandContext { Application = doc.Application, Document = doc, Selection = sel };
             var font = new FontSetting();
             foreach (string known in new[] { azm.ben.di(), "Arial", "Calibri", "Cambria", "Georgia", "Verdana", "Tahoma", "Book Antiqua", "Garamond", "Century Gothic" })
             {
@@ -996,9 +996,9 @@ namespace AsistenSkripsi.TaskPane
             else if (lower.Contains(Strings.Ul()) || lower.Contains(Strings.uM())) alignment.Alignment = WdParagraphAlignment.wdAlignParagraphLeft;
             RunWithUndo("Format Teks", () =>
             {
-                if (lower.Contains(Strings.Uq()) || lower.Contains(Strings.UR())) { context.d(); done.Add("tebal"); }
-                if (lower.Contains(Strings.UI()) || lower.Contains(Strings.US()) || lower.Contains("miring")) { context.E(); done.Add("miring"); }
-                if (lower.Contains(Strings.auK()) || lower.Contains(Strings.auk())) { context.e(); done.Add("bergaris bawah"); }
+                if (lower.Contains(Strings.Uq()) || lower.Contains(Strings.UR())) { context.ApplyBold(); done.Add("tebal"); }
+                if (lower.Contains(Strings.UI()) || lower.Contains(Strings.US()) || lower.Contains("miring")) { context.ApplyItalic(); done.Add("miring"); }
+                if (lower.Contains(Strings.auK()) || lower.Contains(Strings.auk())) { context.ApplyUnderline(); done.Add("bergaris bawah"); }
                 if (font.Name != null || font.Size > 0f)
                 {
                     new FontState { Setting = font, Context = context, SelectionOnly = true }.Apply();
@@ -1030,8 +1030,8 @@ namespace AsistenSkripsi.TaskPane
                 AddAiChatMessage("⚠️ Blok teks yang ingin dicetak tebal dan miring terlebih dahulu.", null, null);
                 return;
             }
-            var context = new bcj { cdp = sel };
-            RunWithUndo("Cetak tebal miring", () => { context.d(); context.E(); });
+            var context = new CommandContext { Selection = sel };
+            RunWithUndo("Cetak tebal miring", () => { context.ApplyBold(); context.ApplyItalic(); });
             AddAiChatMessage("✅ Teks terpilih dicetak tebal dan miring.", null, null);
         }
 
@@ -1105,11 +1105,11 @@ namespace AsistenSkripsi.TaskPane
         private int RemoveDoubleSpaces(Document doc)
         {
             int found = Regex.Matches(doc.Content.Text ?? string.Empty, " {2,}").Count;
-            new CollapseRepeatsState { Context = new bcj { cdo = doc } }.Run();
+            new CollapseRepeatsState { Context = new CommandContext { Document = doc } }.Run();
             return found;
         }
 
-        private void RemoveEmptyParagraphs(Document doc) => new bcl { cdv = new bcj { cdo = doc } }.RemoveEmptyParagraphs();
+        private void RemoveEmptyParagraphs(Document doc) => new EmptyParagraphRemovalState { Context = new CommandContext { Document = doc } }.RemoveEmptyParagraphs();
 
         private void RemoveHighlights(Document doc) => doc.Content.HighlightColorIndex = WdColorIndex.wdNoHighlight;
 
@@ -1118,44 +1118,44 @@ namespace AsistenSkripsi.TaskPane
             for (int i = doc.Revisions.Count; i >= 1; i--) doc.Revisions[i].Accept();
         }
 
-        private void DeleteAllComments(Document doc) => new bcj { cdo = doc }.c();
+        private void DeleteAllComments(Document doc) => new CommandContext { Document = doc }.RemoveAllComments();
 
         private void ApplyPageMargins(Document doc, float topCm, float leftCm, float rightCm, float bottomCm)
         {
-            new MarginState { Context = new bcj { cdn = doc.Application, cdo = doc, cdm = chatCommandMessage }, Top = topCm, Left = leftCm, Right = rightCm, Bottom = bottomCm }.Apply();
+            new MarginState { Context = new CommandContext { Application = doc.Application, Document = doc, CommandMessage = chatCommandMessage }, Top = topCm, Left = leftCm, Right = rightCm, Bottom = bottomCm }.Apply();
         }
 
         private void ApplyFont(Document doc, Selection sel, bool applyToSelection, string fontName, float fontSize)
         {
-            new FontState { Setting = new FontSetting { Name = fontName, Size = fontSize }, Context = new bcj { cdo = doc, cdp = sel }, SelectionOnly = applyToSelection }.Apply();
+            new FontState { Setting = new FontSetting { Name = fontName, Size = fontSize }, Context = new CommandContext { Document = doc, Selection = sel }, SelectionOnly = applyToSelection }.Apply();
         }
 
         private void ApplyLineSpacing(Document doc, Selection sel, bool applyToSelection, WdLineSpacing spacingRule, float spacingValue)
         {
-            new LineSpacingState { Setting = new LineSpacingSetting { Lines = spacingValue, Rule = spacingRule }, Context = new bcj { cdn = doc.Application, cdo = doc, cdp = sel }, SelectionOnly = applyToSelection }.Apply();
+            new LineSpacingState { Setting = new LineSpacingSetting { Lines = spacingValue, Rule = spacingRule }, Context = new CommandContext { Application = doc.Application, Document = doc, Selection = sel }, SelectionOnly = applyToSelection }.Apply();
         }
 
         private void ApplyAlignment(Document doc, Selection sel, bool applyToSelection, WdParagraphAlignment alignment)
         {
-            new AlignmentState { Setting = new AlignmentSetting { Alignment = alignment }, Context = new bcj { cdo = doc, cdp = sel }, SelectionOnly = applyToSelection }.Apply();
+            new AlignmentState { Setting = new AlignmentSetting { Alignment = alignment }, Context = new CommandContext { Document = doc, Selection = sel }, SelectionOnly = applyToSelection }.Apply();
         }
 
         private void RemoveFirstLineIndent(ParagraphFormat paragraphFormat) => paragraphFormat.FirstLineIndent = 0f;
 
         private void ApplyFirstLineIndent(ParagraphFormat paragraphFormat, float indentCm)
         {
-            var context = new bcj { cdn = WordApp };
+            var context = new CommandContext { Application = WordApp };
             new FirstLineIndentState { Outer = new HangingIndentState { Context = context, Format = paragraphFormat }, Context = context, Centimeters = indentCm }.Apply();
         }
 
         private int ReplaceAllText(Document doc, string findText, string replaceText)
         {
-            var state = new ReplaceState { Setting = new ReplaceSetting { FindText = findText, ReplaceText = replaceText }, Context = new bcj { cdo = doc } };
+            var state = new ReplaceState { Setting = new ReplaceSetting { FindText = findText, ReplaceText = replaceText }, Context = new CommandContext { Document = doc } };
             state.Run();
             return state.Count;
         }
 
-        private void ApplyCharacterCase(Selection sel, WdCharacterCase caseType) => new CaseState { Context = new bcj { cdp = sel }, Case = caseType }.Apply();
+        private void ApplyCharacterCase(Selection sel, WdCharacterCase caseType) => new CaseState { Context = new CommandContext { Selection = sel }, Case = caseType }.Apply();
 
         private void ApplyTableBorders(Table table)
         {
@@ -1192,16 +1192,16 @@ namespace AsistenSkripsi.TaskPane
 
         private void InsertTable(Document doc, Selection sel, int rows, int columns, string[] headers)
         {
-            new InsertTableState { Context = new bcj { cdo = doc, cdp = sel }, Rows = rows, Columns = columns, Headers = headers }.Run();
+            new InsertTableState { Context = new CommandContext { Document = doc, Selection = sel }, Rows = rows, Columns = columns, Headers = headers }.Run();
         }
 
         private void SetSelectionSuperscript(Selection sel) => sel.Font.Superscript = 1;
 
-        private void ItalicizeSelection(Selection sel) => new bcj { cdp = sel }.E();
+        private void ItalicizeSelection(Selection sel) => new CommandContext { Selection = sel }.ApplyItalic();
 
         private void SetSelectionSubscript(Selection sel) => sel.Font.Subscript = 1;
 
-        private void UnderlineSelection(Selection sel) => new bcj { cdp = sel }.e();
+        private void UnderlineSelection(Selection sel) => new CommandContext { Selection = sel }.ApplyUnderline();
 
         /// <summary>A DAFTAR PUSTAKA title (unless the cursor is on one) and an APA entry template with hanging indent after it.</summary>
         private void InsertBibliography(Document doc, Selection sel)
@@ -1215,7 +1215,7 @@ namespace AsistenSkripsi.TaskPane
                 SetHeadingFormat(title.Paragraphs[1].Range, WdBuiltinStyle.wdStyleHeading1, WdParagraphAlignment.wdAlignParagraphCenter);
                 title.Paragraphs[1].Range.Select();
             }
-            new bcj { cdn = doc.Application, cdo = doc, cdp = doc.Application.Selection }.f();
+            new CommandContext { Application = doc.Application, Document = doc, Selection = doc.Application.Selection }.InsertReferenceEntryTemplate();
         }
 
         private void FormatSelectedBlock(Selection sel)

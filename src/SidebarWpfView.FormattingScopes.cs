@@ -8,16 +8,16 @@ namespace AsistenSkripsi.TaskPane
 {
     public partial class SidebarWpfView : UserControl
     {
-        private sealed partial class az
+        private sealed partial class AbstractFormatting
         {
-            public Range cho;
-            public bool chn;
+            public Range AbstractRange;
+            public bool IsEnglish;
 
             public void FormatAbstract()
             {
                 Paragraph paragraph;
                 string text;
-                System.Collections.IEnumerator enumerator = cho.Paragraphs.GetEnumerator();
+                System.Collections.IEnumerator enumerator = AbstractRange.Paragraphs.GetEnumerator();
                 try
                 {
                     while (enumerator.MoveNext())
@@ -57,7 +57,7 @@ namespace AsistenSkripsi.TaskPane
                             paragraph.Range.Font.Name = azm.ben.di();
                             paragraph.Range.Font.Size = 12f;
                             paragraph.Range.Font.Bold = 0;
-                            paragraph.Range.Font.Italic = chn ? 1 : 0;
+                            paragraph.Range.Font.Italic = IsEnglish ? 1 : 0;
                             paragraph.Range.ParagraphFormat.Alignment = WdParagraphAlignment.wdAlignParagraphJustify;
                             paragraph.Range.ParagraphFormat.LineSpacingRule = WdLineSpacing.wdLineSpaceSingle;
                             paragraph.Range.ParagraphFormat.SpaceBefore = 0f;

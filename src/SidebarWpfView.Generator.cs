@@ -10,38 +10,38 @@ namespace AsistenSkripsi.TaskPane
     public partial class SidebarWpfView : UserControl
     {
         // Word yang dipakai pembuat bab; dibawa ke tugas latar (makro RunJson).
-        private sealed class bar
+        private sealed class WordContext
         {
-            public Word.Application A;
+            public Word.Application Application;
         }
 
-        private sealed partial class bat
+        private sealed partial class GenerationMacroRunner
         {
-            public bar bvw;
-            public string bvx;
+            public WordContext Context;
+            public string PayloadJson;
         }
 
         // Templat bab lewat makro templat Word: azm.ben.anP(), lalu anp() dan anQ() bila makro sebelumnya tidak ada.
-        private sealed class bas
+        private sealed class TemplateMacroRunner
         {
-            public bar bvu;
-            public string bvv;
+            public WordContext Context;
+            public string PayloadJson;
 
-            public void A()
+            public void RunMacro()
             {
                 try
                 {
-                    bvu.A.Run(azm.ben.anP(), bvv);
+                    Context.Application.Run(azm.ben.anP(), PayloadJson);
                 }
                 catch
                 {
                     try
                     {
-                        bvu.A.Run(azm.ben.anp(), bvv);
+                        Context.Application.Run(azm.ben.anp(), PayloadJson);
                     }
                     catch
                     {
-                        bvu.A.Run(azm.ben.anQ(), bvv);
+                        Context.Application.Run(azm.ben.anQ(), PayloadJson);
                     }
                 }
             }
@@ -153,20 +153,20 @@ namespace AsistenSkripsi.TaskPane
         // Outline bawaan BAB I–V bila AI tidak bisa dihubungi atau jawabannya tidak berformat outline.
         private string B(string topic, string field)
         {
-            var writer = new bax { bxg = new StringBuilder() };
-            writer.A("OUTLINE SKRIPSI");
-            writer.A("Topik: " + topic);
-            writer.A("Bidang ilmu: " + field);
-            writer.A(string.Empty);
+            var writer = new OutlineWriter { Builder = new StringBuilder() };
+            writer.AppendLine("OUTLINE SKRIPSI");
+            writer.AppendLine("Topik: " + topic);
+            writer.AppendLine("Bidang ilmu: " + field);
+            writer.AppendLine(string.Empty);
             string[] chapters = { "BAB I PENDAHULUAN", "BAB II TINJAUAN PUSTAKA", "BAB III METODOLOGI PENELITIAN", "BAB IV HASIL DAN PEMBAHASAN", "BAB V KESIMPULAN DAN SARAN" };
             for (int i = 0; i < chapters.Length; i++)
             {
-                writer.A(chapters[i]);
-                foreach (string sub in SectionSubheadings[i]) writer.a(sub);
-                writer.A(string.Empty);
+                writer.AppendLine(chapters[i]);
+                foreach (string sub in SectionSubheadings[i]) writer.AppendSubheading(sub);
+                writer.AppendLine(string.Empty);
             }
-            writer.A("DAFTAR PUSTAKA");
-            return writer.bxg.ToString().TrimEnd();
+            writer.AppendLine("DAFTAR PUSTAKA");
+            return writer.Builder.ToString().TrimEnd();
         }
     }
 }

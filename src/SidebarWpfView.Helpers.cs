@@ -543,7 +543,7 @@ namespace AsistenSkripsi.TaskPane
             Range range = selection.Range;
             if (option)
             {
-                new HangingIndentState { Context = new bcj { cdn = doc.Application }, Format = range.ParagraphFormat }.Apply();
+                new HangingIndentState { Context = new CommandContext { Application = doc.Application }, Format = range.ParagraphFormat }.Apply();
             }
             else
             {

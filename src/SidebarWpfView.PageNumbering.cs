@@ -36,11 +36,11 @@ namespace AsistenSkripsi.TaskPane
 {
     public partial class SidebarWpfView : System.Windows.Controls.UserControl
     {
-        private sealed partial class Bo
+        private sealed partial class HeaderFooterLayout
         {
             public void ClearHeadersAndFooters()
             {
-                foreach (Word.Section section in cli.Sections)
+                foreach (Word.Section section in Document.Sections)
                 {
                     try
                     {
@@ -71,9 +71,9 @@ namespace AsistenSkripsi.TaskPane
 
             private bool IsInTableOfContents(Word.Range r)
             {
-                for (int t = 1; t <= cli.TablesOfContents.Count; t++)
+                for (int t = 1; t <= Document.TablesOfContents.Count; t++)
                 {
-                    Word.Range toc = cli.TablesOfContents[t].Range;
+                    Word.Range toc = Document.TablesOfContents[t].Range;
                     if (r.Start >= toc.Start && r.End <= toc.End) return true;
                 }
                 return false;
@@ -81,7 +81,7 @@ namespace AsistenSkripsi.TaskPane
 
             public void ApplyPageNumbering()
             {
-                foreach (Word.Section section in cli.Sections)
+                foreach (Word.Section section in Document.Sections)
                 {
                     try
                     {
@@ -100,12 +100,12 @@ namespace AsistenSkripsi.TaskPane
 
             public void ApplyChapterPageNumbering()
             {
-                float headerFooterDistance = cld.CentimetersToPoints(1.75f);
-                for (int i = 1; i <= cli.Paragraphs.Count; i++)
+                float headerFooterDistance = Application.CentimetersToPoints(1.75f);
+                for (int i = 1; i <= Document.Paragraphs.Count; i++)
                 {
                     try
                     {
-                        Word.Paragraph pf = cli.Paragraphs[i];
+                        Word.Paragraph pf = Document.Paragraphs[i];
                         string txt = (pf.Range.Text ?? "").Trim();
                         if (System.Text.RegularExpressions.Regex.IsMatch(
                             txt,
@@ -113,7 +113,7 @@ namespace AsistenSkripsi.TaskPane
                             System.Text.RegularExpressions.RegexOptions.IgnoreCase) && !IsInTableOfContents(pf.Range))
                         {
                             int secIndex = (int)pf.Range.get_Information(Word.WdInformation.wdActiveEndSectionNumber);
-                            Word.Section secr = cli.Sections[secIndex];
+                            Word.Section secr = Document.Sections[secIndex];
 
                             if (pf.Range.Start != secr.Range.Start)
                             {
@@ -122,7 +122,7 @@ namespace AsistenSkripsi.TaskPane
                                 bool replacedBreak = false;
                                 if (fr.Start > 0)
                                 {
-                                    Word.Range back = cli.Range(fr.Start - 1, fr.Start);
+                                    Word.Range back = Document.Range(fr.Start - 1, fr.Start);
                                     
                                     if (back.Text == "\u000C")
                                     {
@@ -142,27 +142,27 @@ namespace AsistenSkripsi.TaskPane
                 }
 
                 int firstSecBagi = 1;
-                for (int i = 1; i <= cli.Paragraphs.Count; i++)
+                for (int i = 1; i <= Document.Paragraphs.Count; i++)
                 {
                     try
                     {
-                        string txt = (cli.Paragraphs[i].Range.Text ?? "").Trim();
+                        string txt = (Document.Paragraphs[i].Range.Text ?? "").Trim();
                         if (System.Text.RegularExpressions.Regex.IsMatch(
                             txt,
                             @"^\s*(bab)\s+(\d+|i|ii|iii|iv|v|vi|vii|viii|ix|x)\b",
-                            System.Text.RegularExpressions.RegexOptions.IgnoreCase) && !IsInTableOfContents(cli.Paragraphs[i].Range))
+                            System.Text.RegularExpressions.RegexOptions.IgnoreCase) && !IsInTableOfContents(Document.Paragraphs[i].Range))
                         {
-                            firstSecBagi = (int)cli.Paragraphs[i].Range.get_Information(Word.WdInformation.wdActiveEndSectionNumber);
+                            firstSecBagi = (int)Document.Paragraphs[i].Range.get_Information(Word.WdInformation.wdActiveEndSectionNumber);
                             break;
                         }
                     }
                     catch { }
                 }
-                for (int i = 1; i <= cli.Sections.Count; i++)
+                for (int i = 1; i <= Document.Sections.Count; i++)
                 {
                     try
                     {
-                        Word.Section secr = cli.Sections[i];
+                        Word.Section secr = Document.Sections[i];
                         secr.PageSetup.FooterDistance = headerFooterDistance;
                         secr.PageSetup.HeaderDistance = headerFooterDistance;
                         secr.PageSetup.DifferentFirstPageHeaderFooter = -1;
@@ -204,7 +204,7 @@ namespace AsistenSkripsi.TaskPane
 
                         var hdri = secr.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
                         
-                        if (isFirst && cli.Sections.Count == 1)
+                        if (isFirst && Document.Sections.Count == 1)
                         {
                             FormatHeaderFooter(hdri, Word.WdParagraphAlignment.wdAlignParagraphRight, "Times New Roman", 12);
                             try { hdri.PageNumbers.NumberStyle = Word.WdPageNumberStyle.wdPageNumberStyleArabic; } catch { }
@@ -243,33 +243,33 @@ namespace AsistenSkripsi.TaskPane
 
             public void ApplyLandscapeMarginFix()
             {
-                cli.Sections[1].PageSetup.Orientation = Word.WdOrientation.wdOrientPortrait;
-                cli.Sections[1].PageSetup.PageWidth = cld.CentimetersToPoints(21.0f);
-                cli.Sections[1].PageSetup.PageHeight = cld.CentimetersToPoints(29.7f);
+                Document.Sections[1].PageSetup.Orientation = Word.WdOrientation.wdOrientPortrait;
+                Document.Sections[1].PageSetup.PageWidth = Application.CentimetersToPoints(21.0f);
+                Document.Sections[1].PageSetup.PageHeight = Application.CentimetersToPoints(29.7f);
 
-                cli.Sections[2].PageSetup.Orientation = Word.WdOrientation.wdOrientLandscape;
-                cli.Sections[2].PageSetup.PageWidth = cld.CentimetersToPoints(29.7f);
-                cli.Sections[2].PageSetup.PageHeight = cld.CentimetersToPoints(21.0f);
+                Document.Sections[2].PageSetup.Orientation = Word.WdOrientation.wdOrientLandscape;
+                Document.Sections[2].PageSetup.PageWidth = Application.CentimetersToPoints(29.7f);
+                Document.Sections[2].PageSetup.PageHeight = Application.CentimetersToPoints(21.0f);
             }
 
             public void ApplyToAllSections()
             {
-                foreach (Word.Section sec in cli.Sections)
+                foreach (Word.Section sec in Document.Sections)
                 {
-                    sec.PageSetup.FooterDistance = clf;
-                    sec.PageSetup.HeaderDistance = clf;
+                    sec.PageSetup.FooterDistance = HeaderFooterDistance;
+                    sec.PageSetup.HeaderDistance = HeaderFooterDistance;
 
-                    if (cle)
+                    if (PlaceInHeader)
                     {
                         try { sec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Text = ""; } catch { }
                         var hdr = sec.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
-                        FormatHeaderFooter(hdr, clg, "Times New Roman", 12);
+                        FormatHeaderFooter(hdr, NumberAlignment, "Times New Roman", 12);
                     }
                     else
                     {
                         try { sec.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Text = ""; } catch { }
                         var ftr = sec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
-                        FormatHeaderFooter(ftr, clg, "Times New Roman", 12);
+                        FormatHeaderFooter(ftr, NumberAlignment, "Times New Roman", 12);
                     }
                 }
             }
@@ -277,16 +277,16 @@ namespace AsistenSkripsi.TaskPane
 
         private sealed class LandscapePageScope
         {
-            public Bo Owner;
+            public HeaderFooterLayout Owner;
             public int TotalPages;
 
             public void Apply()
             {
-                Word.Document doc = Owner.cli;
+                Word.Document doc = Owner.Document;
                 Word.Range rg;
-                if (Owner.clh > 1)
+                if (Owner.StartPage > 1)
                 {
-                    rg = doc.GoTo(Word.WdGoToItem.wdGoToPage, Word.WdGoToDirection.wdGoToAbsolute, Owner.clh, System.Reflection.Missing.Value);
+                    rg = doc.GoTo(Word.WdGoToItem.wdGoToPage, Word.WdGoToDirection.wdGoToAbsolute, Owner.StartPage, System.Reflection.Missing.Value);
                     Word.Section sec0 = rg.Sections[1];
                     if (rg.Start != sec0.Range.Start)
                     {
@@ -315,9 +315,9 @@ namespace AsistenSkripsi.TaskPane
                 }
                 catch { }
 
-                if (Owner.clh < TotalPages)
+                if (Owner.StartPage < TotalPages)
                 {
-                    rg = doc.GoTo(Word.WdGoToItem.wdGoToPage, Word.WdGoToDirection.wdGoToAbsolute, Owner.clh + 1, System.Reflection.Missing.Value);
+                    rg = doc.GoTo(Word.WdGoToItem.wdGoToPage, Word.WdGoToDirection.wdGoToAbsolute, Owner.StartPage + 1, System.Reflection.Missing.Value);
                     Word.Section sec = rg.Sections[1];
                     if (rg.Start != sec.Range.Start)
                     {
@@ -340,11 +340,11 @@ namespace AsistenSkripsi.TaskPane
                     }
                 }
 
-                rg = doc.GoTo(Word.WdGoToItem.wdGoToPage, Word.WdGoToDirection.wdGoToAbsolute, Owner.clh, System.Reflection.Missing.Value);
+                rg = doc.GoTo(Word.WdGoToItem.wdGoToPage, Word.WdGoToDirection.wdGoToAbsolute, Owner.StartPage, System.Reflection.Missing.Value);
                 Word.Section secLand = rg.Sections[1];
                 
-                secLand.PageSetup.FooterDistance = Owner.clf;
-                secLand.PageSetup.HeaderDistance = Owner.clf;
+                secLand.PageSetup.FooterDistance = Owner.HeaderFooterDistance;
+                secLand.PageSetup.HeaderDistance = Owner.HeaderFooterDistance;
                 
                 // Putuskan koneksi ke section sebelumnya
                 secLand.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
@@ -358,55 +358,55 @@ namespace AsistenSkripsi.TaskPane
                     nextSec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
                 }
 
-                if (Owner.cle)
+                if (Owner.PlaceInHeader)
                 {
                     secLand.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Text = "";
                     var hdr = secLand.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
-                    FormatHeaderFooter(hdr, Owner.clg, "Times New Roman", 12);
+                    FormatHeaderFooter(hdr, Owner.NumberAlignment, "Times New Roman", 12);
                 }
                 else
                 {
                     secLand.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Text = "";
                     var ftr = secLand.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
-                    FormatHeaderFooter(ftr, Owner.clg, "Times New Roman", 12);
+                    FormatHeaderFooter(ftr, Owner.NumberAlignment, "Times New Roman", 12);
                 }
             }
         }
 
         private sealed class PortraitSectionsScope
         {
-            public Bo Owner;
+            public HeaderFooterLayout Owner;
             public int UpdatedCount;
 
             public void Apply()
             {
-                for (int i = 1; i <= Owner.cli.Sections.Count; i++)
+                for (int i = 1; i <= Owner.Document.Sections.Count; i++)
                 {
-                    Word.Section sec = Owner.cli.Sections[i];
+                    Word.Section sec = Owner.Document.Sections[i];
                     if (sec.PageSetup.Orientation == Word.WdOrientation.wdOrientPortrait)
                     {
                         UpdatedCount++;
-                        sec.PageSetup.FooterDistance = Owner.clf;
-                        sec.PageSetup.HeaderDistance = Owner.clf;
+                        sec.PageSetup.FooterDistance = Owner.HeaderFooterDistance;
+                        sec.PageSetup.HeaderDistance = Owner.HeaderFooterDistance;
                         sec.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
                         sec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
-                        if (i < Owner.cli.Sections.Count)
+                        if (i < Owner.Document.Sections.Count)
                         {
-                            Word.Section nextSec = Owner.cli.Sections[i + 1];
+                            Word.Section nextSec = Owner.Document.Sections[i + 1];
                             nextSec.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
                             nextSec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
                         }
-                        if (Owner.cle)
+                        if (Owner.PlaceInHeader)
                         {
                             sec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Text = "";
                             var hdr = sec.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
-                            FormatHeaderFooter(hdr, Owner.clg, "Times New Roman", 12);
+                            FormatHeaderFooter(hdr, Owner.NumberAlignment, "Times New Roman", 12);
                         }
                         else
                         {
                             sec.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Text = "";
                             var ftr = sec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
-                            FormatHeaderFooter(ftr, Owner.clg, "Times New Roman", 12);
+                            FormatHeaderFooter(ftr, Owner.NumberAlignment, "Times New Roman", 12);
                         }
                     }
                 }
@@ -415,38 +415,38 @@ namespace AsistenSkripsi.TaskPane
 
         private sealed class LandscapeSectionsScope
         {
-            public Bo Owner;
+            public HeaderFooterLayout Owner;
             public int UpdatedCount;
 
             public void Apply()
             {
-                for (int i = 1; i <= Owner.cli.Sections.Count; i++)
+                for (int i = 1; i <= Owner.Document.Sections.Count; i++)
                 {
-                    Word.Section sec = Owner.cli.Sections[i];
+                    Word.Section sec = Owner.Document.Sections[i];
                     if (sec.PageSetup.Orientation == Word.WdOrientation.wdOrientLandscape)
                     {
                         UpdatedCount++;
-                        sec.PageSetup.FooterDistance = Owner.clf;
-                        sec.PageSetup.HeaderDistance = Owner.clf;
+                        sec.PageSetup.FooterDistance = Owner.HeaderFooterDistance;
+                        sec.PageSetup.HeaderDistance = Owner.HeaderFooterDistance;
                         sec.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
                         sec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
-                        if (i < Owner.cli.Sections.Count)
+                        if (i < Owner.Document.Sections.Count)
                         {
-                            Word.Section nextSec = Owner.cli.Sections[i + 1];
+                            Word.Section nextSec = Owner.Document.Sections[i + 1];
                             nextSec.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
                             nextSec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].LinkToPrevious = false;
                         }
-                        if (Owner.cle)
+                        if (Owner.PlaceInHeader)
                         {
                             sec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Text = "";
                             var hdr = sec.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
-                            FormatHeaderFooter(hdr, Owner.clg, "Times New Roman", 12);
+                            FormatHeaderFooter(hdr, Owner.NumberAlignment, "Times New Roman", 12);
                         }
                         else
                         {
                             sec.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Text = "";
                             var ftr = sec.Footers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary];
-                            FormatHeaderFooter(ftr, Owner.clg, "Times New Roman", 12);
+                            FormatHeaderFooter(ftr, Owner.NumberAlignment, "Times New Roman", 12);
                         }
                     }
                 }
@@ -570,29 +570,29 @@ namespace AsistenSkripsi.TaskPane
 
         private static System.Collections.Generic.List<ChatHistoryEntry> s_assistantSettings { get { return bkt; } }
 
-        private sealed partial class Bo
+        private sealed partial class HeaderFooterLayout
         {
-            public Word.Application cld;
-            public Word.Document cli;
-            public bool cle;
-            public float clf;
-            public Word.WdParagraphAlignment clg;
-            public int clh;
+            public Word.Application Application;
+            public Word.Document Document;
+            public bool PlaceInHeader;
+            public float HeaderFooterDistance;
+            public Word.WdParagraphAlignment NumberAlignment;
+            public int StartPage;
         }
 
         private void RemoveIncorrectHeaders(Word.Document doc)
         {
-            new Bo { cld = TaskPaneAddin.WordApp, cli = doc }.ClearHeadersAndFooters();
+            new HeaderFooterLayout { Application = TaskPaneAddin.WordApp, Document = doc }.ClearHeadersAndFooters();
         }
 
         private void ApplyStandardThesisHeaderLayout(Word.Document doc)
         {
-            new Bo { cld = TaskPaneAddin.WordApp, cli = doc }.ApplyChapterPageNumbering();
+            new HeaderFooterLayout { Application = TaskPaneAddin.WordApp, Document = doc }.ApplyChapterPageNumbering();
         }
 
         private void NormalizeLandscapeFirstSection(Word.Document doc)
         {
-            new Bo { cld = TaskPaneAddin.WordApp, cli = doc }.ApplyLandscapeMarginFix();
+            new HeaderFooterLayout { Application = TaskPaneAddin.WordApp, Document = doc }.ApplyLandscapeMarginFix();
         }
 
         // The header/footer text takes the side the page number is asked for.
@@ -605,40 +605,40 @@ namespace AsistenSkripsi.TaskPane
 
         private void EnforceAcademicHeadersAndPageNumbers(Word.Document doc, float distancePt, int headerFooterIndex, bool isBottom, int startPage)
         {
-            new Bo
+            new HeaderFooterLayout
             {
-                cld = TaskPaneAddin.WordApp,
-                cli = doc,
-                cle = !isBottom,
-                clf = distancePt,
-                clg = (Word.WdParagraphAlignment)headerFooterIndex,
-                clh = startPage
+                Application = TaskPaneAddin.WordApp,
+                Document = doc,
+                PlaceInHeader = !isBottom,
+                HeaderFooterDistance = distancePt,
+                NumberAlignment = (Word.WdParagraphAlignment)headerFooterIndex,
+                StartPage = startPage
             }.ApplyToAllSections();
         }
 
         private void ApplyHeadersFromPage(Word.Document doc, int startPage, int pageCount, float distancePt, int headerFooterIndex, bool isBottom)
         {
-            var owner = new Bo
+            var owner = new HeaderFooterLayout
             {
-                cld = TaskPaneAddin.WordApp,
-                cli = doc,
-                cle = !isBottom,
-                clf = distancePt,
-                clg = (Word.WdParagraphAlignment)headerFooterIndex,
-                clh = startPage
+                Application = TaskPaneAddin.WordApp,
+                Document = doc,
+                PlaceInHeader = !isBottom,
+                HeaderFooterDistance = distancePt,
+                NumberAlignment = (Word.WdParagraphAlignment)headerFooterIndex,
+                StartPage = startPage
             };
             new LandscapePageScope { Owner = owner, TotalPages = pageCount }.Apply();
         }
 
         private int InsertAcademicHeaders(Word.Document doc, float distancePt, int headerFooterIndex, bool isBottom)
         {
-            var owner = new Bo
+            var owner = new HeaderFooterLayout
             {
-                cld = TaskPaneAddin.WordApp,
-                cli = doc,
-                cle = !isBottom,
-                clf = distancePt,
-                clg = (Word.WdParagraphAlignment)headerFooterIndex
+                Application = TaskPaneAddin.WordApp,
+                Document = doc,
+                PlaceInHeader = !isBottom,
+                HeaderFooterDistance = distancePt,
+                NumberAlignment = (Word.WdParagraphAlignment)headerFooterIndex
             };
             var portrait = new PortraitSectionsScope { Owner = owner };
             portrait.Apply();

@@ -74,7 +74,7 @@ namespace AsistenSkripsi.TaskPane
                     setup.HeaderDistance = Application.CentimetersToPoints(1.75f);
                     setup.FooterDistance = Application.CentimetersToPoints(1.75f);
                 }
-                new MarginState { Context = new bcj { cdn = Application, cdo = Document, cdm = string.Empty }, Top = 4f, Left = 4f, Right = 3f, Bottom = 3f }.Apply();
+                new MarginState { Context = new CommandContext { Application = Application, Document = Document, CommandMessage = string.Empty }, Top = 4f, Left = 4f, Right = 3f, Bottom = 3f }.Apply();
             }
         }
 
@@ -302,7 +302,7 @@ namespace AsistenSkripsi.TaskPane
             {
                 var normalization = new TextNormalization { document = Document };
                 normalization.Apply();
-                var repeats = new CollapseRepeatsState { Context = new bcj { cdo = Document } };
+                var repeats = new CollapseRepeatsState { Context = new CommandContext { Document = Document } };
                 repeats.Run();
                 FixedCount = normalization.replacedCount + (repeats.Passes > 0 ? 1 : 0);
             }

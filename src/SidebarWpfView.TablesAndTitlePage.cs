@@ -9,16 +9,16 @@ namespace AsistenSkripsi.TaskPane
 {
     public partial class SidebarWpfView : UserControl
     {
-        private sealed partial class Bj
+        private sealed partial class ResearchScheduleInserter
         {
-            public Word.Application ckc;
-            public Word.Document ckd;
-            public Word.Selection cke;
+            public Word.Application Application;
+            public Word.Document Document;
+            public Word.Selection Selection;
 
             public void InsertScheduleTable()
             {
-                Word.Range range = cke != null ? cke.Range : ckd.Content;
-                if (cke == null)
+                Word.Range range = Selection != null ? Selection.Range : Document.Content;
+                if (Selection == null)
                 {
                     range.Collapse(Word.WdCollapseDirection.wdCollapseEnd);
                 }
@@ -39,7 +39,7 @@ namespace AsistenSkripsi.TaskPane
 
                 Word.Range tableRange = range.Duplicate;
                 tableRange.Collapse(Word.WdCollapseDirection.wdCollapseEnd);
-                Word.Table table = ckd.Tables.Add(tableRange, 10, 8);
+                Word.Table table = Document.Tables.Add(tableRange, 10, 8);
                 table.AutoFitBehavior(Word.WdAutoFitBehavior.wdAutoFitWindow);
                 table.Range.Font.Name = azm.ben.di();
                 table.Range.Font.Size = 10.5f;
@@ -126,11 +126,11 @@ namespace AsistenSkripsi.TaskPane
 
                 try
                 {
-                    table.Columns[1].SetWidth(ckc.CentimetersToPoints(0.9f), Word.WdRulerStyle.wdAdjustNone);
-                    table.Columns[2].SetWidth(ckc.CentimetersToPoints(8f), Word.WdRulerStyle.wdAdjustNone);
+                    table.Columns[1].SetWidth(Application.CentimetersToPoints(0.9f), Word.WdRulerStyle.wdAdjustNone);
+                    table.Columns[2].SetWidth(Application.CentimetersToPoints(8f), Word.WdRulerStyle.wdAdjustNone);
                     for (int column = 3; column <= 8; column++)
                     {
-                        table.Columns[column].SetWidth(ckc.CentimetersToPoints(1.1f), Word.WdRulerStyle.wdAdjustNone);
+                        table.Columns[column].SetWidth(Application.CentimetersToPoints(1.1f), Word.WdRulerStyle.wdAdjustNone);
                     }
                 }
                 catch

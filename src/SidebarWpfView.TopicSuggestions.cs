@@ -107,9 +107,9 @@ namespace AsistenSkripsi.TaskPane
             }
         }
 
-        private sealed partial class bbp
+        private sealed partial class CommentCardActions
         {
-            public void B(object sender, RoutedEventArgs e)
+            public void DeleteComment(object sender, RoutedEventArgs e)
             {
                 System.Windows.Forms.DialogResult result;
                 result = System.Windows.Forms.MessageBox.Show(azm.ben.aPp(), azm.ben.aPQ(), System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question);
@@ -117,8 +117,8 @@ namespace AsistenSkripsi.TaskPane
                 {
                     try
                     {
-                        cbj.Delete();
-                        cbg.w();
+                        Comment.Delete();
+                        View.w();
                     }
                     catch (Exception ex)
                     {
@@ -127,12 +127,12 @@ namespace AsistenSkripsi.TaskPane
                 }
             }
 
-            public void b(object sender, RoutedEventArgs e)
+            public void ToggleResolved(object sender, RoutedEventArgs e)
             {
                 try
                 {
-                    cbj.Done = !cbe;
-                    cbg.w();
+                    Comment.Done = !IsResolved;
+                    View.w();
                 }
                 catch (Exception ex)
                 {
@@ -140,24 +140,24 @@ namespace AsistenSkripsi.TaskPane
                 }
             }
 
-            public void C(object sender, RoutedEventArgs e)
+            public void ReplyAndResolve(object sender, RoutedEventArgs e)
             {
-                using (DialogInputTeks dialog = new DialogInputTeks(azm.ben.aPr(), azm.ben.aPS(), azm.ben.aPs(), azm.ben.aPT(), cbf))
+                using (DialogInputTeks dialog = new DialogInputTeks(azm.ben.aPr(), azm.ben.aPS(), azm.ben.aPs(), azm.ben.aPT(), DefaultReplyText))
                 {
                     if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK && !string.IsNullOrEmpty(dialog.InputValue))
                     {
                         try
                         {
                             object replyText = dialog.InputValue.Trim();
-                            cbj.Replies.Add(cbj.Scope, ref replyText);
+                            Comment.Replies.Add(Comment.Scope, ref replyText);
                             try
                             {
-                                cbj.Done = true;
+                                Comment.Done = true;
                             }
                             catch
                             {
                             }
-                            cbg.w();
+                            View.w();
                         }
                         catch (Exception ex)
                         {
@@ -168,91 +168,91 @@ namespace AsistenSkripsi.TaskPane
             }
         }
 
-        private sealed class bbq
+        private sealed class ChatInputPlaceholder
         {
-            public TextBlock cbk;
-            public SidebarWpfView cbl;
-            public bbq()
+            public TextBlock Placeholder;
+            public SidebarWpfView View;
+            public ChatInputPlaceholder()
             {
             }
 
-            public void A(object sender, TextChangedEventArgs e)
+            public void UpdatePlaceholder(object sender, TextChangedEventArgs e)
             {
-                cbk.Visibility = string.IsNullOrEmpty(cbl.bkj.Text) ? Visibility.Visible : Visibility.Collapsed;
+                Placeholder.Visibility = string.IsNullOrEmpty(View.bkj.Text) ? Visibility.Visible : Visibility.Collapsed;
             }
         }
 
-        private sealed class bbr
+        private sealed class ResponseModeTab
         {
-            public SidebarWpfView cbm;
-            public int cbn;
-            public bbr()
+            public SidebarWpfView View;
+            public int Mode;
+            public ResponseModeTab()
             {
             }
 
-            public void A(object sender, MouseButtonEventArgs e)
+            public void SelectMode(object sender, MouseButtonEventArgs e)
             {
-                cbm.B(cbn);
+                View.B(Mode);
                 e.Handled = true;
             }
         }
 
-        private sealed class bbs
+        private sealed class PromptChip
         {
-            public Border cbo;
-            public SidebarWpfView cbp;
-            public string cbq;
-            public bbs()
+            public Border Chip;
+            public SidebarWpfView View;
+            public string PromptText;
+            public PromptChip()
             {
             }
 
             public void A(object sender, System.Windows.Input.MouseEventArgs e)
             {
-                cbo.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(224, 231, 255));
-                cbo.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(165, 180, 252));
+                Chip.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(224, 231, 255));
+                Chip.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(165, 180, 252));
             }
 
-            public void a(object sender, System.Windows.Input.MouseEventArgs e)
+            public void ResetChipStyle(object sender, System.Windows.Input.MouseEventArgs e)
             {
-                cbo.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(241, 245, 249));
-                cbo.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(226, 232, 240));
+                Chip.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(241, 245, 249));
+                Chip.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(226, 232, 240));
             }
 
             public void A(object sender, System.Windows.Input.MouseButtonEventArgs e)
             {
-                if (cbp.bkj != null)
+                if (View.bkj != null)
                 {
-                    cbp.bkj.Text = cbq;
-                    cbp.bkj.Focus();
-                    cbp.bkj.SelectAll();
+                    View.bkj.Text = PromptText;
+                    View.bkj.Focus();
+                    View.bkj.SelectAll();
                 }
                 e.Handled = true;
             }
         }
 
-        private sealed class bbt
+        private sealed class ButtonActionScope
         {
-            public SidebarWpfView A;
-            public Action cbr;
-            public bbt()
+            public SidebarWpfView View;
+            public Action Callback;
+            public ButtonActionScope()
             {
             }
         }
 
-        private sealed class bbu
+        private sealed class ButtonActionRunner
         {
-            public bbt cbs;
-            public Border cbt;
-            public bbu()
+            public ButtonActionScope Scope;
+            public Border ButtonBorder;
+            public ButtonActionRunner()
             {
             }
 
-            public void A()
+            public void RunAndMarkDone()
             {
                 try
                 {
-                    cbs.cbr();
-                    cbs.A.A(cbt, azm.ben.aPU());
+                    Scope.Callback();
+                    Scope.View.A(ButtonBorder, azm.ben.aPU());
                 }
                 catch (Exception ex)
                 {
@@ -261,66 +261,66 @@ namespace AsistenSkripsi.TaskPane
             }
         }
 
-        private sealed class bbv
+        private sealed class HoverActionButton
         {
-            public Border cbu;
-            public Action cbv;
-            public bbv()
+            public Border ButtonBorder;
+            public Action ClickAction;
+            public HoverActionButton()
             {
             }
 
             public void A(object sender, System.Windows.Input.MouseEventArgs e)
             {
-                if (cbu.Cursor == System.Windows.Input.Cursors.Hand)
+                if (ButtonBorder.Cursor == System.Windows.Input.Cursors.Hand)
                 {
-                    cbu.Opacity = 0.88;
+                    ButtonBorder.Opacity = 0.88;
                 }
             }
 
-            public void a(object sender, System.Windows.Input.MouseEventArgs e)
+            public void ResetOpacity(object sender, System.Windows.Input.MouseEventArgs e)
             {
-                cbu.Opacity = 1.0;
+                ButtonBorder.Opacity = 1.0;
             }
 
             public void A(object sender, System.Windows.Input.MouseButtonEventArgs e)
             {
-                if (cbu.Cursor != System.Windows.Input.Cursors.Hand)
+                if (ButtonBorder.Cursor != System.Windows.Input.Cursors.Hand)
                 {
                     return;
                 }
                 e.Handled = true;
 
-                if (cbv != null)
+                if (ClickAction != null)
                 {
-                    cbv();
+                    ClickAction();
                 }
             }
         }
 
-        private sealed class bbw
+        private sealed class ResultScope
         {
-            public SidebarWpfView A;
-            public string cbw;
-            public bbw()
+            public SidebarWpfView View;
+            public string Text;
+            public ResultScope()
             {
             }
         }
 
-        private sealed class bbx
+        private sealed class ResultInsertCopyScope
         {
-            public bbw cbx;
-            public Border cby;
-            public Border cbz;
-            public bbx()
+            public ResultScope Result;
+            public Border InsertButton;
+            public Border CopyButton;
+            public ResultInsertCopyScope()
             {
             }
 
-            public void A()
+            public void InsertWithUndo()
             {
                 try
                 {
-                    cbx.A.A(azm.ben.aPV(), new Action(this.B));
-                    cbx.A.A(cby, azm.ben.aPv());
+                    Result.View.A(azm.ben.aPV(), new Action(this.InsertAtSelection));
+                    Result.View.A(InsertButton, azm.ben.aPv());
                 }
                 catch (Exception ex)
                 {
@@ -328,43 +328,43 @@ namespace AsistenSkripsi.TaskPane
                 }
             }
 
-            public void a()
+            public void CopyToClipboard()
             {
                 try
                 {
-                    System.Windows.Clipboard.SetText(cbx.cbw);
-                    cbx.A.A(cbz, azm.ben.aPw());
+                    System.Windows.Clipboard.SetText(Result.Text);
+                    Result.View.A(CopyButton, azm.ben.aPw());
                 }
                 catch
                 {
                 }
             }
 
-            public void B()
+            public void InsertAtSelection()
             {
                 Microsoft.Office.Interop.Word.Application wordApp = TaskPaneAddin.WordApp;
                 if ((wordApp != null) && (wordApp.Selection != null))
                 {
-                    cbx.A.B(wordApp.Selection, cbx.cbw, false);
+                    Result.View.B(wordApp.Selection, Result.Text, false);
                 }
             }
         }
 
-        private sealed class bby
+        private sealed class ResultReplaceScope
         {
-            public bbx cca;
-            public bbw ccb;
-            public Border ccc;
-            public bby()
+            public ResultInsertCopyScope InsertCopyScope;
+            public ResultScope Result;
+            public Border ReplaceButton;
+            public ResultReplaceScope()
             {
             }
 
-            public void A()
+            public void ReplaceWithUndo()
             {
                 try
                 {
-                    ccb.A.A(azm.ben.aPX(), new Action(this.a));
-                    ccb.A.A(ccc, azm.ben.aPx());
+                    Result.View.A(azm.ben.aPX(), new Action(this.ReplaceSelection));
+                    Result.View.A(ReplaceButton, azm.ben.aPx());
                 }
                 catch (Exception ex)
                 {
@@ -372,32 +372,32 @@ namespace AsistenSkripsi.TaskPane
                 }
             }
 
-            public void a()
+            public void ReplaceSelection()
             {
                 Microsoft.Office.Interop.Word.Application wordApp = TaskPaneAddin.WordApp;
                 if ((wordApp != null) && (wordApp.Selection != null))
                 {
-                    ccb.A.B(wordApp.Selection, ccb.cbw, true);
+                    Result.View.B(wordApp.Selection, Result.Text, true);
                 }
             }
         }
 
-        private sealed class bbz
+        private sealed class ResultWithFallbackScope
         {
-            public Border ccd;
-            public SidebarWpfView cce;
-            public string ccf;
-            public string a;
-            public bbz()
+            public Border CopyButton;
+            public SidebarWpfView View;
+            public string FallbackText;
+            public string Text;
+            public ResultWithFallbackScope()
             {
             }
 
-            public void A()
+            public void CopyToClipboard()
             {
                 try
                 {
-                    System.Windows.Clipboard.SetText(!string.IsNullOrEmpty(a) ? a : ccf);
-                    cce.A(ccd, azm.ben.aPw());
+                    System.Windows.Clipboard.SetText(!string.IsNullOrEmpty(Text) ? Text : FallbackText);
+                    View.A(CopyButton, azm.ben.aPw());
                 }
                 catch
                 {
@@ -405,20 +405,20 @@ namespace AsistenSkripsi.TaskPane
             }
         }
 
-        private sealed class bca
+        private sealed class ResultWithFallbackInsertScope
         {
-            public bbz ccg;
-            public Border cch;
-            public bca()
+            public ResultWithFallbackScope Result;
+            public Border InsertButton;
+            public ResultWithFallbackInsertScope()
             {
             }
 
-            public void A()
+            public void InsertWithUndo()
             {
                 try
                 {
-                    ccg.cce.A(azm.ben.aPy(), new Action(this.a));
-                    ccg.cce.A(cch, azm.ben.aPZ());
+                    Result.View.A(azm.ben.aPy(), new Action(this.InsertAtSelection));
+                    Result.View.A(InsertButton, azm.ben.aPZ());
                 }
                 catch (Exception ex)
                 {
@@ -426,31 +426,31 @@ namespace AsistenSkripsi.TaskPane
                 }
             }
 
-            public void a()
+            public void InsertAtSelection()
             {
                 Microsoft.Office.Interop.Word.Application wordApp = TaskPaneAddin.WordApp;
                 if ((wordApp != null) && (wordApp.Selection != null))
                 {
-                    ccg.cce.B(wordApp.Selection, ccg.a, false);
+                    Result.View.B(wordApp.Selection, Result.Text, false);
                 }
             }
         }
 
-        private sealed class bcb
+        private sealed class ResultWithFallbackReplaceScope
         {
-            public bca cci;
-            public bbz ccj;
-            public Border cck;
-            public bcb()
+            public ResultWithFallbackInsertScope InsertScope;
+            public ResultWithFallbackScope Result;
+            public Border ReplaceButton;
+            public ResultWithFallbackReplaceScope()
             {
             }
 
-            public void A()
+            public void ReplaceWithUndo()
             {
                 try
                 {
-                    ccj.cce.A(azm.ben.apA(), new Action(this.a));
-                    ccj.cce.A(cck, azm.ben.aPx());
+                    Result.View.A(azm.ben.apA(), new Action(this.ReplaceSelection));
+                    Result.View.A(ReplaceButton, azm.ben.aPx());
                 }
                 catch (Exception ex)
                 {
@@ -458,154 +458,154 @@ namespace AsistenSkripsi.TaskPane
                 }
             }
 
-            public void a()
+            public void ReplaceSelection()
             {
                 Microsoft.Office.Interop.Word.Application wordApp = TaskPaneAddin.WordApp;
                 if ((wordApp != null) && (wordApp.Selection != null))
                 {
-                    ccj.cce.B(wordApp.Selection, ccj.a, true);
+                    Result.View.B(wordApp.Selection, Result.Text, true);
                 }
             }
         }
 
-        private sealed class bcc
+        private sealed class ChatTabSwitcher
         {
-            public TextBlock ccl;
-            public TextBlock ccm;
-            public SidebarWpfView ccn;
-            public bcc()
+            public TextBlock AssistantTabText;
+            public TextBlock AskAiTabText;
+            public SidebarWpfView View;
+            public ChatTabSwitcher()
             {
             }
 
-            public void A(object sender, MouseButtonEventArgs e)
+            public void SelectAssistantTab(object sender, MouseButtonEventArgs e)
             {
-                ccn.bll = 0;
-                ccn.blj.Visibility = Visibility.Visible;
-                ccn.blk.Visibility = Visibility.Collapsed;
-                ccn.blh.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(238, 242, 255));
-                ccn.blh.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(99, 102, 241));
-                ccn.blh.BorderThickness = new Thickness(1.5);
-                ccl.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(67, 56, 202));
-                ccl.FontWeight = FontWeights.SemiBold;
-                ccn.bli.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(248, 250, 252));
-                ccn.bli.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(226, 232, 240));
-                ccn.bli.BorderThickness = new Thickness(1);
-                ccm.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(100, 116, 139));
-                ccm.FontWeight = FontWeights.Medium;
+                View.bll = 0;
+                View.blj.Visibility = Visibility.Visible;
+                View.blk.Visibility = Visibility.Collapsed;
+                View.blh.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(238, 242, 255));
+                View.blh.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(99, 102, 241));
+                View.blh.BorderThickness = new Thickness(1.5);
+                AssistantTabText.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(67, 56, 202));
+                AssistantTabText.FontWeight = FontWeights.SemiBold;
+                View.bli.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(248, 250, 252));
+                View.bli.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(226, 232, 240));
+                View.bli.BorderThickness = new Thickness(1);
+                AskAiTabText.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(100, 116, 139));
+                AskAiTabText.FontWeight = FontWeights.Medium;
             }
 
-            public void a(object sender, MouseButtonEventArgs e)
+            public void SelectAskAiTab(object sender, MouseButtonEventArgs e)
             {
-                ccn.bll = 1;
-                ccn.blj.Visibility = Visibility.Collapsed;
-                ccn.blk.Visibility = Visibility.Visible;
-                ccn.bli.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(240, 249, 255));
-                ccn.bli.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(2, 132, 199));
-                ccn.bli.BorderThickness = new Thickness(1.5);
-                ccm.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(3, 105, 161));
-                ccm.FontWeight = FontWeights.SemiBold;
-                ccn.blh.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(248, 250, 252));
-                ccn.blh.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(226, 232, 240));
-                ccn.blh.BorderThickness = new Thickness(1);
-                ccl.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(100, 116, 139));
-                ccl.FontWeight = FontWeights.Medium;
+                View.bll = 1;
+                View.blj.Visibility = Visibility.Collapsed;
+                View.blk.Visibility = Visibility.Visible;
+                View.bli.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(240, 249, 255));
+                View.bli.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(2, 132, 199));
+                View.bli.BorderThickness = new Thickness(1.5);
+                AskAiTabText.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(3, 105, 161));
+                AskAiTabText.FontWeight = FontWeights.SemiBold;
+                View.blh.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(248, 250, 252));
+                View.blh.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(226, 232, 240));
+                View.blh.BorderThickness = new Thickness(1);
+                AssistantTabText.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(100, 116, 139));
+                AssistantTabText.FontWeight = FontWeights.Medium;
             }
         }
 
-        private sealed class bch
+        private sealed class ChatCommandSender
         {
-            public SidebarWpfView cdi;
-            public string cdj;
-            public bch()
+            public SidebarWpfView View;
+            public string Command;
+            public ChatCommandSender()
             {
             }
 
-            public void A()
+            public void Send()
             {
-                cdi.H(cdj);
+                View.H(Command);
             }
         }
 
-        private sealed class bci
+        private sealed class ChatPromptSender
         {
-            public string cdk;
-            public SidebarWpfView cdl;
-            public bci()
+            public string Command;
+            public SidebarWpfView View;
+            public ChatPromptSender()
             {
             }
 
-            public void A()
+            public void Send()
             {
-                cdl.H(cdk);
+                View.H(Command);
             }
         }
 
-        private sealed class bcj
+        private sealed class CommandContext
         {
-            public string cdm;
-            public Microsoft.Office.Interop.Word.Application cdn;
-            public Word.Document cdo;
-            public Word.Selection cdp;
-            public string cdq;
-            public bool cdr;
-            public SidebarWpfView cds;
-            public bcj()
+            public string CommandMessage;
+            public Microsoft.Office.Interop.Word.Application Application;
+            public Word.Document Document;
+            public Word.Selection Selection;
+            public string Text;
+            public bool UseSelection;
+            public SidebarWpfView View;
+            public CommandContext()
             {
             }
 
-            public void A()
+            public void ReplaceSelectionWithText()
             {
-                cds.b(cdp, cdq, true);
+                View.b(Selection, Text, true);
             }
 
-            public void a()
+            public void InsertPageBreak()
             {
                 object breakType = Word.WdBreakType.wdPageBreak;
-                cdp.InsertBreak(ref breakType);
+                Selection.InsertBreak(ref breakType);
             }
 
-            public void B()
+            public void InsertNextPageSectionBreak()
             {
                 object breakType = Word.WdBreakType.wdSectionBreakNextPage;
-                cdp.InsertBreak(ref breakType);
+                Selection.InsertBreak(ref breakType);
             }
 
-            public void b()
+            public void ClearHighlightAndFontColor()
             {
-                if ((cdp != null) && !string.IsNullOrEmpty(cdp.Text) && (cdp.Text.Trim().Length > 0))
+                if ((Selection != null) && !string.IsNullOrEmpty(Selection.Text) && (Selection.Text.Trim().Length > 0))
                 {
-                    cdp.Range.HighlightColorIndex = Word.WdColorIndex.wdNoHighlight;
-                    cdp.Font.ColorIndex = Word.WdColorIndex.wdBlack;
+                    Selection.Range.HighlightColorIndex = Word.WdColorIndex.wdNoHighlight;
+                    Selection.Font.ColorIndex = Word.WdColorIndex.wdBlack;
                 }
                 else
                 {
-                    cdo.Content.HighlightColorIndex = Word.WdColorIndex.wdNoHighlight;
-                    cdo.Content.Font.ColorIndex = Word.WdColorIndex.wdBlack;
+                    Document.Content.HighlightColorIndex = Word.WdColorIndex.wdNoHighlight;
+                    Document.Content.Font.ColorIndex = Word.WdColorIndex.wdBlack;
                 }
             }
 
-            public void C()
+            public void ClearSelectionFormatting()
             {
-                if ((cdp != null) && !string.IsNullOrEmpty(cdp.Text) && (cdp.Text.Trim().Length > 0))
+                if ((Selection != null) && !string.IsNullOrEmpty(Selection.Text) && (Selection.Text.Trim().Length > 0))
                 {
-                    cdp.ClearFormatting();
+                    Selection.ClearFormatting();
                 }
             }
 
-            public void c()
+            public void RemoveAllComments()
             {
-                for (int index = cdo.Comments.Count; index >= 1; index--)
+                for (int index = Document.Comments.Count; index >= 1; index--)
                 {
-                    cdo.Comments[index].Delete();
+                    Document.Comments[index].Delete();
                 }
             }
 
-            public void D()
+            public void InsertComparisonTable()
             {
                 object defaultTableBehavior = Missing.Value;
                 object autoFitBehavior = Missing.Value;
-                Word.Range range = cdp.Range;
-                Word.Tables tables = cdo.Tables;
+                Word.Range range = Selection.Range;
+                Word.Tables tables = Document.Tables;
                 Word.Table table = tables.Add(range, 5, 3, ref defaultTableBehavior, ref autoFitBehavior);
                 table.Borders.Enable = 1;
                 table.AutoFitBehavior(Word.WdAutoFitBehavior.wdAutoFitWindow);
@@ -620,81 +620,81 @@ namespace AsistenSkripsi.TaskPane
                 table.Cell(5, 1).Range.Text = azm.ben.apn();
             }
 
-            public void d()
+            public void ApplyBold()
             {
-                cdp.Font.Bold = 1;
+                Selection.Font.Bold = 1;
             }
 
-            public void E()
+            public void ApplyItalic()
             {
-                cdp.Font.Italic = 1;
+                Selection.Font.Italic = 1;
             }
 
-            public void e()
+            public void ApplyUnderline()
             {
-                cdp.Font.Underline = Word.WdUnderline.wdUnderlineSingle;
+                Selection.Font.Underline = Word.WdUnderline.wdUnderlineSingle;
             }
 
-            public void F()
+            public void ApplyYellowHighlight()
             {
-                cdp.Range.HighlightColorIndex = Word.WdColorIndex.wdYellow;
+                Selection.Range.HighlightColorIndex = Word.WdColorIndex.wdYellow;
             }
 
-            public void f()
+            public void InsertReferenceEntryTemplate()
             {
-                var range = cdp.Range;
+                var range = Selection.Range;
                 range.InsertParagraphAfter();
                 object direction = Word.WdCollapseDirection.wdCollapseEnd;
                 range.Collapse(ref direction);
                 range.Text = azm.ben.apO();
-                range.ParagraphFormat.LeftIndent = cdn.CentimetersToPoints(1.27f);
-                range.ParagraphFormat.FirstLineIndent = cdn.CentimetersToPoints(-1.27f);
+                range.ParagraphFormat.LeftIndent = Application.CentimetersToPoints(1.27f);
+                range.ParagraphFormat.FirstLineIndent = Application.CentimetersToPoints(-1.27f);
             }
 
-            public void G()
+            public void ApplyRedStrikethrough()
             {
-                cdp.Font.ColorIndex = Word.WdColorIndex.wdRed;
-                cdp.Font.StrikeThrough = 1;
+                Selection.Font.ColorIndex = Word.WdColorIndex.wdRed;
+                Selection.Font.StrikeThrough = 1;
             }
         }
 
-        private sealed class bck
+        private sealed class StructuredInsertState
         {
-            public bcj cdt;
-            public string cdu;
-            public bck()
+            public CommandContext Context;
+            public string Text;
+            public StructuredInsertState()
             {
             }
 
-            public void A()
+            public void Apply()
             {
-                if (cdt.cdr)
+                if (Context.UseSelection)
                 {
-                    cdt.cds.A(cdt.cdp, cdu, true);
+                    Context.View.A(Context.Selection, Text, true);
                     return;
                 }
                 object unit = Missing.Value;
                 object count = Missing.Value;
-                cdt.cdo.Content.Delete(ref unit, ref count);
-                cdt.cds.A(cdt.cdp, cdu, false);
+                Context.Document.Content.Delete(ref unit, ref count);
+                Context.View.A(Context.Selection, Text, false);
             }
         }
 
-        private sealed partial class bcl
+        private sealed partial class EmptyParagraphRemovalState
         {
-            public bcj cdv;
-            public int cdw;
-            public bcl()
+            public CommandContext Context;
+            public int RemovedCount;
+            public EmptyParagraphRemovalState()
             {
             }
         }
 
-        private sealed partial class bbp
+        private sealed partial class CommentCardActions
         {
-            public bool cbe;
-            public string cbf;
-            public SidebarWpfView cbg;
-            public Word.Comment cbj;
+            public bool IsResolved;
+            public string DefaultReplyText;
+            public SidebarWpfView View;
+            public Word.Comment Comment;
         }
     }
 }

@@ -16,48 +16,48 @@ namespace AsistenSkripsi.TaskPane
     /// </summary>
     public partial class SidebarWpfView : System.Windows.Controls.UserControl
     {
-        private sealed partial class bat
+        private sealed partial class GenerationMacroRunner
         {
-            public void A()
+            public void RunMacro()
             {
                 try
                 {
-                    bvw.A.Run(azm.ben.anP(), bvx);
+                    Context.Application.Run(azm.ben.anP(), PayloadJson);
                 }
                 catch
                 {
                     try
                     {
-                        bvw.A.Run(azm.ben.anp(), bvx);
+                        Context.Application.Run(azm.ben.anp(), PayloadJson);
                     }
                     catch
                     {
-                        bvw.A.Run(azm.ben.anQ(), bvx);
+                        Context.Application.Run(azm.ben.anQ(), PayloadJson);
                     }
                 }
             }
         }
 
-        private sealed class bax
+        private sealed class OutlineWriter
         {
-            public StringBuilder bxg;
+            public StringBuilder Builder;
 
-            public void A(string line)
+            public void AppendLine(string line)
             {
-                bxg.AppendLine(line);
+                Builder.AppendLine(line);
             }
 
-            public void a(string line)
+            public void AppendSubheading(string line)
             {
-                bxg.AppendLine(azm.ben.Jc() + line);
+                Builder.AppendLine(azm.ben.Jc() + line);
             }
         }
 
         private async void GenerateSection(bool useTemplate)
         {
-            bar wordContext = new bar();
-            wordContext.A = TaskPaneAddin.WordApp;
-            if (wordContext.A == null)
+            WordContext wordContext = new WordContext();
+            wordContext.Application = TaskPaneAddin.WordApp;
+            if (wordContext.Application == null)
             {
                 System.Windows.Forms.MessageBox.Show(azm.ben.anq(), azm.ben.ab(), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
@@ -189,8 +189,8 @@ namespace AsistenSkripsi.TaskPane
 
                     if (section == azm.ben.Ux() || section == azm.ben.anR())
                     {
-                        bas macroTask = new bas();
-                        macroTask.bvu = wordContext;
+                        TemplateMacroRunner macroTask = new TemplateMacroRunner();
+                        macroTask.Context = wordContext;
 
                         Dictionary<string, object> payload = new Dictionary<string, object>
                         {
@@ -221,9 +221,9 @@ namespace AsistenSkripsi.TaskPane
                             json.AppendFormat(azm.ben.aOb(), pair.Key, value);
                         }
                         json.Append(azm.ben.aGu());
-                        macroTask.bvv = json.ToString();
+                        macroTask.PayloadJson = json.ToString();
 
-                        await Task.Run(new Action(macroTask.A));
+                        await Task.Run(new Action(macroTask.RunMacro));
                     }
                     else
                     {
@@ -238,8 +238,8 @@ namespace AsistenSkripsi.TaskPane
                 }
                 else if (section == azm.ben.Ux() || section == azm.ben.anR())
                 {
-                    bat macroRunner = new bat();
-                    macroRunner.bvw = wordContext;
+                    GenerationMacroRunner macroRunner = new GenerationMacroRunner();
+                    macroRunner.Context = wordContext;
                     if (bma != null)
                     {
                         bma.Text = azm.ben.aOc() + (section == azm.ben.Ux() ? azm.ben.aOd() : azm.ben.aOD()) + azm.ben.Ca();
@@ -274,9 +274,9 @@ namespace AsistenSkripsi.TaskPane
                         json.AppendFormat(azm.ben.aOb(), pair.Key, value);
                     }
                     json.Append(azm.ben.aGu());
-                    macroRunner.bvx = json.ToString();
+                    macroRunner.PayloadJson = json.ToString();
 
-                    await Task.Run(new Action(macroRunner.A));
+                    await Task.Run(new Action(macroRunner.RunMacro));
 
                     if (bma != null)
                     {
