@@ -499,7 +499,7 @@ namespace AsistenSkripsi.TaskPane
         private void P2LShowResultTab()
         {
             SwitchTab(3);
-            w();
+            RefreshListKomentar();
         }
 
         // Plain sentences out of an AI answer: no markdown marks, bullets or line breaks.
@@ -567,17 +567,17 @@ namespace AsistenSkripsi.TaskPane
             if (bqi != null) { bqi.Visibility = Visibility.Visible; bqi.IsIndeterminate = true; }
             if (bqg != null) bqg.IsEnabled = false;
             if (bqj != null) bqj.Text = "⏳ AI sedang mereview " + babTitle + "...";
-            E("⏳ AI sedang mereview " + babTitle + "...");
+            UpdateTrackRevisionsLabel("⏳ AI sedang mereview " + babTitle + "...");
             var stopwatch = System.Diagnostics.Stopwatch.StartNew();
             try
             {
-                string result = await System.Threading.Tasks.Task.Run(() => A(userPrompt, systemPrompt, 120000, null));
+                string result = await System.Threading.Tasks.Task.Run(() => CallAiApi(userPrompt, systemPrompt, 120000, null));
                 stopwatch.Stop();
                 if (string.IsNullOrWhiteSpace(result))
                 {
                     string empty = "⚠️ AI tidak mengembalikan hasil review. Coba ulangi beberapa saat lagi.";
                     if (bqj != null) bqj.Text = empty;
-                    E(empty);
+                    UpdateTrackRevisionsLabel(empty);
                     return;
                 }
 
@@ -585,7 +585,7 @@ namespace AsistenSkripsi.TaskPane
                 string done = string.Format("✅ {0} komentar review AI ditambahkan pada {1} ({2:0.0} detik).", added, babTitle, stopwatch.Elapsed.TotalSeconds);
                 if (bqj != null) bqj.Text = done;
                 P2LShowResultTab();
-                E(done);
+                UpdateTrackRevisionsLabel(done);
             }
             catch (Exception ex)
             {

@@ -430,7 +430,7 @@ namespace AsistenSkripsi.TaskPane
             {
                 try { comment.Done = false; } catch { }
             }
-            w();
+            RefreshListKomentar();
         }
 
         public void DeleteSelectedComments(IEnumerable comments)
@@ -439,7 +439,7 @@ namespace AsistenSkripsi.TaskPane
             {
                 try { comment.Delete(); } catch { }
             }
-            w();
+            RefreshListKomentar();
         }
 
         private static System.Collections.Generic.List<Word.Comment> CommentsOf(IEnumerable items)

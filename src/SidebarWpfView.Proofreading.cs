@@ -668,7 +668,7 @@ namespace AsistenSkripsi.TaskPane
                 statusTextBlock.Text = AppLocalization.T("⏳ AI sedang memeriksa teks...", "⏳ AI is checking the text...");
             try
             {
-                string result = await System.Threading.Tasks.Task.Run(() => A(userPrompt, systemPrompt, 90000, null));
+                string result = await System.Threading.Tasks.Task.Run(() => CallAiApi(userPrompt, systemPrompt, 90000, null));
                 if (string.IsNullOrWhiteSpace(result))
                 {
                     if (statusTextBlock != null)

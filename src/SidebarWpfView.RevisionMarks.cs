@@ -329,7 +329,7 @@ namespace AsistenSkripsi.TaskPane {
                 try {
                     selection.Font.ColorIndex = WdColorIndex.wdRed;
                     selection.Font.StrikeThrough = 1;
-                    E(azm.ben.Ll());
+                    UpdateTrackRevisionsLabel(azm.ben.Ll());
                 }
                 finally {
                     try {
@@ -388,7 +388,7 @@ namespace AsistenSkripsi.TaskPane {
                     insertRange.Font.ColorIndex = WdColorIndex.wdGreen;
                     insertRange.Font.Bold = 1;
                     insertRange.Font.StrikeThrough = 0;
-                    E(azm.ben.Lq());
+                    UpdateTrackRevisionsLabel(azm.ben.Lq());
                 }
                 finally {
                     try {
@@ -429,7 +429,7 @@ namespace AsistenSkripsi.TaskPane {
                     selection.Font.ColorIndex = WdColorIndex.wdBlack;
                     selection.Font.StrikeThrough = 0;
                     selection.Font.Bold = 0;
-                    E(azm.ben.Ls());
+                    UpdateTrackRevisionsLabel(azm.ben.Ls());
                 }
                 finally {
                     try {
@@ -454,34 +454,14 @@ namespace AsistenSkripsi.TaskPane {
             try {
                 Document document = wordApp.ActiveDocument;
                 document.TrackRevisions = !document.TrackRevisions;
-                W();
+                UpdateTrackRevisionsStatus();
             }
             catch (Exception error) {
                 System.Windows.Forms.MessageBox.Show(azm.ben.Lt() + error.Message, azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
             }
         }
 
-        private string A(string prompt, string system, int timeoutMs, List<ChatHistoryEntry> history) => CallAiApi(prompt, system, timeoutMs, history);
-
-        private void A(string label, Action action) => RunWithUndo(label, action);
-
-        private void A(System.Windows.Controls.Border button, string doneText) => UpdateBtnVisualState(button, doneText);
-
-        private void A(Word.Selection selection, string text, bool replaceSelection) => FormatStructuredInsert(selection, text, replaceSelection);
-
-        private void B(Word.Selection selection, string text, bool replaceSelection) => FormatAndInsertToBab(selection, text, replaceSelection);
-
-        private void b(Word.Selection selection, string text, bool replaceSelection) => FormatAcademicInsert(selection, text, replaceSelection);
-
-        private void B(int mode) => SetResponseMode(mode);
-
         private async void H(string command) => await SendChatMessageAsync(command);
-
-        private void E(string status) => UpdateTrackRevisionsLabel(status);
-
-        private void W() => UpdateTrackRevisionsStatus();
-
-        private void w() => RefreshListKomentar();
 
         private StackPanel aJ()
         {
@@ -575,7 +555,7 @@ namespace AsistenSkripsi.TaskPane {
             grid.Children.Add(checklistButton);
 
             Button redaksiButton = c("🖊 Perbaiki Redaksi Bab", azm.ben.Jx(), azm.ben.Cu());
-            redaksiButton.Click += delegate { P2LApplyRedaksi(); w(); };
+            redaksiButton.Click += delegate { P2LApplyRedaksi(); RefreshListKomentar(); };
             Grid.SetRow(redaksiButton, 2);
             Grid.SetColumn(redaksiButton, 0);
             grid.Children.Add(redaksiButton);
@@ -640,8 +620,8 @@ namespace AsistenSkripsi.TaskPane {
         // (Lacak Perubahan may have been switched on Word's own ribbon meanwhile) and, the first time, loads the comment list.
         private void F(object sender, MouseButtonEventArgs e)
         {
-            W();
-            if (bqv != null && bqv.Children.Count == 0) w();
+            UpdateTrackRevisionsStatus();
+            if (bqv != null && bqv.Children.Count == 0) RefreshListKomentar();
         }
 
         private void v(object sender, RoutedEventArgs e)
@@ -671,8 +651,8 @@ namespace AsistenSkripsi.TaskPane {
 
         private void Y(object sender, RoutedEventArgs e)
         {
-            w();
-            W();
+            RefreshListKomentar();
+            UpdateTrackRevisionsStatus();
         }
 
         // saveVersionButton: saves the document, then keeps a dated copy next to it.
@@ -697,7 +677,7 @@ namespace AsistenSkripsi.TaskPane {
                 string versionName = Path.GetFileNameWithoutExtension(document.Name) + "_versi_" + DateTime.Now.ToString("yyyy-MM-dd_HHmm") + (string.IsNullOrEmpty(extension) ? ".docx" : extension);
                 string versionPath = Path.Combine(document.Path, versionName);
                 File.Copy(document.FullName, versionPath, true);
-                E("✓ Versi draf tersimpan: " + versionName);
+                UpdateTrackRevisionsLabel("✓ Versi draf tersimpan: " + versionName);
                 System.Windows.Forms.MessageBox.Show("Versi draf tersimpan sebagai:\n" + versionPath, azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
             }
             catch (Exception error)
@@ -710,14 +690,14 @@ namespace AsistenSkripsi.TaskPane {
         private void Z(object sender, RoutedEventArgs e)
         {
             BtnCompareDocs_Click(sender, e);
-            w();
+            RefreshListKomentar();
         }
 
         // advicesButton: the lecturer's comments become the worklist of the revision fixer.
         private void z(object sender, RoutedEventArgs e)
         {
             BtnOpenRevisionFixer_Click(sender, e);
-            w();
+            RefreshListKomentar();
         }
     }
 }

@@ -43,7 +43,7 @@ namespace AsistenSkripsi.TaskPane
                 string result = await Task.Run(() => BackendClient.GenerateStyledText(userPrompt, systemPrompt));
                 stopwatch.Stop(); int changeCount = ApplyRewrite(document, range, paragraph, result);
                 if (bqj != null) bqj.Text = string.Format(azm.ben.aPd(), stopwatch.Elapsed.TotalSeconds, changeCount, tabName);
-                w();
+                RefreshListKomentar();
             }
             catch (Exception ex) { stopwatch.Stop(); if (bqj != null) bqj.Text = azm.ben.aPE() + ex.Message; }
             finally { if (bqi != null) { bqi.Visibility = System.Windows.Visibility.Collapsed; bqi.IsIndeterminate = false; } if (bqf != null) bqf.IsEnabled = true; }
@@ -129,7 +129,7 @@ namespace AsistenSkripsi.TaskPane
                 }
                 try { object commentText = string.Format(azm.ben.aPl(), headingTitle, doneCount); document.Comments.Add(heading.Range, ref commentText); changeCount++; } catch { }
                 stopwatch.Stop(); if (bqi != null) bqi.Value = subHeadings.Count; if (bqj != null) bqj.Text = string.Format(azm.ben.aPM(), stopwatch.Elapsed.TotalSeconds, doneCount, headingTitle, changeCount);
-                w(); System.Windows.Forms.MessageBox.Show(string.Format(azm.ben.aPm(), headingTitle, doneCount, changeCount), azm.ben.aPN(), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                RefreshListKomentar(); System.Windows.Forms.MessageBox.Show(string.Format(azm.ben.aPm(), headingTitle, doneCount, changeCount), azm.ben.aPN(), MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             catch (Exception ex) { stopwatch.Stop(); if (bqj != null) bqj.Text = azm.ben.aPn() + ex.Message; System.Windows.Forms.MessageBox.Show(azm.ben.aPn() + ex.Message, azm.ben.ab(), MessageBoxButtons.OK, MessageBoxIcon.Error); }
             finally

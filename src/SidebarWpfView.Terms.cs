@@ -191,8 +191,8 @@ namespace AsistenSkripsi.TaskPane
                         }
                     }
 
-                    if (bju == 0) A(selection);
-                    else if (bju == 3) y();
+                    if (bju == 0) SyncWordSelection(selection);
+                    else if (bju == 3) UpdateTrackRevisionsStatus();
                 }
             }
             catch { }

@@ -33,7 +33,7 @@ namespace AsistenSkripsi.TaskPane
 
             try
             {
-                string result = await Task.Run(() => A(prompt, systemPrompt, 90000, null));
+                string result = await Task.Run(() => CallAiApi(prompt, systemPrompt, 90000, null));
                 stopwatch.Stop();
 
                 if (string.IsNullOrWhiteSpace(result))
@@ -80,7 +80,7 @@ namespace AsistenSkripsi.TaskPane
 
             try
             {
-                string result = await Task.Run(() => A(prompt, systemPrompt, 90000, null));
+                string result = await Task.Run(() => CallAiApi(prompt, systemPrompt, 90000, null));
                 stopwatch.Stop();
 
                 if (string.IsNullOrWhiteSpace(result))
@@ -118,7 +118,7 @@ namespace AsistenSkripsi.TaskPane
                     try
                     {
                         Comment.Delete();
-                        View.w();
+                        View.RefreshListKomentar();
                     }
                     catch (Exception ex)
                     {
@@ -132,7 +132,7 @@ namespace AsistenSkripsi.TaskPane
                 try
                 {
                     Comment.Done = !IsResolved;
-                    View.w();
+                    View.RefreshListKomentar();
                 }
                 catch (Exception ex)
                 {
@@ -157,7 +157,7 @@ namespace AsistenSkripsi.TaskPane
                             catch
                             {
                             }
-                            View.w();
+                            View.RefreshListKomentar();
                         }
                         catch (Exception ex)
                         {
@@ -192,7 +192,7 @@ namespace AsistenSkripsi.TaskPane
 
             public void SelectMode(object sender, MouseButtonEventArgs e)
             {
-                View.B(Mode);
+                View.SetResponseMode(Mode);
                 e.Handled = true;
             }
         }
@@ -252,7 +252,7 @@ namespace AsistenSkripsi.TaskPane
                 try
                 {
                     Scope.Callback();
-                    Scope.View.A(ButtonBorder, azm.ben.aPU());
+                    Scope.View.UpdateBtnVisualState(ButtonBorder, azm.ben.aPU());
                 }
                 catch (Exception ex)
                 {
@@ -319,8 +319,8 @@ namespace AsistenSkripsi.TaskPane
             {
                 try
                 {
-                    Result.View.A(azm.ben.aPV(), new Action(this.InsertAtSelection));
-                    Result.View.A(InsertButton, azm.ben.aPv());
+                    Result.View.RunWithUndo(azm.ben.aPV(), new Action(this.InsertAtSelection));
+                    Result.View.UpdateBtnVisualState(InsertButton, azm.ben.aPv());
                 }
                 catch (Exception ex)
                 {
@@ -333,7 +333,7 @@ namespace AsistenSkripsi.TaskPane
                 try
                 {
                     System.Windows.Clipboard.SetText(Result.Text);
-                    Result.View.A(CopyButton, azm.ben.aPw());
+                    Result.View.UpdateBtnVisualState(CopyButton, azm.ben.aPw());
                 }
                 catch
                 {
@@ -345,7 +345,7 @@ namespace AsistenSkripsi.TaskPane
                 Microsoft.Office.Interop.Word.Application wordApp = TaskPaneAddin.WordApp;
                 if ((wordApp != null) && (wordApp.Selection != null))
                 {
-                    Result.View.B(wordApp.Selection, Result.Text, false);
+                    Result.View.FormatAndInsertToBab(wordApp.Selection, Result.Text, false);
                 }
             }
         }
@@ -363,8 +363,8 @@ namespace AsistenSkripsi.TaskPane
             {
                 try
                 {
-                    Result.View.A(azm.ben.aPX(), new Action(this.ReplaceSelection));
-                    Result.View.A(ReplaceButton, azm.ben.aPx());
+                    Result.View.RunWithUndo(azm.ben.aPX(), new Action(this.ReplaceSelection));
+                    Result.View.UpdateBtnVisualState(ReplaceButton, azm.ben.aPx());
                 }
                 catch (Exception ex)
                 {
@@ -377,7 +377,7 @@ namespace AsistenSkripsi.TaskPane
                 Microsoft.Office.Interop.Word.Application wordApp = TaskPaneAddin.WordApp;
                 if ((wordApp != null) && (wordApp.Selection != null))
                 {
-                    Result.View.B(wordApp.Selection, Result.Text, true);
+                    Result.View.FormatAndInsertToBab(wordApp.Selection, Result.Text, true);
                 }
             }
         }
@@ -397,7 +397,7 @@ namespace AsistenSkripsi.TaskPane
                 try
                 {
                     System.Windows.Clipboard.SetText(!string.IsNullOrEmpty(Text) ? Text : FallbackText);
-                    View.A(CopyButton, azm.ben.aPw());
+                    View.UpdateBtnVisualState(CopyButton, azm.ben.aPw());
                 }
                 catch
                 {
@@ -417,8 +417,8 @@ namespace AsistenSkripsi.TaskPane
             {
                 try
                 {
-                    Result.View.A(azm.ben.aPy(), new Action(this.InsertAtSelection));
-                    Result.View.A(InsertButton, azm.ben.aPZ());
+                    Result.View.RunWithUndo(azm.ben.aPy(), new Action(this.InsertAtSelection));
+                    Result.View.UpdateBtnVisualState(InsertButton, azm.ben.aPZ());
                 }
                 catch (Exception ex)
                 {
@@ -431,7 +431,7 @@ namespace AsistenSkripsi.TaskPane
                 Microsoft.Office.Interop.Word.Application wordApp = TaskPaneAddin.WordApp;
                 if ((wordApp != null) && (wordApp.Selection != null))
                 {
-                    Result.View.B(wordApp.Selection, Result.Text, false);
+                    Result.View.FormatAndInsertToBab(wordApp.Selection, Result.Text, false);
                 }
             }
         }
@@ -449,8 +449,8 @@ namespace AsistenSkripsi.TaskPane
             {
                 try
                 {
-                    Result.View.A(azm.ben.apA(), new Action(this.ReplaceSelection));
-                    Result.View.A(ReplaceButton, azm.ben.aPx());
+                    Result.View.RunWithUndo(azm.ben.apA(), new Action(this.ReplaceSelection));
+                    Result.View.UpdateBtnVisualState(ReplaceButton, azm.ben.aPx());
                 }
                 catch (Exception ex)
                 {
@@ -463,7 +463,7 @@ namespace AsistenSkripsi.TaskPane
                 Microsoft.Office.Interop.Word.Application wordApp = TaskPaneAddin.WordApp;
                 if ((wordApp != null) && (wordApp.Selection != null))
                 {
-                    Result.View.B(wordApp.Selection, Result.Text, true);
+                    Result.View.FormatAndInsertToBab(wordApp.Selection, Result.Text, true);
                 }
             }
         }
@@ -555,7 +555,7 @@ namespace AsistenSkripsi.TaskPane
 
             public void ReplaceSelectionWithText()
             {
-                View.b(Selection, Text, true);
+                View.FormatAcademicInsert(Selection, Text, true);
             }
 
             public void InsertPageBreak()
@@ -670,13 +670,13 @@ namespace AsistenSkripsi.TaskPane
             {
                 if (Context.UseSelection)
                 {
-                    Context.View.A(Context.Selection, Text, true);
+                    Context.View.FormatStructuredInsert(Context.Selection, Text, true);
                     return;
                 }
                 object unit = Missing.Value;
                 object count = Missing.Value;
                 Context.Document.Content.Delete(ref unit, ref count);
-                Context.View.A(Context.Selection, Text, false);
+                Context.View.FormatStructuredInsert(Context.Selection, Text, false);
             }
         }
 

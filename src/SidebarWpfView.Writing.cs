@@ -21,8 +21,6 @@ namespace AsistenSkripsi.TaskPane
         private string CallAi(string prompt, string system, int timeoutMs, List<ChatHistoryEntry> history) => CallAiApi(prompt, system, timeoutMs, history);
         private string CallAiWithHistory(string system, string prompt, int timeoutMs, List<ChatHistoryEntry> history) => CallAiApi(prompt, system, timeoutMs, history);
 
-        private void A(Word.Selection selection) => SyncWordSelection(selection);
-        private void y() => UpdateTrackRevisionsStatus();
         private void LaunchWesternFormatPopup() => ToggleOutline();
         private void CloseWesternPopup() => CollapseOutline();
         private void ClearSingleChat() => ClearChat();

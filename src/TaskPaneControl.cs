@@ -382,7 +382,7 @@ namespace AsistenSkripsi.TaskPane
 
             try
             {
-                string result = await Task.Run(() => A(prompt, systemPrompt, 120000, (List<ChatHistoryEntry>)null));
+                string result = await Task.Run(() => CallAiApi(prompt, systemPrompt, 120000, (List<ChatHistoryEntry>)null));
                 stopwatch.Stop();
                 if (string.IsNullOrWhiteSpace(result) || !Regex.IsMatch(result, azm.ben.aOp(), RegexOptions.IgnoreCase))
                 {
