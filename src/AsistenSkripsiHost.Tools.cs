@@ -61,7 +61,7 @@ namespace AsistenSkripsi.TaskPane
             formatStatusTextBlock.Text = kind == 1 ? Strings.SIDEBAR_STATUS_CHAPTER_PROMPT_READY : Strings.SIDEBAR_STATUS_BIB_PROMPT_READY;
         }
 
-        // Tool 2 of the generator tab: the main text box (bnc) is the question or prompt the AI answers into bng.
+        // Tool 2 of the generator tab: the main text box (bnc) is the question or prompt the AI answers into outlineAnswerTextBox.
         private StackPanel BuildOutlineAnswerControls()
         {
             var panel = new StackPanel { Margin = new Thickness(0, 6, 0, 0) };
@@ -70,8 +70,8 @@ namespace AsistenSkripsi.TaskPane
             askButton.Click += btnAskQuestion_Click;
             panel.Children.Add(askButton);
             panel.Children.Add(new TextBlock { Text = Strings.SIDEBAR_LABEL_ANSWER, FontSize = 10, FontWeight = FontWeights.SemiBold, Foreground = new SolidColorBrush(Color.FromRgb(37, 99, 235)), Margin = new Thickness(0, 6, 0, 2) });
-            bng = new System.Windows.Controls.TextBox { Height = 150, TextWrapping = TextWrapping.Wrap, AcceptsReturn = true, VerticalScrollBarVisibility = ScrollBarVisibility.Auto, Padding = new Thickness(8), FontSize = 11, BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)), Background = Brushes.White, Margin = new Thickness(0, 0, 0, 4) };
-            panel.Children.Add(bng);
+            outlineAnswerTextBox = new System.Windows.Controls.TextBox { Height = 150, TextWrapping = TextWrapping.Wrap, AcceptsReturn = true, VerticalScrollBarVisibility = ScrollBarVisibility.Auto, Padding = new Thickness(8), FontSize = 11, BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)), Background = Brushes.White, Margin = new Thickness(0, 0, 0, 4) };
+            panel.Children.Add(outlineAnswerTextBox);
             var answerGrid = new System.Windows.Controls.Primitives.UniformGrid { Columns = 2 };
             var copyButton = CreateButton(Strings.SIDEBAR_BTN_COPY_ANSWER, Strings.SIDEBAR_TIP_COPY_ANSWER, Strings.BTN_RESET_BG);
             copyButton.Margin = new Thickness(0, 0, 3, 0);
@@ -82,8 +82,8 @@ namespace AsistenSkripsi.TaskPane
             insertButton.Click += btnInsertAnswer_Click;
             answerGrid.Children.Add(insertButton);
             panel.Children.Add(answerGrid);
-            bnf = new TextBlock { FontSize = 10, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), Margin = new Thickness(0, 3, 0, 0) };
-            panel.Children.Add(bnf);
+            outlineAnswerStatusTextBlock = new TextBlock { FontSize = 10, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), Margin = new Thickness(0, 3, 0, 0) };
+            panel.Children.Add(outlineAnswerStatusTextBlock);
             return panel;
         }
 
@@ -131,8 +131,8 @@ namespace AsistenSkripsi.TaskPane
             };
         }
 
-        // Tool 3 of the generator tab: the chapter agent. The outline picker (bpu/bpx/bpy) chooses the chapter, the
-        // checklist (bqb..bqd) follows the chosen chapter, and the buttons review or rewrite it in the chosen style.
+        // Tool 3 of the generator tab: the chapter agent. The outline picker (outlinePickerBorder/outlineDropdownBorder/outlineListPanel) chooses the chapter, the
+        // checklist (agentChecklistItem1CheckBox..agentChecklistItem3CheckBox) follows the chosen chapter, and the buttons review or rewrite it in the chosen style.
         private UIElement BuildQuadraticTextPanel()
         {
             var panel = new StackPanel();
@@ -140,7 +140,7 @@ namespace AsistenSkripsi.TaskPane
             panel.Children.Add(new TextBlock { Text = BahasaManager.S.Agen_PanelTitle, FontWeight = FontWeights.Bold, FontSize = 12, Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42)), Margin = new Thickness(0, 0, 0, 2) });
             panel.Children.Add(new TextBlock { Text = BahasaManager.S.Agen_PanelHint, FontSize = 10, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), TextWrapping = TextWrapping.Wrap, Margin = new Thickness(0, 0, 0, 8) });
 
-            bpu = new Border
+            outlinePickerBorder = new Border
             {
                 Background = Brushes.White,
                 BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)),
@@ -152,20 +152,20 @@ namespace AsistenSkripsi.TaskPane
             var pickerGrid = new Grid();
             pickerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
             pickerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
-            bpv = new TextBlock { Text = BahasaManager.S.Agen_RootTitle, FontSize = 10.5, FontWeight = FontWeights.SemiBold, Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42)), TextTrimming = TextTrimming.CharacterEllipsis };
-            Grid.SetColumn(bpv, 0);
-            pickerGrid.Children.Add(bpv);
-            bpw = new TextBlock { Text = BahasaManager.S.Agen_OutlineHidden, FontSize = 9.5, Foreground = new SolidColorBrush(Color.FromRgb(2, 132, 199)), Margin = new Thickness(6, 0, 0, 0), VerticalAlignment = VerticalAlignment.Center };
-            Grid.SetColumn(bpw, 1);
-            pickerGrid.Children.Add(bpw);
-            bpu.Child = pickerGrid;
-            bpu.MouseEnter += BtnFormatAndSuggestWestern_MouseEnter;
-            bpu.MouseLeave += BtnFormatAndSuggestWestern_MouseLeave;
-            bpu.MouseDown += BtnFormatAndSuggestWestern_MouseDown;
-            panel.Children.Add(bpu);
+            outlinePickerTitleTextBlock = new TextBlock { Text = BahasaManager.S.Agen_RootTitle, FontSize = 10.5, FontWeight = FontWeights.SemiBold, Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42)), TextTrimming = TextTrimming.CharacterEllipsis };
+            Grid.SetColumn(outlinePickerTitleTextBlock, 0);
+            pickerGrid.Children.Add(outlinePickerTitleTextBlock);
+            outlineToggleTextBlock = new TextBlock { Text = BahasaManager.S.Agen_OutlineHidden, FontSize = 9.5, Foreground = new SolidColorBrush(Color.FromRgb(2, 132, 199)), Margin = new Thickness(6, 0, 0, 0), VerticalAlignment = VerticalAlignment.Center };
+            Grid.SetColumn(outlineToggleTextBlock, 1);
+            pickerGrid.Children.Add(outlineToggleTextBlock);
+            outlinePickerBorder.Child = pickerGrid;
+            outlinePickerBorder.MouseEnter += BtnFormatAndSuggestWestern_MouseEnter;
+            outlinePickerBorder.MouseLeave += BtnFormatAndSuggestWestern_MouseLeave;
+            outlinePickerBorder.MouseDown += BtnFormatAndSuggestWestern_MouseDown;
+            panel.Children.Add(outlinePickerBorder);
 
-            bpy = new StackPanel();
-            bpx = new Border
+            outlineListPanel = new StackPanel();
+            outlineDropdownBorder = new Border
             {
                 Background = Brushes.White,
                 BorderBrush = new SolidColorBrush(Color.FromRgb(2, 132, 199)),
@@ -173,22 +173,22 @@ namespace AsistenSkripsi.TaskPane
                 CornerRadius = new CornerRadius(0, 0, 6, 6),
                 MaxHeight = 260,
                 Visibility = Visibility.Collapsed,
-                Child = new ScrollViewer { VerticalScrollBarVisibility = ScrollBarVisibility.Auto, Content = bpy }
+                Child = new ScrollViewer { VerticalScrollBarVisibility = ScrollBarVisibility.Auto, Content = outlineListPanel }
             };
-            panel.Children.Add(bpx);
+            panel.Children.Add(outlineDropdownBorder);
             var appendixLink = new TextBlock { Text = BahasaManager.S.Agen_LinkLampiran, ToolTip = BahasaManager.S.Agen_TipLampiran, FontSize = 9.5, Foreground = new SolidColorBrush(Color.FromRgb(2, 132, 199)), Cursor = Cursors.Hand, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(0, 3, 0, 0) };
             appendixLink.MouseDown += BtnFormatAndSuggestLampiran_MouseDown;
             panel.Children.Add(appendixLink);
             if (entries == null) entries = new System.Collections.Generic.List<EntryInfo>();
 
-            bpt = new TextBlock { Text = BahasaManager.S.Agen_LabelSelSection + BahasaManager.S.Agen_LabelSelFullDoc, FontSize = 10, Foreground = new SolidColorBrush(Color.FromRgb(3, 105, 161)), TextWrapping = TextWrapping.Wrap, Margin = new Thickness(0, 6, 0, 4) };
-            panel.Children.Add(bpt);
-            bqb = CreateChk(BahasaManager.S.Agen_Aksi1_Default);
-            bqc = CreateChk(BahasaManager.S.Agen_Aksi2_Default);
-            bqd = CreateChk(BahasaManager.S.Agen_Aksi3_Default);
-            panel.Children.Add(bqb);
-            panel.Children.Add(bqc);
-            panel.Children.Add(bqd);
+            agentFocusTextBlock = new TextBlock { Text = BahasaManager.S.Agen_LabelSelSection + BahasaManager.S.Agen_LabelSelFullDoc, FontSize = 10, Foreground = new SolidColorBrush(Color.FromRgb(3, 105, 161)), TextWrapping = TextWrapping.Wrap, Margin = new Thickness(0, 6, 0, 4) };
+            panel.Children.Add(agentFocusTextBlock);
+            agentChecklistItem1CheckBox = CreateChk(BahasaManager.S.Agen_Aksi1_Default);
+            agentChecklistItem2CheckBox = CreateChk(BahasaManager.S.Agen_Aksi2_Default);
+            agentChecklistItem3CheckBox = CreateChk(BahasaManager.S.Agen_Aksi3_Default);
+            panel.Children.Add(agentChecklistItem1CheckBox);
+            panel.Children.Add(agentChecklistItem2CheckBox);
+            panel.Children.Add(agentChecklistItem3CheckBox);
             var checklistGrid = new System.Windows.Controls.Primitives.UniformGrid { Columns = 2, Margin = new Thickness(0, 4, 0, 2) };
             var checkAllButton = CreateButton(BahasaManager.S.Agen_BtnCheckAll, BahasaManager.S.Agen_TipCheckAll, "#F1F5F9");
             checkAllButton.Click += btnCheckAll_Click;
@@ -216,17 +216,17 @@ namespace AsistenSkripsi.TaskPane
             styleDropdown.Items.Add(BahasaManager.S.Agen_StyleJournal);
             styleDropdown.Items.Add(BahasaManager.S.Agen_StyleImitate);
             styleDropdown.SelectedIndex = 0;
-            bqm = string.Empty;
+            agentRewriteStyle = string.Empty;
             styleDropdown.SelectionChanged += (s, e) =>
             {
-                bqm = styleDropdown.SelectedIndex == 1 ? azm.ben.jN() : styleDropdown.SelectedIndex == 2 ? azm.ben.jp() : string.Empty;
+                agentRewriteStyle = styleDropdown.SelectedIndex == 1 ? azm.ben.jN() : styleDropdown.SelectedIndex == 2 ? azm.ben.jp() : string.Empty;
             };
             panel.Children.Add(styleDropdown);
 
             panel.Children.Add(new TextBlock { Text = BahasaManager.S.Agen_InstructionLabel, FontSize = 10, FontWeight = FontWeights.SemiBold, Foreground = new SolidColorBrush(Color.FromRgb(51, 65, 85)), Margin = new Thickness(0, 6, 0, 2) });
-            bqq = new System.Windows.Controls.TextBox { Height = 40, TextWrapping = TextWrapping.Wrap, AcceptsReturn = true, Padding = new Thickness(6), FontSize = 10.5, BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)) };
-            bqq.TextChanged += TxtWestInput_TextChanged;
-            panel.Children.Add(bqq);
+            agentInstructionTextBox = new System.Windows.Controls.TextBox { Height = 40, TextWrapping = TextWrapping.Wrap, AcceptsReturn = true, Padding = new Thickness(6), FontSize = 10.5, BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)) };
+            agentInstructionTextBox.TextChanged += TxtWestInput_TextChanged;
+            panel.Children.Add(agentInstructionTextBox);
 
             var phraseGrid = new System.Windows.Controls.Primitives.UniformGrid { Columns = 4, Margin = new Thickness(0, 4, 0, 6) };
             westCheckButton = CreateButton(BahasaManager.S.Agen_BtnPhraseCheck, BahasaManager.S.Agen_TipPhraseCheck, "#F1F5F9");
@@ -246,30 +246,30 @@ namespace AsistenSkripsi.TaskPane
             panel.Children.Add(phraseGrid);
             UpdateWesternPopupState(string.Empty);
 
-            bqg = CreateButton(BahasaManager.S.Agen_BtnReview, BahasaManager.S.Agen_TipReview, Strings.PRIMARY_BLUE);
-            bqg.Height = 30;
-            bqg.Click += btnRunChecklistItem_Click;
-            panel.Children.Add(bqg);
+            agentReviewButton = CreateButton(BahasaManager.S.Agen_BtnReview, BahasaManager.S.Agen_TipReview, Strings.PRIMARY_BLUE);
+            agentReviewButton.Height = 30;
+            agentReviewButton.Click += btnRunChecklistItem_Click;
+            panel.Children.Add(agentReviewButton);
             var autoReviewButton = CreateButton(BahasaManager.S.Agen_BtnAutoReview, BahasaManager.S.Agen_TipAutoReview, "#0F766E");
             autoReviewButton.Height = 30;
             autoReviewButton.Margin = new Thickness(0, 4, 0, 0);
             autoReviewButton.Click += BtnAutoReviewChapter_Click;
             panel.Children.Add(autoReviewButton);
-            bqf = CreateButton(BahasaManager.S.Agen_BtnRewrite, BahasaManager.S.Agen_TipRewrite, "#4338CA");
-            bqf.Height = 30;
-            bqf.Margin = new Thickness(0, 4, 0, 0);
-            bqf.Click += RewriteBtn_Click;
-            panel.Children.Add(bqf);
+            agentRewriteButton = CreateButton(BahasaManager.S.Agen_BtnRewrite, BahasaManager.S.Agen_TipRewrite, "#4338CA");
+            agentRewriteButton.Height = 30;
+            agentRewriteButton.Margin = new Thickness(0, 4, 0, 0);
+            agentRewriteButton.Click += RewriteBtn_Click;
+            panel.Children.Add(agentRewriteButton);
             var bulkButton = CreateButton(BahasaManager.S.Agen_BtnBulkRewrite, BahasaManager.S.Agen_TipBulkRewrite, "#7C3AED");
             bulkButton.Height = 30;
             bulkButton.Margin = new Thickness(0, 4, 0, 0);
             bulkButton.Click += BulkRewriteBtn_Click;
             panel.Children.Add(bulkButton);
 
-            bqi = new ProgressBar { Height = 4, Margin = new Thickness(0, 6, 0, 2), Visibility = Visibility.Collapsed };
-            panel.Children.Add(bqi);
-            bqj = new TextBlock { Text = BahasaManager.S.Agen_StatusReady, FontSize = 10, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), TextWrapping = TextWrapping.Wrap, Margin = new Thickness(0, 2, 0, 0) };
-            panel.Children.Add(bqj);
+            agentProgressBar = new ProgressBar { Height = 4, Margin = new Thickness(0, 6, 0, 2), Visibility = Visibility.Collapsed };
+            panel.Children.Add(agentProgressBar);
+            agentStatusTextBlock = new TextBlock { Text = BahasaManager.S.Agen_StatusReady, FontSize = 10, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), TextWrapping = TextWrapping.Wrap, Margin = new Thickness(0, 2, 0, 0) };
+            panel.Children.Add(agentStatusTextBlock);
             return panel;
         }
 

@@ -43,8 +43,8 @@ namespace AsistenSkripsi.TaskPane
         // Pemantauan pilihan teks di Word: setiap perubahan pilihan menunda penyegaran konteks sidebar sejenak.
         private void StartSelectionTracking()
         {
-            bqw = new DispatcherTimer(DispatcherPriority.Background, Dispatcher) { Interval = TimeSpan.FromMilliseconds(700) };
-            bqw.Tick += SelectionTimer_Tick;
+            selectionDebounceTimer = new DispatcherTimer(DispatcherPriority.Background, Dispatcher) { Interval = TimeSpan.FromMilliseconds(700) };
+            selectionDebounceTimer.Tick += SelectionTimer_Tick;
             try
             {
                 var app = TaskPaneAddin.WordApp;
@@ -112,20 +112,20 @@ namespace AsistenSkripsi.TaskPane
         // Checklist bab (tiga aksi per bab pada tab Generator, alat "Review & Checklist").
         private void LoadChecklistForAction()
         {
-            bqk = null;
+            lastAgentFocusText = null;
             AnalyzeDocumentStructure(false);
             SyncWordSelectionToSection();
         }
 
         private void RefreshChecklistStatus()
         {
-            bqk = null;
+            lastAgentFocusText = null;
             SyncWordSelectionToSection();
         }
 
         private void SetAllItemsChecked(bool isChecked)
         {
-            foreach (CheckBox item in new[] { bqb, bqc, bqd })
+            foreach (CheckBox item in new[] { agentChecklistItem1CheckBox, agentChecklistItem2CheckBox, agentChecklistItem3CheckBox })
             {
                 if (item != null) item.IsChecked = isChecked;
             }
@@ -145,7 +145,7 @@ namespace AsistenSkripsi.TaskPane
         private void ClearChecklistResults()
         {
             SetAllItemsChecked(false);
-            if (bqj != null) bqj.Text = string.Empty;
+            if (agentStatusTextBlock != null) agentStatusTextBlock.Text = string.Empty;
         }
 
         // Aksi kontekstual: alat paragraf/rentang yang sedang dipilih di tab Generator (alat paragraf bila belum ada yang dipilih).
@@ -172,14 +172,14 @@ namespace AsistenSkripsi.TaskPane
             RefreshDocumentDetails();
         }
 
-        // Percakapan digambar ulang dari riwayatnya (bkt).
+        // Percakapan digambar ulang dari riwayatnya (chatHistory).
         private void RebuildHistoryPanel()
         {
-            if (bkh == null) return;
-            var entries = new List<ChatHistoryEntry>(bkt);
-            bkt.Clear();
-            bkh.Children.Clear();
-            bkh.Children.Add(CreateGreetingBubble());
+            if (chatMessagesPanel == null) return;
+            var entries = new List<ChatHistoryEntry>(chatHistory);
+            chatHistory.Clear();
+            chatMessagesPanel.Children.Clear();
+            chatMessagesPanel.Children.Add(CreateGreetingBubble());
             foreach (ChatHistoryEntry entry in entries)
             {
                 if (entry.Role == Strings.Tr.ChatAiRole) AddAiChatMessage(entry.Content);
@@ -292,7 +292,7 @@ namespace AsistenSkripsi.TaskPane
             menu.IsOpen = true;
         }
 
-        // Tanya-jawab di alat Outline: pertanyaan di bnc, jawaban di bng.
+        // Tanya-jawab di alat Outline: pertanyaan di bnc, jawaban di outlineAnswerTextBox.
         private async void SubmitQuestion()
         {
             string question = bnc.Text.Trim();
@@ -304,9 +304,9 @@ namespace AsistenSkripsi.TaskPane
             formatStatusTextBlock.Text = "⏳ AI sedang menjawab...";
             try
             {
-                string answer = await Task.Run(() => CallAiApi(question, "Anda adalah dosen pembimbing skripsi. Jawab pertanyaan mahasiswa dengan jelas dalam Bahasa Indonesia yang baku.", 90000, bkt));
-                bng.Text = CleanDung(answer);
-                bnf.Text = string.Empty;
+                string answer = await Task.Run(() => CallAiApi(question, "Anda adalah dosen pembimbing skripsi. Jawab pertanyaan mahasiswa dengan jelas dalam Bahasa Indonesia yang baku.", 90000, chatHistory));
+                outlineAnswerTextBox.Text = CleanDung(answer);
+                outlineAnswerStatusTextBlock.Text = string.Empty;
                 formatStatusTextBlock.Text = "✅ Jawaban siap.";
             }
             catch (Exception ex)

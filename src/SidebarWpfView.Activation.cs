@@ -78,7 +78,7 @@ namespace AsistenSkripsi.TaskPane
             statusGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
             statusGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 
-            bkx = new TextBlock
+            activeLicenseTextBlock = new TextBlock
             {
                 Text = "👑 Aplikasi Aktif",
                 FontSize = 10.5,
@@ -87,8 +87,8 @@ namespace AsistenSkripsi.TaskPane
                 VerticalAlignment = VerticalAlignment.Center,
                 TextTrimming = System.Windows.TextTrimming.CharacterEllipsis
             };
-            Grid.SetColumn(bkx, 0);
-            statusGrid.Children.Add(bkx);
+            Grid.SetColumn(activeLicenseTextBlock, 0);
+            statusGrid.Children.Add(activeLicenseTextBlock);
 
             // TOMBOL EDIT HALIN: Kaitkan Ulang Lisensi
             Border btnReactivate = new Border
@@ -215,7 +215,7 @@ namespace AsistenSkripsi.TaskPane
                 Margin = new Thickness(0, 0, 0, 6)
             });
 
-            bka = new TextBox
+            licenseKeyTextBox = new TextBox
             {
                 Height = 34,
                 FontSize = 10.5,
@@ -226,12 +226,12 @@ namespace AsistenSkripsi.TaskPane
             };
             if (PintasLicenseManager.Current != null && !string.IsNullOrEmpty(PintasLicenseManager.Current.LicenseKey))
             {
-                bka.Text = PintasLicenseManager.Current.LicenseKey;
+                licenseKeyTextBox.Text = PintasLicenseManager.Current.LicenseKey;
             }
-            bka.KeyDown += txtCustomPrompt_KeyDown;
-            cardContent.Children.Add(bka);
+            licenseKeyTextBox.KeyDown += txtCustomPrompt_KeyDown;
+            cardContent.Children.Add(licenseKeyTextBox);
 
-            bkb = new Border
+            activateLicenseButton = new Border
             {
                 Height = 36,
                 CornerRadius = new CornerRadius(8),
@@ -248,13 +248,13 @@ namespace AsistenSkripsi.TaskPane
                 HorizontalAlignment = System.Windows.HorizontalAlignment.Center,
                 VerticalAlignment = VerticalAlignment.Center
             };
-            bkb.Child = lblActivate;
-            bkb.MouseEnter += btnRunAI_MouseEnter;
-            bkb.MouseLeave += btnRunAI_MouseLeave;
-            bkb.PreviewMouseLeftButtonDown += btnRunAI_Click;
-            cardContent.Children.Add(bkb);
+            activateLicenseButton.Child = lblActivate;
+            activateLicenseButton.MouseEnter += btnRunAI_MouseEnter;
+            activateLicenseButton.MouseLeave += btnRunAI_MouseLeave;
+            activateLicenseButton.PreviewMouseLeftButtonDown += btnRunAI_Click;
+            cardContent.Children.Add(activateLicenseButton);
 
-            bkc = new TextBlock
+            activationMessageTextBlock = new TextBlock
             {
                 Text = "",
                 FontSize = 10.5,
@@ -262,7 +262,7 @@ namespace AsistenSkripsi.TaskPane
                 TextWrapping = TextWrapping.Wrap,
                 Margin = new Thickness(0, 4, 0, 12)
             };
-            cardContent.Children.Add(bkc);
+            cardContent.Children.Add(activationMessageTextBlock);
 
             cardContent.Children.Add(new Border
             {
@@ -321,27 +321,27 @@ namespace AsistenSkripsi.TaskPane
         // --- Proses aktivasi lisensi dari kotak input ---
         private void ActivateLicense()
         {
-            if (bka == null)
+            if (licenseKeyTextBox == null)
             {
                 return;
             }
 
-            string licenseKey = bka.Text.Trim();
+            string licenseKey = licenseKeyTextBox.Text.Trim();
             if (string.IsNullOrEmpty(licenseKey))
             {
-                bkc.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(220, 38, 38));
-                bkc.Text = "Masukkan kunci lisensi terlebih dahulu.";
+                activationMessageTextBlock.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(220, 38, 38));
+                activationMessageTextBlock.Text = "Masukkan kunci lisensi terlebih dahulu.";
                 return;
             }
 
-            bkb.IsEnabled = false;
-            TextBlock lblActivate = bkb.Child as TextBlock;
+            activateLicenseButton.IsEnabled = false;
+            TextBlock lblActivate = activateLicenseButton.Child as TextBlock;
             if (lblActivate != null)
             {
                 lblActivate.Text = "Memvalidasi...";
             }
-            bkc.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(2, 132, 199));
-            bkc.Text = "⏳ Menghubungi server lisensi...";
+            activationMessageTextBlock.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(2, 132, 199));
+            activationMessageTextBlock.Text = "⏳ Menghubungi server lisensi...";
             Task.Run(() => RunLicenseActivationAsync(licenseKey));
         }
 
@@ -350,10 +350,10 @@ namespace AsistenSkripsi.TaskPane
             if (loginOverlay != null)
             {
                 loginOverlay.Visibility = System.Windows.Visibility.Visible;
-                if (bkc != null)
+                if (activationMessageTextBlock != null)
                 {
-                    bkc.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(220, 38, 38));
-                    bkc.Text = "⚠️ " + message;
+                    activationMessageTextBlock.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(220, 38, 38));
+                    activationMessageTextBlock.Text = "⚠️ " + message;
                 }
             }
         }

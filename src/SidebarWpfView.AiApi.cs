@@ -29,7 +29,7 @@ namespace AsistenSkripsi.TaskPane
 
             // Gunakan riwayat percakapan AI atau default AI Chat History
             if (historyForApi == null)
-                historyForApi = bkt;
+                historyForApi = chatHistory;
 
             Exception lastEx = null;
             string primaryKey = GetActiveProvider();
@@ -323,7 +323,7 @@ namespace AsistenSkripsi.TaskPane
 
         private void SelectionTimer_Tick(object sender, EventArgs e)
         {
-            bqw.Stop();
+            selectionDebounceTimer.Stop();
             RefreshSelectionContext(false);
         }
 
@@ -346,10 +346,10 @@ namespace AsistenSkripsi.TaskPane
 
         private static void RestartSelectionTimer()
         {
-            if (CurrentView.bqw != null)
+            if (CurrentView.selectionDebounceTimer != null)
             {
-                CurrentView.bqw.Stop();
-                CurrentView.bqw.Start();
+                CurrentView.selectionDebounceTimer.Stop();
+                CurrentView.selectionDebounceTimer.Start();
             }
         }
 
@@ -498,11 +498,11 @@ namespace AsistenSkripsi.TaskPane
 
         private void btnRunAI_MouseEnter(object sender, MouseEventArgs e)
         {
-            bkb.Background = new SolidColorBrush(Color.FromRgb(29, 78, 216));
+            activateLicenseButton.Background = new SolidColorBrush(Color.FromRgb(29, 78, 216));
         }
         private void btnRunAI_MouseLeave(object sender, MouseEventArgs e)
         {
-            bkb.Background = new SolidColorBrush(Color.FromRgb(30, 64, 175));
+            activateLicenseButton.Background = new SolidColorBrush(Color.FromRgb(30, 64, 175));
         }
         private void btnRunAI_Click(object sender, MouseButtonEventArgs e)
         {
@@ -628,16 +628,16 @@ namespace AsistenSkripsi.TaskPane
 
         private void btnCopyAnswer_Click(object sender, RoutedEventArgs e)
         {
-            if (!string.IsNullOrEmpty(bng.Text))
+            if (!string.IsNullOrEmpty(outlineAnswerTextBox.Text))
             {
-                System.Windows.Clipboard.SetText(bng.Text);
-                bnf.Text = "Tersalin!";
+                System.Windows.Clipboard.SetText(outlineAnswerTextBox.Text);
+                outlineAnswerStatusTextBlock.Text = "Tersalin!";
             }
         }
 
         private void btnInsertAnswer_Click(object sender, RoutedEventArgs e)
         {
-            string answer = bng.Text.Trim();
+            string answer = outlineAnswerTextBox.Text.Trim();
             if (!string.IsNullOrEmpty(answer)) InsertTextAtSelection(answer);
         }
     }

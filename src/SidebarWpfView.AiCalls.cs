@@ -21,7 +21,7 @@ namespace AsistenSkripsi.TaskPane
                     string truncatedText = selectedText.Length > 2500 ? selectedText.Substring(0, 2500) + azm.ben.Ca() : selectedText;
                     prompt = documentContext + azm.ben.aXW() + truncatedText + azm.ben.aXw() + instruction;
                 }
-                string raw = await Task.Run(() => QueryAi(prompt, systemPrompt, 55000, ChatHistory));
+                string raw = await Task.Run(() => QueryAi(prompt, systemPrompt, 55000, chatHistory));
                 if (!string.IsNullOrEmpty(raw))
                 {
                     string revised = StripAiThinking(raw.Trim());
@@ -88,7 +88,7 @@ namespace AsistenSkripsi.TaskPane
                     string truncatedText = selectedText.Length > 2000 ? selectedText.Substring(0, 2000) + azm.ben.Ca() : selectedText;
                     prompt = documentContext + azm.ben.axa() + truncatedText + azm.ben.aXw() + instruction;
                 }
-                string raw = await Task.Run(() => QueryAi(prompt, systemPrompt, 55000, ChatHistory));
+                string raw = await Task.Run(() => QueryAi(prompt, systemPrompt, 55000, chatHistory));
                 if (!string.IsNullOrEmpty(raw))
                 {
                     string stripped = StripAiThinking(raw.Trim());
@@ -155,7 +155,7 @@ namespace AsistenSkripsi.TaskPane
                     string truncatedText = selectedText.Length > 2500 ? selectedText.Substring(0, 2500) + azm.ben.Ca() : selectedText;
                     prompt = documentContext + azm.ben.axe() + truncatedText + azm.ben.axF() + instruction;
                 }
-                string raw = await Task.Run(() => QueryAi(prompt, systemPrompt, 50000, ChatHistory));
+                string raw = await Task.Run(() => QueryAi(prompt, systemPrompt, 50000, chatHistory));
                 if (!string.IsNullOrEmpty(raw))
                 {
                     string cleaned = StripAiThinking(raw.Trim());
@@ -216,7 +216,7 @@ namespace AsistenSkripsi.TaskPane
                     string truncatedText = selectedText.Length > 3000 ? selectedText.Substring(0, 3000) + azm.ben.Ca() : selectedText;
                     prompt = documentContext + azm.ben.axJ() + truncatedText + azm.ben.aXw() + command + azm.ben.axj();
                 }
-                string raw = await Task.Run(() => QueryAi(prompt, systemPrompt, 50000, ChatHistory));
+                string raw = await Task.Run(() => QueryAi(prompt, systemPrompt, 50000, chatHistory));
                 if (!string.IsNullOrEmpty(raw))
                 {
                     string trimmed = raw.Trim();
@@ -287,7 +287,7 @@ namespace AsistenSkripsi.TaskPane
                 string systemPrompt = azm.ben.axq();
                 string documentContext = BuildDocumentContext(activeDoc, selection, selectedText, hasSelection);
                 string prompt = documentContext + azm.ben.axR() + question;
-                string raw = await Task.Run(() => QueryAi(prompt, systemPrompt, 55000, ChatHistory));
+                string raw = await Task.Run(() => QueryAi(prompt, systemPrompt, 55000, chatHistory));
                 if (!string.IsNullOrEmpty(raw))
                 {
                     string answer = StripAiThinking(raw.Trim());

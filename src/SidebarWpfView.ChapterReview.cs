@@ -177,9 +177,9 @@ namespace AsistenSkripsi.TaskPane
         {
             System.Collections.Generic.List<string> ckList = new System.Collections.Generic.List<string>();
             
-            if (bqb != null && bqb.IsChecked == true) ckList.Add(P2LTag(bqb));
-            if (bqc != null && bqc.IsChecked == true) ckList.Add(P2LTag(bqc));
-            if (bqd != null && bqd.IsChecked == true) ckList.Add(P2LTag(bqd));
+            if (agentChecklistItem1CheckBox != null && agentChecklistItem1CheckBox.IsChecked == true) ckList.Add(P2LTag(agentChecklistItem1CheckBox));
+            if (agentChecklistItem2CheckBox != null && agentChecklistItem2CheckBox.IsChecked == true) ckList.Add(P2LTag(agentChecklistItem2CheckBox));
+            if (agentChecklistItem3CheckBox != null && agentChecklistItem3CheckBox.IsChecked == true) ckList.Add(P2LTag(agentChecklistItem3CheckBox));
 
             if (ckList.Count == 0)
             {
@@ -212,14 +212,14 @@ namespace AsistenSkripsi.TaskPane
             try
             {
                 System.Text.StringBuilder sb = new System.Text.StringBuilder();
-                string customUserText = bqq != null ? bqq.Text.Trim() : azm.ben.aK();
+                string customUserText = agentInstructionTextBox != null ? agentInstructionTextBox.Text.Trim() : azm.ben.aK();
                 if (!string.IsNullOrEmpty(customUserText))
                 {
-                    if (bqm == azm.ben.jN())
+                    if (agentRewriteStyle == azm.ben.jN())
                     {
                         sb.AppendLine(azm.ben.kh() + customUserText + azm.ben.kI());
                     }
-                    else if (bqm == azm.ben.jp())
+                    else if (agentRewriteStyle == azm.ben.jp())
                     {
                         sb.AppendLine(azm.ben.ki() + customUserText + azm.ben.ES());
                     }
@@ -242,18 +242,18 @@ namespace AsistenSkripsi.TaskPane
                 object textClaim = sb.ToString().Trim();
                 comments.Add(rangeClaim, ref textClaim);
 
-                if (bqj != null)
+                if (agentStatusTextBlock != null)
                 {
-                    bqj.Text = string.Format(azm.ben.kj(), ckList.Count, babTitle);
+                    agentStatusTextBlock.Text = string.Format(azm.ben.kj(), ckList.Count, babTitle);
                 }
 
                 P2LShowResultTab();
             }
             catch (System.Exception ex)
             {
-                if (bqj != null)
+                if (agentStatusTextBlock != null)
                 {
-                    bqj.Text = azm.ben.kK() + ex.Message;
+                    agentStatusTextBlock.Text = azm.ben.kK() + ex.Message;
                 }
             }
             finally
@@ -461,24 +461,24 @@ namespace AsistenSkripsi.TaskPane
 
                 app.ScreenUpdating = true;
 
-                if (bqj != null)
+                if (agentStatusTextBlock != null)
                 {
                     if (aplikasi > 0)
                     {
-                        bqj.Text = string.Format(azm.ben.kr(), aplikasi, babTitle);
+                        agentStatusTextBlock.Text = string.Format(azm.ben.kr(), aplikasi, babTitle);
                     }
                     else
                     {
-                        bqj.Text = string.Format(azm.ben.kS(), babTitle);
+                        agentStatusTextBlock.Text = string.Format(azm.ben.kS(), babTitle);
                     }
                 }
             }
             catch (Exception ex)
             {
                 try { app.ScreenUpdating = true; } catch { }
-                if (bqj != null)
+                if (agentStatusTextBlock != null)
                 {
-                    bqj.Text = azm.ben.ks() + ex.Message;
+                    agentStatusTextBlock.Text = azm.ben.ks() + ex.Message;
                 }
             }
             finally
@@ -547,7 +547,7 @@ namespace AsistenSkripsi.TaskPane
             }
             if (babText.Length > 12000) babText = babText.Substring(0, 12000);
 
-            string focus = bqq != null ? bqq.Text.Trim() : string.Empty;
+            string focus = agentInstructionTextBox != null ? agentInstructionTextBox.Text.Trim() : string.Empty;
             string systemPrompt = "Anda adalah dosen pembimbing skripsi di perguruan tinggi Indonesia yang memeriksa naskah bab mahasiswa dengan teliti: alur logika, kecukupan argumen dan sitasi, konsistensi istilah, serta ejaan dan tata bahasa sesuai PUEBI dan KBBI. Jawab dalam bahasa Indonesia tanpa format markdown.";
             StringBuilder prompt = new StringBuilder();
             prompt.AppendLine("Periksa " + babTitle + " berikut dan tuliskan paling banyak 8 temuan terpenting dengan format persis seperti ini:");
@@ -564,9 +564,9 @@ namespace AsistenSkripsi.TaskPane
             prompt.Append(babText);
             string userPrompt = prompt.ToString();
 
-            if (bqi != null) { bqi.Visibility = Visibility.Visible; bqi.IsIndeterminate = true; }
-            if (bqg != null) bqg.IsEnabled = false;
-            if (bqj != null) bqj.Text = "⏳ AI sedang mereview " + babTitle + "...";
+            if (agentProgressBar != null) { agentProgressBar.Visibility = Visibility.Visible; agentProgressBar.IsIndeterminate = true; }
+            if (agentReviewButton != null) agentReviewButton.IsEnabled = false;
+            if (agentStatusTextBlock != null) agentStatusTextBlock.Text = "⏳ AI sedang mereview " + babTitle + "...";
             UpdateTrackRevisionsLabel("⏳ AI sedang mereview " + babTitle + "...");
             var stopwatch = System.Diagnostics.Stopwatch.StartNew();
             try
@@ -576,27 +576,27 @@ namespace AsistenSkripsi.TaskPane
                 if (string.IsNullOrWhiteSpace(result))
                 {
                     string empty = "⚠️ AI tidak mengembalikan hasil review. Coba ulangi beberapa saat lagi.";
-                    if (bqj != null) bqj.Text = empty;
+                    if (agentStatusTextBlock != null) agentStatusTextBlock.Text = empty;
                     UpdateTrackRevisionsLabel(empty);
                     return;
                 }
 
                 int added = P2LAddCommentsFromLlmIssues(doc, babRange, babHeadingPara, result);
                 string done = string.Format("✅ {0} komentar review AI ditambahkan pada {1} ({2:0.0} detik).", added, babTitle, stopwatch.Elapsed.TotalSeconds);
-                if (bqj != null) bqj.Text = done;
+                if (agentStatusTextBlock != null) agentStatusTextBlock.Text = done;
                 P2LShowResultTab();
                 UpdateTrackRevisionsLabel(done);
             }
             catch (Exception ex)
             {
                 stopwatch.Stop();
-                if (bqj != null) bqj.Text = "❌ Gagal mereview bab: " + ex.Message;
+                if (agentStatusTextBlock != null) agentStatusTextBlock.Text = "❌ Gagal mereview bab: " + ex.Message;
                 System.Windows.Forms.MessageBox.Show("Gagal mereview bab: " + ex.Message, azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
             }
             finally
             {
-                if (bqi != null) { bqi.Visibility = Visibility.Collapsed; bqi.IsIndeterminate = false; }
-                if (bqg != null) bqg.IsEnabled = true;
+                if (agentProgressBar != null) { agentProgressBar.Visibility = Visibility.Collapsed; agentProgressBar.IsIndeterminate = false; }
+                if (agentReviewButton != null) agentReviewButton.IsEnabled = true;
             }
         }
     }

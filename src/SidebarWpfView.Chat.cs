@@ -64,7 +64,7 @@ namespace AsistenSkripsi.TaskPane
                 return;
             }
 
-            if (forceExecute || (_assistantMode == 1 && !forceSearch))
+            if (forceExecute || (responseModeIndex == 1 && !forceSearch))
             {
                 await HandleAgentRequestAsync(cleanedMsg, cleanedLower, doc, sel, selText, hasActiveSelection);
                 return;
@@ -88,7 +88,7 @@ namespace AsistenSkripsi.TaskPane
 
                 if (isAnnouncedChat)
                 {
-                    await HandleRewriteRequestAsync(cleanedMsg, cleanedLower, doc, sel, selText, hasActiveSelection, forceChat || _assistantMode == 2);
+                    await HandleRewriteRequestAsync(cleanedMsg, cleanedLower, doc, sel, selText, hasActiveSelection, forceChat || responseModeIndex == 2);
                     return;
                 }
 
@@ -419,11 +419,11 @@ namespace AsistenSkripsi.TaskPane
                 }
 
                 bool isRewriteRequest = (cleanedLower.Contains(Strings.aQO()) || cleanedLower.Contains(Strings.aQo()) || cleanedLower.Contains(Strings.Tj()) || cleanedLower.Contains(Strings.TK()) || cleanedLower.Contains(Strings.aQP()) || cleanedLower.Contains(Strings.aQp()) || cleanedLower.Contains(Strings.Tb()) || cleanedLower.Contains(Strings.TC()))
-                    && (cleanedLower.Contains(Strings.@or()) || cleanedLower.Contains(Strings.aSt()) || cleanedLower.Contains(Strings.oT()) || cleanedLower.Contains(Strings.aSU()) || cleanedLower.Contains(Strings.aRx()) || cleanedLower.Contains(Strings.aSu()) || forceChat || _assistantMode == 2)
+                    && (cleanedLower.Contains(Strings.@or()) || cleanedLower.Contains(Strings.aSt()) || cleanedLower.Contains(Strings.oT()) || cleanedLower.Contains(Strings.aSU()) || cleanedLower.Contains(Strings.aRx()) || cleanedLower.Contains(Strings.aSu()) || forceChat || responseModeIndex == 2)
                     && !isTextAnalysisCommand && !IsQuestionLike(cleanedLower, cleanedMsg);
                 if (isRewriteRequest)
                 {
-                    await HandleRewriteRequestAsync(cleanedMsg, cleanedLower, doc, sel, selText, hasActiveSelection, forceChat || _assistantMode == 2);
+                    await HandleRewriteRequestAsync(cleanedMsg, cleanedLower, doc, sel, selText, hasActiveSelection, forceChat || responseModeIndex == 2);
                     return;
                 }
 
@@ -442,11 +442,11 @@ namespace AsistenSkripsi.TaskPane
                 }
 
                 bool isReviewRequest = (cleanedLower.Contains(Strings.aQQ()) || cleanedLower.Contains(Strings.TX()) || cleanedLower.Contains(Strings.aRn()) || cleanedLower.Contains(Strings.Tx()))
-                    && (cleanedLower.Contains(Strings.@or()) || cleanedLower.Contains(Strings.aSt()) || cleanedLower.Contains(Strings.oT()) || cleanedLower.Contains(Strings.aSU()) || cleanedLower.Contains(Strings.aRx()) || forceChat || _assistantMode == 2)
+                    && (cleanedLower.Contains(Strings.@or()) || cleanedLower.Contains(Strings.aSt()) || cleanedLower.Contains(Strings.oT()) || cleanedLower.Contains(Strings.aSU()) || cleanedLower.Contains(Strings.aRx()) || forceChat || responseModeIndex == 2)
                     && !isSelectionImproveCommand && !IsQuestionLike(cleanedLower, cleanedMsg);
                 if (isReviewRequest)
                 {
-                    await HandleReviewRequestAsync(cleanedMsg, cleanedLower, doc, sel, selText, hasActiveSelection, forceChat || _assistantMode == 2);
+                    await HandleReviewRequestAsync(cleanedMsg, cleanedLower, doc, sel, selText, hasActiveSelection, forceChat || responseModeIndex == 2);
                     return;
                 }
 
@@ -466,7 +466,7 @@ namespace AsistenSkripsi.TaskPane
                     return;
                 }
 
-                if (_assistantMode == 2)
+                if (responseModeIndex == 2)
                 {
                     bool isCreateRequest = cleanedLower.StartsWith(Strings.@or()) || cleanedLower.StartsWith(Strings.aSt()) || cleanedLower.StartsWith(Strings.aSU()) || cleanedLower.StartsWith(Strings.aRx()) || cleanedLower.StartsWith(Strings.asF());
                     if (isCreateRequest && !cleanedLower.Contains(Strings.wJ()) && !cleanedLower.Contains(Strings.asf()) && !cleanedLower.Contains(Strings.asG()) && !cleanedLower.Contains(Strings.Qj()))
@@ -1310,14 +1310,6 @@ namespace AsistenSkripsi.TaskPane
             }
         }
 
-        private System.Collections.Generic.List<ChatHistoryEntry> chatHistory { get { return bkt; } }
-
-        private System.Collections.Generic.List<ChatHistoryEntry> ChatHistory { get { return bkt; } }
-
-        private System.Windows.Controls.StackPanel chatMessagesPanel { get { return bkh; } }
-
-        private int _assistantMode { get { return bkn; } }
-
         private static string lastQuizIntentType { get { return lastMultiAction; } set { lastMultiAction = value; } }
 
         private static string s_activeFeature;
@@ -1418,10 +1410,10 @@ namespace AsistenSkripsi.TaskPane
         private void UpdateAiChatMessage(System.Windows.Controls.Border thinkingMessage, string message, string applyText, bool canApply)
         {
             int position = -1;
-            if (thinkingMessage != null && chatHistoryPanel != null)
+            if (thinkingMessage != null && chatMessagesPanel != null)
             {
-                position = chatHistoryPanel.Children.IndexOf(thinkingMessage);
-                chatHistoryPanel.Children.Remove(thinkingMessage);
+                position = chatMessagesPanel.Children.IndexOf(thinkingMessage);
+                chatMessagesPanel.Children.Remove(thinkingMessage);
             }
             if (canApply && !string.IsNullOrEmpty(applyText))
             {
@@ -1462,13 +1454,13 @@ namespace AsistenSkripsi.TaskPane
             {
                 AddAiChatMessage(message);
             }
-            if (position >= 0 && chatHistoryPanel != null)
+            if (position >= 0 && chatMessagesPanel != null)
             {
                 System.Windows.Controls.Border answer = LastChatBubble();
-                if (answer != null && position < chatHistoryPanel.Children.Count - 1)
+                if (answer != null && position < chatMessagesPanel.Children.Count - 1)
                 {
-                    chatHistoryPanel.Children.Remove(answer);
-                    chatHistoryPanel.Children.Insert(position, answer);
+                    chatMessagesPanel.Children.Remove(answer);
+                    chatMessagesPanel.Children.Insert(position, answer);
                 }
             }
         }
@@ -1491,11 +1483,11 @@ namespace AsistenSkripsi.TaskPane
 
         private System.Windows.Controls.Border LastChatBubble()
         {
-            if (chatHistoryPanel == null || chatHistoryPanel.Children.Count == 0)
+            if (chatMessagesPanel == null || chatMessagesPanel.Children.Count == 0)
             {
                 return null;
             }
-            return chatHistoryPanel.Children[chatHistoryPanel.Children.Count - 1] as System.Windows.Controls.Border;
+            return chatMessagesPanel.Children[chatMessagesPanel.Children.Count - 1] as System.Windows.Controls.Border;
         }
 
         // The apply button sits in the action box that AddAiChatMessage puts under the answer text.

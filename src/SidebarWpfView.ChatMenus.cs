@@ -16,7 +16,7 @@ namespace AsistenSkripsi.TaskPane
         // ================================================================
         private Border CreateChatTabUI()
         {
-            bky = new Border { Visibility = Visibility.Visible };
+            chatTabPanel = new Border { Visibility = Visibility.Visible };
             var panel = new StackPanel();
             panel.Children.Add(new TextBlock { Text = "✨ Ruang Cerdas Alur Skripsi", FontWeight = FontWeights.Bold, FontSize = 12, Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42)), Margin = new Thickness(0, 0, 0, 2) });
             panel.Children.Add(new TextBlock { Text = "Gunakan Mode Asisten untuk melakukan tindakan langsung (Outline/Proposal) di dokumen, atau Mode Tanya untuk pertanyaan bebas.", FontSize = 10, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), TextWrapping = TextWrapping.Wrap, Margin = new Thickness(0, 0, 0, 8) });
@@ -27,51 +27,51 @@ namespace AsistenSkripsi.TaskPane
             switcherGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(6) });
             switcherGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
 
-            blh = new Border { CornerRadius = new CornerRadius(6), Padding = new Thickness(0, 6, 0, 6), Background = new SolidColorBrush(Color.FromRgb(238, 242, 255)), BorderBrush = new SolidColorBrush(Color.FromRgb(99, 102, 241)), BorderThickness = new Thickness(1.5), Cursor = System.Windows.Input.Cursors.Hand };
+            assistantMenuTabButton = new Border { CornerRadius = new CornerRadius(6), Padding = new Thickness(0, 6, 0, 6), Background = new SolidColorBrush(Color.FromRgb(238, 242, 255)), BorderBrush = new SolidColorBrush(Color.FromRgb(99, 102, 241)), BorderThickness = new Thickness(1.5), Cursor = System.Windows.Input.Cursors.Hand };
             var btnTabAsistenMenuTxt = new TextBlock { Text = "🛠️ Asisten Menu", FontSize = 10.5, FontWeight = FontWeights.SemiBold, Foreground = new SolidColorBrush(Color.FromRgb(67, 56, 202)), HorizontalAlignment = System.Windows.HorizontalAlignment.Center };
-            blh.Child = btnTabAsistenMenuTxt;
-            blh.MouseDown += delegate { SwitchChatTab(false); };
-            Grid.SetColumn(blh, 0);
-            switcherGrid.Children.Add(blh);
+            assistantMenuTabButton.Child = btnTabAsistenMenuTxt;
+            assistantMenuTabButton.MouseDown += delegate { SwitchChatTab(false); };
+            Grid.SetColumn(assistantMenuTabButton, 0);
+            switcherGrid.Children.Add(assistantMenuTabButton);
 
-            bli = new Border { CornerRadius = new CornerRadius(6), Padding = new Thickness(0, 6, 0, 6), Background = new SolidColorBrush(Color.FromRgb(248, 250, 252)), BorderBrush = new SolidColorBrush(Color.FromRgb(226, 232, 240)), BorderThickness = new Thickness(1), Cursor = System.Windows.Input.Cursors.Hand };
+            askAiTabButton = new Border { CornerRadius = new CornerRadius(6), Padding = new Thickness(0, 6, 0, 6), Background = new SolidColorBrush(Color.FromRgb(248, 250, 252)), BorderBrush = new SolidColorBrush(Color.FromRgb(226, 232, 240)), BorderThickness = new Thickness(1), Cursor = System.Windows.Input.Cursors.Hand };
             var btnTabTanyaAITxt = new TextBlock { Text = "💬 Tanya AI", FontSize = 10.5, FontWeight = FontWeights.Medium, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), HorizontalAlignment = System.Windows.HorizontalAlignment.Center };
-            bli.Child = btnTabTanyaAITxt;
-            bli.MouseDown += delegate { SwitchChatTab(true); };
-            Grid.SetColumn(bli, 2);
-            switcherGrid.Children.Add(bli);
+            askAiTabButton.Child = btnTabTanyaAITxt;
+            askAiTabButton.MouseDown += delegate { SwitchChatTab(true); };
+            Grid.SetColumn(askAiTabButton, 2);
+            switcherGrid.Children.Add(askAiTabButton);
             panel.Children.Add(switcherGrid);
 
             // MENU ASISTEN
-            blj = new StackPanel { Visibility = Visibility.Visible };
+            assistantMenuPanel = new StackPanel { Visibility = Visibility.Visible };
             var row1 = new Grid { Margin = new Thickness(0, 0, 0, 6) };
             row1.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1.1, GridUnitType.Star) });
             row1.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(6) });
             row1.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.9, GridUnitType.Star) });
             var lv = new StackPanel(); lv.Children.Add(new TextBlock { Text = "Kategori Materi Buku:", FontSize = 9.5, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), Margin = new Thickness(0, 0, 0, 2) });
-            bkz = new ModernDropdown(); bkz.Items.Add("📝 Skripsi / Penelitian"); bkz.Items.Add("📘 Metodologi Penelitian"); bkz.Items.Add("📑 Penulisan KTI / Karya Ilmiah"); bkz.Items.Add("⚖️ Hukum & Legal Systems"); bkz.Items.Add("🩺 Kesehatan & Medis"); bkz.Items.Add("📈 Ekonomi & Bisnis"); bkz.Items.Add("🤖 Teknologi & Informatika"); bkz.Items.Add("🧠 Psikologi & SDM"); bkz.Items.Add("🌐 Buku Umum / Umum"); bkz.SelectedIndex = 0;
-            lv.Children.Add(bkz); Grid.SetColumn(lv, 0); row1.Children.Add(lv);
+            subjectCategoryDropdown = new ModernDropdown(); subjectCategoryDropdown.Items.Add("📝 Skripsi / Penelitian"); subjectCategoryDropdown.Items.Add("📘 Metodologi Penelitian"); subjectCategoryDropdown.Items.Add("📑 Penulisan KTI / Karya Ilmiah"); subjectCategoryDropdown.Items.Add("⚖️ Hukum & Legal Systems"); subjectCategoryDropdown.Items.Add("🩺 Kesehatan & Medis"); subjectCategoryDropdown.Items.Add("📈 Ekonomi & Bisnis"); subjectCategoryDropdown.Items.Add("🤖 Teknologi & Informatika"); subjectCategoryDropdown.Items.Add("🧠 Psikologi & SDM"); subjectCategoryDropdown.Items.Add("🌐 Buku Umum / Umum"); subjectCategoryDropdown.SelectedIndex = 0;
+            lv.Children.Add(subjectCategoryDropdown); Grid.SetColumn(lv, 0); row1.Children.Add(lv);
             var rv = new StackPanel(); rv.Children.Add(new TextBlock { Text = "Gaya Bahasa:", FontSize = 9.5, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), Margin = new Thickness(0, 0, 0, 2) });
-            blb = new ModernDropdown(); blb.Items.Add("🧑 Santai/Bimbingan"); blb.Items.Add("🎓 Formal"); blb.Items.Add("🔬 Teknis/Ilmiah"); blb.Items.Add("🤝 Sopan/Halus"); blb.SelectedIndex = 0;
-            rv.Children.Add(blb); Grid.SetColumn(rv, 2); row1.Children.Add(rv);
-            blj.Children.Add(row1);
+            languageStyleDropdown = new ModernDropdown(); languageStyleDropdown.Items.Add("🧑 Santai/Bimbingan"); languageStyleDropdown.Items.Add("🎓 Formal"); languageStyleDropdown.Items.Add("🔬 Teknis/Ilmiah"); languageStyleDropdown.Items.Add("🤝 Sopan/Halus"); languageStyleDropdown.SelectedIndex = 0;
+            rv.Children.Add(languageStyleDropdown); Grid.SetColumn(rv, 2); row1.Children.Add(rv);
+            assistantMenuPanel.Children.Add(row1);
 
             var rowS = new Grid { Margin = new Thickness(0, 0, 0, 6) };
             rowS.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
             var sv = new StackPanel(); sv.Children.Add(new TextBlock { Text = "Panjang Analisa:", FontSize = 9.5, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), Margin = new Thickness(0, 0, 0, 2) });
-            bla = new ModernDropdown(); bla.Items.Add("✍️ Sedang (2-3 Alinea)"); bla.Items.Add("✂️ Ringkas (1 Alinea)"); bla.Items.Add("📚 Panjang (4-5 Alinea)"); bla.Items.Add("📜 Sangat Panjang"); bla.Items.Add("📐 Paragraf"); bla.SelectedIndex = 0;
-            sv.Children.Add(bla); rowS.Children.Add(sv);
-            blj.Children.Add(rowS);
+            analysisLengthDropdown = new ModernDropdown(); analysisLengthDropdown.Items.Add("✍️ Sedang (2-3 Alinea)"); analysisLengthDropdown.Items.Add("✂️ Ringkas (1 Alinea)"); analysisLengthDropdown.Items.Add("📚 Panjang (4-5 Alinea)"); analysisLengthDropdown.Items.Add("📜 Sangat Panjang"); analysisLengthDropdown.Items.Add("📐 Paragraf"); analysisLengthDropdown.SelectedIndex = 0;
+            sv.Children.Add(analysisLengthDropdown); rowS.Children.Add(sv);
+            assistantMenuPanel.Children.Add(rowS);
 
-            blj.Children.Add(new TextBlock { Text = "Topik Skripsi / Judul Utama:", FontSize = 9.5, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), Margin = new Thickness(0, 0, 0, 2) });
-            blc = new TextBox { Height = 28, Padding = new Thickness(6, 4, 6, 4), FontSize = 10.5, BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)), Background = Brushes.White, Margin = new Thickness(0, 0, 0, 6) };
-            blj.Children.Add(blc);
+            assistantMenuPanel.Children.Add(new TextBlock { Text = "Topik Skripsi / Judul Utama:", FontSize = 9.5, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), Margin = new Thickness(0, 0, 0, 2) });
+            thesisTopicTextBox = new TextBox { Height = 28, Padding = new Thickness(6, 4, 6, 4), FontSize = 10.5, BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)), Background = Brushes.White, Margin = new Thickness(0, 0, 0, 6) };
+            assistantMenuPanel.Children.Add(thesisTopicTextBox);
 
-            Button btn1 = CreateButtonSmall("🛠️ TULIS OUTLINE", AccentBrush, AccentDarkBrush); btn1.FontWeight = FontWeights.Bold; btn1.Height = 32; btn1.Click += BtnChatWriteOutline_Click; blj.Children.Add(btn1);
-            panel.Children.Add(blj);
+            Button btn1 = CreateButtonSmall("🛠️ TULIS OUTLINE", AccentBrush, AccentDarkBrush); btn1.FontWeight = FontWeights.Bold; btn1.Height = 32; btn1.Click += BtnChatWriteOutline_Click; assistantMenuPanel.Children.Add(btn1);
+            panel.Children.Add(assistantMenuPanel);
 
             // MENU TANYA AI
-            blk = new StackPanel { Visibility = Visibility.Collapsed };
+            askAiPanel = new StackPanel { Visibility = Visibility.Collapsed };
             var row2 = new Grid { Margin = new Thickness(0, 0, 0, 2) };
             row2.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) }); row2.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
             var lblExtractNote = new TextBlock { Text = "Ekstrak Instruksi / Catatan Khusus:", FontSize = 9.5, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)) };
@@ -79,18 +79,18 @@ namespace AsistenSkripsi.TaskPane
             var lblExtractDoc = new TextBlock { Text = "⚡ Ekstrak Dokumen", FontSize = 9.5, Foreground = new SolidColorBrush(Color.FromRgb(2, 132, 199)), Cursor = System.Windows.Input.Cursors.Hand, FontWeight = FontWeights.SemiBold };
             lblExtractDoc.MouseDown += LblChatExtractDocument_MouseDown;
             Grid.SetColumn(lblExtractDoc, 1); row2.Children.Add(lblExtractDoc);
-            blk.Children.Add(row2);
+            askAiPanel.Children.Add(row2);
 
-            bld = new TextBox { Height = 44, TextWrapping = TextWrapping.Wrap, AcceptsReturn = true, Padding = new Thickness(6), FontSize = 11, BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)), Background = Brushes.White, Margin = new Thickness(0, 0, 0, 6) };
-            blk.Children.Add(bld);
-            Button btnSend = CreateButtonSmall("KIRIM", SecondaryBrush, BorderBrush); btnSend.FontWeight = FontWeights.Bold; btnSend.Height = 32; btnSend.Click += BtnSendChat_Click; blk.Children.Add(btnSend);
-            panel.Children.Add(blk);
+            specialInstructionsTextBox = new TextBox { Height = 44, TextWrapping = TextWrapping.Wrap, AcceptsReturn = true, Padding = new Thickness(6), FontSize = 11, BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)), Background = Brushes.White, Margin = new Thickness(0, 0, 0, 6) };
+            askAiPanel.Children.Add(specialInstructionsTextBox);
+            Button btnSend = CreateButtonSmall("KIRIM", SecondaryBrush, BorderBrush); btnSend.FontWeight = FontWeights.Bold; btnSend.Height = 32; btnSend.Click += BtnSendChat_Click; askAiPanel.Children.Add(btnSend);
+            panel.Children.Add(askAiPanel);
 
-            ble = new ProgressBar { Height = 3, Margin = new Thickness(0, 6, 0, 2), Visibility = Visibility.Collapsed }; panel.Children.Add(ble);
-            blf = new TextBlock { Text = "Anda bisa menanyakan keraguan atau meminta analisis naturopati/medis/hukum di sini secara bebas.", FontSize = 10, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), Margin = new Thickness(0, 2, 0, 4), TextWrapping = TextWrapping.Wrap }; panel.Children.Add(blf);
+            chatTabProgressBar = new ProgressBar { Height = 3, Margin = new Thickness(0, 6, 0, 2), Visibility = Visibility.Collapsed }; panel.Children.Add(chatTabProgressBar);
+            chatTabStatusTextBlock = new TextBlock { Text = "Anda bisa menanyakan keraguan atau meminta analisis naturopati/medis/hukum di sini secara bebas.", FontSize = 10, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), Margin = new Thickness(0, 2, 0, 4), TextWrapping = TextWrapping.Wrap }; panel.Children.Add(chatTabStatusTextBlock);
 
-            blg = new TextBox { Height = 150, TextWrapping = TextWrapping.Wrap, AcceptsReturn = true, VerticalScrollBarVisibility = ScrollBarVisibility.Auto, Padding = new Thickness(8), FontSize = 11, BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)), Background = Brushes.White, Margin = new Thickness(0, 2, 0, 6) };
-            panel.Children.Add(blg);
+            chatTabResultTextBox = new TextBox { Height = 150, TextWrapping = TextWrapping.Wrap, AcceptsReturn = true, VerticalScrollBarVisibility = ScrollBarVisibility.Auto, Padding = new Thickness(8), FontSize = 11, BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)), Background = Brushes.White, Margin = new Thickness(0, 2, 0, 6) };
+            panel.Children.Add(chatTabResultTextBox);
             Button btnCopyResult = CreateButtonSmall("📋 SALIN HASIL", SecondaryBrush, BorderBrush); btnCopyResult.Height = 28; btnCopyResult.Margin = new Thickness(0, 0, 0, 6); btnCopyResult.Click += btnCopyResult_Click; panel.Children.Add(btnCopyResult);
 
             var row3 = new Grid { Margin = new Thickness(0, 0, 0, 4) };
@@ -107,7 +107,7 @@ namespace AsistenSkripsi.TaskPane
             Button btn5 = CreateButtonSmall("🧹 HAPUS KHUSUS AI", DangerBrush, DangerDarkBrush); btn5.Height = 28; btn5.Click += BtnChatClearAllSpecial_Click; Grid.SetColumn(btn5, 2); rowPrompts.Children.Add(btn5);
             panel.Children.Add(rowPrompts);
 
-            bky.Child = panel; return bky;
+            chatTabPanel.Child = panel; return chatTabPanel;
         }
 
         private void SwitchChatTab(bool isTanyaAI)
@@ -115,32 +115,32 @@ namespace AsistenSkripsi.TaskPane
             _isTanyaAI = isTanyaAI;
             if (isTanyaAI)
             {
-                blj.Visibility = Visibility.Collapsed;
-                blk.Visibility = Visibility.Visible;
-                blf.Text = "Anda bisa menanyakan keraguan atau meminta analisis naturopati/medis/hukum di sini secara bebas.";
-                blh.Background = SurfaceBrush; blh.BorderBrush = BorderBrush; blh.BorderThickness = new Thickness(1); ((TextBlock)blh.Child).FontWeight = FontWeights.Medium; ((TextBlock)blh.Child).Foreground = SecondaryBrush;
-                bli.Background = PrimaryBrush; bli.BorderBrush = PrimaryLightBrush; bli.BorderThickness = new Thickness(1.5); ((TextBlock)bli.Child).FontWeight = FontWeights.Bold; ((TextBlock)bli.Child).Foreground = IndigoTextBrush;
+                assistantMenuPanel.Visibility = Visibility.Collapsed;
+                askAiPanel.Visibility = Visibility.Visible;
+                chatTabStatusTextBlock.Text = "Anda bisa menanyakan keraguan atau meminta analisis naturopati/medis/hukum di sini secara bebas.";
+                assistantMenuTabButton.Background = SurfaceBrush; assistantMenuTabButton.BorderBrush = BorderBrush; assistantMenuTabButton.BorderThickness = new Thickness(1); ((TextBlock)assistantMenuTabButton.Child).FontWeight = FontWeights.Medium; ((TextBlock)assistantMenuTabButton.Child).Foreground = SecondaryBrush;
+                askAiTabButton.Background = PrimaryBrush; askAiTabButton.BorderBrush = PrimaryLightBrush; askAiTabButton.BorderThickness = new Thickness(1.5); ((TextBlock)askAiTabButton.Child).FontWeight = FontWeights.Bold; ((TextBlock)askAiTabButton.Child).Foreground = IndigoTextBrush;
             }
             else
             {
-                blj.Visibility = Visibility.Visible;
-                blk.Visibility = Visibility.Collapsed;
-                blf.Text = "Gunakan tombol " + "\u201C" + "Ambil Judul & Topik Aktif dari Dokumen" + "\u201D" + " agar AI otomatis menulis Outline/Proposal untuk seluruh topik skripsi Anda.";
-                blh.Background = PrimaryBrush; blh.BorderBrush = IndigoBorderBrush; blh.BorderThickness = new Thickness(1.5); ((TextBlock)blh.Child).FontWeight = FontWeights.Bold; ((TextBlock)blh.Child).Foreground = PrimaryDarkBrush;
-                bli.Background = SurfaceBrush; bli.BorderBrush = BorderBrush; bli.BorderThickness = new Thickness(1); ((TextBlock)bli.Child).FontWeight = FontWeights.Medium; ((TextBlock)bli.Child).Foreground = SecondaryBrush;
+                assistantMenuPanel.Visibility = Visibility.Visible;
+                askAiPanel.Visibility = Visibility.Collapsed;
+                chatTabStatusTextBlock.Text = "Gunakan tombol " + "\u201C" + "Ambil Judul & Topik Aktif dari Dokumen" + "\u201D" + " agar AI otomatis menulis Outline/Proposal untuk seluruh topik skripsi Anda.";
+                assistantMenuTabButton.Background = PrimaryBrush; assistantMenuTabButton.BorderBrush = IndigoBorderBrush; assistantMenuTabButton.BorderThickness = new Thickness(1.5); ((TextBlock)assistantMenuTabButton.Child).FontWeight = FontWeights.Bold; ((TextBlock)assistantMenuTabButton.Child).Foreground = PrimaryDarkBrush;
+                askAiTabButton.Background = SurfaceBrush; askAiTabButton.BorderBrush = BorderBrush; askAiTabButton.BorderThickness = new Thickness(1); ((TextBlock)askAiTabButton.Child).FontWeight = FontWeights.Medium; ((TextBlock)askAiTabButton.Child).Foreground = SecondaryBrush;
             }
         }
 
         private string GetSelectedChatTextOrWord()
         {
-            if (blg != null && !string.IsNullOrWhiteSpace(blg.Text))
+            if (chatTabResultTextBox != null && !string.IsNullOrWhiteSpace(chatTabResultTextBox.Text))
             {
-                string prn = blg.SelectedText;
+                string prn = chatTabResultTextBox.SelectedText;
                 if (!string.IsNullOrWhiteSpace(prn) && prn.Trim().Length > 5)
                 {
                     return prn.Trim().Trim('"', '\u201C', '\u201D', '‘', '’', '\'');
                 }
-                string raw = blg.Text;
+                string raw = chatTabResultTextBox.Text;
                 var m1 = System.Text.RegularExpressions.Regex.Match(raw, @"1\.\s*JUDUL\s*SKRIPSI\s*:\s*(.+)", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                 if (m1.Success && !string.IsNullOrWhiteSpace(m1.Groups[1].Value)) return m1.Groups[1].Value.Trim();
 
@@ -183,7 +183,7 @@ namespace AsistenSkripsi.TaskPane
             if (string.IsNullOrEmpty(topic)) { System.Windows.Forms.MessageBox.Show("\u26A0\uFE0F Teks topik atau area kerangka topik masih kosong.", "Asisten Chat", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk); return; }
             var app = AsistenSkripsi.TaskPane.TaskPaneAddin.WordApp;
             if (app == null || app.Documents.Count == 0) { System.Windows.Forms.MessageBox.Show("\u26A0\uFE0F Silakan buka dokumen Word terlebih dahulu.", "Asisten Chat", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation); return; }
-            try { app.Selection.TypeText(topic); blf.Text = "\u2705 Outline BAB I berhasil disisipkan."; }
+            try { app.Selection.TypeText(topic); chatTabStatusTextBlock.Text = "\u2705 Outline BAB I berhasil disisipkan."; }
             catch (Exception ex) { System.Windows.Forms.MessageBox.Show("Gagal menyisipkan teks: " + ex.Message, "Asisten Chat", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand); }
         }
 
@@ -196,10 +196,10 @@ namespace AsistenSkripsi.TaskPane
                 Microsoft.Office.Interop.Word.Selection sel = app.Selection;
                 if (sel != null && !string.IsNullOrWhiteSpace(sel.Text) && sel.Text.Trim().Length > 3)
                 {
-                    if (bld != null)
+                    if (specialInstructionsTextBox != null)
                     {
-                        bld.Text = sel.Text.Trim();
-                        if (blf != null) blf.Text = "\uD83D\uDD0D Topik terdeteksi dari teks yang Anda blok.";
+                        specialInstructionsTextBox.Text = sel.Text.Trim();
+                        if (chatTabStatusTextBlock != null) chatTabStatusTextBlock.Text = "\uD83D\uDD0D Topik terdeteksi dari teks yang Anda blok.";
                     }
                     return;
                 }
@@ -211,10 +211,10 @@ namespace AsistenSkripsi.TaskPane
                         string paraTxt = doc.Paragraphs[i].Range.Text.Trim();
                         if (paraTxt.Length > 15 && !paraTxt.StartsWith(AsistenSkripsi.TaskPane.Lokalisasi.chatTanyaSkripsiBab, StringComparison.OrdinalIgnoreCase))
                         {
-                            if (bld != null)
+                            if (specialInstructionsTextBox != null)
                             {
-                                bld.Text = paraTxt;
-                                if (blf != null) blf.Text = "\uD83D\uDD0D Topik dan judul diambil otomatis dari dokumen aktif.";
+                                specialInstructionsTextBox.Text = paraTxt;
+                                if (chatTabStatusTextBlock != null) chatTabStatusTextBlock.Text = "\uD83D\uDD0D Topik dan judul diambil otomatis dari dokumen aktif.";
                             }
                             return;
                         }
@@ -232,18 +232,18 @@ namespace AsistenSkripsi.TaskPane
 
         private void BtnSendChat_Click(object sender, RoutedEventArgs e)
         {
-            if (bkj == null) return;
-            string txt = (bkj.Text ?? "").Trim();
+            if (chatInputTextBox == null) return;
+            string txt = (chatInputTextBox.Text ?? "").Trim();
             if (string.IsNullOrEmpty(txt)) return;
-            bkj.Text = "";
+            chatInputTextBox.Text = "";
             AddChatBubble(txt); ScrollChatToBottom();
             this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new Action(async () =>
             {
                 try
                 {
-                    ble.Visibility = Visibility.Visible;
-                    string topic = blc != null ? (blc.Text ?? "").Trim() : "";
-                    string isi   = bld != null ? (bld.Text ?? "").Trim() : "";
+                    chatTabProgressBar.Visibility = Visibility.Visible;
+                    string topic = thesisTopicTextBox != null ? (thesisTopicTextBox.Text ?? "").Trim() : "";
+                    string isi   = specialInstructionsTextBox != null ? (specialInstructionsTextBox.Text ?? "").Trim() : "";
                     var pbState = new PromptBuilder.State { Topic = topic, Isi = isi, Scope = "", SpecificScope = "", Metodologi="", StrukturKosakata="", RencanaTabel="" };
                     string finalPrompt;
                     if (!_isTanyaAI)
@@ -252,15 +252,15 @@ namespace AsistenSkripsi.TaskPane
                         {
                             txt += $"\n\n[Topik Skripsi Utama: \"{topic}\"]";
                         }
-                        finalPrompt = msgBuilder.Chat(pbState, _chatHistory, txt, isChatTanyaAI: false);
+                        finalPrompt = msgBuilder.Chat(pbState, chatHistory, txt, isChatTanyaAI: false);
                     }
                     else
                     {
-                        finalPrompt = msgBuilder.Chat(pbState, _chatHistory, txt, isChatTanyaAI: true);
+                        finalPrompt = msgBuilder.Chat(pbState, chatHistory, txt, isChatTanyaAI: true);
                     }
                     await SendInBackground(finalPrompt);
                 }
-                finally { if (ble != null) ble.Visibility = Visibility.Collapsed; }
+                finally { if (chatTabProgressBar != null) chatTabProgressBar.Visibility = Visibility.Collapsed; }
             }));
         }
 
@@ -279,9 +279,7 @@ namespace AsistenSkripsi.TaskPane
 
         private readonly PromptBuilder msgBuilder = new PromptBuilder();
 
-        private List<ChatHistoryEntry> _chatHistory { get { return bkt; } }
-
-        private bool _isTanyaAI { get { return bll == 1; } set { bll = value ? 1 : 0; } }
+        private bool _isTanyaAI { get { return chatTabIndex == 1; } set { chatTabIndex = value ? 1 : 0; } }
 
         private Button CreateButtonSmall(string text, Brush background, Brush border)
         {
@@ -312,9 +310,9 @@ namespace AsistenSkripsi.TaskPane
         // "Hapus khusus AI": empties the special instructions and the AI result, then restores the hint of the open tab.
         private void BtnChatClearAllSpecial_Click(object sender, RoutedEventArgs e)
         {
-            if (bld != null) bld.Text = "";
-            if (blg != null) blg.Text = "";
-            if (blj != null && blk != null && blf != null) SwitchChatTab(_isTanyaAI);
+            if (specialInstructionsTextBox != null) specialInstructionsTextBox.Text = "";
+            if (chatTabResultTextBox != null) chatTabResultTextBox.Text = "";
+            if (assistantMenuPanel != null && askAiPanel != null && chatTabStatusTextBlock != null) SwitchChatTab(_isTanyaAI);
         }
 
         private void AddChatBubble(string text)
@@ -329,7 +327,7 @@ namespace AsistenSkripsi.TaskPane
 
         private void HandleSendPrompt()
         {
-            BtnSendChat_Click(bkm, null);
+            BtnSendChat_Click(chatSendButton, null);
         }
 
         // Turns the chat input into the message the dispatcher reads: "Tanya AI" goes straight to the AI

@@ -243,25 +243,25 @@ namespace AsistenSkripsi.TaskPane
             headerGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 
             var titleStack = new StackPanel();
-            bkk = new TextBlock
+            docFileNameText = new TextBlock
             {
                 Text = AsistenSkripsi.TaskPane.L10n.T("ai_header_title"),
                 FontSize = 10.0,
                 FontWeight = FontWeights.SemiBold,
                 Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42))
             };
-            bkl = new TextBlock
+            docStatsText = new TextBlock
             {
                 Text = AsistenSkripsi.TaskPane.L10n.T("ai_header_subtitle"),
                 FontSize = 9.5,
                 Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)),
                 Margin = new Thickness(0, 1, 0, 0)
             };
-            titleStack.Children.Add(bkk);
-            titleStack.Children.Add(bkl);
-            bkl.Cursor = Cursors.Hand;
-            bkl.ToolTip = AsistenSkripsi.TaskPane.L10n.T("ai_header_refresh_tooltip");
-            bkl.MouseDown += new MouseButtonEventHandler(lblDashRework_MouseDown);
+            titleStack.Children.Add(docFileNameText);
+            titleStack.Children.Add(docStatsText);
+            docStatsText.Cursor = Cursors.Hand;
+            docStatsText.ToolTip = AsistenSkripsi.TaskPane.L10n.T("ai_header_refresh_tooltip");
+            docStatsText.MouseDown += new MouseButtonEventHandler(lblDashRework_MouseDown);
 
             // Percakapan: mulai baru, hapus semua riwayat, dan lihat riwayat.
             var chatToolsPanel = new StackPanel { Orientation = Orientation.Horizontal, Margin = new Thickness(0, 4, 0, 0) };
@@ -326,24 +326,24 @@ namespace AsistenSkripsi.TaskPane
                 VerticalScrollBarVisibility = ScrollBarVisibility.Disabled,
                 Margin = new Thickness(12, 2, 12, 4)
             };
-            bkr = new StackPanel { Orientation = Orientation.Horizontal };
+            quickActionsPanel = new StackPanel { Orientation = Orientation.Horizontal };
             BangunDaftarPrompt(null, null);
-            presetScroll.Content = bkr;
+            presetScroll.Content = quickActionsPanel;
             Grid.SetRow(presetScroll, 2);
             mainGrid.Children.Add(presetScroll);
 
             // Scroll panel percakapan
-            bki = new ScrollViewer
+            conversationScrollViewer = new ScrollViewer
             {
                 VerticalScrollBarVisibility = ScrollBarVisibility.Auto,
                 HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled,
                 Padding = new Thickness(12, 4, 12, 4)
             };
-            bkh = new StackPanel();
-            bkh.Children.Add(CreateGreetingBubble());
-            bki.Content = bkh;
-            Grid.SetRow(bki, 3);
-            mainGrid.Children.Add(bki);
+            chatMessagesPanel = new StackPanel();
+            chatMessagesPanel.Children.Add(CreateGreetingBubble());
+            conversationScrollViewer.Content = chatMessagesPanel;
+            Grid.SetRow(conversationScrollViewer, 3);
+            mainGrid.Children.Add(conversationScrollViewer);
 
             // Panel input ketikan
             var inputContainerBorder = new Border
@@ -359,7 +359,7 @@ namespace AsistenSkripsi.TaskPane
             inputGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
             inputGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 
-            bkj = new TextBox
+            chatInputTextBox = new TextBox
             {
                 FontSize = 11,
                 BorderThickness = new Thickness(0),
@@ -372,7 +372,7 @@ namespace AsistenSkripsi.TaskPane
                 VerticalAlignment = VerticalAlignment.Center,
                 ToolTip = AsistenSkripsi.TaskPane.L10n.T("ai_input_tooltip")
             };
-            bkj.KeyDown += new KeyEventHandler(OnChatInputKeyDown);
+            chatInputTextBox.KeyDown += new KeyEventHandler(OnChatInputKeyDown);
 
             var inputHint = new TextBlock
             {
@@ -386,16 +386,16 @@ namespace AsistenSkripsi.TaskPane
 
             Grid.SetColumn(inputHint, 0);
             inputGrid.Children.Add(inputHint);
-            bkj.TextChanged += new TextChangedEventHandler(delegate(object sender, TextChangedEventArgs e)
+            chatInputTextBox.TextChanged += new TextChangedEventHandler(delegate(object sender, TextChangedEventArgs e)
             {
-                inputHint.Visibility = string.IsNullOrWhiteSpace(bkj.Text) ? Visibility.Visible : Visibility.Collapsed;
+                inputHint.Visibility = string.IsNullOrWhiteSpace(chatInputTextBox.Text) ? Visibility.Visible : Visibility.Collapsed;
             });
 
-            Grid.SetColumn(bkj, 0);
-            inputGrid.Children.Add(bkj);
+            Grid.SetColumn(chatInputTextBox, 0);
+            inputGrid.Children.Add(chatInputTextBox);
 
             // Tombol sirkular kirim yang menyatu dengan kotak input
-            bkm = new Border
+            chatSendButton = new Border
             {
                 Width = 32,
                 Height = 32,
@@ -413,12 +413,12 @@ namespace AsistenSkripsi.TaskPane
                 HorizontalAlignment = HorizontalAlignment.Center,
                 VerticalAlignment = VerticalAlignment.Center
             };
-            bkm.Child = sendIconTxt;
-            bkm.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(OnSendButtonClick);
-            bkm.MouseEnter += new MouseEventHandler(OnSendButtonMouseEnter);
-            bkm.MouseLeave += new MouseEventHandler(OnSendButtonMouseLeave);
-            Grid.SetColumn(bkm, 1);
-            inputGrid.Children.Add(bkm);
+            chatSendButton.Child = sendIconTxt;
+            chatSendButton.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(OnSendButtonClick);
+            chatSendButton.MouseEnter += new MouseEventHandler(OnSendButtonMouseEnter);
+            chatSendButton.MouseLeave += new MouseEventHandler(OnSendButtonMouseLeave);
+            Grid.SetColumn(chatSendButton, 1);
+            inputGrid.Children.Add(chatSendButton);
 
             inputContainerBorder.Child = inputGrid;
             Grid.SetRow(inputContainerBorder, 4);
@@ -444,17 +444,17 @@ namespace AsistenSkripsi.TaskPane
             actionStack.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
             actionStack.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
 
-            bko = CreateModeTabBtn(AsistenSkripsi.TaskPane.L10n.T("mode_chat"), AsistenSkripsi.TaskPane.L10n.T("mode_chat_tooltip"), 0);
-            bkp = CreateModeTabBtn(AsistenSkripsi.TaskPane.L10n.T("mode_tutorial"), AsistenSkripsi.TaskPane.L10n.T("mode_tutorial_tooltip"), 1);
-            bkq = CreateModeTabBtn(AsistenSkripsi.TaskPane.L10n.T("mode_command"), AsistenSkripsi.TaskPane.L10n.T("mode_command_tooltip"), 2);
+            discussionModeButton = CreateModeTabBtn(AsistenSkripsi.TaskPane.L10n.T("mode_chat"), AsistenSkripsi.TaskPane.L10n.T("mode_chat_tooltip"), 0);
+            tutorialModeButton = CreateModeTabBtn(AsistenSkripsi.TaskPane.L10n.T("mode_tutorial"), AsistenSkripsi.TaskPane.L10n.T("mode_tutorial_tooltip"), 1);
+            commandModeButton = CreateModeTabBtn(AsistenSkripsi.TaskPane.L10n.T("mode_command"), AsistenSkripsi.TaskPane.L10n.T("mode_command_tooltip"), 2);
 
-            Grid.SetColumn(bko, 0);
-            Grid.SetColumn(bkp, 1);
-            Grid.SetColumn(bkq, 2);
+            Grid.SetColumn(discussionModeButton, 0);
+            Grid.SetColumn(tutorialModeButton, 1);
+            Grid.SetColumn(commandModeButton, 2);
 
-            actionStack.Children.Add(bko);
-            actionStack.Children.Add(bkp);
-            actionStack.Children.Add(bkq);
+            actionStack.Children.Add(discussionModeButton);
+            actionStack.Children.Add(tutorialModeButton);
+            actionStack.Children.Add(commandModeButton);
 
             actionContainerBorder.Child = actionStack;
             
@@ -485,7 +485,7 @@ namespace AsistenSkripsi.TaskPane
 
             btnBorder.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(delegate(object sender, MouseButtonEventArgs e)
             {
-                bkn = index;
+                responseModeIndex = index;
                 UpdateModeSelectorVisuals();
                 e.Handled = true;
             });
@@ -495,30 +495,30 @@ namespace AsistenSkripsi.TaskPane
 
         private void SetResponseMode(int mode)
         {
-            bkn = mode;
+            responseModeIndex = mode;
             UpdateModeSelectorVisuals();
         }
 
         // Menyorot tab mode aktif dan menyesuaikan tooltip kotak input dengan mode tersebut.
         private void UpdateModeSelectorVisuals()
         {
-            if (bko == null || bkp == null || bkq == null) return;
-            ApplyModeTabStyle(bko, bkn == 0);
-            ApplyModeTabStyle(bkp, bkn == 1);
-            ApplyModeTabStyle(bkq, bkn == 2);
-            if (bkj != null)
+            if (discussionModeButton == null || tutorialModeButton == null || commandModeButton == null) return;
+            ApplyModeTabStyle(discussionModeButton, responseModeIndex == 0);
+            ApplyModeTabStyle(tutorialModeButton, responseModeIndex == 1);
+            ApplyModeTabStyle(commandModeButton, responseModeIndex == 2);
+            if (chatInputTextBox != null)
             {
-                if (bkn == 1)
+                if (responseModeIndex == 1)
                 {
-                    bkj.ToolTip = AsistenSkripsi.TaskPane.L10n.T("ai_input_tooltip_tutorial");
+                    chatInputTextBox.ToolTip = AsistenSkripsi.TaskPane.L10n.T("ai_input_tooltip_tutorial");
                     return;
                 }
-                if (bkn == 2)
+                if (responseModeIndex == 2)
                 {
-                    bkj.ToolTip = AsistenSkripsi.TaskPane.L10n.T("ai_input_tooltip_command");
+                    chatInputTextBox.ToolTip = AsistenSkripsi.TaskPane.L10n.T("ai_input_tooltip_command");
                     return;
                 }
-                bkj.ToolTip = AsistenSkripsi.TaskPane.L10n.T("ai_input_tooltip_chat");
+                chatInputTextBox.ToolTip = AsistenSkripsi.TaskPane.L10n.T("ai_input_tooltip_chat");
             }
         }
 

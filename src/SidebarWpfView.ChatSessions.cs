@@ -78,7 +78,7 @@ namespace AsistenSkripsi.TaskPane
             int modeIdx = modeDropdown.SelectedIndex;
 
             // Toggle panels
-            if (bky != null) bky.Visibility = modeIdx == 0 ? Visibility.Visible : Visibility.Collapsed;
+            if (chatTabPanel != null) chatTabPanel.Visibility = modeIdx == 0 ? Visibility.Visible : Visibility.Collapsed;
             if (citationPanel != null) citationPanel.Visibility = modeIdx == 1 ? Visibility.Visible : Visibility.Collapsed;
             if (formatPanel != null) formatPanel.Visibility = modeIdx == 2 ? Visibility.Visible : Visibility.Collapsed;
             if (quadraticPanel != null) quadraticPanel.Visibility = modeIdx == 3 ? Visibility.Visible : Visibility.Collapsed;
@@ -112,7 +112,7 @@ namespace AsistenSkripsi.TaskPane
         private void btnRunSingleAction_Click(object sender, RoutedEventArgs e) { RunSingleParagraphAction(true); }
         private void btnSendManualInstruction_Click(object sender, RoutedEventArgs e)
         {
-            string instruction = bnj.Text.Trim();
+            string instruction = manualInstructionTextBox.Text.Trim();
             if (string.IsNullOrEmpty(instruction))
             {
                 return;
@@ -127,8 +127,8 @@ namespace AsistenSkripsi.TaskPane
         private void TxtInput_TextChanged(object sender, TextChangedEventArgs e)
         {
             bool hasText = !string.IsNullOrEmpty(bnk.Text.Trim());
-            bmt.Visibility = hasText ? Visibility.Collapsed : Visibility.Visible;
-            bmu.Visibility = hasText ? Visibility.Visible : Visibility.Collapsed;
+            paragraphEmptyResultBorder.Visibility = hasText ? Visibility.Collapsed : Visibility.Visible;
+            paragraphResultBorder.Visibility = hasText ? Visibility.Visible : Visibility.Collapsed;
             if (hasText)
             {
                 UpdateInputState();
@@ -150,25 +150,25 @@ namespace AsistenSkripsi.TaskPane
         private void btnVerifyWBR_Click(object sender, RoutedEventArgs e) { VerifyWBR(); }
         private void btnApplyRedlineTrue_Click(object sender, RoutedEventArgs e) { ApplyRedlineProofreadingToWord(false); }
         private void btnApplyRedlineFalse_Click(object sender, RoutedEventArgs e) { ApplyRedlineProofreadingToWord(true); }
-        private void btnApply_Click(object sender, RoutedEventArgs e) { ApplyOptionToWord(bns); }
+        private void btnApply_Click(object sender, RoutedEventArgs e) { ApplyOptionToWord(selectedOptionNumber); }
         private void CboAction_SelectionChanged(object sender, EventArgs e)
         {
-            int idx = bms.SelectedIndex;
-            bmv.Visibility = idx == 3 ? Visibility.Visible : Visibility.Collapsed;
+            int idx = paragraphActionDropdown.SelectedIndex;
+            manualInstructionPanel.Visibility = idx == 3 ? Visibility.Visible : Visibility.Collapsed;
         }
 
         private void BtnFormatAndSuggestWestern_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            bpu.BorderBrush = new SolidColorBrush(Color.FromRgb(2, 132, 199));
-            bpu.Background = new SolidColorBrush(Color.FromRgb(248, 250, 252));
+            outlinePickerBorder.BorderBrush = new SolidColorBrush(Color.FromRgb(2, 132, 199));
+            outlinePickerBorder.Background = new SolidColorBrush(Color.FromRgb(248, 250, 252));
         }
 
         private void BtnFormatAndSuggestWestern_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            if (bpx == null || bpx.Visibility != Visibility.Visible)
+            if (outlineDropdownBorder == null || outlineDropdownBorder.Visibility != Visibility.Visible)
             {
-                bpu.BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225));
-                bpu.Background = Brushes.White;
+                outlinePickerBorder.BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225));
+                outlinePickerBorder.Background = Brushes.White;
             }
         }
 
@@ -182,7 +182,7 @@ namespace AsistenSkripsi.TaskPane
         private void BtnWestApply_Click(object sender, RoutedEventArgs e) { ApplyWesternPhrase(); }
         private void TxtWestInput_TextChanged(object sender, TextChangedEventArgs e)
         {
-            this.UpdateWesternPopupState(bqq.Text.Trim());
+            this.UpdateWesternPopupState(agentInstructionTextBox.Text.Trim());
         }
         private void BtnWestFindSimilar_Click(object sender, RoutedEventArgs e) { FindSimilarWordsForWestern(); }
         private void BtnWestEnhance_Click(object sender, RoutedEventArgs e) { EnhanceSelectedWesternPhrase(); }
@@ -190,14 +190,14 @@ namespace AsistenSkripsi.TaskPane
 
         private void Border_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            if (bpx != null && bpx.Visibility == Visibility.Visible)
+            if (outlineDropdownBorder != null && outlineDropdownBorder.Visibility == Visibility.Visible)
             {
                 DependencyObject source = e.OriginalSource as DependencyObject;
                 bool isClickInsidePopup = false;
 
                 while (source != null)
                 {
-                    if (source == bpx || source == bpu)
+                    if (source == outlineDropdownBorder || source == outlinePickerBorder)
                     {
                         isClickInsidePopup = true;
                         break;
@@ -219,7 +219,7 @@ namespace AsistenSkripsi.TaskPane
 
         private void BtnExportMatrix_Click(object sender, RoutedEventArgs e)
         {
-            string input = bqt.Text.Trim();
+            string input = revisionNoteTextBox.Text.Trim();
             if (string.IsNullOrEmpty(input))
             {
                 System.Windows.Forms.MessageBox.Show(
@@ -232,7 +232,7 @@ namespace AsistenSkripsi.TaskPane
 
             CompileRevisionMatrix(input);
 
-            bqt.Text = HukumLocalizer.GetString("AppNone");
+            revisionNoteTextBox.Text = HukumLocalizer.GetString("AppNone");
         }
 
         private void BtnExportSummary_Click(object sender, RoutedEventArgs e)
@@ -286,35 +286,35 @@ namespace AsistenSkripsi.TaskPane
 
         private void BtnSend_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            bkm.Background = new System.Windows.Media.SolidColorBrush(
+            chatSendButton.Background = new System.Windows.Media.SolidColorBrush(
                 System.Windows.Media.Color.FromRgb(3, 105, 161));
         }
 
         private void BtnSend_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            bkm.Background = new System.Windows.Media.SolidColorBrush(
+            chatSendButton.Background = new System.Windows.Media.SolidColorBrush(
                 System.Windows.Media.Color.FromRgb(2, 132, 199));
         }
 
         private void ScrollChatToBottom()
         {
-            bki.ScrollToEnd();
+            conversationScrollViewer.ScrollToEnd();
         }
 
         private void btnNewChat_Click(object sender, RoutedEventArgs e) => BtnNewSingleChat_Click(sender, e);
         private void btnHistory_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e) => ShowHistoryDialog();
         private void btnCopyResult_Click(object sender, RoutedEventArgs e)
         {
-            if (!string.IsNullOrEmpty(blg.Text))
+            if (!string.IsNullOrEmpty(chatTabResultTextBox.Text))
             {
-                System.Windows.Clipboard.SetText(blg.Text);
-                blf.Text = HukumLocalizer.GetString("TaskPaneResultCopied");
+                System.Windows.Clipboard.SetText(chatTabResultTextBox.Text);
+                chatTabStatusTextBlock.Text = HukumLocalizer.GetString("TaskPaneResultCopied");
             }
         }
 
         private int GetSelectedToneIndex()
         {
-            return bni.SelectedIndex;
+            return paragraphToneDropdown.SelectedIndex;
         }
 
         private static readonly System.Collections.Generic.Dictionary<string, string> PintasDict

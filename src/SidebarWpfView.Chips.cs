@@ -135,11 +135,11 @@ namespace AsistenSkripsi.TaskPane
         private void BtnSendEveryToTxt_Click(object sender, RoutedEventArgs e)
         {
             string text = txtHintEvery.Text.Trim();
-            if (string.IsNullOrEmpty(text) || bkj == null) return;
-            bkj.Text = text;
+            if (string.IsNullOrEmpty(text) || chatInputTextBox == null) return;
+            chatInputTextBox.Text = text;
             chatOverlayGrid.Visibility = Visibility.Collapsed;
-            bkj.Focus();
-            bkj.SelectAll();
+            chatInputTextBox.Focus();
+            chatInputTextBox.SelectAll();
         }
 
         private void BtnAutoResizeEvery_Click(object sender, RoutedEventArgs e)

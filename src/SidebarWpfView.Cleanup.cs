@@ -375,7 +375,7 @@ namespace AsistenSkripsi.TaskPane
 
             public string Run()
             {
-                return Context.View.CallAiApi(Input, Instruction, 45000, SidebarWpfView.bkt);
+                return Context.View.CallAiApi(Input, Instruction, 45000, SidebarWpfView.chatHistory);
             }
         }
     }

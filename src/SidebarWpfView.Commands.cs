@@ -1428,7 +1428,7 @@ namespace AsistenSkripsi.TaskPane
                 string text = app.ActiveDocument.Content.Text ?? string.Empty;
                 string chapterKey;
                 string context = BuildChapterContext(text, mode.SelectedIndex, out chapterKey);
-                bps = chapterKey;
+                referenceChapterKey = chapterKey;
                 button.IsEnabled = false;
                 status.Text = "Menganalisis isi bab dan mencari sumber yang sesuai...";
                 results.Children.Clear();

@@ -404,10 +404,6 @@ namespace AsistenSkripsi.TaskPane
             return btn;
         }
 
-        private Button btnToggleTrack { get { return bqs; } }
-        private TextBlock lblTrackStatus { get { return bqr; } }
-        private StackPanel panelListKomentar { get { return bqv; } }
-        private TextBlock lblPendingCount { get { return bqu; } }
 
         private Border CreateCommentCardBorder(StackPanel card)
         {

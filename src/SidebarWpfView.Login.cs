@@ -63,10 +63,10 @@ namespace AsistenSkripsi.TaskPane
             if (tabBar != null) tabBar.Visibility = visibility;
             if (tabHost != null) tabHost.Visibility = visibility;
             if (noticeBanner != null) noticeBanner.Visibility = visibility;
-            if (show && bkx != null)
+            if (show && activeLicenseTextBlock != null)
             {
                 PintasLicenseInfo license = PintasLicenseManager.Current;
-                bkx.Text = "👑 Aplikasi Aktif" + (license != null && !string.IsNullOrEmpty(license.CustomerName) ? " — " + license.CustomerName : string.Empty);
+                activeLicenseTextBlock.Text = "👑 Aplikasi Aktif" + (license != null && !string.IsNullOrEmpty(license.CustomerName) ? " — " + license.CustomerName : string.Empty);
             }
         }
 
@@ -90,11 +90,11 @@ namespace AsistenSkripsi.TaskPane
 
             await Dispatcher.BeginInvoke(new Action(() =>
             {
-                bkb.IsEnabled = true;
-                TextBlock lblActivate = bkb.Child as TextBlock;
+                activateLicenseButton.IsEnabled = true;
+                TextBlock lblActivate = activateLicenseButton.Child as TextBlock;
                 if (lblActivate != null) lblActivate.Text = "Aktifkan Lisensi";
-                bkc.Foreground = new SolidColorBrush(ok ? Color.FromRgb(22, 101, 52) : Color.FromRgb(220, 38, 38));
-                bkc.Text = (ok ? "✅ " : "⚠️ ") + message;
+                activationMessageTextBlock.Foreground = new SolidColorBrush(ok ? Color.FromRgb(22, 101, 52) : Color.FromRgb(220, 38, 38));
+                activationMessageTextBlock.Text = (ok ? "✅ " : "⚠️ ") + message;
                 if (ok)
                 {
                     IdleWatcher.IsManuallyLocked = false;

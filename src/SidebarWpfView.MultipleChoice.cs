@@ -374,12 +374,12 @@ namespace AsistenSkripsi.TaskPane
                 Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(51, 65, 85)),
                 Margin = new Thickness(0, 0, 0, 2)
             });
-            bnz = new ModernDropdown();
-            bnz.Items.Add("1. 2. 3.");
-            bnz.Items.Add("(1) (2) (3)");
-            bnz.Items.Add("a. b. c.");
-            bnz.SelectedIndex = 0;
-            sp1.Children.Add(bnz);
+            numberingFormatDropdown = new ModernDropdown();
+            numberingFormatDropdown.Items.Add("1. 2. 3.");
+            numberingFormatDropdown.Items.Add("(1) (2) (3)");
+            numberingFormatDropdown.Items.Add("a. b. c.");
+            numberingFormatDropdown.SelectedIndex = 0;
+            sp1.Children.Add(numberingFormatDropdown);
             Grid.SetColumn(sp1, 0);
             grid.Children.Add(sp1);
 
@@ -392,29 +392,29 @@ namespace AsistenSkripsi.TaskPane
                 Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(51, 65, 85)),
                 Margin = new Thickness(0, 0, 0, 2)
             });
-            boa = new ModernDropdown();
-            boa.Items.Add("Semua Dokumen");
-            boa.Items.Add("Paragraf Terpilih");
-            boa.Items.Add("Pilihan Pertama");
-            boa.SelectedIndex = 0;
-            sp3.Children.Add(boa);
+            numberingScopeDropdown = new ModernDropdown();
+            numberingScopeDropdown.Items.Add("Semua Dokumen");
+            numberingScopeDropdown.Items.Add("Paragraf Terpilih");
+            numberingScopeDropdown.Items.Add("Pilihan Pertama");
+            numberingScopeDropdown.SelectedIndex = 0;
+            sp3.Children.Add(numberingScopeDropdown);
             Grid.SetColumn(sp3, 2);
             grid.Children.Add(sp3);
 
             root.Children.Add(grid);
 
-            bob = BuildSmallButton("Terapkan Format Paragraf", azm.ben.ex(), azm.ben.Cu());
-            bob.FontWeight = FontWeights.Bold;
-            bob.Click += btnApplySmart_Click;
-            root.Children.Add(bob);
+            applyNumberingButton = BuildSmallButton("Terapkan Format Paragraf", azm.ben.ex(), azm.ben.Cu());
+            applyNumberingButton.FontWeight = FontWeights.Bold;
+            applyNumberingButton.Click += btnApplySmart_Click;
+            root.Children.Add(applyNumberingButton);
 
-            boc = new System.Windows.Controls.ProgressBar { Height = 3, Margin = new Thickness(0, 6, 0, 2), Visibility = Visibility.Collapsed, Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(67, 56, 202)) };
-            root.Children.Add(boc);
+            numberingProgressBar = new System.Windows.Controls.ProgressBar { Height = 3, Margin = new Thickness(0, 6, 0, 2), Visibility = Visibility.Collapsed, Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(67, 56, 202)) };
+            root.Children.Add(numberingProgressBar);
 
-            bod = new TextBlock { Text = "Menunggu proses...", FontSize = 10, Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(100, 116, 139)), Margin = new Thickness(0, 3, 0, 6), TextWrapping = TextWrapping.Wrap };
-            root.Children.Add(bod);
+            numberingStatusTextBlock = new TextBlock { Text = "Menunggu proses...", FontSize = 10, Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(100, 116, 139)), Margin = new Thickness(0, 3, 0, 6), TextWrapping = TextWrapping.Wrap };
+            root.Children.Add(numberingStatusTextBlock);
 
-            boe = new Border
+            numberingResultBorder = new Border
             {
                 Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(248, 250, 252)),
                 BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(226, 232, 240)),
@@ -440,7 +440,7 @@ namespace AsistenSkripsi.TaskPane
             wgrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(10) });
             wgrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
 
-            bof = new TextBlock
+            numberingScoreTextBlock = new TextBlock
             {
                 Text = "98",
                 FontSize = 30,
@@ -448,19 +448,19 @@ namespace AsistenSkripsi.TaskPane
                 Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(22, 101, 52)),
                 VerticalAlignment = VerticalAlignment.Center
             };
-            Grid.SetColumn(bof, 0);
-            wgrid.Children.Add(bof);
+            Grid.SetColumn(numberingScoreTextBlock, 0);
+            wgrid.Children.Add(numberingScoreTextBlock);
 
             StackPanel wtext = new StackPanel { VerticalAlignment = VerticalAlignment.Center };
-            bog = new TextBlock
+            numberingVerdictTextBlock = new TextBlock
             {
                 Text = "Mode Aman",
                 FontWeight = FontWeights.Bold,
                 FontSize = 11,
                 Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(21, 128, 61))
             };
-            wtext.Children.Add(bog);
-            boh = new TextBlock
+            wtext.Children.Add(numberingVerdictTextBlock);
+            numberingSummaryTextBlock = new TextBlock
             {
                 Text = "Kata kunci tersedia. Dokumen akan diproses secara lokal.",
                 FontSize = 9.5,
@@ -468,7 +468,7 @@ namespace AsistenSkripsi.TaskPane
                 TextWrapping = TextWrapping.Wrap,
                 Margin = new Thickness(0, 2, 0, 0)
             };
-            wtext.Children.Add(boh);
+            wtext.Children.Add(numberingSummaryTextBlock);
             Grid.SetColumn(wtext, 2);
             wgrid.Children.Add(wtext);
 
@@ -508,7 +508,7 @@ namespace AsistenSkripsi.TaskPane
                 Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(133, 77, 14)),
                 Margin = new Thickness(0, 0, 0, 3)
             });
-            bos = new TextBlock
+            numberingRiskReasonTextBlock = new TextBlock
             {
                 Text = "Dokumen dapat dipindai secara lokal karena kata kunci ujian terdeteksi.",
                 FontSize = 10,
@@ -516,38 +516,38 @@ namespace AsistenSkripsi.TaskPane
                 TextWrapping = TextWrapping.Wrap,
                 LineHeight = 15
             };
-            rp.Children.Add(bos);
+            rp.Children.Add(numberingRiskReasonTextBlock);
             rb.Child = rp;
             dp.Children.Add(rb);
 
-            bot = BuildSmallButton("Lihat Penjelasan Lengkap", azm.ben.CZ(), azm.ben.Cu());
-            bot.FontWeight = FontWeights.Bold;
-            bot.ToolTip = "Lihat analisis rinci otomatis di kanan";
-            bot.Click += btnSelengkapnya_Click;
-            dp.Children.Add(bot);
+            numberingDetailsButton = BuildSmallButton("Lihat Penjelasan Lengkap", azm.ben.CZ(), azm.ben.Cu());
+            numberingDetailsButton.FontWeight = FontWeights.Bold;
+            numberingDetailsButton.ToolTip = "Lihat analisis rinci otomatis di kanan";
+            numberingDetailsButton.Click += btnSelengkapnya_Click;
+            dp.Children.Add(numberingDetailsButton);
 
-            boe.Child = dp;
-            root.Children.Add(boe);
+            numberingResultBorder.Child = dp;
+            root.Children.Add(numberingResultBorder);
 
             return root;
         }
         #endregion
 
-        // "Terapkan Format Paragraf": menomori paragraf sasaran (bnz: format nomor, boa: cakupan) dengan FormatNumberingParagrafCore,
+        // "Terapkan Format Paragraf": menomori paragraf sasaran (numberingFormatDropdown: format nomor, numberingScopeDropdown: cakupan) dengan FormatNumberingParagrafCore,
         // lalu menampilkan pemeriksaan lokal atas paragraf itu: skor, status, lima faktor, dan alasan risikonya.
         private void btnApplySmart_Click(object sender, RoutedEventArgs e)
         {
             Word.Application app = TaskPaneAddin.WordApp;
             if (app == null || app.Documents.Count == 0)
             {
-                bod.Text = "Dokumen Word belum dibuka.";
+                numberingStatusTextBlock.Text = "Dokumen Word belum dibuka.";
                 return;
             }
             Word.Document doc = app.ActiveDocument;
             Word.Selection sel = app.Selection;
             string[] styleKeys = { azm.ben.Ez(), azm.ben.eC(), azm.ben.eA() };
-            int styleIndex = bnz != null && bnz.SelectedIndex > 0 && bnz.SelectedIndex < styleKeys.Length ? bnz.SelectedIndex : 0;
-            int scope = boa != null ? boa.SelectedIndex : 0;
+            int styleIndex = numberingFormatDropdown != null && numberingFormatDropdown.SelectedIndex > 0 && numberingFormatDropdown.SelectedIndex < styleKeys.Length ? numberingFormatDropdown.SelectedIndex : 0;
+            int scope = numberingScopeDropdown != null ? numberingScopeDropdown.SelectedIndex : 0;
             Func<string, string> bersih = t => (t ?? string.Empty).Replace("\r", string.Empty).Replace("\n", string.Empty).Replace("\a", string.Empty).Trim();
 
             Word.Range target;
@@ -602,18 +602,18 @@ namespace AsistenSkripsi.TaskPane
                 }
             }
 
-            if (boc != null) boc.Visibility = Visibility.Visible;
-            bod.Text = "Memproses penomoran...";
+            if (numberingProgressBar != null) numberingProgressBar.Visibility = Visibility.Visible;
+            numberingStatusTextBlock.Text = "Memproses penomoran...";
             target.Select();
             string result = FormatNumberingParagrafCore(app, doc, app.Selection, styleKeys[styleIndex]);
-            if (boc != null) boc.Visibility = Visibility.Collapsed;
+            if (numberingProgressBar != null) numberingProgressBar.Visibility = Visibility.Collapsed;
             if (result.StartsWith(azm.ben.v()))
             {
-                bod.Text = result.Substring(6);
-                boe.Visibility = Visibility.Collapsed;
+                numberingStatusTextBlock.Text = result.Substring(6);
+                numberingResultBorder.Visibility = Visibility.Collapsed;
                 return;
             }
-            bod.Text = string.Format("{0} paragraf dinomori dengan format {1}.", result.Substring(8), bnz != null ? bnz.SelectedItem : styleKeys[styleIndex]);
+            numberingStatusTextBlock.Text = string.Format("{0} paragraf dinomori dengan format {1}.", result.Substring(8), numberingFormatDropdown != null ? numberingFormatDropdown.SelectedItem : styleKeys[styleIndex]);
 
             int n = Math.Max(1, lines.Count);
             int share = Math.Min(100, lines.Count * 100 / total);
@@ -626,11 +626,11 @@ namespace AsistenSkripsi.TaskPane
             bom.Value = complexity; bon.Text = complexity + "%";
             boo.Value = context; bop.Text = context + "%";
             boq.Value = risk; bor.Text = risk + "%";
-            bof.Text = (100 - risk).ToString();
-            bog.Text = risk < 20 ? "Mode Aman" : risk < 50 ? "Perlu Dicek" : "Berisiko";
-            bog.Foreground = new SolidColorBrush(risk < 20 ? System.Windows.Media.Color.FromRgb(21, 128, 61) : risk < 50 ? System.Windows.Media.Color.FromRgb(180, 83, 9) : System.Windows.Media.Color.FromRgb(185, 28, 28));
-            bof.Foreground = bog.Foreground;
-            boh.Text = (examLines + optionLines > 0
+            numberingScoreTextBlock.Text = (100 - risk).ToString();
+            numberingVerdictTextBlock.Text = risk < 20 ? "Mode Aman" : risk < 50 ? "Perlu Dicek" : "Berisiko";
+            numberingVerdictTextBlock.Foreground = new SolidColorBrush(risk < 20 ? System.Windows.Media.Color.FromRgb(21, 128, 61) : risk < 50 ? System.Windows.Media.Color.FromRgb(180, 83, 9) : System.Windows.Media.Color.FromRgb(185, 28, 28));
+            numberingScoreTextBlock.Foreground = numberingVerdictTextBlock.Foreground;
+            numberingSummaryTextBlock.Text = (examLines + optionLines > 0
                 ? string.Format("Kata kunci ujian terdeteksi ({0} baris soal, {1} baris opsi). ", examLines, optionLines)
                 : "Tidak ada kata kunci ujian. ")
                 + string.Format("{0} dari {1} paragraf diproses secara lokal.", lines.Count, doc.Paragraphs.Count);
@@ -639,10 +639,10 @@ namespace AsistenSkripsi.TaskPane
             if (optionLines > 0) reasons.Add(string.Format("{0} baris opsi jawaban (A., B., ...) ikut dinomori; rapikan opsi dengan panel Pilihan Ganda.", optionLines));
             if (longParas > 0) reasons.Add(string.Format("{0} paragraf panjang (lebih dari 40 kata) ikut dinomori; periksa apakah itu paragraf isi.", longParas));
             if (numbered > sameStyle) reasons.Add(string.Format("{0} nomor lama bergaya lain diganti dengan format yang dipilih.", numbered - sameStyle));
-            bos.Text = reasons.Count > 0 ? string.Join(" ", reasons) : "Semua paragraf sasaran pendek dan bukan opsi jawaban, sehingga penomoran aman.";
-            bpf = doc.Name; bou = risk; bov = share; bow = match; box = complexity; boy = context; boz = risk;
-            bpa = bog.Text; bpc = boh.Text; bpd = bod.Text; bpe = bos.Text;
-            boe.Visibility = Visibility.Visible;
+            numberingRiskReasonTextBlock.Text = reasons.Count > 0 ? string.Join(" ", reasons) : "Semua paragraf sasaran pendek dan bukan opsi jawaban, sehingga penomoran aman.";
+            numberingReportDocumentName = doc.Name; numberingRiskPercent = risk; numberingSharePercent = share; numberingReportStyleMatchPercent = match; numberingReportLongParagraphPercent = complexity; numberingReportQuestionLinePercent = context; numberingReportRiskPercent = risk;
+            numberingReportRiskLabel = numberingVerdictTextBlock.Text; numberingReportDetectionSummary = numberingSummaryTextBlock.Text; numberingReportStatusText = numberingStatusTextBlock.Text; numberingReportRiskReasons = numberingRiskReasonTextBlock.Text;
+            numberingResultBorder.Visibility = Visibility.Visible;
         }
 
         // "Lihat Penjelasan Lengkap": rincian pemeriksaan terakhir yang ditampilkan di kartu hasil.
@@ -656,7 +656,7 @@ namespace AsistenSkripsi.TaskPane
                 "- Distribusi Konteks (baris soal dan opsi): {6}\n" +
                 "- Risiko Akurasi (paragraf yang mungkin tidak seharusnya dinomori): {7}\n\n" +
                 "Alasan Risiko:\n{8}",
-                bof.Text, bog.Text, boh.Text, boj.Text, bol.Text, bon.Text, bop.Text, bor.Text, bos.Text);
+                numberingScoreTextBlock.Text, numberingVerdictTextBlock.Text, numberingSummaryTextBlock.Text, boj.Text, bol.Text, bon.Text, bop.Text, bor.Text, numberingRiskReasonTextBlock.Text);
             MessageBox.Show(detail, "Format Otomatis", MessageBoxButton.OK, MessageBoxImage.Information);
         }
     }

@@ -52,59 +52,59 @@ namespace AsistenSkripsi.TaskPane
             
             if (lower.Contains(BahasaManager.S.Agen_Hit_Pendahuluan) || lower.Contains(BahasaManager.S.Agen_Hit_Intro))
             {
-                SetChkText(bqb, BahasaManager.S.Agen_Aksi1_Pendahuluan);
-                SetChkText(bqc, BahasaManager.S.Agen_Aksi2_Pendahuluan);
-                SetChkText(bqd, BahasaManager.S.Agen_Aksi3_Pendahuluan);
+                SetChkText(agentChecklistItem1CheckBox, BahasaManager.S.Agen_Aksi1_Pendahuluan);
+                SetChkText(agentChecklistItem2CheckBox, BahasaManager.S.Agen_Aksi2_Pendahuluan);
+                SetChkText(agentChecklistItem3CheckBox, BahasaManager.S.Agen_Aksi3_Pendahuluan);
             }
             else if (lower.Contains(BahasaManager.S.Agen_Hit_Tinjauan) || lower.Contains(BahasaManager.S.Agen_Hit_Tinjauan2) || lower.Contains(BahasaManager.S.Agen_Hit_Kajian) || lower.Contains(BahasaManager.S.Agen_Hit_Kajian2))
             {
-                SetChkText(bqb, BahasaManager.S.Agen_Aksi1_Tinjauan);
-                SetChkText(bqc, BahasaManager.S.Agen_Aksi2_Tinjauan);
-                SetChkText(bqd, BahasaManager.S.Agen_Aksi3_Tinjauan);
+                SetChkText(agentChecklistItem1CheckBox, BahasaManager.S.Agen_Aksi1_Tinjauan);
+                SetChkText(agentChecklistItem2CheckBox, BahasaManager.S.Agen_Aksi2_Tinjauan);
+                SetChkText(agentChecklistItem3CheckBox, BahasaManager.S.Agen_Aksi3_Tinjauan);
             }
             else if (lower.Contains(BahasaManager.S.Agen_Hit_Metodologi) || lower.Contains(BahasaManager.S.Agen_Hit_Metode))
             {
-                SetChkText(bqb, BahasaManager.S.Agen_Aksi1_Metodologi);
-                SetChkText(bqc, BahasaManager.S.Agen_Aksi2_Metodologi);
-                SetChkText(bqd, BahasaManager.S.Agen_Aksi3_Metodologi);
+                SetChkText(agentChecklistItem1CheckBox, BahasaManager.S.Agen_Aksi1_Metodologi);
+                SetChkText(agentChecklistItem2CheckBox, BahasaManager.S.Agen_Aksi2_Metodologi);
+                SetChkText(agentChecklistItem3CheckBox, BahasaManager.S.Agen_Aksi3_Metodologi);
             }
             else if (lower.Contains(BahasaManager.S.Agen_Hit_HasilPembahasan) || lower.Contains(BahasaManager.S.Agen_Hit_Hasil) || lower.Contains(BahasaManager.S.Agen_Hit_Pembahasan) || lower.Contains(BahasaManager.S.Agen_Hit_Data) || lower.Contains(BahasaManager.S.Agen_Hit_Analisis) || lower.Contains(BahasaManager.S.Agen_Hit_Hasil2))
             {
-                SetChkText(bqb, BahasaManager.S.Agen_Aksi1_Hasil);
-                SetChkText(bqc, BahasaManager.S.Agen_Aksi2_Hasil);
-                SetChkText(bqd, BahasaManager.S.Agen_Aksi3_Hasil);
+                SetChkText(agentChecklistItem1CheckBox, BahasaManager.S.Agen_Aksi1_Hasil);
+                SetChkText(agentChecklistItem2CheckBox, BahasaManager.S.Agen_Aksi2_Hasil);
+                SetChkText(agentChecklistItem3CheckBox, BahasaManager.S.Agen_Aksi3_Hasil);
             }
             else if (lower.Contains(BahasaManager.S.Agen_Hit_Kesimpulan) || lower.Contains(BahasaManager.S.Agen_Hit_Saran) || lower.Contains(BahasaManager.S.Agen_Hit_Kesimpulan2) || lower.Contains(BahasaManager.S.Agen_Hit_Kesimpulan3) || lower.Contains(BahasaManager.S.Agen_Hit_Kesimpulan4) || lower.Contains(BahasaManager.S.Agen_Hit_Kesimpulan5))
             {
-                SetChkText(bqb, BahasaManager.S.Agen_Aksi1_Kesimpulan);
-                SetChkText(bqc, BahasaManager.S.Agen_Aksi2_Kesimpulan);
-                SetChkText(bqd, BahasaManager.S.Agen_Aksi3_Kesimpulan);
+                SetChkText(agentChecklistItem1CheckBox, BahasaManager.S.Agen_Aksi1_Kesimpulan);
+                SetChkText(agentChecklistItem2CheckBox, BahasaManager.S.Agen_Aksi2_Kesimpulan);
+                SetChkText(agentChecklistItem3CheckBox, BahasaManager.S.Agen_Aksi3_Kesimpulan);
             }
             else if (lower.Contains(BahasaManager.S.Agen_Hit_Daftar) || lower.Contains(BahasaManager.S.Agen_Hit_Pustaka) || lower.Contains(BahasaManager.S.Agen_Hit_Referensi))
             {
-                SetChkText(bqb, BahasaManager.S.Agen_Aksi1_Pustaka);
-                SetChkText(bqc, BahasaManager.S.Agen_Aksi2_Pustaka);
-                SetChkText(bqd, BahasaManager.S.Agen_Aksi3_Pustaka);
+                SetChkText(agentChecklistItem1CheckBox, BahasaManager.S.Agen_Aksi1_Pustaka);
+                SetChkText(agentChecklistItem2CheckBox, BahasaManager.S.Agen_Aksi2_Pustaka);
+                SetChkText(agentChecklistItem3CheckBox, BahasaManager.S.Agen_Aksi3_Pustaka);
             }
             else if (lower.Contains(BahasaManager.S.Agen_Hit_Lainnya1) || lower.Contains(BahasaManager.S.Agen_Hit_Lainnya2) || lower.Contains(BahasaManager.S.Agen_Hit_Lainnya3))
             {
-                SetChkText(bqb, BahasaManager.S.Agen_Aksi1_Lainnya);
-                SetChkText(bqc, BahasaManager.S.Agen_Aksi2_Lainnya);
-                SetChkText(bqd, BahasaManager.S.Agen_Aksi3_Lainnya);
+                SetChkText(agentChecklistItem1CheckBox, BahasaManager.S.Agen_Aksi1_Lainnya);
+                SetChkText(agentChecklistItem2CheckBox, BahasaManager.S.Agen_Aksi2_Lainnya);
+                SetChkText(agentChecklistItem3CheckBox, BahasaManager.S.Agen_Aksi3_Lainnya);
             }
             else
             {
-                SetChkText(bqb, BahasaManager.S.Agen_Aksi1_Default);
-                SetChkText(bqc, BahasaManager.S.Agen_Aksi2_Default);
-                SetChkText(bqd, BahasaManager.S.Agen_Aksi3_Default);
+                SetChkText(agentChecklistItem1CheckBox, BahasaManager.S.Agen_Aksi1_Default);
+                SetChkText(agentChecklistItem2CheckBox, BahasaManager.S.Agen_Aksi2_Default);
+                SetChkText(agentChecklistItem3CheckBox, BahasaManager.S.Agen_Aksi3_Default);
             }
         }
 
         private void ToggleOutline()
         {
-            if (bpx == null) return;
+            if (outlineDropdownBorder == null) return;
 
-            if (bpx.Visibility == System.Windows.Visibility.Visible)
+            if (outlineDropdownBorder.Visibility == System.Windows.Visibility.Visible)
             {
                 CollapseOutline();
             }
@@ -115,24 +115,24 @@ namespace AsistenSkripsi.TaskPane
                     AnalyzeDocumentStructure(false);
                 }
 
-                bpx.Visibility = System.Windows.Visibility.Visible;
-                if (bpw != null) bpw.Text = BahasaManager.S.Agen_OutlineVisible;
-                if (bpu != null) bpu.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(2, 132, 199));
+                outlineDropdownBorder.Visibility = System.Windows.Visibility.Visible;
+                if (outlineToggleTextBlock != null) outlineToggleTextBlock.Text = BahasaManager.S.Agen_OutlineVisible;
+                if (outlinePickerBorder != null) outlinePickerBorder.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(2, 132, 199));
             }
         }
 
         private void CollapseOutline()
         {
-            if (bpx != null)
+            if (outlineDropdownBorder != null)
             {
-                bpx.Visibility = System.Windows.Visibility.Collapsed;
+                outlineDropdownBorder.Visibility = System.Windows.Visibility.Collapsed;
             }
 
-            if (bpw != null) bpw.Text = BahasaManager.S.Agen_OutlineHidden;
-            if (bpu != null)
+            if (outlineToggleTextBlock != null) outlineToggleTextBlock.Text = BahasaManager.S.Agen_OutlineHidden;
+            if (outlinePickerBorder != null)
             {
-                bpu.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(203, 213, 225));
-                bpu.Background = System.Windows.Media.Brushes.White;
+                outlinePickerBorder.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(203, 213, 225));
+                outlinePickerBorder.Background = System.Windows.Media.Brushes.White;
             }
         }
 
@@ -144,11 +144,11 @@ namespace AsistenSkripsi.TaskPane
             var activeDoc = wordApp.ActiveDocument;
             if (activeDoc == null) return;
 
-            bql = true;
+            isScanningOutline = true;
             try
             {
                 entries.Clear();
-                if (bpy != null) bpy.Children.Clear();
+                if (outlineListPanel != null) outlineListPanel.Children.Clear();
 
                 // Root node
                 var rootSection = new EntryInfo { Title = BahasaManager.S.Agen_RootTitle, ParentTitle = BahasaManager.S.Agen_StrEmpty, Level = -1 };
@@ -184,34 +184,34 @@ namespace AsistenSkripsi.TaskPane
                 if (currentEntry == null)
                 {
                     currentEntry = rootSection;
-                    if (bpv != null) bpv.Text = rootSection.Title;
+                    if (outlinePickerTitleTextBlock != null) outlinePickerTitleTextBlock.Text = rootSection.Title;
                 }
 
-                if (bqj != null)
+                if (agentStatusTextBlock != null)
                 {
-                    bqj.Text = string.Format(BahasaManager.S.Agen_SectionCount, (entries.Count - 1));
+                    agentStatusTextBlock.Text = string.Format(BahasaManager.S.Agen_SectionCount, (entries.Count - 1));
                 }
 
                 if (autoOpenOutline)
                 {
-                    if (bpx != null) bpx.Visibility = System.Windows.Visibility.Visible;
-                    if (bpw != null) bpw.Text = BahasaManager.S.Agen_OutlineVisible;
-                    if (bpu != null) bpu.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(2, 132, 199));
+                    if (outlineDropdownBorder != null) outlineDropdownBorder.Visibility = System.Windows.Visibility.Visible;
+                    if (outlineToggleTextBlock != null) outlineToggleTextBlock.Text = BahasaManager.S.Agen_OutlineVisible;
+                    if (outlinePickerBorder != null) outlinePickerBorder.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(2, 132, 199));
                 }
             }
             catch (Exception ex)
             {
-                if (bqj != null) bqj.Text = BahasaManager.S.Agen_StatusErrScan + ex.Message;
+                if (agentStatusTextBlock != null) agentStatusTextBlock.Text = BahasaManager.S.Agen_StatusErrScan + ex.Message;
             }
             finally
             {
-                bql = false;
+                isScanningOutline = false;
             }
         }
 
         private void RenderSection(EntryInfo sec, bool isRoot, bool isMajor)
         {
-            if (bpy == null) return;
+            if (outlineListPanel == null) return;
 
             var border = new System.Windows.Controls.Border
             {
@@ -236,13 +236,13 @@ namespace AsistenSkripsi.TaskPane
             border.MouseLeave += (s, e) => { if (!isRoot && currentEntry != sec) border.Background = System.Windows.Media.Brushes.Transparent; };
             border.PreviewMouseLeftButtonDown += (s, e) => { SelectSection(sec); };
 
-            bpy.Children.Add(border);
+            outlineListPanel.Children.Add(border);
         }
 
         private void SelectSection(EntryInfo sec)
         {
             currentEntry = sec;
-            if (bpv != null) bpv.Text = sec.Title;
+            if (outlinePickerTitleTextBlock != null) outlinePickerTitleTextBlock.Text = sec.Title;
             CollapseOutline();
 
             SyncWordSelectionToSection();
@@ -250,7 +250,7 @@ namespace AsistenSkripsi.TaskPane
 
         private void SyncWordSelectionToSection()
         {
-            if (bql) return;
+            if (isScanningOutline) return;
             if (currentEntry == null || currentEntry.Level < 0)
             {
                 try
@@ -269,8 +269,8 @@ namespace AsistenSkripsi.TaskPane
             if (sec == null || string.IsNullOrEmpty(sec.ParentTitle)) return;
 
             string titleText = sec.ParentTitle;
-            bqk = titleText;
-            if (bpt != null) bpt.Text = BahasaManager.S.Agen_LabelSelectHeading + titleText;
+            lastAgentFocusText = titleText;
+            if (agentFocusTextBlock != null) agentFocusTextBlock.Text = BahasaManager.S.Agen_LabelSelectHeading + titleText;
             UpdateCheckboxesForSelection(titleText);
 
             // Select it in Word
@@ -289,7 +289,7 @@ namespace AsistenSkripsi.TaskPane
 
         private void SyncWordSelection(Word.Selection selection)
         {
-            if (bpt == null || selection == null) return;
+            if (agentFocusTextBlock == null || selection == null) return;
             if (currentEntry != null && currentEntry.Level >= 0) return;
 
             try
@@ -301,10 +301,10 @@ namespace AsistenSkripsi.TaskPane
                     string textVal = selection.Text.Trim();
                     int wordCount = textVal.Split(new[] { ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Length;
                     var newSelectionText = string.Format(BahasaManager.S.Agen_LabelSelDetected, wordCount);
-                    if (newSelectionText != bqk)
+                    if (newSelectionText != lastAgentFocusText)
                     {
-                        bqk = newSelectionText;
-                        bpt.Text = BahasaManager.S.Agen_LabelSelHeading + newSelectionText;
+                        lastAgentFocusText = newSelectionText;
+                        agentFocusTextBlock.Text = BahasaManager.S.Agen_LabelSelHeading + newSelectionText;
                         UpdateCheckboxesForSelection(BahasaManager.S.Agen_LabelSelSnippet);
                     }
                     return;
@@ -313,10 +313,10 @@ namespace AsistenSkripsi.TaskPane
                 string currentHeading = FindCurrentHeading(selection);
                 if (string.IsNullOrEmpty(currentHeading)) currentHeading = BahasaManager.S.Agen_LabelSelFullDoc;
 
-                if (currentHeading != bqk)
+                if (currentHeading != lastAgentFocusText)
                 {
-                    bqk = currentHeading;
-                    bpt.Text = BahasaManager.S.Agen_LabelSelSection + currentHeading;
+                    lastAgentFocusText = currentHeading;
+                    agentFocusTextBlock.Text = BahasaManager.S.Agen_LabelSelSection + currentHeading;
                     UpdateCheckboxesForSelection(currentHeading);
                 }
             }

@@ -467,7 +467,7 @@ namespace AsistenSkripsi.TaskPane
 
             public string Send()
             {
-                return Scope.View.CallAssistant(Prompt, SystemText, 60000, s_assistantSettings);
+                return Scope.View.CallAssistant(Prompt, SystemText, 60000, chatHistory);
             }
         }
 
@@ -513,7 +513,7 @@ namespace AsistenSkripsi.TaskPane
                     prompt = string.Concat(new string[] { context, "", excerpt, "", instruction });
                 }
 
-                string result = await System.Threading.Tasks.Task.Run(() => CallAssistant(prompt, systemText, 65000, s_assistantSettings));
+                string result = await System.Threading.Tasks.Task.Run(() => CallAssistant(prompt, systemText, 65000, chatHistory));
                 if (!string.IsNullOrEmpty(result))
                 {
                     string answer = CleanAssistantText(result.Trim());
@@ -567,8 +567,6 @@ namespace AsistenSkripsi.TaskPane
                 ShowResultCard(card, "" + message, null, false);
             }
         }
-
-        private static System.Collections.Generic.List<ChatHistoryEntry> s_assistantSettings { get { return bkt; } }
 
         private sealed partial class HeaderFooterLayout
         {

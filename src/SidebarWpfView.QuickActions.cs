@@ -393,7 +393,7 @@ namespace AsistenSkripsi.TaskPane
 
         private void AddSystemChatMessage(string message)
         {
-            if (chatHistoryPanel == null) return;
+            if (chatMessagesPanel == null) return;
 
             try
             {
@@ -421,13 +421,13 @@ namespace AsistenSkripsi.TaskPane
                 TextWrapping = System.Windows.TextWrapping.Wrap
             };
             border.Child = tb;
-            chatHistoryPanel.Children.Add(border);
+            chatMessagesPanel.Children.Add(border);
             ScrollChatToBottom();
         }
 
         public void AddAiChatMessage(string message, string actionTitle = null, Action onApply = null)
         {
-            if (chatHistoryPanel == null) return;
+            if (chatMessagesPanel == null) return;
 
             try
             {
@@ -487,13 +487,13 @@ namespace AsistenSkripsi.TaskPane
                 container.Children.Add(actionBorder);
             }
             border.Child = container;
-            chatHistoryPanel.Children.Add(border);
+            chatMessagesPanel.Children.Add(border);
             ScrollChatToBottom();
         }
 
         private Border AddTypingIndicator(string label)
         {
-            if (chatHistoryPanel == null) return null;
+            if (chatMessagesPanel == null) return null;
             var border = new Border
             {
                 Background = System.Windows.Media.Brushes.White,
@@ -512,7 +512,7 @@ namespace AsistenSkripsi.TaskPane
                 TextWrapping = System.Windows.TextWrapping.Wrap
             };
             border.Child = tb;
-            chatHistoryPanel.Children.Add(border);
+            chatMessagesPanel.Children.Add(border);
             ScrollChatToBottom();
             return border;
         }
@@ -577,14 +577,6 @@ namespace AsistenSkripsi.TaskPane
             btn.Cursor = System.Windows.Input.Cursors.Arrow;
             btn.Opacity = 1.0;
         }
-
-        private StackPanel chatHistoryPanel { get { return bkh; } }
-
-        private StackPanel quickActionsPanel { get { return bkr; } }
-
-        private TextBlock docFileNameText { get { return bkk; } }
-
-        private TextBlock docStatsText { get { return bkl; } }
 
         private string activeMasterMode;
 

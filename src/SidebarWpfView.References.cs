@@ -207,24 +207,24 @@ namespace AsistenSkripsi.TaskPane
             content.Children.Add(header);
             if (!string.IsNullOrEmpty(reference.a))
             {
-                string journalLabel = bps == "khir/bab5" ? "SINTA (Indonesia)" : "Jurnal Ilmiah";
+                string journalLabel = referenceChapterKey == "khir/bab5" ? "SINTA (Indonesia)" : "Jurnal Ilmiah";
                 content.Children.Add(CreateInfoRow(journalLabel, reference.a));
             }
             if (!string.IsNullOrEmpty(reference.B))
                 content.Children.Add(CreateInfoRow("Perpustakaan Digital Nasional (Perpusnas RI)", reference.B));
             if (!string.IsNullOrEmpty(reference.b))
             {
-                string thesisLabel = bps == "khir/bab5" ? "Google Scholar (Global)" : "Skripsi/Tesis";
+                string thesisLabel = referenceChapterKey == "khir/bab5" ? "Google Scholar (Global)" : "Skripsi/Tesis";
                 content.Children.Add(CreateInfoRow(thesisLabel, reference.b));
             }
             if (!string.IsNullOrEmpty(reference.C))
             {
-                string libraryLabel = bps == "khir/bab5" ? "Jurnal Ilmiah Global (DOAJ, Scopus, Springer, dll)" : "Perpustakaan Digital";
+                string libraryLabel = referenceChapterKey == "khir/bab5" ? "Jurnal Ilmiah Global (DOAJ, Scopus, Springer, dll)" : "Perpustakaan Digital";
                 content.Children.Add(CreateInfoRow(libraryLabel, reference.C));
             }
             if (!string.IsNullOrEmpty(reference.c))
             {
-                string repositoryLabel = bps == "khir/bab5" ? "Tesis/Disertasi" : "Repositori Institusi";
+                string repositoryLabel = referenceChapterKey == "khir/bab5" ? "Tesis/Disertasi" : "Repositori Institusi";
                 content.Children.Add(CreateInfoRow(repositoryLabel, reference.c));
             }
             if (!string.IsNullOrEmpty(reference.d))

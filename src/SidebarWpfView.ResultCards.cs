@@ -8,13 +8,13 @@ namespace AsistenSkripsi.TaskPane {
                 string fullText = (!string.IsNullOrEmpty(textToShow) ? textToShow + "\n" : string.Empty) + (!string.IsNullOrEmpty(textToShowForButtons) ? textToShowForButtons : string.Empty);
                 if (!string.IsNullOrEmpty(fullText))
                 {
-                    bkt.Add(new ChatHistoryEntry { 
+                    chatHistory.Add(new ChatHistoryEntry { 
                         Role = "Bot", 
                         Content = fullText 
                     });
-                    if (bkt.Count > 12)
+                    if (chatHistory.Count > 12)
                     {
-                        bkt.RemoveAt(0);
+                        chatHistory.RemoveAt(0);
                     }
                 }
             } catch {}
@@ -132,13 +132,13 @@ namespace AsistenSkripsi.TaskPane {
                 string effectiveText = !string.IsNullOrEmpty(textToDisplay) ? textToDisplay : plainText;
                 if (!string.IsNullOrEmpty(effectiveText))
                 {
-                    bkt.Add(new ChatHistoryEntry { 
+                    chatHistory.Add(new ChatHistoryEntry { 
                         Role = "Bot", 
                         Content = effectiveText 
                     });
-                    if (bkt.Count > 12)
+                    if (chatHistory.Count > 12)
                     {
-                        bkt.RemoveAt(0);
+                        chatHistory.RemoveAt(0);
                     }
                 }
             } catch {}
@@ -275,10 +275,10 @@ namespace AsistenSkripsi.TaskPane {
 
         private void ScrollToEnd()
         {
-            System.Action scrollAction = () => this.bki.ScrollToEnd();
-            if (this.bki != null)
+            System.Action scrollAction = () => this.conversationScrollViewer.ScrollToEnd();
+            if (this.conversationScrollViewer != null)
             {
-                this.bki.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Loaded, scrollAction);
+                this.conversationScrollViewer.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Loaded, scrollAction);
             }
         }
 

@@ -71,21 +71,21 @@ namespace AsistenSkripsi.TaskPane {
             Grid.SetColumn(clearButton, 0);
             markingGrid.Children.Add(clearButton);
 
-            bqs = c(azm.ben.kv(), azm.ben.JU(), azm.ben.Cu());
-            bqs.Click += X;
-            Grid.SetRow(bqs, 2);
-            Grid.SetColumn(bqs, 2);
-            markingGrid.Children.Add(bqs);
+            btnToggleTrack = c(azm.ben.kv(), azm.ben.JU(), azm.ben.Cu());
+            btnToggleTrack.Click += X;
+            Grid.SetRow(btnToggleTrack, 2);
+            Grid.SetColumn(btnToggleTrack, 2);
+            markingGrid.Children.Add(btnToggleTrack);
 
             markingSection.Children.Add(markingGrid);
 
-            bqr = new TextBlock {
+            lblTrackStatus = new TextBlock {
                 Text = azm.ben.kW(),
                 FontSize = 10,
                 Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)),
                 Margin = new Thickness(0, 6, 0, 0)
             };
-            markingSection.Children.Add(bqr);
+            markingSection.Children.Add(lblTrackStatus);
 
             contentPanel.Children.Add(A(markingSection));
 
@@ -156,7 +156,7 @@ namespace AsistenSkripsi.TaskPane {
                 Margin = new Thickness(0, 8, 0, 3)
             });
 
-            bqt = new TextBox {
+            revisionNoteTextBox = new TextBox {
                 Height = 38,
                 TextWrapping = TextWrapping.Wrap,
                 AcceptsReturn = true,
@@ -165,7 +165,7 @@ namespace AsistenSkripsi.TaskPane {
                 BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)),
                 Background = Brushes.White
             };
-            rewriteSection.Children.Add(bqt);
+            rewriteSection.Children.Add(revisionNoteTextBox);
 
             Button suggestButton = c(azm.ben.LE(), azm.ben.Jn(), azm.ben.Cu());
             suggestButton.Margin = new Thickness(0, 6, 0, 0);
@@ -184,15 +184,15 @@ namespace AsistenSkripsi.TaskPane {
             statusHeaderGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
             statusHeaderGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 
-            bqu = new TextBlock {
+            lblPendingCount = new TextBlock {
                 Text = azm.ben.Le(),
                 FontWeight = FontWeights.Bold,
                 FontSize = 10.5,
                 Foreground = new SolidColorBrush(Color.FromRgb(30, 41, 59)),
                 VerticalAlignment = VerticalAlignment.Center
             };
-            Grid.SetColumn(bqu, 0);
-            statusHeaderGrid.Children.Add(bqu);
+            Grid.SetColumn(lblPendingCount, 0);
+            statusHeaderGrid.Children.Add(lblPendingCount);
 
             Button refreshButton = new Button {
                 Content = azm.ben.jH(),
@@ -208,10 +208,10 @@ namespace AsistenSkripsi.TaskPane {
 
             statusSection.Children.Add(statusHeaderGrid);
 
-            bqv = new StackPanel {
+            panelListKomentar = new StackPanel {
                 Margin = new Thickness(0, 6, 0, 0)
             };
-            statusSection.Children.Add(bqv);
+            statusSection.Children.Add(panelListKomentar);
             Button summaryButton = c("🧾 Sisipkan Ringkasan Komentar", azm.ben.Jn(), azm.ben.Cu());
             summaryButton.Margin = new Thickness(0, 6, 0, 0);
             summaryButton.ToolTip = "Jumlah komentar dosen (selesai, belum selesai, per pemberi komentar) ditulis di akhir dokumen.";
@@ -301,7 +301,7 @@ namespace AsistenSkripsi.TaskPane {
                 ToolTip = intent
             };
             button.Click += delegate(object obj, RoutedEventArgs eventArgs) {
-                bqt.Text = intent;
+                revisionNoteTextBox.Text = intent;
             };
             return button;
         }
@@ -358,9 +358,9 @@ namespace AsistenSkripsi.TaskPane {
                     return;
                 }
                 string suggestion = azm.ben.aK();
-                if (bqt != null && !string.IsNullOrEmpty(bqt.Text.Trim())) {
-                    suggestion = bqt.Text.Trim();
-                    bqt.Text = azm.ben.aK();
+                if (revisionNoteTextBox != null && !string.IsNullOrEmpty(revisionNoteTextBox.Text.Trim())) {
+                    suggestion = revisionNoteTextBox.Text.Trim();
+                    revisionNoteTextBox.Text = azm.ben.aK();
                 }
                 else {
                     suggestion = TaskPaneAddin.Instance.ShowInputTeksDialog(azm.ben.LN(), azm.ben.Ln(), azm.ben.LO(), azm.ben.Lo(), azm.ben.aK());
@@ -621,7 +621,7 @@ namespace AsistenSkripsi.TaskPane {
         private void F(object sender, MouseButtonEventArgs e)
         {
             UpdateTrackRevisionsStatus();
-            if (bqv != null && bqv.Children.Count == 0) RefreshListKomentar();
+            if (panelListKomentar != null && panelListKomentar.Children.Count == 0) RefreshListKomentar();
         }
 
         private void v(object sender, RoutedEventArgs e)

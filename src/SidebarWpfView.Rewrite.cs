@@ -27,26 +27,26 @@ namespace AsistenSkripsi.TaskPane
             try { paragraph.Range.Select(); } catch { }
             string rawText = range.Text ?? azm.ben.aK(); string text = rawText.Trim(); if (text.Length < 35) { System.Windows.Forms.MessageBox.Show(azm.ben.aoI() + tabName + azm.ben.aoi(), azm.ben.ab(), MessageBoxButtons.OK, MessageBoxIcon.Information); return; }
             string inputText = text.Length > 5000 ? text.Substring(0, 5000) + azm.ben.aoJ() : text;
-            // Tampilkan progress bar pada tampilan tengah (bqi).
-            if (bqi != null) { bqi.Visibility = System.Windows.Visibility.Visible; bqi.IsIndeterminate = true; }
-            if (bqf != null) bqf.IsEnabled = false;
-            if (bqj != null) bqj.Text = azm.ben.aoj() + tabName + azm.ben.aoK();
+            // Tampilkan progress bar pada tampilan tengah (agentProgressBar).
+            if (agentProgressBar != null) { agentProgressBar.Visibility = System.Windows.Visibility.Visible; agentProgressBar.IsIndeterminate = true; }
+            if (agentRewriteButton != null) agentRewriteButton.IsEnabled = false;
+            if (agentStatusTextBlock != null) agentStatusTextBlock.Text = azm.ben.aoj() + tabName + azm.ben.aoK();
             var stopwatch = System.Diagnostics.Stopwatch.StartNew();
             try
             {
-                string instruction = bqq != null ? bqq.Text.Trim() : azm.ben.aK();
+                string instruction = agentInstructionTextBox != null ? agentInstructionTextBox.Text.Trim() : azm.ben.aK();
                 string systemBase = azm.ben.aK(); string styleRules = azm.ben.aK(); string target = azm.ben.aK();
-                if (bqm == azm.ben.jN()) { string targetLabel = !string.IsNullOrEmpty(instruction) ? azm.ben.aoL() + instruction : azm.ben.aok(); target = targetLabel; systemBase = azm.ben.aol(); string rulesHead = azm.ben.aoM(); string rulesBody = string.IsNullOrEmpty(instruction) ? azm.ben.aom() : azm.ben.aoN() + target + azm.ben.aon() + instruction + azm.ben.aoO(); styleRules = rulesHead + rulesBody + azm.ben.aoo(); }
-                else if (bqm == azm.ben.jp()) { string targetLabel = !string.IsNullOrEmpty(instruction) ? instruction : azm.ben.aoP(); target = targetLabel; systemBase = azm.ben.aop(); string rulesHead = azm.ben.aoQ(); string rulesBody = string.IsNullOrEmpty(instruction) ? azm.ben.aoq() : azm.ben.aoR() + instruction + azm.ben.aor() + instruction + azm.ben.aoS() + instruction + azm.ben.aos() + instruction + azm.ben.aoT(); styleRules = rulesHead + rulesBody + azm.ben.aot(); }
+                if (agentRewriteStyle == azm.ben.jN()) { string targetLabel = !string.IsNullOrEmpty(instruction) ? azm.ben.aoL() + instruction : azm.ben.aok(); target = targetLabel; systemBase = azm.ben.aol(); string rulesHead = azm.ben.aoM(); string rulesBody = string.IsNullOrEmpty(instruction) ? azm.ben.aom() : azm.ben.aoN() + target + azm.ben.aon() + instruction + azm.ben.aoO(); styleRules = rulesHead + rulesBody + azm.ben.aoo(); }
+                else if (agentRewriteStyle == azm.ben.jp()) { string targetLabel = !string.IsNullOrEmpty(instruction) ? instruction : azm.ben.aoP(); target = targetLabel; systemBase = azm.ben.aop(); string rulesHead = azm.ben.aoQ(); string rulesBody = string.IsNullOrEmpty(instruction) ? azm.ben.aoq() : azm.ben.aoR() + instruction + azm.ben.aor() + instruction + azm.ben.aoS() + instruction + azm.ben.aos() + instruction + azm.ben.aoT(); styleRules = rulesHead + rulesBody + azm.ben.aot(); }
                 else { string targetLabel = !string.IsNullOrEmpty(instruction) ? instruction : azm.ben.aoU(); target = targetLabel; systemBase = azm.ben.aou(); string rulesHead = azm.ben.aoV(); string rulesBody = string.IsNullOrEmpty(instruction) ? azm.ben.aov() : azm.ben.aoW() + instruction + azm.ben.aow() + instruction + azm.ben.aoX() + instruction + azm.ben.aox(); styleRules = rulesHead + rulesBody + azm.ben.aoY(); }
                 string systemPrompt = systemBase + azm.ben.aoy(); string userPrompt = azm.ben.aoZ() + tabName + azm.ben.gN() + styleRules + azm.ben.aoz() + target + azm.ben.aPA() + (!string.IsNullOrEmpty(instruction) ? azm.ben.aPa() + instruction : azm.ben.aK()) + azm.ben.aPB() + target + azm.ben.aPb() + target + azm.ben.aPC() + target + azm.ben.aPc() + target + azm.ben.aPD() + inputText;
                 string result = await Task.Run(() => BackendClient.GenerateStyledText(userPrompt, systemPrompt));
                 stopwatch.Stop(); int changeCount = ApplyRewrite(document, range, paragraph, result);
-                if (bqj != null) bqj.Text = string.Format(azm.ben.aPd(), stopwatch.Elapsed.TotalSeconds, changeCount, tabName);
+                if (agentStatusTextBlock != null) agentStatusTextBlock.Text = string.Format(azm.ben.aPd(), stopwatch.Elapsed.TotalSeconds, changeCount, tabName);
                 RefreshListKomentar();
             }
-            catch (Exception ex) { stopwatch.Stop(); if (bqj != null) bqj.Text = azm.ben.aPE() + ex.Message; }
-            finally { if (bqi != null) { bqi.Visibility = System.Windows.Visibility.Collapsed; bqi.IsIndeterminate = false; } if (bqf != null) bqf.IsEnabled = true; }
+            catch (Exception ex) { stopwatch.Stop(); if (agentStatusTextBlock != null) agentStatusTextBlock.Text = azm.ben.aPE() + ex.Message; }
+            finally { if (agentProgressBar != null) { agentProgressBar.Visibility = System.Windows.Visibility.Collapsed; agentProgressBar.IsIndeterminate = false; } if (agentRewriteButton != null) agentRewriteButton.IsEnabled = true; }
         }
         private async void BulkRewriteBtn_Click(object sender, RoutedEventArgs args)
         {
@@ -79,9 +79,9 @@ namespace AsistenSkripsi.TaskPane
             if (subHeadings.Count > shown) overview.AppendLine(string.Format(azm.ben.aPG(), subHeadings.Count - shown));
             string confirmText = string.Format(azm.ben.aPg(), headingTitle, subHeadings.Count, overview.ToString());
             if (System.Windows.Forms.MessageBox.Show(confirmText, azm.ben.aPH(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes) return;
-            string instruction = bqq != null ? bqq.Text.Trim() : azm.ben.aK(); string systemBase = azm.ben.aK(); string styleRules = azm.ben.aK(); string target = azm.ben.aK();
-            if (bqm == azm.ben.jN()) { string targetLabel = !string.IsNullOrEmpty(instruction) ? azm.ben.aoL() + instruction : azm.ben.aok(); target = targetLabel; systemBase = azm.ben.aol(); string rulesHead = azm.ben.aoM(); string rulesBody = string.IsNullOrEmpty(instruction) ? azm.ben.aom() : azm.ben.aoN() + target + azm.ben.aon() + instruction + azm.ben.aoO(); styleRules = rulesHead + rulesBody + azm.ben.aoo(); }
-            else if (bqm == azm.ben.jp()) { string targetLabel = !string.IsNullOrEmpty(instruction) ? instruction : azm.ben.aoP(); target = targetLabel; systemBase = azm.ben.aop(); string rulesHead = azm.ben.aPh(); string rulesBody = !string.IsNullOrEmpty(instruction) ? azm.ben.aoR() + instruction + azm.ben.aPI() : azm.ben.aoq(); styleRules = rulesHead + rulesBody + azm.ben.aot(); }
+            string instruction = agentInstructionTextBox != null ? agentInstructionTextBox.Text.Trim() : azm.ben.aK(); string systemBase = azm.ben.aK(); string styleRules = azm.ben.aK(); string target = azm.ben.aK();
+            if (agentRewriteStyle == azm.ben.jN()) { string targetLabel = !string.IsNullOrEmpty(instruction) ? azm.ben.aoL() + instruction : azm.ben.aok(); target = targetLabel; systemBase = azm.ben.aol(); string rulesHead = azm.ben.aoM(); string rulesBody = string.IsNullOrEmpty(instruction) ? azm.ben.aom() : azm.ben.aoN() + target + azm.ben.aon() + instruction + azm.ben.aoO(); styleRules = rulesHead + rulesBody + azm.ben.aoo(); }
+            else if (agentRewriteStyle == azm.ben.jp()) { string targetLabel = !string.IsNullOrEmpty(instruction) ? instruction : azm.ben.aoP(); target = targetLabel; systemBase = azm.ben.aop(); string rulesHead = azm.ben.aPh(); string rulesBody = !string.IsNullOrEmpty(instruction) ? azm.ben.aoR() + instruction + azm.ben.aPI() : azm.ben.aoq(); styleRules = rulesHead + rulesBody + azm.ben.aot(); }
             else { string targetLabel = !string.IsNullOrEmpty(instruction) ? instruction : azm.ben.aoU(); target = targetLabel; systemBase = azm.ben.aou(); string rulesHead = azm.ben.aoV(); string rulesBody = !string.IsNullOrEmpty(instruction) ? azm.ben.aoW() + instruction + azm.ben.aPi() : azm.ben.aov(); styleRules = rulesHead + rulesBody + azm.ben.aoY(); }
             string systemPrompt = systemBase + azm.ben.aPJ(); var stopwatch = System.Diagnostics.Stopwatch.StartNew(); int changeCount = 0; int doneCount = 0;
             // Tampilkan progress bar di area prompt (atas chat).
@@ -89,26 +89,26 @@ namespace AsistenSkripsi.TaskPane
             // (Minimum=0, Maximum=TotalParagraf, Value=jumlah yang sudah diproses)
             // sehingga user bisa melihat dengan jelas persentase paragraf yang
             // sudah diproses.
-            if (bqi != null)
+            if (agentProgressBar != null)
             {
-                bqi.Visibility = System.Windows.Visibility.Visible;
-                bqi.IsIndeterminate = false;
-                bqi.Minimum = 0;
-                bqi.Maximum = subHeadings.Count;
-                bqi.Value = 0;
+                agentProgressBar.Visibility = System.Windows.Visibility.Visible;
+                agentProgressBar.IsIndeterminate = false;
+                agentProgressBar.Minimum = 0;
+                agentProgressBar.Maximum = subHeadings.Count;
+                agentProgressBar.Value = 0;
             }
             // Disable kedua tombol utama (Submit Reviewer / Submit Rewrite)
             // pada tab aktif, agar user tidak bisa menekan tombol apa pun
             // ketika proses Bulk Rewrite berjalan.
-            if (bqg != null) bqg.IsEnabled = false;
-            if (bqf != null) bqf.IsEnabled = false;
+            if (agentReviewButton != null) agentReviewButton.IsEnabled = false;
+            if (agentRewriteButton != null) agentRewriteButton.IsEnabled = false;
             try
             {
                 for (int i = 0; i < subHeadings.Count; i++)
                 {
                     var sub = subHeadings[i];
-                    if (bqi != null) bqi.Value = i;
-                    if (bqj != null) bqj.Text = string.Format(azm.ben.aPj(), i + 1, subHeadings.Count, sub.Title);
+                    if (agentProgressBar != null) agentProgressBar.Value = i;
+                    if (agentStatusTextBlock != null) agentStatusTextBlock.Text = string.Format(azm.ben.aPj(), i + 1, subHeadings.Count, sub.Title);
                     await Task.Delay(25);
                     try { sub.Heading.Range.Select(); } catch { }
                     var subRange = document.Range(sub.Start, sub.End);
@@ -123,20 +123,20 @@ namespace AsistenSkripsi.TaskPane
                     {
                         await Task.Delay(1500);
                         try { result = await Task.Run(() => BackendClient.GenerateStyledText(userPrompt, systemPrompt)); }
-                        catch (Exception retryEx) { if (bqj != null) bqj.Text = string.Format(azm.ben.aPL(), sub.Title, retryEx.Message); }
+                        catch (Exception retryEx) { if (agentStatusTextBlock != null) agentStatusTextBlock.Text = string.Format(azm.ben.aPL(), sub.Title, retryEx.Message); }
                     }
                     if (!string.IsNullOrEmpty(result)) { int changes = ApplyRewrite(document, subRange, sub.Heading, result); changeCount += changes; doneCount++; }
                 }
                 try { object commentText = string.Format(azm.ben.aPl(), headingTitle, doneCount); document.Comments.Add(heading.Range, ref commentText); changeCount++; } catch { }
-                stopwatch.Stop(); if (bqi != null) bqi.Value = subHeadings.Count; if (bqj != null) bqj.Text = string.Format(azm.ben.aPM(), stopwatch.Elapsed.TotalSeconds, doneCount, headingTitle, changeCount);
+                stopwatch.Stop(); if (agentProgressBar != null) agentProgressBar.Value = subHeadings.Count; if (agentStatusTextBlock != null) agentStatusTextBlock.Text = string.Format(azm.ben.aPM(), stopwatch.Elapsed.TotalSeconds, doneCount, headingTitle, changeCount);
                 RefreshListKomentar(); System.Windows.Forms.MessageBox.Show(string.Format(azm.ben.aPm(), headingTitle, doneCount, changeCount), azm.ben.aPN(), MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
-            catch (Exception ex) { stopwatch.Stop(); if (bqj != null) bqj.Text = azm.ben.aPn() + ex.Message; System.Windows.Forms.MessageBox.Show(azm.ben.aPn() + ex.Message, azm.ben.ab(), MessageBoxButtons.OK, MessageBoxIcon.Error); }
+            catch (Exception ex) { stopwatch.Stop(); if (agentStatusTextBlock != null) agentStatusTextBlock.Text = azm.ben.aPn() + ex.Message; System.Windows.Forms.MessageBox.Show(azm.ben.aPn() + ex.Message, azm.ben.ab(), MessageBoxButtons.OK, MessageBoxIcon.Error); }
             finally
             {
-                if (bqi != null) { bqi.Visibility = System.Windows.Visibility.Collapsed; bqi.IsIndeterminate = false; }
-                if (bqg != null) bqg.IsEnabled = true;
-                if (bqf != null) bqf.IsEnabled = true;
+                if (agentProgressBar != null) { agentProgressBar.Visibility = System.Windows.Visibility.Collapsed; agentProgressBar.IsIndeterminate = false; }
+                if (agentReviewButton != null) agentReviewButton.IsEnabled = true;
+                if (agentRewriteButton != null) agentRewriteButton.IsEnabled = true;
             }
         }
 

@@ -136,7 +136,7 @@ namespace AsistenSkripsi.TaskPane
             try
             {
                 if (TaskPaneAddin.Instance != null && !TaskPaneAddin.Instance.IsTaskPaneVisible()) return;
-                if (ModernDropdown.IsAnyOpen() || bpx != null && bpx.Visibility == Visibility.Visible) return;
+                if (ModernDropdown.IsAnyOpen() || outlineDropdownBorder != null && outlineDropdownBorder.Visibility == Visibility.Visible) return;
                 Microsoft.Office.Interop.Word.Application app = TaskPaneAddin.WordApp;
                 if (app == null || app.Documents.Count == 0) return;
                 var selection = app.Selection;
@@ -159,16 +159,16 @@ namespace AsistenSkripsi.TaskPane
 
                     if (!string.IsNullOrEmpty(text) && text.Length > 2)
                     {
-                        if (text != bnx || isParagraph != bny)
+                        if (text != lastSelectionText || isParagraph != lastSelectionIsParagraph)
                         {
-                            bnx = text;
-                            bny = isParagraph;
+                            lastSelectionText = text;
+                            lastSelectionIsParagraph = isParagraph;
                             int wordCount = text.Split(new[] { ' ', '\r', '\n', '\t' }, StringSplitOptions.RemoveEmptyEntries).Length;
                             string preview = text.Length > 120 ? text.Substring(0, 120) + azm.ben.Ca() : text;
-                            if (bmw != null)
+                            if (selectionPreviewTextBlock != null)
                             {
-                                if (isParagraph) bmw.Text = string.Format(azm.ben.vi(), preview, wordCount, text.Length);
-                                else bmw.Text = string.Format(
+                                if (isParagraph) selectionPreviewTextBlock.Text = string.Format(azm.ben.vi(), preview, wordCount, text.Length);
+                                else selectionPreviewTextBlock.Text = string.Format(
                                     azm.ben.vJ(), preview, wordCount, text.Length);
                             }
 
@@ -178,10 +178,10 @@ namespace AsistenSkripsi.TaskPane
                                 else { rewriteSelectionTextBlock.Text = string.Format(azm.ben.vK(), preview, wordCount, text.Length); rewriteSelectionTextBlock.FontStyle = FontStyles.Normal; rewriteSelectionTextBlock.Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42)); }
                             }
 
-                            if (bnd != null)
+                            if (selectionSummaryTextBlock != null)
                             {
-                                bnd.Text = string.Format(azm.ben.vk(), preview, wordCount); bnd.FontStyle = FontStyles.Normal;
-                                bnd.Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42));
+                                selectionSummaryTextBlock.Text = string.Format(azm.ben.vk(), preview, wordCount); selectionSummaryTextBlock.FontStyle = FontStyles.Normal;
+                                selectionSummaryTextBlock.Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42));
                             }
 
                             if (updateStatus && rewriteStatusTextBlock != null)
@@ -205,7 +205,7 @@ namespace AsistenSkripsi.TaskPane
 
         public void ApplyOptionToWord(int optNum)
         {
-            bns = optNum;
+            selectedOptionNumber = optNum;
             string content = bnk.Text.Trim();
             if (string.IsNullOrEmpty(content))
             {
@@ -232,7 +232,7 @@ namespace AsistenSkripsi.TaskPane
                 var selection = app.Selection;
                 if (selection != null)
                 {
-                    if (bny && selection.Paragraphs != null && selection.Paragraphs.Count > 0)
+                    if (lastSelectionIsParagraph && selection.Paragraphs != null && selection.Paragraphs.Count > 0)
                     {
                         selection.Paragraphs[1].Range.Text = chosen + azm.ben.Bl();
                         rewriteStatusTextBlock.Text = string.Format(azm.ben.vN(), optNum);
@@ -254,18 +254,18 @@ namespace AsistenSkripsi.TaskPane
 
         private void ToggleDiffView()
         {
-            bnr = !bnr;
-            if (bnr)
+            isDiffViewShown = !isDiffViewShown;
+            if (isDiffViewShown)
             {
-                if (bnm != null) bnm.Content = azm.ben.JQ();
-                if (bnl != null) bnl.Visibility = Visibility.Visible;
+                if (diffToggleButton != null) diffToggleButton.Content = azm.ben.JQ();
+                if (diffPreviewRichTextBox != null) diffPreviewRichTextBox.Visibility = Visibility.Visible;
                 if (bnk != null) bnk.Visibility = Visibility.Collapsed;
                 RenderDiffPreview();
             }
             else
             {
-                if (bnm != null) bnm.Content = azm.ben.vo();
-                if (bnl != null) bnl.Visibility = Visibility.Collapsed;
+                if (diffToggleButton != null) diffToggleButton.Content = azm.ben.vo();
+                if (diffPreviewRichTextBox != null) diffPreviewRichTextBox.Visibility = Visibility.Collapsed;
                 if (bnk != null) bnk.Visibility = Visibility.Visible;
             }
         }
@@ -337,7 +337,7 @@ namespace AsistenSkripsi.TaskPane
             string key = term.Trim().ToLowerInvariant();
             string value = translation.Trim().ToLowerInvariant();
             if (bqy.ContainsKey(key)) return azm.ben.vq();
-            if (this.bnu.ContainsKey(key)) return this.bnu[key];
+            if (this.termNoteCache.ContainsKey(key)) return this.termNoteCache[key];
             string[] markers = new string[] { azm.ben.vR(), azm.ben.vr(), azm.ben.vS(), azm.ben.vs(), azm.ben.vT(), azm.ben.vt(), azm.ben.vU(), azm.ben.vu() };
             foreach (string marker in markers)
             {
@@ -353,21 +353,21 @@ namespace AsistenSkripsi.TaskPane
                 string content = bnk != null ? bnk.Text.Trim() : azm.ben.aK();
                 if (string.IsNullOrEmpty(content))
                 {
-                    if (bnl != null) bnl.Document = new System.Windows.Documents.FlowDocument();
-                    if (bnn != null) bnn.Text = azm.ben.vY();
-                    if (bno != null) bno.Visibility = Visibility.Collapsed;
+                    if (diffPreviewRichTextBox != null) diffPreviewRichTextBox.Document = new System.Windows.Documents.FlowDocument();
+                    if (diffSummaryTextBlock != null) diffSummaryTextBlock.Text = azm.ben.vY();
+                    if (diffLegendBorder != null) diffLegendBorder.Visibility = Visibility.Collapsed;
                     return;
                 }
 
-                string original = bnt;
-                if (string.IsNullOrEmpty(original)) original = bnx;
-                if (string.IsNullOrEmpty(original)) { RefreshSelectionPreview(false); original = bnx; }
+                string original = diffOriginalText;
+                if (string.IsNullOrEmpty(original)) original = lastSelectionText;
+                if (string.IsNullOrEmpty(original)) { RefreshSelectionPreview(false); original = lastSelectionText; }
                 string revised = azm.ben.aK();
                 if (content.Contains(azm.ben.vy()) || content.Contains(azm.ben.vZ()))
                 {
                     string option1, option2, option3;
                     ExtractThreeOptions(content, out option1, out option2, out option3);
-                    revised = bns == 2 ? option2 : (bns == 3 ? option3 : option1);
+                    revised = selectedOptionNumber == 2 ? option2 : (selectedOptionNumber == 3 ? option3 : option1);
                     if (string.IsNullOrEmpty(revised)) revised = option1;
                 }
 
@@ -380,12 +380,12 @@ namespace AsistenSkripsi.TaskPane
                 else revised = content;
                 if (string.IsNullOrEmpty(original) || string.IsNullOrEmpty(revised))
                 {
-                    if (bnl != null)
+                    if (diffPreviewRichTextBox != null)
                     {
                         var plainDocument = new System.Windows.Documents.FlowDocument();
                         plainDocument.PagePadding = new Thickness(4);
                         plainDocument.Blocks.Add(new System.Windows.Documents.Paragraph(new System.Windows.Documents.Run(revised)));
-                        bnl.Document = plainDocument;
+                        diffPreviewRichTextBox.Document = plainDocument;
                     }
 
                     return;
@@ -410,12 +410,12 @@ namespace AsistenSkripsi.TaskPane
                 }
 
                 document.Blocks.Add(paragraph);
-                if (bnl != null) bnl.Document = document;
-                if (bnn != null)
+                if (diffPreviewRichTextBox != null) diffPreviewRichTextBox.Document = document;
+                if (diffSummaryTextBlock != null)
                 {
                     int changePercent = (int)Math.Round(((double)deletedCount / (double)Math.Max(1, originalWordCount)) * 100);
                     if (changePercent > 100) changePercent = 100;
-                    bnn.Text = string.Format(azm.ben.WB(), deletedCount, bns, changePercent);
+                    diffSummaryTextBlock.Text = string.Format(azm.ben.WB(), deletedCount, selectedOptionNumber, changePercent);
                 }
 
                 A(diff);

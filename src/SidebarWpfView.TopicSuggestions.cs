@@ -14,14 +14,14 @@ namespace AsistenSkripsi.TaskPane
     {
         private async void GenerateTopicSuggestions()
         {
-            string field = (bkz != null) && (bkz.SelectedItem != null) ? bkz.SelectedItem.ToString() : azm.ben.apB();
-            string level = (bla != null) && (bla.SelectedItem != null) ? bla.SelectedItem.ToString() : azm.ben.apb();
-            string method = (blb != null) && (blb.SelectedItem != null) ? blb.SelectedItem.ToString() : azm.ben.apC();
-            string interest = blc != null ? blc.Text.Trim() : azm.ben.aK();
-            blf.Text = azm.ben.apc();
-            ble.Visibility = Visibility.Visible;
-            ble.IsIndeterminate = true;
-            blg.Text = azm.ben.apD();
+            string field = (subjectCategoryDropdown != null) && (subjectCategoryDropdown.SelectedItem != null) ? subjectCategoryDropdown.SelectedItem.ToString() : azm.ben.apB();
+            string level = (analysisLengthDropdown != null) && (analysisLengthDropdown.SelectedItem != null) ? analysisLengthDropdown.SelectedItem.ToString() : azm.ben.apb();
+            string method = (languageStyleDropdown != null) && (languageStyleDropdown.SelectedItem != null) ? languageStyleDropdown.SelectedItem.ToString() : azm.ben.apC();
+            string interest = thesisTopicTextBox != null ? thesisTopicTextBox.Text.Trim() : azm.ben.aK();
+            chatTabStatusTextBlock.Text = azm.ben.apc();
+            chatTabProgressBar.Visibility = Visibility.Visible;
+            chatTabProgressBar.IsIndeterminate = true;
+            chatTabResultTextBox.Text = azm.ben.apD();
             Stopwatch stopwatch = Stopwatch.StartNew();
             string prompt = string.Format(azm.ben.apd(), new object[] {
                 field,
@@ -38,42 +38,42 @@ namespace AsistenSkripsi.TaskPane
 
                 if (string.IsNullOrWhiteSpace(result))
                 {
-                    blg.Text = azm.ben.apF();
-                    blf.Text = azm.ben.apf();
+                    chatTabResultTextBox.Text = azm.ben.apF();
+                    chatTabStatusTextBlock.Text = azm.ben.apf();
                 }
                 else
                 {
-                    blg.Text = result.Trim();
-                    blf.Text = string.Format(azm.ben.apG(), stopwatch.Elapsed.TotalSeconds);
+                    chatTabResultTextBox.Text = result.Trim();
+                    chatTabStatusTextBlock.Text = string.Format(azm.ben.apG(), stopwatch.Elapsed.TotalSeconds);
                 }
             }
             catch (Exception ex)
             {
                 stopwatch.Stop();
-                blg.Text = azm.ben.aLZ() + ex.Message;
-                blf.Text = azm.ben.apg();
+                chatTabResultTextBox.Text = azm.ben.aLZ() + ex.Message;
+                chatTabStatusTextBlock.Text = azm.ben.apg();
             }
             finally
             {
-                ble.Visibility = Visibility.Collapsed;
-                ble.IsIndeterminate = false;
+                chatTabProgressBar.Visibility = Visibility.Collapsed;
+                chatTabProgressBar.IsIndeterminate = false;
             }
         }
 
         private async void GenerateFromInput()
         {
-            string input = bld != null ? bld.Text.Trim() : azm.ben.aK();
+            string input = specialInstructionsTextBox != null ? specialInstructionsTextBox.Text.Trim() : azm.ben.aK();
             if (string.IsNullOrEmpty(input))
             {
                 System.Windows.Forms.MessageBox.Show(azm.ben.apH(), azm.ben.ab(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                 return;
             }
-            string field = (bkz != null) && (bkz.SelectedItem != null) ? bkz.SelectedItem.ToString() : azm.ben.KX();
-            string method = (blb != null) && (blb.SelectedItem != null) ? blb.SelectedItem.ToString() : azm.ben.apC();
-            blf.Text = azm.ben.aph();
-            ble.Visibility = Visibility.Visible;
-            ble.IsIndeterminate = true;
-            blg.Text = azm.ben.apI();
+            string field = (subjectCategoryDropdown != null) && (subjectCategoryDropdown.SelectedItem != null) ? subjectCategoryDropdown.SelectedItem.ToString() : azm.ben.KX();
+            string method = (languageStyleDropdown != null) && (languageStyleDropdown.SelectedItem != null) ? languageStyleDropdown.SelectedItem.ToString() : azm.ben.apC();
+            chatTabStatusTextBlock.Text = azm.ben.aph();
+            chatTabProgressBar.Visibility = Visibility.Visible;
+            chatTabProgressBar.IsIndeterminate = true;
+            chatTabResultTextBox.Text = azm.ben.apI();
             Stopwatch stopwatch = Stopwatch.StartNew();
             string prompt = string.Format(azm.ben.api(), input, field, method);
             string systemPrompt = azm.ben.apJ();
@@ -85,25 +85,25 @@ namespace AsistenSkripsi.TaskPane
 
                 if (string.IsNullOrWhiteSpace(result))
                 {
-                    blg.Text = azm.ben.apj();
-                    blf.Text = azm.ben.apK();
+                    chatTabResultTextBox.Text = azm.ben.apj();
+                    chatTabStatusTextBlock.Text = azm.ben.apK();
                 }
                 else
                 {
-                    blg.Text = result.Trim();
-                    blf.Text = string.Format(azm.ben.apk(), stopwatch.Elapsed.TotalSeconds);
+                    chatTabResultTextBox.Text = result.Trim();
+                    chatTabStatusTextBlock.Text = string.Format(azm.ben.apk(), stopwatch.Elapsed.TotalSeconds);
                 }
             }
             catch (Exception ex)
             {
                 stopwatch.Stop();
-                blg.Text = azm.ben.aLZ() + ex.Message;
-                blf.Text = azm.ben.apg();
+                chatTabResultTextBox.Text = azm.ben.aLZ() + ex.Message;
+                chatTabStatusTextBlock.Text = azm.ben.apg();
             }
             finally
             {
-                ble.Visibility = Visibility.Collapsed;
-                ble.IsIndeterminate = false;
+                chatTabProgressBar.Visibility = Visibility.Collapsed;
+                chatTabProgressBar.IsIndeterminate = false;
             }
         }
 
@@ -178,7 +178,7 @@ namespace AsistenSkripsi.TaskPane
 
             public void UpdatePlaceholder(object sender, TextChangedEventArgs e)
             {
-                Placeholder.Visibility = string.IsNullOrEmpty(View.bkj.Text) ? Visibility.Visible : Visibility.Collapsed;
+                Placeholder.Visibility = string.IsNullOrEmpty(View.chatInputTextBox.Text) ? Visibility.Visible : Visibility.Collapsed;
             }
         }
 
@@ -220,11 +220,11 @@ namespace AsistenSkripsi.TaskPane
 
             public void A(object sender, System.Windows.Input.MouseButtonEventArgs e)
             {
-                if (View.bkj != null)
+                if (View.chatInputTextBox != null)
                 {
-                    View.bkj.Text = PromptText;
-                    View.bkj.Focus();
-                    View.bkj.SelectAll();
+                    View.chatInputTextBox.Text = PromptText;
+                    View.chatInputTextBox.Focus();
+                    View.chatInputTextBox.SelectAll();
                 }
                 e.Handled = true;
             }
@@ -479,34 +479,34 @@ namespace AsistenSkripsi.TaskPane
 
             public void SelectAssistantTab(object sender, MouseButtonEventArgs e)
             {
-                View.bll = 0;
-                View.blj.Visibility = Visibility.Visible;
-                View.blk.Visibility = Visibility.Collapsed;
-                View.blh.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(238, 242, 255));
-                View.blh.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(99, 102, 241));
-                View.blh.BorderThickness = new Thickness(1.5);
+                View.chatTabIndex = 0;
+                View.assistantMenuPanel.Visibility = Visibility.Visible;
+                View.askAiPanel.Visibility = Visibility.Collapsed;
+                View.assistantMenuTabButton.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(238, 242, 255));
+                View.assistantMenuTabButton.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(99, 102, 241));
+                View.assistantMenuTabButton.BorderThickness = new Thickness(1.5);
                 AssistantTabText.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(67, 56, 202));
                 AssistantTabText.FontWeight = FontWeights.SemiBold;
-                View.bli.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(248, 250, 252));
-                View.bli.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(226, 232, 240));
-                View.bli.BorderThickness = new Thickness(1);
+                View.askAiTabButton.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(248, 250, 252));
+                View.askAiTabButton.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(226, 232, 240));
+                View.askAiTabButton.BorderThickness = new Thickness(1);
                 AskAiTabText.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(100, 116, 139));
                 AskAiTabText.FontWeight = FontWeights.Medium;
             }
 
             public void SelectAskAiTab(object sender, MouseButtonEventArgs e)
             {
-                View.bll = 1;
-                View.blj.Visibility = Visibility.Collapsed;
-                View.blk.Visibility = Visibility.Visible;
-                View.bli.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(240, 249, 255));
-                View.bli.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(2, 132, 199));
-                View.bli.BorderThickness = new Thickness(1.5);
+                View.chatTabIndex = 1;
+                View.assistantMenuPanel.Visibility = Visibility.Collapsed;
+                View.askAiPanel.Visibility = Visibility.Visible;
+                View.askAiTabButton.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(240, 249, 255));
+                View.askAiTabButton.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(2, 132, 199));
+                View.askAiTabButton.BorderThickness = new Thickness(1.5);
                 AskAiTabText.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(3, 105, 161));
                 AskAiTabText.FontWeight = FontWeights.SemiBold;
-                View.blh.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(248, 250, 252));
-                View.blh.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(226, 232, 240));
-                View.blh.BorderThickness = new Thickness(1);
+                View.assistantMenuTabButton.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(248, 250, 252));
+                View.assistantMenuTabButton.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(226, 232, 240));
+                View.assistantMenuTabButton.BorderThickness = new Thickness(1);
                 AssistantTabText.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(100, 116, 139));
                 AssistantTabText.FontWeight = FontWeights.Medium;
             }

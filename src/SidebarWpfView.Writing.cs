@@ -40,11 +40,11 @@ namespace AsistenSkripsi.TaskPane
         // ── Chats ──
         private void ClearChat()
         {
-            bkt.Clear();
-            if (bkh != null)
+            chatHistory.Clear();
+            if (chatMessagesPanel != null)
             {
-                bkh.Children.Clear();
-                bkh.Children.Add(CreateGreetingBubble());
+                chatMessagesPanel.Children.Clear();
+                chatMessagesPanel.Children.Add(CreateGreetingBubble());
             }
         }
 
@@ -71,7 +71,7 @@ namespace AsistenSkripsi.TaskPane
         private void ShowHistoryDialog()
         {
             var sb = new StringBuilder();
-            foreach (var entry in bkt.Concat(chatMemory))
+            foreach (var entry in chatHistory.Concat(chatMemory))
             {
                 if (entry == null || string.IsNullOrEmpty(entry.Content)) continue;
                 string who = string.Equals(entry.Role, "user", StringComparison.OrdinalIgnoreCase) ? HukumLocalizer.GetString("TaskPaneHistoryYou") : HukumLocalizer.GetString("TaskPaneHistoryAi");
@@ -101,32 +101,32 @@ namespace AsistenSkripsi.TaskPane
             choiceGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
             var actionPanel = new StackPanel();
             actionPanel.Children.Add(SmallLabel(HukumLocalizer.GetString("TaskPaneActionLabel")));
-            bms = new ModernDropdown();
-            foreach (string key in ParagraphActionKeys) bms.Items.Add(HukumLocalizer.GetString(key));
-            bms.SelectedIndex = 0;
-            bms.SelectionChanged += CboAction_SelectionChanged;
-            actionPanel.Children.Add(bms);
+            paragraphActionDropdown = new ModernDropdown();
+            foreach (string key in ParagraphActionKeys) paragraphActionDropdown.Items.Add(HukumLocalizer.GetString(key));
+            paragraphActionDropdown.SelectedIndex = 0;
+            paragraphActionDropdown.SelectionChanged += CboAction_SelectionChanged;
+            actionPanel.Children.Add(paragraphActionDropdown);
             Grid.SetColumn(actionPanel, 0);
             choiceGrid.Children.Add(actionPanel);
             var tonePanel = new StackPanel();
             tonePanel.Children.Add(SmallLabel(HukumLocalizer.GetString("TaskPaneToneLabel")));
-            bni = new ModernDropdown();
-            foreach (string key in ToneKeys) bni.Items.Add(HukumLocalizer.GetString(key));
-            bni.SelectedIndex = 0;
-            tonePanel.Children.Add(bni);
+            paragraphToneDropdown = new ModernDropdown();
+            foreach (string key in ToneKeys) paragraphToneDropdown.Items.Add(HukumLocalizer.GetString(key));
+            paragraphToneDropdown.SelectedIndex = 0;
+            tonePanel.Children.Add(paragraphToneDropdown);
             Grid.SetColumn(tonePanel, 2);
             choiceGrid.Children.Add(tonePanel);
             panel.Children.Add(choiceGrid);
 
-            bmv = new StackPanel { Visibility = Visibility.Collapsed, Margin = new Thickness(0, 0, 0, 6) };
-            bmv.Children.Add(SmallLabel(HukumLocalizer.GetString("TaskPaneManualInstruction")));
-            bnj = new System.Windows.Controls.TextBox { Height = 40, TextWrapping = TextWrapping.Wrap, AcceptsReturn = true, Padding = new Thickness(6), FontSize = 10.5, BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)) };
-            bmv.Children.Add(bnj);
+            manualInstructionPanel = new StackPanel { Visibility = Visibility.Collapsed, Margin = new Thickness(0, 0, 0, 6) };
+            manualInstructionPanel.Children.Add(SmallLabel(HukumLocalizer.GetString("TaskPaneManualInstruction")));
+            manualInstructionTextBox = new System.Windows.Controls.TextBox { Height = 40, TextWrapping = TextWrapping.Wrap, AcceptsReturn = true, Padding = new Thickness(6), FontSize = 10.5, BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)) };
+            manualInstructionPanel.Children.Add(manualInstructionTextBox);
             var sendButton = CreateButton(HukumLocalizer.GetString("TaskPaneSendInstruction"), HukumLocalizer.GetString("TaskPaneSendInstructionTip"), "#0284C7");
             sendButton.Margin = new Thickness(0, 4, 0, 0);
             sendButton.Click += btnSendManualInstruction_Click;
-            bmv.Children.Add(sendButton);
-            panel.Children.Add(bmv);
+            manualInstructionPanel.Children.Add(sendButton);
+            panel.Children.Add(manualInstructionPanel);
 
             var actionGrid = new System.Windows.Controls.Primitives.UniformGrid { Columns = 2, Margin = new Thickness(0, 0, 0, 6) };
             actionGrid.Children.Add(ToolButton("TaskPaneRefreshParagraph", "TaskPaneRefreshParagraphTip", "#F1F5F9", btnRefreshPara_Click));
@@ -137,9 +137,9 @@ namespace AsistenSkripsi.TaskPane
             actionGrid.Children.Add(ToolButton("TaskPaneClearMultiHistory", "TaskPaneClearMultiHistoryTip", "#F1F5F9", BtnClearMultiChat_Click));
             panel.Children.Add(actionGrid);
 
-            bmt = new Border { Background = new SolidColorBrush(Color.FromRgb(248, 250, 252)), BorderBrush = new SolidColorBrush(Color.FromRgb(226, 232, 240)), BorderThickness = new Thickness(1), CornerRadius = new CornerRadius(6), Padding = new Thickness(8), Margin = new Thickness(0, 0, 0, 6) };
-            bmt.Child = new TextBlock { Text = HukumLocalizer.GetString("TaskPaneEmptyResult"), FontSize = 10, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), TextWrapping = TextWrapping.Wrap };
-            panel.Children.Add(bmt);
+            paragraphEmptyResultBorder = new Border { Background = new SolidColorBrush(Color.FromRgb(248, 250, 252)), BorderBrush = new SolidColorBrush(Color.FromRgb(226, 232, 240)), BorderThickness = new Thickness(1), CornerRadius = new CornerRadius(6), Padding = new Thickness(8), Margin = new Thickness(0, 0, 0, 6) };
+            paragraphEmptyResultBorder.Child = new TextBlock { Text = HukumLocalizer.GetString("TaskPaneEmptyResult"), FontSize = 10, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), TextWrapping = TextWrapping.Wrap };
+            panel.Children.Add(paragraphEmptyResultBorder);
 
             var resultPanel = new StackPanel();
             var optionGrid = new System.Windows.Controls.Primitives.UniformGrid { Columns = 3, Margin = new Thickness(0, 0, 0, 4) };
@@ -152,20 +152,20 @@ namespace AsistenSkripsi.TaskPane
             foreach (var b in optionButtons) optionGrid.Children.Add(b);
             resultPanel.Children.Add(optionGrid);
             var diffGrid = new System.Windows.Controls.Primitives.UniformGrid { Columns = 2, Margin = new Thickness(0, 0, 0, 4) };
-            bnm = ToolButton("TaskPaneShowDiff", "TaskPaneShowDiffTip", "#F1F5F9", (s, e) => ToggleDiffView());
-            diffGrid.Children.Add(bnm);
+            diffToggleButton = ToolButton("TaskPaneShowDiff", "TaskPaneShowDiffTip", "#F1F5F9", (s, e) => ToggleDiffView());
+            diffGrid.Children.Add(diffToggleButton);
             diffGrid.Children.Add(ToolButton("TaskPaneResetResult", "TaskPaneResetResultTip", "#F1F5F9", btnResetInput_Click));
             diffGrid.Children.Add(ToolButton("TaskPaneInsertComment", "TaskPaneInsertCommentTip", "#F1F5F9", (s, e) => HandleInsertCommentClick()));
             diffGrid.Children.Add(ToolButton("TaskPaneRedo", "TaskPaneRedoTip", "#F1F5F9", (s, e) => HandleRedoClick()));
             resultPanel.Children.Add(diffGrid);
-            bnl = new RichTextBox { Height = 150, IsReadOnly = true, Visibility = Visibility.Collapsed, VerticalScrollBarVisibility = ScrollBarVisibility.Auto, BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)), Margin = new Thickness(0, 0, 0, 4) };
-            resultPanel.Children.Add(bnl);
-            bnn = new TextBlock { FontSize = 9.5, Foreground = new SolidColorBrush(Color.FromRgb(71, 85, 105)), TextWrapping = TextWrapping.Wrap };
-            resultPanel.Children.Add(bnn);
-            bno = new Border { Visibility = Visibility.Collapsed, Background = new SolidColorBrush(Color.FromRgb(248, 250, 252)), CornerRadius = new CornerRadius(4), Padding = new Thickness(6, 3, 6, 3), Margin = new Thickness(0, 2, 0, 0) };
-            resultPanel.Children.Add(bno);
-            bmu = new Border { Visibility = Visibility.Collapsed, Child = resultPanel, Margin = new Thickness(0, 0, 0, 6) };
-            panel.Children.Add(bmu);
+            diffPreviewRichTextBox = new RichTextBox { Height = 150, IsReadOnly = true, Visibility = Visibility.Collapsed, VerticalScrollBarVisibility = ScrollBarVisibility.Auto, BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)), Margin = new Thickness(0, 0, 0, 4) };
+            resultPanel.Children.Add(diffPreviewRichTextBox);
+            diffSummaryTextBlock = new TextBlock { FontSize = 9.5, Foreground = new SolidColorBrush(Color.FromRgb(71, 85, 105)), TextWrapping = TextWrapping.Wrap };
+            resultPanel.Children.Add(diffSummaryTextBlock);
+            diffLegendBorder = new Border { Visibility = Visibility.Collapsed, Background = new SolidColorBrush(Color.FromRgb(248, 250, 252)), CornerRadius = new CornerRadius(4), Padding = new Thickness(6, 3, 6, 3), Margin = new Thickness(0, 2, 0, 0) };
+            resultPanel.Children.Add(diffLegendBorder);
+            paragraphResultBorder = new Border { Visibility = Visibility.Collapsed, Child = resultPanel, Margin = new Thickness(0, 0, 0, 6) };
+            panel.Children.Add(paragraphResultBorder);
             if (bnk != null) bnk.TextChanged += TxtInput_TextChanged;
 
             panel.Children.Add(SmallLabel(HukumLocalizer.GetString("TaskPaneValidatorLabel")));
@@ -213,7 +213,7 @@ namespace AsistenSkripsi.TaskPane
 
         private void RefreshParagraph()
         {
-            bnx = null;
+            lastSelectionText = null;
             RefreshSelectionPreview(true);
         }
 
@@ -231,11 +231,11 @@ namespace AsistenSkripsi.TaskPane
 
         private string ParagraphActionInstruction(bool fromActionList, out string label)
         {
-            int index = fromActionList && bms != null ? bms.SelectedIndex : 1;
+            int index = fromActionList && paragraphActionDropdown != null ? paragraphActionDropdown.SelectedIndex : 1;
             if (index == 3)
             {
                 label = HukumLocalizer.GetString("TaskPaneManualInstruction");
-                return bnj != null ? bnj.Text.Trim() : string.Empty;
+                return manualInstructionTextBox != null ? manualInstructionTextBox.Text.Trim() : string.Empty;
             }
             if (index < 0 || index > 2) index = 0;
             label = HukumLocalizer.GetString(ParagraphActionKeys[index]);
@@ -269,9 +269,9 @@ namespace AsistenSkripsi.TaskPane
                 System.Windows.Forms.MessageBox.Show(HukumLocalizer.GetString("TaskPaneNoParagraph"), HukumLocalizer.GetString("AppTitle"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                 return;
             }
-            bnx = original;
-            bny = isParagraph;
-            bnt = original;
+            lastSelectionText = original;
+            lastSelectionIsParagraph = isParagraph;
+            diffOriginalText = original;
             int tone = GetSelectedToneIndex();
             string toneText = HukumLocalizer.GetString(ToneKeys[tone >= 0 && tone < ToneKeys.Length ? tone : 0]);
             string system = HukumLocalizer.GetString("TaskPaneParagraphSystemPrompt");
@@ -281,7 +281,7 @@ namespace AsistenSkripsi.TaskPane
             try
             {
                 string result = await Task.Run(() => CallAiApi(prompt, system, 90000, new List<ChatHistoryEntry>()));
-                bns = 1;
+                selectedOptionNumber = 1;
                 if (bnk != null) bnk.Text = (result ?? string.Empty).Trim();
                 if (rewriteStatusTextBlock != null) rewriteStatusTextBlock.Text = string.Format(HukumLocalizer.GetString("TaskPaneDone"), label);
                 RenderDiffPreview();
@@ -388,20 +388,20 @@ namespace AsistenSkripsi.TaskPane
                 optionButtons[1].IsEnabled = !string.IsNullOrEmpty(option2) && option2 != option1;
                 optionButtons[2].IsEnabled = !string.IsNullOrEmpty(option3) && option3 != option1;
             }
-            if (bnr) RenderDiffPreview();
+            if (isDiffViewShown) RenderDiffPreview();
         }
 
         private void A(List<DiffItem> diff)
         {
-            if (bno == null) return;
+            if (diffLegendBorder == null) return;
             int deleted = diff.Count(d => d.Op == DiffOp.Delete);
             int inserted = diff.Count(d => d.Op == DiffOp.Insert);
-            bno.Visibility = deleted + inserted > 0 ? Visibility.Visible : Visibility.Collapsed;
+            diffLegendBorder.Visibility = deleted + inserted > 0 ? Visibility.Visible : Visibility.Collapsed;
             var legend = new TextBlock { FontSize = 9.5, TextWrapping = TextWrapping.Wrap };
             legend.Inlines.Add(new System.Windows.Documents.Run(string.Format(HukumLocalizer.GetString("TaskPaneDiffDeleted"), deleted)) { Foreground = new SolidColorBrush(Color.FromRgb(220, 38, 38)), TextDecorations = TextDecorations.Strikethrough });
             legend.Inlines.Add(new System.Windows.Documents.Run("   "));
             legend.Inlines.Add(new System.Windows.Documents.Run(string.Format(HukumLocalizer.GetString("TaskPaneDiffInserted"), inserted)) { Foreground = new SolidColorBrush(Color.FromRgb(21, 128, 61)), FontWeight = FontWeights.Bold });
-            bno.Child = legend;
+            diffLegendBorder.Child = legend;
         }
 
         // ── Validator (WBR): local typo and informal-word check of the selection, result in the paragraph tool ──
@@ -433,8 +433,8 @@ namespace AsistenSkripsi.TaskPane
             {
                 bool isParagraph;
                 _verLastInput = ReadParagraphTarget(out isParagraph);
-                bnx = _verLastInput;
-                bny = isParagraph;
+                lastSelectionText = _verLastInput;
+                lastSelectionIsParagraph = isParagraph;
                 _verOriginalText = null;
                 _verFoundFreq.Clear();
             }
@@ -463,13 +463,13 @@ namespace AsistenSkripsi.TaskPane
                 int count = Regex.Matches(_verLastInput, @"\b" + Regex.Escape(pair.Key) + @"\b", RegexOptions.IgnoreCase).Count;
                 if (count > 0) log.AppendLine(string.Format(HukumLocalizer.GetString("TaskPaneWbrSynonymLine"), pair.Key, string.Join(", ", pair.Value), count));
             }
-            if (bnu == null) bnu = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            if (termNoteCache == null) termNoteCache = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             foreach (var pair in BuildGlossary())
             {
                 int count = Regex.Matches(_verLastInput, @"\b" + Regex.Escape(pair.Key) + @"\b", RegexOptions.IgnoreCase).Count;
                 if (count == 0) continue;
                 string note = DescribeTerm(pair.Key, pair.Value);
-                bnu[pair.Key.ToLowerInvariant()] = note;
+                termNoteCache[pair.Key.ToLowerInvariant()] = note;
                 log.AppendLine(string.Format(HukumLocalizer.GetString("TaskPaneWbrGlossaryLine"), pair.Key, pair.Value, count, note));
             }
             if (log.Length == 0) log.AppendLine(HukumLocalizer.GetString("TaskPaneWbrNothingFound"));
@@ -485,13 +485,13 @@ namespace AsistenSkripsi.TaskPane
             DoVerificationPayload();
             if (!string.IsNullOrEmpty(_verOriginalText))
             {
-                bnt = _verOriginalText;
-                bns = 1;
+                diffOriginalText = _verOriginalText;
+                selectedOptionNumber = 1;
                 RenderDiffPreview();
             }
         }
 
-        // ── Phrase tools of the chapter agent: the phrase is the instruction box bqq ──
+        // ── Phrase tools of the chapter agent: the phrase is the instruction box agentInstructionTextBox ──
         private void UpdateWesternPopupState(string phrase)
         {
             bool hasPhrase = !string.IsNullOrEmpty(phrase);
@@ -504,7 +504,7 @@ namespace AsistenSkripsi.TaskPane
 
         private void CheckWesternPhraseInParagraph(bool report)
         {
-            string phrase = bqq != null ? bqq.Text.Trim() : string.Empty;
+            string phrase = agentInstructionTextBox != null ? agentInstructionTextBox.Text.Trim() : string.Empty;
             var app = TaskPaneAddin.WordApp;
             if (string.IsNullOrEmpty(phrase) || app == null || app.Documents.Count == 0) return;
             var selection = app.Selection;
@@ -517,13 +517,13 @@ namespace AsistenSkripsi.TaskPane
                 int start = paragraphRange.Start + matches[0].Index;
                 paragraphRange.Document.Range(start, start + matches[0].Length).Select();
             }
-            if (report && bqj != null)
-                bqj.Text = matches.Count > 0 ? string.Format(HukumLocalizer.GetString("TaskPanePhraseFound"), phrase, matches.Count) : string.Format(HukumLocalizer.GetString("TaskPanePhraseMissing"), phrase);
+            if (report && agentStatusTextBlock != null)
+                agentStatusTextBlock.Text = matches.Count > 0 ? string.Format(HukumLocalizer.GetString("TaskPanePhraseFound"), phrase, matches.Count) : string.Format(HukumLocalizer.GetString("TaskPanePhraseMissing"), phrase);
         }
 
         private void ApplyWesternPhrase()
         {
-            string phrase = bqq != null ? bqq.Text.Trim() : string.Empty;
+            string phrase = agentInstructionTextBox != null ? agentInstructionTextBox.Text.Trim() : string.Empty;
             var app = TaskPaneAddin.WordApp;
             if (string.IsNullOrEmpty(phrase) || app == null || app.Documents.Count == 0) return;
             var selection = app.Selection;
@@ -533,13 +533,13 @@ namespace AsistenSkripsi.TaskPane
                 if (selection.Type == Word.WdSelectionType.wdSelectionIP) selection.TypeText(phrase);
                 else selection.Range.Text = phrase;
             });
-            if (bqj != null) bqj.Text = string.Format(HukumLocalizer.GetString("TaskPanePhraseApplied"), phrase);
+            if (agentStatusTextBlock != null) agentStatusTextBlock.Text = string.Format(HukumLocalizer.GetString("TaskPanePhraseApplied"), phrase);
         }
 
         // Synonyms of the phrase (or the selected word): the sense whose clues occur around it in the paragraph, else the thesaurus.
         private void FindSimilarWordsForWestern()
         {
-            string word = bqq != null ? bqq.Text.Trim() : string.Empty;
+            string word = agentInstructionTextBox != null ? agentInstructionTextBox.Text.Trim() : string.Empty;
             var app = TaskPaneAddin.WordApp;
             string context = string.Empty;
             if (app != null && app.Documents.Count > 0 && app.Selection != null)
@@ -550,8 +550,8 @@ namespace AsistenSkripsi.TaskPane
             }
             if (string.IsNullOrEmpty(word)) return;
             string[] synonyms = SimilarWords(word, context);
-            if (bqj != null)
-                bqj.Text = synonyms.Length > 0 ? string.Format(HukumLocalizer.GetString("TaskPaneSimilarWords"), word, string.Join(", ", synonyms)) : string.Format(HukumLocalizer.GetString("TaskPaneNoSimilarWords"), word);
+            if (agentStatusTextBlock != null)
+                agentStatusTextBlock.Text = synonyms.Length > 0 ? string.Format(HukumLocalizer.GetString("TaskPaneSimilarWords"), word, string.Join(", ", synonyms)) : string.Format(HukumLocalizer.GetString("TaskPaneNoSimilarWords"), word);
         }
 
         private static string[] SimilarWords(string word, string context)
@@ -587,20 +587,20 @@ namespace AsistenSkripsi.TaskPane
                 System.Windows.Forms.MessageBox.Show(HukumLocalizer.GetString("TaskPaneSelectPhrase"), HukumLocalizer.GetString("AppTitle"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                 return;
             }
-            string instruction = bqq != null ? bqq.Text.Trim() : string.Empty;
+            string instruction = agentInstructionTextBox != null ? agentInstructionTextBox.Text.Trim() : string.Empty;
             string prompt = string.Format(HukumLocalizer.GetString("TaskPaneEnhancePrompt"), string.IsNullOrEmpty(instruction) ? HukumLocalizer.GetString("TaskPaneActionParaphraseInstruction") : instruction, selected);
-            if (bqj != null) bqj.Text = HukumLocalizer.GetString("TaskPaneEnhanceWorking");
+            if (agentStatusTextBlock != null) agentStatusTextBlock.Text = HukumLocalizer.GetString("TaskPaneEnhanceWorking");
             try
             {
                 string result = (await Task.Run(() => CallAiApi(prompt, HukumLocalizer.GetString("TaskPaneEnhanceSystemPrompt"), 60000, new List<ChatHistoryEntry>())) ?? string.Empty).Trim();
-                if (string.IsNullOrEmpty(result)) { if (bqj != null) bqj.Text = HukumLocalizer.GetString("TaskPaneEnhanceEmpty"); return; }
+                if (string.IsNullOrEmpty(result)) { if (agentStatusTextBlock != null) agentStatusTextBlock.Text = HukumLocalizer.GetString("TaskPaneEnhanceEmpty"); return; }
                 var range = selection.Range;
                 RunWithUndo(HukumLocalizer.GetString("TaskPaneEnhanceUndo"), () => { range.Text = result; });
-                if (bqj != null) bqj.Text = HukumLocalizer.GetString("TaskPaneEnhanceDone");
+                if (agentStatusTextBlock != null) agentStatusTextBlock.Text = HukumLocalizer.GetString("TaskPaneEnhanceDone");
             }
             catch (Exception ex)
             {
-                if (bqj != null) bqj.Text = HukumLocalizer.GetString("TaskPaneFailed") + ex.Message;
+                if (agentStatusTextBlock != null) agentStatusTextBlock.Text = HukumLocalizer.GetString("TaskPaneFailed") + ex.Message;
             }
         }
 
