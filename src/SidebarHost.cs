@@ -243,8 +243,8 @@ namespace AsistenSkripsi.TaskPane
         private System.Windows.Controls.TextBlock generateStatusText { get { return bma; } set { bma = value; } }
 
         private Task<string> GenerateSectionAsync(string section, string title, string author, string institution, string style, string language, string description)
-            => A(section, title, author, institution, style, language, description);
-        private void InsertSection(string text, bool newPage) => A(text, newPage);
+            => GenerateSectionWithAiAsync(section, title, author, institution, style, language, description);
+        private void InsertSection(string text, bool newPage) => InsertGeneratedText(text, newPage);
 
         private string documentContext;
         private System.Windows.Controls.TextBlock analysisStatusText;

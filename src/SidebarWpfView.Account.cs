@@ -14,10 +14,10 @@ namespace AsistenSkripsi.TaskPane
     public partial class SidebarWpfView : UserControl
     {
         // Model cadangan yang dicoba CallAiApi bila model aktif gagal.
-        private static readonly string[] bjt = { TaskPaneStrings.Model_DeepseekChat, TaskPaneStrings.Model_GptOss120B, TaskPaneStrings.Model_Llama3, TaskPaneStrings.Model_Mistral };
+        private static readonly string[] fallbackModels = { TaskPaneStrings.Model_DeepseekChat, TaskPaneStrings.Model_GptOss120B, TaskPaneStrings.Model_Llama3, TaskPaneStrings.Model_Mistral };
 
         private static string SelectedAiModel;
-        private static Action brd;
+        private static Action restartSelectionTimerAction;
         private UpdateManager _updateManager;
 
         private TextBlock lblLicenseBadge;

@@ -39,7 +39,7 @@ namespace AsistenSkripsi.TaskPane
             List<string> modelsToTry = new List<string>();
             if (!string.IsNullOrEmpty(GetActiveAiModel())) modelsToTry.Add(GetActiveAiModel());
             
-            foreach (string defaultModel in bjt)
+            foreach (string defaultModel in fallbackModels)
             {
                 if (!modelsToTry.Contains(defaultModel)) modelsToTry.Add(defaultModel);
             }
@@ -333,8 +333,8 @@ namespace AsistenSkripsi.TaskPane
             {
                 if (CurrentView == null) return;
                 Dispatcher dispatcher = CurrentView.Dispatcher;
-                if (brd == null) brd = new Action(RestartSelectionTimer);
-                dispatcher.BeginInvoke(brd);
+                if (restartSelectionTimerAction == null) restartSelectionTimerAction = new Action(RestartSelectionTimer);
+                dispatcher.BeginInvoke(restartSelectionTimerAction);
             }
             catch { }
         }

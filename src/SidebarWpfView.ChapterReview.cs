@@ -422,7 +422,7 @@ namespace AsistenSkripsi.TaskPane
                 app.ScreenUpdating = false;
                 object missing = System.Reflection.Missing.Value;
 
-                foreach (var kv in bqy)
+                foreach (var kv in TermGlossary)
                 {
                     string cari = kv.Key;
                     string pengganti = kv.Value;

@@ -1443,7 +1443,7 @@ namespace AsistenSkripsi.TaskPane
                 {
                     status.Text = "⚠️ Layanan AI tidak dapat dihubungi (" + ex.Message + "). Berikut rujukan umum untuk bab ini:";
                 }
-                foreach (azt reference in ParseReferences(response, chapterKey))
+                foreach (ReferenceRecommendation reference in ParseReferences(response, chapterKey))
                 {
                     results.Children.Add(CreateReferenceCard(reference));
                 }

@@ -48,9 +48,9 @@ namespace AsistenSkripsi.TaskPane
         }
 
         // Alat paragraf (4), rentang halaman (5), dan alternatif kalimat (6) di tab Generator.
-        private void O() { btnProcessPara_Click(rewriteButton, new System.Windows.RoutedEventArgs()); }
-        private void o() { btnProcessRange_Click(rewriteButton, new System.Windows.RoutedEventArgs()); }
-        private void P() { GenerateAlternatives(); }
+        private void RunParagraphTool() { btnProcessPara_Click(rewriteButton, new System.Windows.RoutedEventArgs()); }
+        private void RunRangeTool() { btnProcessRange_Click(rewriteButton, new System.Windows.RoutedEventArgs()); }
+        private void RunAlternativesTool() { GenerateAlternatives(); }
 
         private static string SectionLabel(string section)
         {
@@ -72,7 +72,7 @@ namespace AsistenSkripsi.TaskPane
         };
 
         // Templat kosong satu bagian skripsi: judul bab dan subbab baku, siap diisi mahasiswa.
-        private string a(string section, string title, string institution)
+        private string BuildSectionTemplate(string section, string title, string institution)
         {
             var sb = new StringBuilder();
             string label = SectionLabel(section);
@@ -97,7 +97,7 @@ namespace AsistenSkripsi.TaskPane
         }
 
         // Teks hasil pembuat bab disisipkan di posisi kursor; newPage memulai bab baru di halaman baru.
-        private void A(string content, bool newPage)
+        private void InsertGeneratedText(string content, bool newPage)
         {
             var app = TaskPaneAddin.WordApp;
             if (app == null || app.Documents.Count == 0 || string.IsNullOrEmpty(content)) return;
@@ -127,7 +127,7 @@ namespace AsistenSkripsi.TaskPane
         }
 
         // Satu bagian skripsi disusun AI dari judul, program studi, institusi, gaya, bahasa, dan konteks (outline) pengguna.
-        private async Task<string> A(string section, string title, string studyProgram, string institution, string style, string language, string context)
+        private async Task<string> GenerateSectionWithAiAsync(string section, string title, string studyProgram, string institution, string style, string language, string context)
         {
             string label = SectionLabel(section);
             int chapter;
@@ -151,7 +151,7 @@ namespace AsistenSkripsi.TaskPane
         }
 
         // Outline bawaan BAB I–V bila AI tidak bisa dihubungi atau jawabannya tidak berformat outline.
-        private string B(string topic, string field)
+        private string BuildDefaultOutline(string topic, string field)
         {
             var writer = new OutlineWriter { Builder = new StringBuilder() };
             writer.AppendLine("OUTLINE SKRIPSI");

@@ -150,15 +150,15 @@ namespace AsistenSkripsi.TaskPane
             int tabIdx = modeDropdown != null ? modeDropdown.SelectedIndex : 4;
             if (tabIdx == 4)
             {
-                O();
+                RunParagraphTool();
                 return;
             }
             if (tabIdx == 5)
             {
-                o();
+                RunRangeTool();
                 return;
             }
-            if (tabIdx == 6) P();
+            if (tabIdx == 6) RunAlternativesTool();
         }
 
         private string CleanDung(string txt)

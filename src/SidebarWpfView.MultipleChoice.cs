@@ -484,11 +484,11 @@ namespace AsistenSkripsi.TaskPane
                 Margin = new Thickness(0, 2, 0, 4)
             });
 
-            dp.Children.Add(CreateScoreRow("Keterbatasan Sumber Daya", out boi, out boj));
-            dp.Children.Add(CreateScoreRow("Pemilihan Model", out bok, out bol));
-            dp.Children.Add(CreateScoreRow("Kompleksitas Respons", out bom, out bon));
-            dp.Children.Add(CreateScoreRow("Distribusi Konteks", out boo, out bop));
-            dp.Children.Add(CreateScoreRow("Risiko Akurasi", out boq, out bor));
+            dp.Children.Add(CreateScoreRow("Keterbatasan Sumber Daya", out resourceLimitProgressBar, out resourceLimitTextBlock));
+            dp.Children.Add(CreateScoreRow("Pemilihan Model", out modelChoiceProgressBar, out modelChoiceTextBlock));
+            dp.Children.Add(CreateScoreRow("Kompleksitas Respons", out responseComplexityProgressBar, out responseComplexityTextBlock));
+            dp.Children.Add(CreateScoreRow("Distribusi Konteks", out contextDistributionProgressBar, out contextDistributionTextBlock));
+            dp.Children.Add(CreateScoreRow("Risiko Akurasi", out accuracyRiskProgressBar, out accuracyRiskTextBlock));
 
             Border rb = new Border
             {
@@ -621,11 +621,11 @@ namespace AsistenSkripsi.TaskPane
             int complexity = longParas * 100 / n;
             int context = (examLines + optionLines) * 100 / n;
             int risk = Math.Min(100, (longParas + optionLines) * 100 / n);
-            boi.Value = share; boj.Text = share + "%";
-            bok.Value = match; bol.Text = match + "%";
-            bom.Value = complexity; bon.Text = complexity + "%";
-            boo.Value = context; bop.Text = context + "%";
-            boq.Value = risk; bor.Text = risk + "%";
+            resourceLimitProgressBar.Value = share; resourceLimitTextBlock.Text = share + "%";
+            modelChoiceProgressBar.Value = match; modelChoiceTextBlock.Text = match + "%";
+            responseComplexityProgressBar.Value = complexity; responseComplexityTextBlock.Text = complexity + "%";
+            contextDistributionProgressBar.Value = context; contextDistributionTextBlock.Text = context + "%";
+            accuracyRiskProgressBar.Value = risk; accuracyRiskTextBlock.Text = risk + "%";
             numberingScoreTextBlock.Text = (100 - risk).ToString();
             numberingVerdictTextBlock.Text = risk < 20 ? "Mode Aman" : risk < 50 ? "Perlu Dicek" : "Berisiko";
             numberingVerdictTextBlock.Foreground = new SolidColorBrush(risk < 20 ? System.Windows.Media.Color.FromRgb(21, 128, 61) : risk < 50 ? System.Windows.Media.Color.FromRgb(180, 83, 9) : System.Windows.Media.Color.FromRgb(185, 28, 28));
@@ -656,7 +656,7 @@ namespace AsistenSkripsi.TaskPane
                 "- Distribusi Konteks (baris soal dan opsi): {6}\n" +
                 "- Risiko Akurasi (paragraf yang mungkin tidak seharusnya dinomori): {7}\n\n" +
                 "Alasan Risiko:\n{8}",
-                numberingScoreTextBlock.Text, numberingVerdictTextBlock.Text, numberingSummaryTextBlock.Text, boj.Text, bol.Text, bon.Text, bop.Text, bor.Text, numberingRiskReasonTextBlock.Text);
+                numberingScoreTextBlock.Text, numberingVerdictTextBlock.Text, numberingSummaryTextBlock.Text, resourceLimitTextBlock.Text, modelChoiceTextBlock.Text, responseComplexityTextBlock.Text, contextDistributionTextBlock.Text, accuracyRiskTextBlock.Text, numberingRiskReasonTextBlock.Text);
             MessageBox.Show(detail, "Format Otomatis", MessageBoxButton.OK, MessageBoxImage.Information);
         }
     }

@@ -697,9 +697,9 @@ namespace AsistenSkripsi.TaskPane
             PopulateFeedbackListPanel(ComputeInlineWordDiff(_lastResultText ?? _lastOriginalAiSelection ?? "", chosen));
         }
 
-        private StackPanel J()
+        private StackPanel CreateProofreadingSection()
         {
-            StackPanel section = aJ();
+            StackPanel section = CreateSectionPanel();
             section.Children.Add(new TextBlock
             {
                 Text = AppLocalization.T("🔍 Proofreading AI", "🔍 AI Proofreading"),
@@ -719,8 +719,8 @@ namespace AsistenSkripsi.TaskPane
             });
 
             Grid readGrid = ProofreadingButtonRow(
-                c(AppLocalization.T("📥 Ambil Teks Terpilih", "📥 Read Selection"), "#0284C7", "#FFFFFF"),
-                c(AppLocalization.T("📥 Ambil Paragraf", "📥 Read Paragraph"), "#0369A1", "#FFFFFF"));
+                CreateCardButton(AppLocalization.T("📥 Ambil Teks Terpilih", "📥 Read Selection"), "#0284C7", "#FFFFFF"),
+                CreateCardButton(AppLocalization.T("📥 Ambil Paragraf", "📥 Read Paragraph"), "#0369A1", "#FFFFFF"));
             ((Button)readGrid.Children[0]).Click += delegate { ReadSelectionToInputBox(false); };
             ((Button)readGrid.Children[1]).Click += delegate { ReadSelectionToInputBox(true); };
             section.Children.Add(readGrid);
@@ -753,7 +753,7 @@ namespace AsistenSkripsi.TaskPane
                 int at = text.IndexOf(header, StringComparison.Ordinal);
                 if (at >= 0 && _lastResultText != null) ShowProofreadingChanges(text.Substring(at + header.Length));
             };
-            Button proofreadButton = c(AppLocalization.T("✨ Proofread", "✨ Proofread"), "#7C3AED", "#FFFFFF");
+            Button proofreadButton = CreateCardButton(AppLocalization.T("✨ Proofread", "✨ Proofread"), "#7C3AED", "#FFFFFF");
             proofreadButton.Click += delegate { RunProofreadingAsync(optionChoice.SelectedIndex + 1); };
             section.Children.Add(ProofreadingButtonRow(optionChoice, proofreadButton));
 
@@ -782,22 +782,22 @@ namespace AsistenSkripsi.TaskPane
             section.Children.Add(_feedbackCardBorder);
 
             Grid applyGrid = ProofreadingButtonRow(
-                c(AppLocalization.T("🖍 Terapkan + Komentar", "🖍 Apply + Comment"), "#DC2626", "#FFFFFF"),
-                c(AppLocalization.T("🖍 Terapkan Saja", "🖍 Apply Only"), "#EA580C", "#FFFFFF"));
+                CreateCardButton(AppLocalization.T("🖍 Terapkan + Komentar", "🖍 Apply + Comment"), "#DC2626", "#FFFFFF"),
+                CreateCardButton(AppLocalization.T("🖍 Terapkan Saja", "🖍 Apply Only"), "#EA580C", "#FFFFFF"));
             ((Button)applyGrid.Children[0]).Click += btnApplyRedlineFalse_Click;
             ((Button)applyGrid.Children[1]).Click += btnApplyRedlineTrue_Click;
             applyGrid.Margin = new Thickness(0, 6, 0, 0);
             section.Children.Add(applyGrid);
 
             Grid insertGrid = ProofreadingButtonRow(
-                c(AppLocalization.T("↪ Ganti Teks Terpilih", "↪ Replace Selection"), "#059669", "#FFFFFF"),
-                c(AppLocalization.T("➕ Sisipkan di Bawahnya", "➕ Insert Below"), "#0F766E", "#FFFFFF"));
+                CreateCardButton(AppLocalization.T("↪ Ganti Teks Terpilih", "↪ Replace Selection"), "#059669", "#FFFFFF"),
+                CreateCardButton(AppLocalization.T("➕ Sisipkan di Bawahnya", "➕ Insert Below"), "#0F766E", "#FFFFFF"));
             ((Button)insertGrid.Children[0]).Click += delegate { InsertInputTextToWord(true); };
             ((Button)insertGrid.Children[1]).Click += delegate { InsertInputTextToWord(false); };
             insertGrid.Margin = new Thickness(0, 6, 0, 0);
             section.Children.Add(insertGrid);
 
-            Button undoButton = c(AppLocalization.T("↶ Batalkan Perubahan Terakhir", "↶ Undo Last Change"), "#475569", "#FFFFFF");
+            Button undoButton = CreateCardButton(AppLocalization.T("↶ Batalkan Perubahan Terakhir", "↶ Undo Last Change"), "#475569", "#FFFFFF");
             undoButton.Margin = new Thickness(0, 6, 0, 0);
             undoButton.Click += delegate { UndoLastWordEdit(); };
             section.Children.Add(undoButton);

@@ -130,106 +130,106 @@ namespace AsistenSkripsi.TaskPane
             return builder.ToString();
         }
 
-        private List<azt> GetDefaultReferences(string chapterKey)
+        private List<ReferenceRecommendation> GetDefaultReferences(string chapterKey)
         {
-            var references = new List<azt>();
+            var references = new List<ReferenceRecommendation>();
             if (chapterKey == "khir/bab4")
             {
-                references.Add(new azt { A = 1, brs = "REFERENSI AKADEMIK UMUM", a = "Buku Metodologi Penelitian (Sugiyono, Arikunto), Panduan Skripsi Universitas", B = "Perpustakaan Digital Nasional (Perpusnas RI), Digilib Universitas", b = "Skripsi/Tesis Terdahulu di repository universitas", D = "MEDIUM", d = "Referensi. Buku Metodologi Penelitian (Sugiyono, Arikunto), Panduan Skripsi Universitas" });
-                references.Add(new azt { A = 2, brs = "REFERENSI BAB 1", a = "Buku Metodologi Penelitian (Sugiyono, Arikunto)", B = "Perpustakaan Digital Nasional (Perpusnas RI)", b = "Skripsi/Tesis dan Jurnal terkait latar belakang", D = "MEDIUM", d = "Latar Belakang. Buku Metodologi Penelitian (Sugiyono, Arikunto)" });
+                references.Add(new ReferenceRecommendation { ReferenceNumber = 1, PriorityLabel = "REFERENSI AKADEMIK UMUM", JournalSource = "Buku Metodologi Penelitian (Sugiyono, Arikunto), Panduan Skripsi Universitas", PerpusnasSource = "Perpustakaan Digital Nasional (Perpusnas RI), Digilib Universitas", ThesisSource = "Skripsi/Tesis Terdahulu di repository universitas", RelevanceLevel = "MEDIUM", RecommendationNote = "Referensi. Buku Metodologi Penelitian (Sugiyono, Arikunto), Panduan Skripsi Universitas" });
+                references.Add(new ReferenceRecommendation { ReferenceNumber = 2, PriorityLabel = "REFERENSI BAB 1", JournalSource = "Buku Metodologi Penelitian (Sugiyono, Arikunto)", PerpusnasSource = "Perpustakaan Digital Nasional (Perpusnas RI)", ThesisSource = "Skripsi/Tesis dan Jurnal terkait latar belakang", RelevanceLevel = "MEDIUM", RecommendationNote = "Latar Belakang. Buku Metodologi Penelitian (Sugiyono, Arikunto)" });
             }
             else if (chapterKey == "khir/bab5")
             {
-                references.Add(new azt { A = 1, brs = "REFERENSI AKADEMIK UMUM", a = "SINTA (Indonesia), Google Scholar (Global)", b = "Jurnal Ilmiah Internasional (DOAJ, Scopus, Q1/Q2)", C = "Tesis/Disertasi PascaSarjana Perguruan Tinggi", c = "Artikel dengan citasi tertinggi & teraktual (2020-2025)", D = "MEDIUM", d = "Referensi. SINTA (Indonesia), Google Scholar (Global)" });
+                references.Add(new ReferenceRecommendation { ReferenceNumber = 1, PriorityLabel = "REFERENSI AKADEMIK UMUM", JournalSource = "SINTA (Indonesia), Google Scholar (Global)", ThesisSource = "Jurnal Ilmiah Internasional (DOAJ, Scopus, Q1/Q2)", DigitalLibrarySource = "Tesis/Disertasi PascaSarjana Perguruan Tinggi", RepositorySource = "Artikel dengan citasi tertinggi & teraktual (2020-2025)", RelevanceLevel = "MEDIUM", RecommendationNote = "Referensi. SINTA (Indonesia), Google Scholar (Global)" });
             }
             else
             {
-                references.Add(new azt { A = 1, brs = "REFERENSI AKADEMIK UMUM", a = "Buku Metodologi Penelitian (Sugiyono, Arikunto), Panduan Skripsi Universitas", b = "Perpustakaan Digital Nasional (Perpusnas RI)", C = "Perpustakaan Digital Perguruan Tinggi", c = "Repositori Institusi / PDDL Universitas", D = "MEDIUM", d = "Referensi. SINTA (Indonesia), Google Scholar (Global)" });
-                references.Add(new azt { A = 2, brs = "REFERENSI BAB 2/3", a = "Buku Desain Penelitian (Sugiyono, Creswell)", b = "Jurnal DOAJ, Scopus, Springer", C = "SINTA, Google Scholar", c = "Repositori Institusi / Perpusnas RI", D = "MEDIUM", d = "Referensi. Buku Desain Penelitian (Sugiyono, Creswell)" });
+                references.Add(new ReferenceRecommendation { ReferenceNumber = 1, PriorityLabel = "REFERENSI AKADEMIK UMUM", JournalSource = "Buku Metodologi Penelitian (Sugiyono, Arikunto), Panduan Skripsi Universitas", ThesisSource = "Perpustakaan Digital Nasional (Perpusnas RI)", DigitalLibrarySource = "Perpustakaan Digital Perguruan Tinggi", RepositorySource = "Repositori Institusi / PDDL Universitas", RelevanceLevel = "MEDIUM", RecommendationNote = "Referensi. SINTA (Indonesia), Google Scholar (Global)" });
+                references.Add(new ReferenceRecommendation { ReferenceNumber = 2, PriorityLabel = "REFERENSI BAB 2/3", JournalSource = "Buku Desain Penelitian (Sugiyono, Creswell)", ThesisSource = "Jurnal DOAJ, Scopus, Springer", DigitalLibrarySource = "SINTA, Google Scholar", RepositorySource = "Repositori Institusi / Perpusnas RI", RelevanceLevel = "MEDIUM", RecommendationNote = "Referensi. Buku Desain Penelitian (Sugiyono, Creswell)" });
             }
             return references;
         }
 
-        private List<azt> ParseReferences(string responseText, string chapterKey)
+        private List<ReferenceRecommendation> ParseReferences(string responseText, string chapterKey)
         {
-            var references = new List<azt>();
+            var references = new List<ReferenceRecommendation>();
             if (string.IsNullOrEmpty(responseText))
                 return GetDefaultReferences(chapterKey);
             var lines = responseText.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
-            azt current = null;
+            ReferenceRecommendation current = null;
             foreach (var rawLine in lines)
             {
                 string line = rawLine.Replace("**", "").Trim();
                 if (line.StartsWith("===", StringComparison.OrdinalIgnoreCase))
                 {
                     if (current != null) references.Add(current);
-                    current = new azt { A = references.Count + 1, D = "MEDIUM" };
+                    current = new ReferenceRecommendation { ReferenceNumber = references.Count + 1, RelevanceLevel = "MEDIUM" };
                     continue;
                 }
                 if (current == null) continue;
                 if (line.StartsWith("Prioritas:", StringComparison.OrdinalIgnoreCase))
-                    current.brs = line.Substring(10).Trim();
+                    current.PriorityLabel = line.Substring(10).Trim();
                 else if (line.StartsWith("Jurnal:", StringComparison.OrdinalIgnoreCase))
-                    current.a = line.Substring(7).Trim();
+                    current.JournalSource = line.Substring(7).Trim();
                 else if (line.StartsWith("Perpusnas:", StringComparison.OrdinalIgnoreCase))
-                    current.B = line.Substring(10).Trim();
+                    current.PerpusnasSource = line.Substring(10).Trim();
                 else if (line.StartsWith("Skripsi:", StringComparison.OrdinalIgnoreCase))
-                    current.b = line.Substring(8).Trim();
+                    current.ThesisSource = line.Substring(8).Trim();
                 else if (line.StartsWith("Perpustakaan Digital:", StringComparison.OrdinalIgnoreCase))
-                    current.C = line.Substring(21).Trim();
+                    current.DigitalLibrarySource = line.Substring(21).Trim();
                 else if (line.StartsWith("Repositori:", StringComparison.OrdinalIgnoreCase))
-                    current.c = line.Substring(11).Trim();
+                    current.RepositorySource = line.Substring(11).Trim();
                 else if (line.StartsWith("Kesesuaian:", StringComparison.OrdinalIgnoreCase))
-                    current.D = line.Substring(11).Trim();
+                    current.RelevanceLevel = line.Substring(11).Trim();
                 else if (line.StartsWith("Catatan:", StringComparison.OrdinalIgnoreCase))
-                    current.d = line.Substring(8).Trim();
-                else if (!string.IsNullOrEmpty(current.d))
-                    current.d = current.d + " " + line;
+                    current.RecommendationNote = line.Substring(8).Trim();
+                else if (!string.IsNullOrEmpty(current.RecommendationNote))
+                    current.RecommendationNote = current.RecommendationNote + " " + line;
             }
             if (current != null) references.Add(current);
             if (references.Count == 0) return GetDefaultReferences(chapterKey);
             return references;
         }
 
-        private Border CreateReferenceCard(azt reference)
+        private Border CreateReferenceCard(ReferenceRecommendation reference)
         {
             var card = new Border { Background = Brushes.White, BorderBrush = new SolidColorBrush(Color.FromRgb(226, 232, 240)), BorderThickness = new Thickness(1), CornerRadius = new CornerRadius(5), Padding = new Thickness(8), Margin = new Thickness(0, 0, 0, 6) };
             var content = new StackPanel();
             var header = new Grid();
             header.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
             header.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
-            var title = new TextBlock { Text = string.Format("[{0}] {1}", reference.A, reference.brs ?? "Referensi"), FontWeight = FontWeights.Bold, FontSize = 10.5, Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42)), TextWrapping = TextWrapping.Wrap };
+            var title = new TextBlock { Text = string.Format("[{0}] {1}", reference.ReferenceNumber, reference.PriorityLabel ?? "Referensi"), FontWeight = FontWeights.Bold, FontSize = 10.5, Foreground = new SolidColorBrush(Color.FromRgb(15, 23, 42)), TextWrapping = TextWrapping.Wrap };
             Grid.SetColumn(title, 0);
             header.Children.Add(title);
-            var relevance = new TextBlock { Text = reference.D ?? "N/A", FontSize = 9.5, FontWeight = FontWeights.Bold, Foreground = new SolidColorBrush(reference.D != null && reference.D.IndexOf("HIGH", StringComparison.OrdinalIgnoreCase) >= 0 ? Color.FromRgb(220, 38, 38) : reference.D != null && reference.D.IndexOf("MEDIUM", StringComparison.OrdinalIgnoreCase) >= 0 ? Color.FromRgb(202, 138, 4) : Color.FromRgb(22, 101, 52)), Margin = new Thickness(6, 0, 0, 0) };
+            var relevance = new TextBlock { Text = reference.RelevanceLevel ?? "N/A", FontSize = 9.5, FontWeight = FontWeights.Bold, Foreground = new SolidColorBrush(reference.RelevanceLevel != null && reference.RelevanceLevel.IndexOf("HIGH", StringComparison.OrdinalIgnoreCase) >= 0 ? Color.FromRgb(220, 38, 38) : reference.RelevanceLevel != null && reference.RelevanceLevel.IndexOf("MEDIUM", StringComparison.OrdinalIgnoreCase) >= 0 ? Color.FromRgb(202, 138, 4) : Color.FromRgb(22, 101, 52)), Margin = new Thickness(6, 0, 0, 0) };
             Grid.SetColumn(relevance, 1);
             header.Children.Add(relevance);
             content.Children.Add(header);
-            if (!string.IsNullOrEmpty(reference.a))
+            if (!string.IsNullOrEmpty(reference.JournalSource))
             {
                 string journalLabel = referenceChapterKey == "khir/bab5" ? "SINTA (Indonesia)" : "Jurnal Ilmiah";
-                content.Children.Add(CreateInfoRow(journalLabel, reference.a));
+                content.Children.Add(CreateInfoRow(journalLabel, reference.JournalSource));
             }
-            if (!string.IsNullOrEmpty(reference.B))
-                content.Children.Add(CreateInfoRow("Perpustakaan Digital Nasional (Perpusnas RI)", reference.B));
-            if (!string.IsNullOrEmpty(reference.b))
+            if (!string.IsNullOrEmpty(reference.PerpusnasSource))
+                content.Children.Add(CreateInfoRow("Perpustakaan Digital Nasional (Perpusnas RI)", reference.PerpusnasSource));
+            if (!string.IsNullOrEmpty(reference.ThesisSource))
             {
                 string thesisLabel = referenceChapterKey == "khir/bab5" ? "Google Scholar (Global)" : "Skripsi/Tesis";
-                content.Children.Add(CreateInfoRow(thesisLabel, reference.b));
+                content.Children.Add(CreateInfoRow(thesisLabel, reference.ThesisSource));
             }
-            if (!string.IsNullOrEmpty(reference.C))
+            if (!string.IsNullOrEmpty(reference.DigitalLibrarySource))
             {
                 string libraryLabel = referenceChapterKey == "khir/bab5" ? "Jurnal Ilmiah Global (DOAJ, Scopus, Springer, dll)" : "Perpustakaan Digital";
-                content.Children.Add(CreateInfoRow(libraryLabel, reference.C));
+                content.Children.Add(CreateInfoRow(libraryLabel, reference.DigitalLibrarySource));
             }
-            if (!string.IsNullOrEmpty(reference.c))
+            if (!string.IsNullOrEmpty(reference.RepositorySource))
             {
                 string repositoryLabel = referenceChapterKey == "khir/bab5" ? "Tesis/Disertasi" : "Repositori Institusi";
-                content.Children.Add(CreateInfoRow(repositoryLabel, reference.c));
+                content.Children.Add(CreateInfoRow(repositoryLabel, reference.RepositorySource));
             }
-            if (!string.IsNullOrEmpty(reference.d))
+            if (!string.IsNullOrEmpty(reference.RecommendationNote))
             {
-                var note = new TextBlock { Text = "Rekomendasi: " + reference.d, FontSize = 9.5, FontStyle = FontStyles.Italic, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), TextWrapping = TextWrapping.Wrap, Margin = new Thickness(0, 3, 0, 0) };
+                var note = new TextBlock { Text = "Rekomendasi: " + reference.RecommendationNote, FontSize = 9.5, FontStyle = FontStyles.Italic, Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)), TextWrapping = TextWrapping.Wrap, Margin = new Thickness(0, 3, 0, 0) };
                 content.Children.Add(note);
             }
             card.Child = content;

@@ -71,7 +71,7 @@ public partial class SidebarWpfView : UserControl
 
     private StackPanel CreateExportPanel()
     {
-        StackPanel panel = aJ();
+        StackPanel panel = CreateSectionPanel();
         panel.Children.Add(new TextBlock
         {
             Text = "💾 Ekspor Hasil ke Word",

@@ -12,9 +12,9 @@ using Application = Microsoft.Office.Interop.Word.Application;
 namespace AsistenSkripsi.TaskPane {
     public partial class SidebarWpfView : UserControl {
 
-        private Grid v() {
+        private Grid CreateRevisionPanel() {
             Grid rootGrid = new Grid();
-            rootGrid.PreviewMouseLeftButtonDown += F;
+            rootGrid.PreviewMouseLeftButtonDown += RevisionPanel_PreviewMouseLeftButtonDown;
             ScrollViewer scrollViewer = new ScrollViewer {
                 VerticalScrollBarVisibility = ScrollBarVisibility.Auto,
                 Padding = new Thickness(12)
@@ -22,13 +22,13 @@ namespace AsistenSkripsi.TaskPane {
 
             StackPanel contentPanel = new StackPanel();
             
-            StackPanel headerSection = q();
-            contentPanel.Children.Add(A(headerSection));
+            StackPanel headerSection = CreateChapterReviewSection();
+            contentPanel.Children.Add(CreateSectionCard(headerSection));
 
-            StackPanel secondSection = J();
-            contentPanel.Children.Add(A(secondSection));
+            StackPanel secondSection = CreateProofreadingSection();
+            contentPanel.Children.Add(CreateSectionCard(secondSection));
 
-            StackPanel markingSection = aJ();
+            StackPanel markingSection = CreateSectionPanel();
             markingSection.Children.Add(new TextBlock {
                 Text = azm.ben.kT(),
                 FontWeight = FontWeights.Bold,
@@ -53,26 +53,26 @@ namespace AsistenSkripsi.TaskPane {
             markingGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(6) });
             markingGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
 
-            Button markRedButton = c(azm.ben.kU(), azm.ben.Jx(), azm.ben.Cu());
-            markRedButton.Click += v;
+            Button markRedButton = CreateCardButton(azm.ben.kU(), azm.ben.Jx(), azm.ben.Cu());
+            markRedButton.Click += BtnMarkRed_Click;
             Grid.SetRow(markRedButton, 0);
             Grid.SetColumn(markRedButton, 0);
             markingGrid.Children.Add(markRedButton);
 
-            Button strikeSuggestButton = c(azm.ben.ku(), azm.ben.GM(), azm.ben.Cu());
-            strikeSuggestButton.Click += W;
+            Button strikeSuggestButton = CreateCardButton(azm.ben.ku(), azm.ben.GM(), azm.ben.Cu());
+            strikeSuggestButton.Click += BtnStrikeSuggest_Click;
             Grid.SetRow(strikeSuggestButton, 0);
             Grid.SetColumn(strikeSuggestButton, 2);
             markingGrid.Children.Add(strikeSuggestButton);
 
-            Button clearButton = c(azm.ben.kV(), azm.ben.gg(), azm.ben.Cu());
-            clearButton.Click += w;
+            Button clearButton = CreateCardButton(azm.ben.kV(), azm.ben.gg(), azm.ben.Cu());
+            clearButton.Click += BtnClearMarks_Click;
             Grid.SetRow(clearButton, 2);
             Grid.SetColumn(clearButton, 0);
             markingGrid.Children.Add(clearButton);
 
-            btnToggleTrack = c(azm.ben.kv(), azm.ben.JU(), azm.ben.Cu());
-            btnToggleTrack.Click += X;
+            btnToggleTrack = CreateCardButton(azm.ben.kv(), azm.ben.JU(), azm.ben.Cu());
+            btnToggleTrack.Click += BtnToggleTrack_Click;
             Grid.SetRow(btnToggleTrack, 2);
             Grid.SetColumn(btnToggleTrack, 2);
             markingGrid.Children.Add(btnToggleTrack);
@@ -87,9 +87,9 @@ namespace AsistenSkripsi.TaskPane {
             };
             markingSection.Children.Add(lblTrackStatus);
 
-            contentPanel.Children.Add(A(markingSection));
+            contentPanel.Children.Add(CreateSectionCard(markingSection));
 
-            StackPanel rewriteSection = aJ();
+            StackPanel rewriteSection = CreateSectionPanel();
             rewriteSection.Children.Add(new TextBlock {
                 Text = azm.ben.kw(),
                 FontWeight = FontWeights.Bold,
@@ -116,32 +116,32 @@ namespace AsistenSkripsi.TaskPane {
             presetGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(5) });
             presetGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
 
-            Button presetButton1 = b(azm.ben.kx(), azm.ben.kY());
+            Button presetButton1 = CreateIntentButton(azm.ben.kx(), azm.ben.kY());
             Grid.SetRow(presetButton1, 0);
             Grid.SetColumn(presetButton1, 0);
             presetGrid.Children.Add(presetButton1);
 
-            Button presetButton2 = b(azm.ben.ky(), azm.ben.kZ());
+            Button presetButton2 = CreateIntentButton(azm.ben.ky(), azm.ben.kZ());
             Grid.SetRow(presetButton2, 0);
             Grid.SetColumn(presetButton2, 2);
             presetGrid.Children.Add(presetButton2);
 
-            Button presetButton3 = b(azm.ben.kz(), azm.ben.LA());
+            Button presetButton3 = CreateIntentButton(azm.ben.kz(), azm.ben.LA());
             Grid.SetRow(presetButton3, 2);
             Grid.SetColumn(presetButton3, 0);
             presetGrid.Children.Add(presetButton3);
 
-            Button presetButton4 = b(azm.ben.La(), azm.ben.LB());
+            Button presetButton4 = CreateIntentButton(azm.ben.La(), azm.ben.LB());
             Grid.SetRow(presetButton4, 2);
             Grid.SetColumn(presetButton4, 2);
             presetGrid.Children.Add(presetButton4);
 
-            Button presetButton5 = b(azm.ben.Lb(), azm.ben.LC());
+            Button presetButton5 = CreateIntentButton(azm.ben.Lb(), azm.ben.LC());
             Grid.SetRow(presetButton5, 4);
             Grid.SetColumn(presetButton5, 0);
             presetGrid.Children.Add(presetButton5);
 
-            Button presetButton6 = b(azm.ben.Lc(), azm.ben.LD());
+            Button presetButton6 = CreateIntentButton(azm.ben.Lc(), azm.ben.LD());
             Grid.SetRow(presetButton6, 4);
             Grid.SetColumn(presetButton6, 2);
             presetGrid.Children.Add(presetButton6);
@@ -167,19 +167,19 @@ namespace AsistenSkripsi.TaskPane {
             };
             rewriteSection.Children.Add(revisionNoteTextBox);
 
-            Button suggestButton = c(azm.ben.LE(), azm.ben.Jn(), azm.ben.Cu());
+            Button suggestButton = CreateCardButton(azm.ben.LE(), azm.ben.Jn(), azm.ben.Cu());
             suggestButton.Margin = new Thickness(0, 6, 0, 0);
-            suggestButton.Click += x;
+            suggestButton.Click += BtnSuggestRewrite_Click;
             rewriteSection.Children.Add(suggestButton);
-            Button notesMatrixButton = c("📋 Susun Matriks dari Catatan", azm.ben.Jr(), azm.ben.Cu());
+            Button notesMatrixButton = CreateCardButton("📋 Susun Matriks dari Catatan", azm.ben.Jr(), azm.ben.Cu());
             notesMatrixButton.Margin = new Thickness(0, 6, 0, 0);
             notesMatrixButton.ToolTip = "Setiap baris catatan di atas menjadi satu baris tabel matriks revisi di akhir dokumen.";
             notesMatrixButton.Click += BtnExportMatrix_Click;
             rewriteSection.Children.Add(notesMatrixButton);
 
-            contentPanel.Children.Add(A(rewriteSection));
+            contentPanel.Children.Add(CreateSectionCard(rewriteSection));
 
-            StackPanel statusSection = aJ();
+            StackPanel statusSection = CreateSectionPanel();
             Grid statusHeaderGrid = new Grid();
             statusHeaderGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
             statusHeaderGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
@@ -202,7 +202,7 @@ namespace AsistenSkripsi.TaskPane {
                 BorderBrush = new SolidColorBrush(Color.FromRgb(203, 213, 225)),
                 Cursor = System.Windows.Input.Cursors.Hand
             };
-            refreshButton.Click += Y;
+            refreshButton.Click += BtnRefreshStatus_Click;
             Grid.SetColumn(refreshButton, 1);
             statusHeaderGrid.Children.Add(refreshButton);
 
@@ -212,15 +212,15 @@ namespace AsistenSkripsi.TaskPane {
                 Margin = new Thickness(0, 6, 0, 0)
             };
             statusSection.Children.Add(panelListKomentar);
-            Button summaryButton = c("🧾 Sisipkan Ringkasan Komentar", azm.ben.Jn(), azm.ben.Cu());
+            Button summaryButton = CreateCardButton("🧾 Sisipkan Ringkasan Komentar", azm.ben.Jn(), azm.ben.Cu());
             summaryButton.Margin = new Thickness(0, 6, 0, 0);
             summaryButton.ToolTip = "Jumlah komentar dosen (selesai, belum selesai, per pemberi komentar) ditulis di akhir dokumen.";
             summaryButton.Click += BtnExportSummary_Click;
             statusSection.Children.Add(summaryButton);
 
-            contentPanel.Children.Add(A(statusSection));
+            contentPanel.Children.Add(CreateSectionCard(statusSection));
 
-            StackPanel saveVersionSection = aJ();
+            StackPanel saveVersionSection = CreateSectionPanel();
             saveVersionSection.Children.Add(new TextBlock {
                 Text = azm.ben.LF(),
                 FontWeight = FontWeights.Bold,
@@ -235,13 +235,13 @@ namespace AsistenSkripsi.TaskPane {
                 TextWrapping = TextWrapping.Wrap,
                 Margin = new Thickness(0, 0, 0, 8)
             });
-            Button saveVersionButton = c(azm.ben.LG(), azm.ben.Jr(), azm.ben.Cu());
+            Button saveVersionButton = CreateCardButton(azm.ben.LG(), azm.ben.Jr(), azm.ben.Cu());
             saveVersionButton.FontWeight = FontWeights.Bold;
-            saveVersionButton.Click += y;
+            saveVersionButton.Click += BtnSaveVersion_Click;
             saveVersionSection.Children.Add(saveVersionButton);
-            contentPanel.Children.Add(A(saveVersionSection));
+            contentPanel.Children.Add(CreateSectionCard(saveVersionSection));
 
-            StackPanel loadFilesSection = aJ();
+            StackPanel loadFilesSection = CreateSectionPanel();
             loadFilesSection.Children.Add(new TextBlock {
                 Text = azm.ben.Lg(),
                 FontWeight = FontWeights.Bold,
@@ -256,13 +256,13 @@ namespace AsistenSkripsi.TaskPane {
                 TextWrapping = TextWrapping.Wrap,
                 Margin = new Thickness(0, 0, 0, 8)
             });
-            Button loadFilesButton = c(azm.ben.Lh(), azm.ben.LI(), azm.ben.Cu());
+            Button loadFilesButton = CreateCardButton(azm.ben.Lh(), azm.ben.LI(), azm.ben.Cu());
             loadFilesButton.FontWeight = FontWeights.Bold;
-            loadFilesButton.Click += Z;
+            loadFilesButton.Click += BtnLoadFiles_Click;
             loadFilesSection.Children.Add(loadFilesButton);
-            contentPanel.Children.Add(A(loadFilesSection));
+            contentPanel.Children.Add(CreateSectionCard(loadFilesSection));
 
-            StackPanel advicesSection = aJ();
+            StackPanel advicesSection = CreateSectionPanel();
             advicesSection.Children.Add(new TextBlock {
                 Text = azm.ben.Li(),
                 FontWeight = FontWeights.Bold,
@@ -277,18 +277,18 @@ namespace AsistenSkripsi.TaskPane {
                 TextWrapping = TextWrapping.Wrap,
                 Margin = new Thickness(0, 0, 0, 8)
             });
-            Button advicesButton = c(azm.ben.Lj(), azm.ben.FH(), azm.ben.Cu());
+            Button advicesButton = CreateCardButton(azm.ben.Lj(), azm.ben.FH(), azm.ben.Cu());
             advicesButton.FontWeight = FontWeights.Bold;
-            advicesButton.Click += z;
+            advicesButton.Click += BtnOpenAdvices_Click;
             advicesSection.Children.Add(advicesButton);
-            contentPanel.Children.Add(A(advicesSection));
+            contentPanel.Children.Add(CreateSectionCard(advicesSection));
 
             scrollViewer.Content = contentPanel;
             rootGrid.Children.Add(scrollViewer);
             return rootGrid;
         }
 
-        private Button b(string label, string intent) {
+        private Button CreateIntentButton(string label, string intent) {
             Button button = new Button {
                 Content = label,
                 FontSize = 10,
@@ -461,14 +461,14 @@ namespace AsistenSkripsi.TaskPane {
             }
         }
 
-        private async void H(string command) => await SendChatMessageAsync(command);
+        private async void RunChatCommand(string command) => await SendChatMessageAsync(command);
 
-        private StackPanel aJ()
+        private StackPanel CreateSectionPanel()
         {
             return new StackPanel { Orientation = Orientation.Vertical };
         }
 
-        private System.Windows.Controls.Border A(StackPanel section)
+        private System.Windows.Controls.Border CreateSectionCard(StackPanel section)
         {
             return new System.Windows.Controls.Border
             {
@@ -482,7 +482,7 @@ namespace AsistenSkripsi.TaskPane {
             };
         }
 
-        private Button c(string label, string backgroundHex, string foregroundHex)
+        private Button CreateCardButton(string label, string backgroundHex, string foregroundHex)
         {
             Color background = (Color)ColorConverter.ConvertFromString(backgroundHex);
             return new Button
@@ -499,9 +499,9 @@ namespace AsistenSkripsi.TaskPane {
             };
         }
 
-        private StackPanel q()
+        private StackPanel CreateChapterReviewSection()
         {
-            StackPanel header = aJ();
+            StackPanel header = CreateSectionPanel();
             header.Children.Add(new TextBlock
             {
                 Text = azm.ben.bD(),
@@ -542,25 +542,25 @@ namespace AsistenSkripsi.TaskPane {
             grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(6) });
             grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
 
-            Button reviewButton = c("🤖 Review Bab Ini", "#4F46E5", azm.ben.Cu());
+            Button reviewButton = CreateCardButton("🤖 Review Bab Ini", "#4F46E5", azm.ben.Cu());
             reviewButton.Click += delegate { AiAutoReviewBabLengkap(); };
             Grid.SetRow(reviewButton, 0);
             Grid.SetColumn(reviewButton, 0);
             grid.Children.Add(reviewButton);
 
-            Button checklistButton = c("📋 Checklist ke Komentar", "#0F766E", azm.ben.Cu());
+            Button checklistButton = CreateCardButton("📋 Checklist ke Komentar", "#0F766E", azm.ben.Cu());
             checklistButton.Click += delegate { P2LCheckAllChecklist(); };
             Grid.SetRow(checklistButton, 0);
             Grid.SetColumn(checklistButton, 2);
             grid.Children.Add(checklistButton);
 
-            Button redaksiButton = c("🖊 Perbaiki Redaksi Bab", azm.ben.Jx(), azm.ben.Cu());
+            Button redaksiButton = CreateCardButton("🖊 Perbaiki Redaksi Bab", azm.ben.Jx(), azm.ben.Cu());
             redaksiButton.Click += delegate { P2LApplyRedaksi(); RefreshListKomentar(); };
             Grid.SetRow(redaksiButton, 2);
             Grid.SetColumn(redaksiButton, 0);
             grid.Children.Add(redaksiButton);
 
-            Button matrixButton = c(azm.ben.bq(), azm.ben.Jr(), azm.ben.Cu());
+            Button matrixButton = CreateCardButton(azm.ben.bq(), azm.ben.Jr(), azm.ben.Cu());
             matrixButton.Click += BtnExportVerbatimZip_Click;
             Grid.SetRow(matrixButton, 2);
             Grid.SetColumn(matrixButton, 2);
@@ -568,12 +568,12 @@ namespace AsistenSkripsi.TaskPane {
 
             header.Children.Add(grid);
             var generatorGrid = new System.Windows.Controls.Primitives.UniformGrid { Columns = 2, Margin = new Thickness(0, 6, 0, 0) };
-            Button goToChecklistButton = c("📋 Buka Checklist Bab", "#F1F5F9", "#1E293B");
+            Button goToChecklistButton = CreateCardButton("📋 Buka Checklist Bab", "#F1F5F9", "#1E293B");
             goToChecklistButton.ToolTip = "Buka Agen Bab di tab Generator dengan checklist bab di posisi kursor.";
             goToChecklistButton.Margin = new Thickness(0, 0, 3, 0);
             goToChecklistButton.Click += btnGoToChecklist_Click;
             generatorGrid.Children.Add(goToChecklistButton);
-            Button goToContextualButton = c("✍️ Perbaiki Paragraf (AI)", "#F1F5F9", "#1E293B");
+            Button goToContextualButton = CreateCardButton("✍️ Perbaiki Paragraf (AI)", "#F1F5F9", "#1E293B");
             goToContextualButton.ToolTip = "Buka alat paragraf di tab Generator dan jalankan pada teks terpilih.";
             goToContextualButton.Margin = new Thickness(3, 0, 0, 0);
             goToContextualButton.Click += btnGoToContextual_Click;
@@ -599,7 +599,7 @@ namespace AsistenSkripsi.TaskPane {
                 Background = Brushes.White
             };
             header.Children.Add(commentInput);
-            Button addCommentButton = c("💬 Tambah Komentar", azm.ben.Jn(), azm.ben.Cu());
+            Button addCommentButton = CreateCardButton("💬 Tambah Komentar", azm.ben.Jn(), azm.ben.Cu());
             addCommentButton.Margin = new Thickness(0, 6, 0, 0);
             addCommentButton.Click += delegate
             {
@@ -618,45 +618,45 @@ namespace AsistenSkripsi.TaskPane {
 
         // A click anywhere in the revision tab brings the track-changes button in line with the document
         // (Lacak Perubahan may have been switched on Word's own ribbon meanwhile) and, the first time, loads the comment list.
-        private void F(object sender, MouseButtonEventArgs e)
+        private void RevisionPanel_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             UpdateTrackRevisionsStatus();
             if (panelListKomentar != null && panelListKomentar.Children.Count == 0) RefreshListKomentar();
         }
 
-        private void v(object sender, RoutedEventArgs e)
+        private void BtnMarkRed_Click(object sender, RoutedEventArgs e)
         {
             BtnMarkStrikethroughWestern_Click(sender, e);
         }
 
-        private void W(object sender, RoutedEventArgs e)
+        private void BtnStrikeSuggest_Click(object sender, RoutedEventArgs e)
         {
             BtnStrikeAndRediksi_Click(sender, e);
         }
 
-        private void w(object sender, RoutedEventArgs e)
+        private void BtnClearMarks_Click(object sender, RoutedEventArgs e)
         {
             BtnClearLiveWestern_Click(sender, e);
         }
 
-        private void X(object sender, RoutedEventArgs e)
+        private void BtnToggleTrack_Click(object sender, RoutedEventArgs e)
         {
             BtnToggleTrackWestern_Click(sender, e);
         }
 
-        private void x(object sender, RoutedEventArgs e)
+        private void BtnSuggestRewrite_Click(object sender, RoutedEventArgs e)
         {
             BtnStrikeAndRediksi_Click(sender, e);
         }
 
-        private void Y(object sender, RoutedEventArgs e)
+        private void BtnRefreshStatus_Click(object sender, RoutedEventArgs e)
         {
             RefreshListKomentar();
             UpdateTrackRevisionsStatus();
         }
 
         // saveVersionButton: saves the document, then keeps a dated copy next to it.
-        private void y(object sender, RoutedEventArgs e)
+        private void BtnSaveVersion_Click(object sender, RoutedEventArgs e)
         {
             Word.Application wordApp = TaskPaneAddin.WordApp;
             if (wordApp == null || wordApp.Documents.Count == 0)
@@ -687,14 +687,14 @@ namespace AsistenSkripsi.TaskPane {
         }
 
         // loadFilesButton: the lecturer's file is opened and compared in the document comparison dialog.
-        private void Z(object sender, RoutedEventArgs e)
+        private void BtnLoadFiles_Click(object sender, RoutedEventArgs e)
         {
             BtnCompareDocs_Click(sender, e);
             RefreshListKomentar();
         }
 
         // advicesButton: the lecturer's comments become the worklist of the revision fixer.
-        private void z(object sender, RoutedEventArgs e)
+        private void BtnOpenAdvices_Click(object sender, RoutedEventArgs e)
         {
             BtnOpenRevisionFixer_Click(sender, e);
             RefreshListKomentar();

@@ -77,7 +77,7 @@ namespace AsistenSkripsi.TaskPane
         {
             Grid tab = new Grid();
             StackPanel content = BuildOuterTabPanel();
-            content.Children.Add(v());
+            content.Children.Add(CreateRevisionPanel());
             content.Children.Add(WrapTabPanel(CreateSetelanTabView()));
             content.Children.Add(WrapTabPanel(BuildAccountSettingsPanel()));
             tab.Children.Add(WrapInScroll(content));
@@ -139,7 +139,7 @@ namespace AsistenSkripsi.TaskPane
             string active = GetActiveAiModel();
             var models = new System.Collections.Generic.List<string>();
             if (!string.IsNullOrEmpty(ModelName)) models.Add(ModelName);
-            foreach (string model in bjt)
+            foreach (string model in fallbackModels)
             {
                 if (!models.Contains(model)) models.Add(model);
             }

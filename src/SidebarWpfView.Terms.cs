@@ -336,7 +336,7 @@ namespace AsistenSkripsi.TaskPane
             if (string.IsNullOrEmpty(translation)) return azm.ben.vQ();
             string key = term.Trim().ToLowerInvariant();
             string value = translation.Trim().ToLowerInvariant();
-            if (bqy.ContainsKey(key)) return azm.ben.vq();
+            if (TermGlossary.ContainsKey(key)) return azm.ben.vq();
             if (this.termNoteCache.ContainsKey(key)) return this.termNoteCache[key];
             string[] markers = new string[] { azm.ben.vR(), azm.ben.vr(), azm.ben.vS(), azm.ben.vs(), azm.ben.vT(), azm.ben.vt(), azm.ben.vU(), azm.ben.vu() };
             foreach (string marker in markers)
@@ -418,7 +418,7 @@ namespace AsistenSkripsi.TaskPane
                     diffSummaryTextBlock.Text = string.Format(azm.ben.WB(), deletedCount, selectedOptionNumber, changePercent);
                 }
 
-                A(diff);
+                UpdateDiffLegend(diff);
             }
             catch { }
         }

@@ -522,7 +522,7 @@ namespace AsistenSkripsi.TaskPane
 
             public void Send()
             {
-                View.H(Command);
+                View.RunChatCommand(Command);
             }
         }
 
@@ -536,7 +536,7 @@ namespace AsistenSkripsi.TaskPane
 
             public void Send()
             {
-                View.H(Command);
+                View.RunChatCommand(Command);
             }
         }
 

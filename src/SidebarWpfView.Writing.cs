@@ -14,7 +14,7 @@ namespace AsistenSkripsi.TaskPane
     public partial class SidebarWpfView : UserControl
     {
         // The term glossary is the revision list the chapter review applies and the term check reads.
-        private static Dictionary<string, string> bqy => PintasDict;
+        private static Dictionary<string, string> TermGlossary => PintasDict;
         private static Dictionary<string, string> NiDictionary => PintasDict;
         private static int bju { get { return selectedTabIndex; } set { selectedTabIndex = value; } }
 
@@ -391,7 +391,7 @@ namespace AsistenSkripsi.TaskPane
             if (isDiffViewShown) RenderDiffPreview();
         }
 
-        private void A(List<DiffItem> diff)
+        private void UpdateDiffLegend(List<DiffItem> diff)
         {
             if (diffLegendBorder == null) return;
             int deleted = diff.Count(d => d.Op == DiffOp.Delete);

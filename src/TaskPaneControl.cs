@@ -227,8 +227,8 @@ namespace AsistenSkripsi.TaskPane
                     }
                     else
                     {
-                        string content = a(section, title, institution);
-                        A(content, false);
+                        string content = BuildSectionTemplate(section, title, institution);
+                        InsertGeneratedText(content, false);
                     }
 
                     if (bma != null)
@@ -299,10 +299,10 @@ namespace AsistenSkripsi.TaskPane
                         {
                             bma.Text = string.Format(azm.ben.aOi(), sectionLabels[i], i + 1, sections.Length);
                         }
-                        string result = await A(sections[i], title, studyProgram, institution, writingStyle, language, context);
+                        string result = await GenerateSectionWithAiAsync(sections[i], title, studyProgram, institution, writingStyle, language, context);
                         if (!string.IsNullOrWhiteSpace(result))
                         {
-                            A(result, i > 0);
+                            InsertGeneratedText(result, i > 0);
                         }
                     }
 
@@ -325,10 +325,10 @@ namespace AsistenSkripsi.TaskPane
                         bma.Text = string.Format(azm.ben.aOK(), sectionLabel);
                     }
                     string context = bnc != null ? bnc.Text.Trim() : azm.ben.aK();
-                    string result = await A(section, title, studyProgram, institution, writingStyle, language, context);
+                    string result = await GenerateSectionWithAiAsync(section, title, studyProgram, institution, writingStyle, language, context);
                     if (!string.IsNullOrWhiteSpace(result))
                     {
-                        A(result, false);
+                        InsertGeneratedText(result, false);
                         if (bma != null)
                         {
                             bma.Text = string.Format(azm.ben.aOk(), sectionLabel);
@@ -386,7 +386,7 @@ namespace AsistenSkripsi.TaskPane
                 stopwatch.Stop();
                 if (string.IsNullOrWhiteSpace(result) || !Regex.IsMatch(result, azm.ben.aOp(), RegexOptions.IgnoreCase))
                 {
-                    bnc.Text = B(topic, field);
+                    bnc.Text = BuildDefaultOutline(topic, field);
                     formatStatusTextBlock.Text = azm.ben.aOQ();
                 }
                 else
@@ -398,7 +398,7 @@ namespace AsistenSkripsi.TaskPane
             catch (Exception ex)
             {
                 stopwatch.Stop();
-                bnc.Text = B(topic, field);
+                bnc.Text = BuildDefaultOutline(topic, field);
                 formatStatusTextBlock.Text = azm.ben.aOR() + ex.Message + azm.ben.aOr();
             }
             finally
