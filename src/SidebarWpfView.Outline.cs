@@ -431,7 +431,6 @@ namespace AsistenSkripsi.TaskPane
             public string ParentTitle;
             public int Level;
 
-            public int B() { return Level; }
             public int GetStart() { return Level; }
             public string GetTitle() { return ParentTitle; }
         }

@@ -86,12 +86,12 @@ public partial class SidebarWpfView : UserControl
             Foreground = new SolidColorBrush(Color.FromRgb(100, 116, 139)),
             TextWrapping = TextWrapping.Wrap, Margin = new System.Windows.Thickness(0,0,0,6)
         });
-        Button suggestionsButton = c("📋 Saran Perbaikan Struktur", Color.FromRgb(21, 128, 61), Gp());
-        suggestionsButton.Click += d;
+        Button suggestionsButton = CreateReportButton("📋 Saran Perbaikan Struktur", Color.FromRgb(21, 128, 61), ButtonTextColor());
+        suggestionsButton.Click += SuggestionsButton_Click;
         panel.Children.Add(suggestionsButton);
-        Button evidenceButton = c("📸 Bukti Ketidaksesuaian Terdeteksi", Color.FromRgb(29, 78, 216), Gp());
+        Button evidenceButton = CreateReportButton("📸 Bukti Ketidaksesuaian Terdeteksi", Color.FromRgb(29, 78, 216), ButtonTextColor());
         evidenceButton.Margin = new System.Windows.Thickness(0, 6, 0, 0);
-        evidenceButton.Click += E;
+        evidenceButton.Click += EvidenceButton_Click;
         panel.Children.Add(evidenceButton);
         return panel;
     }
@@ -157,10 +157,10 @@ public partial class SidebarWpfView : UserControl
     }
 
     private static string di() => azm.ben.di();
-    private static Color Gp() => Colors.White;
-    private void d(object sender, RoutedEventArgs e) => ExportReportToActiveDocument();
+    private static Color ButtonTextColor() => Colors.White;
+    private void SuggestionsButton_Click(object sender, RoutedEventArgs e) => ExportReportToActiveDocument();
 
-    private Button c(string label, Color background, Color foreground)
+    private Button CreateReportButton(string label, Color background, Color foreground)
     {
         return new Button
         {
@@ -171,7 +171,7 @@ public partial class SidebarWpfView : UserControl
     }
 
     // Evidence of the check: every non-standard term of the glossary found in the document gets a Word comment with its standard form.
-    private void E(object sender, RoutedEventArgs e)
+    private void EvidenceButton_Click(object sender, RoutedEventArgs e)
     {
         Microsoft.Office.Interop.Word.Application wordApp = TaskPaneAddin.WordApp;
         if (wordApp == null || wordApp.Documents.Count == 0) return;

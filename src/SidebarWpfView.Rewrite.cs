@@ -54,7 +54,7 @@ namespace AsistenSkripsi.TaskPane
             if (wordApp == null || wordApp.Documents.Count == 0) { System.Windows.Forms.MessageBox.Show(azm.ben.kP(), azm.ben.ab(), MessageBoxButtons.OK, MessageBoxIcon.Information); return; }
             var document = wordApp.ActiveDocument; if (document == null) return;
             Paragraph heading = null; var selection = wordApp.Selection;
-            if (currentEntry != null && currentEntry.B() >= 0) { try { var anchorRange = document.Range(currentEntry.B(), currentEntry.B()); if (anchorRange.Paragraphs != null && anchorRange.Paragraphs.Count > 0) { var candidate = anchorRange.Paragraphs[1]; for (int limit = 200; candidate != null && limit-- > 0; ) { string candidateText = (candidate.Range.Text ?? azm.ben.aK()).Trim(); if (IsChapterHeading(candidate, candidateText)) { heading = candidate; break; } try { candidate = candidate.Previous(); } catch { break; } } } } catch { } }
+            if (currentEntry != null && currentEntry.GetStart() >= 0) { try { var anchorRange = document.Range(currentEntry.GetStart(), currentEntry.GetStart()); if (anchorRange.Paragraphs != null && anchorRange.Paragraphs.Count > 0) { var candidate = anchorRange.Paragraphs[1]; for (int limit = 200; candidate != null && limit-- > 0; ) { string candidateText = (candidate.Range.Text ?? azm.ben.aK()).Trim(); if (IsChapterHeading(candidate, candidateText)) { heading = candidate; break; } try { candidate = candidate.Previous(); } catch { break; } } } } catch { } }
             if (heading == null && selection != null && selection.Paragraphs != null && selection.Paragraphs.Count > 0)
             {
                 var candidate = selection.Paragraphs[1]; for (int limit = 300; candidate != null && limit-- > 0; )

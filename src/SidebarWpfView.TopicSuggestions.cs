@@ -206,7 +206,7 @@ namespace AsistenSkripsi.TaskPane
             {
             }
 
-            public void A(object sender, System.Windows.Input.MouseEventArgs e)
+            public void HighlightChipStyle(object sender, System.Windows.Input.MouseEventArgs e)
             {
                 Chip.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(224, 231, 255));
                 Chip.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(165, 180, 252));
@@ -218,7 +218,7 @@ namespace AsistenSkripsi.TaskPane
                 Chip.BorderBrush = new SolidColorBrush(System.Windows.Media.Color.FromRgb(226, 232, 240));
             }
 
-            public void A(object sender, System.Windows.Input.MouseButtonEventArgs e)
+            public void UsePrompt(object sender, System.Windows.Input.MouseButtonEventArgs e)
             {
                 if (View.chatInputTextBox != null)
                 {
@@ -269,7 +269,7 @@ namespace AsistenSkripsi.TaskPane
             {
             }
 
-            public void A(object sender, System.Windows.Input.MouseEventArgs e)
+            public void DimOpacity(object sender, System.Windows.Input.MouseEventArgs e)
             {
                 if (ButtonBorder.Cursor == System.Windows.Input.Cursors.Hand)
                 {
@@ -282,7 +282,7 @@ namespace AsistenSkripsi.TaskPane
                 ButtonBorder.Opacity = 1.0;
             }
 
-            public void A(object sender, System.Windows.Input.MouseButtonEventArgs e)
+            public void RunClickAction(object sender, System.Windows.Input.MouseButtonEventArgs e)
             {
                 if (ButtonBorder.Cursor != System.Windows.Input.Cursors.Hand)
                 {

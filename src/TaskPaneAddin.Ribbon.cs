@@ -15,7 +15,7 @@ namespace AsistenSkripsi.TaskPane
 {
     public partial class TaskPaneAddin : IDTExtensibility2, Office.ICustomTaskPaneConsumer, Office.IRibbonExtensibility
     {
-        private Dictionary<int, Office.CustomTaskPane> ber = new Dictionary<int, Office.CustomTaskPane>();
+        private Dictionary<int, Office.CustomTaskPane> taskPanesByWindow = new Dictionary<int, Office.CustomTaskPane>();
 
         public string ShowProposalBuilderDialog()
         {

@@ -10,7 +10,7 @@ namespace AsistenSkripsi.TaskPane
         // Receive CTP Factory callback
         public void CTPFactoryAvailable(ICTPFactory CTPFactoryInst)
         {
-            beq = CTPFactoryInst;
+            ctpFactory = CTPFactoryInst;
         }
 
         // Docking commands
@@ -49,7 +49,7 @@ namespace AsistenSkripsi.TaskPane
         // Helper: Get or create task pane for specific Word window
         public CustomTaskPane GetOrCreateTaskPaneForActiveWindow()
         {
-            if (beq == null) return null;
+            if (ctpFactory == null) return null;
             try
             {
                 // Get Hwnd of active document window
@@ -70,9 +70,9 @@ namespace AsistenSkripsi.TaskPane
                 }
 
                 // Return from cache if exists
-                if (windowHwnd != 0 && ber.ContainsKey(windowHwnd))
+                if (windowHwnd != 0 && taskPanesByWindow.ContainsKey(windowHwnd))
                 {
-                    var cachedCtp = ber[windowHwnd];
+                    var cachedCtp = taskPanesByWindow[windowHwnd];
                     try
                     {
                         EnsureDockedToSidebar(cachedCtp);
@@ -81,7 +81,7 @@ namespace AsistenSkripsi.TaskPane
                     }
                     catch
                     {
-                        ber.Remove(windowHwnd);
+                        taskPanesByWindow.Remove(windowHwnd);
                     }
                 }
 
@@ -93,13 +93,13 @@ namespace AsistenSkripsi.TaskPane
                 {
                     try
                     {
-                        ctp = beq.CreateCTP(azm.ben.R(), azm.ben.r(), activeWindow);
+                        ctp = ctpFactory.CreateCTP(azm.ben.R(), azm.ben.r(), activeWindow);
                     }
                     catch
                     {
                         try
                         {
-                            ctp = beq.CreateCTP(azm.ben.S(), azm.ben.r(), activeWindow);
+                            ctp = ctpFactory.CreateCTP(azm.ben.S(), azm.ben.r(), activeWindow);
                         }
                         catch
                         {
@@ -113,13 +113,13 @@ namespace AsistenSkripsi.TaskPane
                 {
                     try
                     {
-                        ctp = beq.CreateCTP(azm.ben.R(), azm.ben.r(), Type.Missing);
+                        ctp = ctpFactory.CreateCTP(azm.ben.R(), azm.ben.r(), Type.Missing);
                     }
                     catch
                     {
                         try
                         {
-                            ctp = beq.CreateCTP(azm.ben.S(), azm.ben.r(), Type.Missing);
+                            ctp = ctpFactory.CreateCTP(azm.ben.S(), azm.ben.r(), Type.Missing);
                         }
                         catch (Exception) { }
                     }
@@ -130,7 +130,7 @@ namespace AsistenSkripsi.TaskPane
                     EnsureDockedToSidebar(ctp);
                     if (windowHwnd != 0)
                     {
-                        ber[windowHwnd] = ctp;
+                        taskPanesByWindow[windowHwnd] = ctp;
                     }
                     this.CustomTaskPane = ctp;
                 }
@@ -170,7 +170,7 @@ namespace AsistenSkripsi.TaskPane
                 return;
             }
 
-            if (beq == null) return;
+            if (ctpFactory == null) return;
 
             try
             {
@@ -194,7 +194,7 @@ namespace AsistenSkripsi.TaskPane
                 // Fallback: clear cache and recreate
                 try
                 {
-                    ber.Clear();
+                    taskPanesByWindow.Clear();
                     var ctp = GetOrCreateTaskPaneForActiveWindow();
                     if (ctp != null)
                     {
@@ -214,7 +214,7 @@ namespace AsistenSkripsi.TaskPane
                 return;
             }
 
-            if (beq == null) return;
+            if (ctpFactory == null) return;
 
             try
             {
@@ -229,7 +229,7 @@ namespace AsistenSkripsi.TaskPane
             {
                 try
                 {
-                    ber.Clear();
+                    taskPanesByWindow.Clear();
                     var ctp = GetOrCreateTaskPaneForActiveWindow();
                     if (ctp != null)
                     {

@@ -13,7 +13,7 @@ namespace AsistenSkripsi.TaskPane
     public partial class TaskPaneAddin : Extensibility.IDTExtensibility2, Office.ICustomTaskPaneConsumer, Office.IRibbonExtensibility
     {
         private static Word.Application wordApp;
-        private Office.ICTPFactory beq;
+        private Office.ICTPFactory ctpFactory;
 
         private bool isStarted;
 
@@ -108,7 +108,7 @@ namespace AsistenSkripsi.TaskPane
             catch
             {
             }
-            A();
+            HookDocumentEvents();
         }
 
         public void EnsureShortcutsActive()
@@ -134,7 +134,7 @@ namespace AsistenSkripsi.TaskPane
                 catch
                 {
                 }
-                a();
+                LoadTemplateAddIn();
                 try
                 {
                     WordApp.Run(azm.ben.B());
@@ -165,7 +165,7 @@ namespace AsistenSkripsi.TaskPane
             }
         }
 
-        private void A()
+        private void HookDocumentEvents()
         {
             if (isStarted || WordApp == null)
             {
@@ -184,7 +184,7 @@ namespace AsistenSkripsi.TaskPane
             }
         }
 
-        private void a()
+        private void LoadTemplateAddIn()
         {
             try
             {

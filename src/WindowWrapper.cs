@@ -4,13 +4,13 @@ namespace AsistenSkripsi.TaskPane
 {
     public class WindowWrapper : System.Windows.Forms.IWin32Window
     {
-        private nint A;
+        private nint handle;
 
         public WindowWrapper(nint handle)
         {
-            A = handle;
+            this.handle = handle;
         }
 
-        public nint Handle => A;
+        public nint Handle => handle;
     }
 }
