@@ -504,10 +504,15 @@ namespace AsistenSkripsi.TaskPane
 
         private void UpdateGeneratedShortcut()
         {
+            lblGeneratedKey.Text = GeneratedShortcut();
+        }
+
+        private string GeneratedShortcut()
+        {
             string mod = comboBoxModifier.SelectedItem != null ? comboBoxModifier.SelectedItem.ToString() : "Alt + Shift";
             string key = comboBoxKey.SelectedItem != null ? comboBoxKey.SelectedItem.ToString() : "-";
 
-            lblGeneratedKey.Text = comboBoxModifier.SelectedIndex == 4 ? key
+            return comboBoxModifier.SelectedIndex == 4 ? key
                 : (comboBoxModifier.SelectedIndex == 3 ? "Alt + " + key : mod + " + " + key);
         }
 
@@ -516,11 +521,7 @@ namespace AsistenSkripsi.TaskPane
             int idx = comboBoxAction.SelectedIndex;
             if (idx < 0 || idx >= shortcuts.Count) return;
 
-            string mod = comboBoxModifier.SelectedItem != null ? comboBoxModifier.SelectedItem.ToString() : "Alt + Shift";
-            string key = comboBoxKey.SelectedItem != null ? comboBoxKey.SelectedItem.ToString() : "-";
-
-            string newPrimaryKey = comboBoxModifier.SelectedIndex == 4 ? key
-                : (comboBoxModifier.SelectedIndex == 3 ? "Alt + " + key : mod + " + " + key);
+            string newPrimaryKey = GeneratedShortcut();
 
             // Validate existence
             for (int i = 0; i < shortcuts.Count; i++)
