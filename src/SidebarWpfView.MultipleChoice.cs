@@ -640,7 +640,7 @@ namespace AsistenSkripsi.TaskPane
             if (longParas > 0) reasons.Add(string.Format("{0} paragraf panjang (lebih dari 40 kata) ikut dinomori; periksa apakah itu paragraf isi.", longParas));
             if (numbered > sameStyle) reasons.Add(string.Format("{0} nomor lama bergaya lain diganti dengan format yang dipilih.", numbered - sameStyle));
             numberingRiskReasonTextBlock.Text = reasons.Count > 0 ? string.Join(" ", reasons) : "Semua paragraf sasaran pendek dan bukan opsi jawaban, sehingga penomoran aman.";
-            numberingReportDocumentName = doc.Name; numberingRiskPercent = risk; numberingSharePercent = share; numberingReportStyleMatchPercent = match; numberingReportLongParagraphPercent = complexity; numberingReportQuestionLinePercent = context; numberingReportRiskPercent = risk;
+            numberingReportDocumentName = doc.Name; numberingRiskPercent = risk; numberingReportErrorCount = longParas + optionLines; numberingSharePercent = share; numberingReportStyleMatchPercent = match; numberingReportLongParagraphPercent = complexity; numberingReportQuestionLinePercent = context; numberingReportRiskPercent = risk;
             numberingReportRiskLabel = numberingVerdictTextBlock.Text; numberingReportDetectionSummary = numberingSummaryTextBlock.Text; numberingReportStatusText = numberingStatusTextBlock.Text; numberingReportRiskReasons = numberingRiskReasonTextBlock.Text;
             numberingResultBorder.Visibility = Visibility.Visible;
         }

@@ -121,7 +121,7 @@ public partial class SidebarWpfView : UserControl
             infoTable.Borders.Enable=1; infoTable.Range.Font.Name=di(); infoTable.Range.Font.Size=10;
             infoTable.Cell(1,1).Range.Text="Tanggal:"; infoTable.Cell(1,1).Range.Font.Bold=1; infoTable.Cell(1,2).Range.Text=DateTime.Now.ToString("dd MMM yyyy HH:mm")+" WIB";
             infoTable.Cell(2,1).Range.Text="Berkas:"; infoTable.Cell(2,1).Range.Font.Bold=1; infoTable.Cell(2,2).Range.Text=numberingReportDocumentName;
-            infoTable.Cell(3,1).Range.Text="Total Error:"; infoTable.Cell(3,1).Range.Font.Bold=1; infoTable.Cell(3,2).Range.Text=numberingRiskPercent+" masalah ("+numberingRiskPercent+"%)"; infoTable.Cell(3,2).Range.Font.Bold=1;
+            infoTable.Cell(3,1).Range.Text="Total Error:"; infoTable.Cell(3,1).Range.Font.Bold=1; infoTable.Cell(3,2).Range.Text=numberingReportErrorCount+" masalah ("+numberingRiskPercent+"%)"; infoTable.Cell(3,2).Range.Font.Bold=1;
             infoTable.Cell(4,1).Range.Text="Tingkat Kepercayaan:"; infoTable.Cell(4,1).Range.Font.Bold=1; infoTable.Cell(4,2).Range.Text=numberingReportRiskLabel; infoTable.Cell(4,2).Range.Font.Bold=1;
             Microsoft.Office.Interop.Word.Range summaryHeadingRange = document.Range(document.Content.End-1, document.Content.End-1);
             summaryHeadingRange.Text="A. Ringkasan Hasil Pemeriksaan Global\r"; summaryHeadingRange.Font.Name=di(); summaryHeadingRange.Font.Size=11; summaryHeadingRange.Font.Bold=1; summaryHeadingRange.ParagraphFormat.Alignment=WdParagraphAlignment.wdAlignParagraphLeft; summaryHeadingRange.ParagraphFormat.SpaceAfter=4;

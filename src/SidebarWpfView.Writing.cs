@@ -590,11 +590,11 @@ namespace AsistenSkripsi.TaskPane
             string instruction = agentInstructionTextBox != null ? agentInstructionTextBox.Text.Trim() : string.Empty;
             string prompt = string.Format(HukumLocalizer.GetString("TaskPaneEnhancePrompt"), string.IsNullOrEmpty(instruction) ? HukumLocalizer.GetString("TaskPaneActionParaphraseInstruction") : instruction, selected);
             if (agentStatusTextBlock != null) agentStatusTextBlock.Text = HukumLocalizer.GetString("TaskPaneEnhanceWorking");
+            var range = selection.Range;
             try
             {
                 string result = (await Task.Run(() => CallAiApi(prompt, HukumLocalizer.GetString("TaskPaneEnhanceSystemPrompt"), 60000, new List<ChatHistoryEntry>())) ?? string.Empty).Trim();
                 if (string.IsNullOrEmpty(result)) { if (agentStatusTextBlock != null) agentStatusTextBlock.Text = HukumLocalizer.GetString("TaskPaneEnhanceEmpty"); return; }
-                var range = selection.Range;
                 RunWithUndo(HukumLocalizer.GetString("TaskPaneEnhanceUndo"), () => { range.Text = result; });
                 if (agentStatusTextBlock != null) agentStatusTextBlock.Text = HukumLocalizer.GetString("TaskPaneEnhanceDone");
             }

@@ -138,6 +138,7 @@ namespace AsistenSkripsi.TaskPane
         private TextBlock numberingRiskReasonTextBlock;
         private Button numberingDetailsButton;
         private int numberingRiskPercent;
+        private int numberingReportErrorCount;
         private int numberingSharePercent;
         private int numberingReportStyleMatchPercent;
         private int numberingReportLongParagraphPercent;
